@@ -1,0 +1,12 @@
+using Common;
+using BusinessRules;
+
+namespace BusinessRules
+{
+    public class VoucherBSHelper
+    {
+        public VoucherBSHelper()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Common;
+
+namespace BusinessRules
+{
+    public class VoucherConfig
+    {
+        public VoucherConfig()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BusinessRules.Evolution_Five
+{
+  public interface ICurrentCultureInfo
+  {
+    string CurrentCultureName { get; }
+  }
+}

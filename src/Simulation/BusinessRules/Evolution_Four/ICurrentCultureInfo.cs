@@ -1,0 +1,7 @@
+namespace BusinessRules.Evolution_Four
+{
+  public interface ICurrentCultureInfo
+  {
+    string CurrentCultureName { get; }
+  }
+}

@@ -1,0 +1,11 @@
+namespace BusinessRules.Evolution_One
+{
+  public interface IInvestor
+  {
+    double Income { get; set; }
+
+    double TaxLiability { get; }
+
+    double TaxRate { get; }
+  }
+}

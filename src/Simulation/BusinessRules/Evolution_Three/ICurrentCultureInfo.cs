@@ -1,0 +1,7 @@
+namespace BusinessRules.Evolution_Three
+{
+  public interface ICurrentCultureInfo
+  {
+    string CurrentCultureName { get; }
+  }
+}

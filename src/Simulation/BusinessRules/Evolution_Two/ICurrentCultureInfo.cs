@@ -1,0 +1,7 @@
+namespace BusinessRules.Evolution_Two
+{
+  public interface ICurrentCultureInfo
+  {
+    string CurrentCultureName { get; }
+  }
+}
