@@ -1,0 +1,23 @@
+namespace Common
+{
+    /// <summary>
+    /// The session context that the front end fills after log-in.
+    /// </summary>
+    public static class Settings
+    {
+        public static UserInfo userInfo = new UserInfo();
+        public static LocationInfo locationInfo = new LocationInfo();
+    }
+
+    public class UserInfo
+    {
+        public string userId = string.Empty;
+        public string userName = string.Empty;
+    }
+
+    public class LocationInfo
+    {
+        public string locationID = string.Empty;
+        public string brPfix = string.Empty;
+    }
+}

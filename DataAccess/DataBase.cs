@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.Globalization;
+using Common;
+using Npgsql;
+using NpgsqlTypes;
+
+namespace DataAccess
+{
+    /// <summary>
+    /// Opens connections from the calling program's config file, reads DataSets,
+    /// runs commands and posts a DataSet to the tables of the same names.
+    /// </summary>
+    public class DataBase
+    {
+        public const string CONNECTIONNAME = "BusinessRules";
+
+        public IDbConnection GetConnection()
+        {
+            return GetConnection(string.Empty);
+        }
+
+        /// <summary>
+        /// An open connection: strConn when it is not empty, else the config's.
+        /// </summary>
+        public IDbConnection GetConnection(string strConn)
+        {
+            if (string.IsNullOrEmpty(strConn))
+            {
+                strConn = ConfigurationManager.ConnectionStrings[CONNECTIONNAME].ConnectionString;
+            }
+            NpgsqlConnection connection = new NpgsqlConnection(strConn);
+            connection.Open();
+            return connection;
+        }
+
+        protected DataSet getDataSet(string sql)
+        {
+            return getDataSet(sql, string.Empty);
+        }
+
+        protected DataSet getDataSet(string sql, string strConn)
+        {
+            DataSet ds = new DataSet();
+            fill(ds, "Table", sql, strConn);
+            return ds;
+        }
+
+        protected DataSet getDataSet(string sql, IDbConnection connection)
+        {
+            DataSet ds = new DataSet();
+            fill(ds, "Table", sql, connection);
+            return ds;
+        }
+
+        protected void fill(DataSet ds, string tableName, string sql, string strConn)
+        {
+            using (IDbConnection connection = GetConnection(strConn))
+            {
+                fill(ds, tableName, sql, connection);
+            }
+        }
+
+        /// <summary>
+        /// Fills the table of ds from sql, on the given connection or, when it is null, on a new one.
+        /// </summary>
+        protected void fill(DataSet ds, string tableName, string sql, IDbConnection connection)
+        {
+            if (connection == null)
+            {
+                fill(ds, tableName, sql, string.Empty);
+                return;
+            }
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(sql, (NpgsqlConnection)connection))
+            {
+                adapter.Fill(ds, tableName);
+            }
+        }
+
+        /// <summary>
+        /// The first value that sql reads, or an empty string when it reads no row.
+        /// </summary>
+        protected string getString(string sql)
+        {
+            return getString(sql, null);
+        }
+
+        protected string getString(string sql, IDbConnection connection)
+        {
+            DataTable table = getDataSet(sql, connection).Tables[0];
+            return table.Rows.Count == 0 ? string.Empty : table.Rows[0][0].ToString();
+        }
+
+        public string getErrorMessage(string errorId)
+        {
+            return getString("SELECT Message FROM ErrorMast WHERE ErrorId = '" + errorId.Replace("'", "''") + "'");
+        }
+
+        public string NewPrimaryID(string tableName)
+        {
+            return Settings.locationInfo.brPfix + getString("SELECT nextval('PrimaryIdSeq')");
+        }
+
+        /// <summary>
+        /// For a new entry the key column of the table gets a new primary id as its default.
+        /// </summary>
+        public void prepareDsForUpdation(DataSet ds, string tableName, EntryEnum entry)
+        {
+            if (entry == EntryEnum.Insert)
+            {
+                ds.Tables[tableName].Columns[0].DefaultValue = NewPrimaryID(tableName);
+            }
+        }
+
+        public bool post(DataSet ds, EntryEnum entry)
+        {
+            return post(ds, entry, string.Empty);
+        }
+
+        public bool post(DataSet ds, EntryEnum entry, string strConn)
+        {
+            using (IDbConnection connection = GetConnection(strConn))
+            using (IDbTransaction transaction = connection.BeginTransaction())
+            {
+                post(ds, entry, transaction);
+                transaction.Commit();
+            }
+            ds.AcceptChanges();
+            return true;
+        }
+
+        public void postanyway(DataSet ds, EntryEnum entry)
+        {
+            post(ds, entry, string.Empty);
+        }
+
+        public void postanyway(DataSet ds, EntryEnum entry, string strConn)
+        {
+            post(ds, entry, strConn);
+        }
+
+        /// <summary>
+        /// Deletes the deleted rows, the last table first, then writes the added and modified rows.
+        /// An added row is inserted in a new entry and inserted or updated in any other.
+        /// </summary>
+        public bool post(DataSet ds, EntryEnum entry, IDbTransaction transaction)
+        {
+            for (int i = ds.Tables.Count - 1; i >= 0; i--)
+            {
+                postTable(ds.Tables[i], DataRowState.Deleted, entry, transaction);
+            }
+            foreach (DataTable table in ds.Tables)
+            {
+                postTable(table, DataRowState.Added, entry, transaction);
+                postTable(table, DataRowState.Modified, entry, transaction);
+            }
+            return true;
+        }
+
+        private void postTable(DataTable table, DataRowState state, EntryEnum entry, IDbTransaction transaction)
+        {
+            NpgsqlConnection connection = (NpgsqlConnection)transaction.Connection;
+            List<string> columns = null;
+            DataColumn[] keys = table.PrimaryKey.Length > 0 ? table.PrimaryKey : new DataColumn[] { table.Columns[0] };
+            foreach (DataRow row in table.Rows)
+            {
+                if (row.RowState != state)
+                {
+                    continue;
+                }
+                if (columns == null)
+                {
+                    columns = getColumns(table, transaction);
+                }
+                using (NpgsqlCommand command = new NpgsqlCommand(string.Empty, connection, (NpgsqlTransaction)transaction))
+                {
+                    DataRowVersion keyVersion = state == DataRowState.Added ? DataRowVersion.Current : DataRowVersion.Original;
+                    List<string> where = new List<string>();
+                    foreach (DataColumn key in keys)
+                    {
+                        where.Add(key.ColumnName + " = " + addParameter(command, row[key, keyVersion]));
+                    }
+                    List<string> values = new List<string>();
+                    List<string> sets = new List<string>();
+                    if (state != DataRowState.Deleted)
+                    {
+                        foreach (string column in columns)
+                        {
+                            values.Add(addParameter(command, row[column]));
+                            sets.Add(column + " = " + values[values.Count - 1]);
+                        }
+                    }
+                    if (state == DataRowState.Deleted)
+                    {
+                        command.CommandText = "DELETE FROM " + table.TableName + " WHERE " + string.Join(" AND ", where);
+                    }
+                    else if (state == DataRowState.Modified)
+                    {
+                        command.CommandText = "UPDATE " + table.TableName + " SET " + string.Join(", ", sets) + " WHERE " + string.Join(" AND ", where);
+                    }
+                    else
+                    {
+                        command.CommandText = "INSERT INTO " + table.TableName + " (" + string.Join(", ", columns) + ") VALUES (" + string.Join(", ", values) + ")";
+                        if (entry != EntryEnum.Insert)
+                        {
+                            List<string> keyNames = new List<string>();
+                            foreach (DataColumn key in keys)
+                            {
+                                keyNames.Add(key.ColumnName);
+                            }
+                            command.CommandText += " ON CONFLICT (" + string.Join(", ", keyNames) + ") DO UPDATE SET " + string.Join(", ", sets);
+                        }
+                    }
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The columns of the DataTable that its database table has too.
+        /// </summary>
+        private List<string> getColumns(DataTable table, IDbTransaction transaction)
+        {
+            List<string> columns = new List<string>();
+            using (NpgsqlCommand command = new NpgsqlCommand("SELECT * FROM " + table.TableName + " LIMIT 0", (NpgsqlConnection)transaction.Connection, (NpgsqlTransaction)transaction))
+            using (NpgsqlDataReader reader = command.ExecuteReader())
+            {
+                for (int i = 0; i < reader.FieldCount; i++)
+                {
+                    if (table.Columns.Contains(reader.GetName(i)))
+                    {
+                        columns.Add(table.Columns[reader.GetName(i)].ColumnName);
+                    }
+                }
+            }
+            return columns;
+        }
+
+        /// <summary>
+        /// Adds the value as a parameter of unknown type, so that the database reads it as its column's type.
+        /// </summary>
+        private static string addParameter(NpgsqlCommand command, object value)
+        {
+            NpgsqlParameter parameter = new NpgsqlParameter("p" + command.Parameters.Count, NpgsqlDbType.Unknown);
+            if (value is DateTime)
+            {
+                parameter.Value = ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.FFFFFF", CultureInfo.InvariantCulture);
+            }
+            else if (value is IFormattable)
+            {
+                parameter.Value = ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture);
+            }
+            else
+            {
+                parameter.Value = value == null || value is DBNull ? (object)DBNull.Value : value.ToString();
+            }
+            command.Parameters.Add(parameter);
+            return "@" + parameter.ParameterName;
+        }
+    }
+}

@@ -1,0 +1,91 @@
+-- The PostgreSQL schema of the business rules: the tables and columns that their SQL uses,
+-- the seed rows they read, and the SQL Server functions that their SQL strings call.
+
+-- isnull(a, b) of SQL Server: b where a is null.
+CREATE FUNCTION isnull(anycompatible, anycompatible) RETURNS anycompatible
+    LANGUAGE sql IMMUTABLE AS 'SELECT coalesce($1, $2)';
+
+-- The numbers of new primary ids (DataBase.NewPrimaryID).
+CREATE SEQUENCE PrimaryIdSeq START 1001;
+
+-- The texts of the error codes the rules log.
+CREATE TABLE ErrorMast (
+    ErrorId varchar(40) PRIMARY KEY,
+    Message varchar(500) NOT NULL
+);
+
+-- The entities (kinds of general master).
+CREATE TABLE Entity (
+    EntityId varchar(30) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    GenForm int NOT NULL DEFAULT 0
+);
+
+-- The acts (behaviours) an entry can be given.
+CREATE TABLE AllAct (
+    AllActId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    EntityId varchar(30)
+);
+
+-- Locations and sections.
+CREATE TABLE LocSec (
+    LocSecId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL
+);
+
+-- The general masters: groups (type 1) and entries (type 2) of every entity.
+CREATE TABLE Allmast (
+    AllMastId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    NameK varchar(100),
+    Type int NOT NULL DEFAULT 2,
+    AllParentId varchar(20),
+    AllSuperId varchar(20),
+    EntityId varchar(30),
+    AllLinkId varchar(20),
+    AllGrpCode varchar(30),
+    AllActId varchar(20),
+    InheritId varchar(20),
+    NoId varchar(20),
+    SecId varchar(20),
+    LocId varchar(20),
+    OrdNo int,
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- The configuration categories.
+CREATE TABLE ConfigCategory (
+    ConfigCategoryId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    Type int,
+    ParentId varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMNAME', 'Name should not be blank'),
+    ('#CMAC3', 'Select the parent group'),
+    ('#CMSUPERGRPBLANK', 'The super group should not be blank');
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES
+    ('#CATEGORY', 'Category', 1),
+    ('#CASTE', 'Caste', 1),
+    ('#DESIGNATION', 'Designation', 1),
+    ('#UNITTYPE', 'Unit Type', 1),
+    ('#PRICELIST', 'Price List', 1),
+    ('#CONFIGCATEGORY', 'Configuration Category', 0),
+    ('#VOUCHERBILLTYPE', 'Voucher Bill Type', 0);
+
+-- The root group of each entity, under which its entries are added.
+INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) VALUES
+    ('#CATEGORY', 'Category', 1, NULL, '#CATEGORY', '#CATEGORY'),
+    ('#CASTE', 'Caste', 1, NULL, '#CASTE', '#CASTE'),
+    ('#DESIGNATION', 'Designation', 1, NULL, '#DESIGNATION', '#DESIGNATION'),
+    ('#UNITTYPE', 'Unit Type', 1, NULL, '#UNITTYPE', '#UNITTYPE'),
+    ('#PRICELIST', 'Price List', 1, NULL, '#PRICELIST', '#PRICELIST'),
+    ('#USERPRICELIST', 'User Price List', 1, '#PRICELIST', '#PRICELIST', '#PRICELIST'),
+    ('#CONFIGCATEGORY', 'Configuration Category', 1, NULL, '#CONFIGCATEGORY', '#CONFIGCATEGORY'),
+    ('#VOUCHERBILLTYPE', 'Voucher Bill Type', 1, NULL, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
