@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using NUnit.Framework;
-using NMock2;
 
 namespace BusinessRules.Evolution_Five
 {

@@ -21,6 +21,11 @@ namespace BusinessRules.Evolution_Two
             return CreateInvestor( currentCultureInfo, income );
         }
 
+        public static Investor CreateInvestor( ICurrentCultureInfo cultureInfo )
+        {
+            return CreateInvestor( cultureInfo, 0.0 );
+        }
+
         public static Investor CreateInvestor( ICurrentCultureInfo cultureInfo, double income )
         {
             Investor investor;

@@ -19,7 +19,7 @@ namespace BusinessRules.Evolution_Four.Tests
             Expect.Once.On( this.currentCulture ).GetProperty( "CurrentCultureName" ).Will( Return.Value( "en-NZ" ) );
             IIncomeTaxEngine newZealandIncomeTaxEngine = IncomeTaxEngine.CreateInstance( currentCulture );
             Assert.IsNotNull( newZealandIncomeTaxEngine );
-            Assert.IsInstanceOfType( typeof( NewZealandIncomeTaxEngine ), newZealandIncomeTaxEngine );
+            Assert.IsInstanceOf( typeof( NewZealandIncomeTaxEngine ), newZealandIncomeTaxEngine );
         }
 
         [Test]
@@ -28,7 +28,7 @@ namespace BusinessRules.Evolution_Four.Tests
             Expect.Once.On( this.currentCulture ).GetProperty( "CurrentCultureName" ).Will( Return.Value( "en-AU" ) );
             IIncomeTaxEngine australianIncomeTaxEngine = IncomeTaxEngine.CreateInstance( currentCulture );
             Assert.IsNotNull( australianIncomeTaxEngine );
-            Assert.IsInstanceOfType( typeof( AustralianIncomeTaxEngine ), australianIncomeTaxEngine );
+            Assert.IsInstanceOf( typeof( AustralianIncomeTaxEngine ), australianIncomeTaxEngine );
         }
 
         [Test]
@@ -37,7 +37,7 @@ namespace BusinessRules.Evolution_Four.Tests
             Expect.Once.On( this.currentCulture ).GetProperty( "CurrentCultureName" ).Will( Return.Value( "en-US" ) );
             IIncomeTaxEngine usaIncomeTaxEngine = IncomeTaxEngine.CreateInstance( currentCulture );
             Assert.IsNotNull( usaIncomeTaxEngine );
-            Assert.IsInstanceOfType( typeof( UsaIncomeTaxEngine ), usaIncomeTaxEngine );
+            Assert.IsInstanceOf( typeof( UsaIncomeTaxEngine ), usaIncomeTaxEngine );
         }
 
         [Test]
@@ -46,7 +46,7 @@ namespace BusinessRules.Evolution_Four.Tests
             Expect.Once.On( this.currentCulture ).GetProperty( "CurrentCultureName" ).Will( Return.Value( "en-ZA" ) );
             IIncomeTaxEngine nullIncomeTaxEngine = IncomeTaxEngine.CreateInstance( currentCulture );
             Assert.IsNotNull( nullIncomeTaxEngine );
-            Assert.IsInstanceOfType( typeof( NullIncomeTaxEngine ), nullIncomeTaxEngine );
+            Assert.IsInstanceOf( typeof( NullIncomeTaxEngine ), nullIncomeTaxEngine );
         }
     
 

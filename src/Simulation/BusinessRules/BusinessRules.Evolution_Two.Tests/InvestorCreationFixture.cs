@@ -23,7 +23,7 @@ namespace BusinessRules.Evolution_Two.Tests
       IInvestor investor = Investor.CreateInvestor(currentCulture, 50000);
 
       Assert.IsNotNull(investor);
-      Assert.IsInstanceOfType(typeof(NewZealandInvestor), investor);
+      Assert.IsInstanceOf(typeof(NewZealandInvestor), investor);
     }
 
     [Test]
@@ -36,7 +36,7 @@ namespace BusinessRules.Evolution_Two.Tests
       IInvestor investor = Investor.CreateInvestor(currentCulture, 50000);
 
       Assert.IsNotNull(investor);
-      Assert.IsInstanceOfType(typeof(AustralianInvestor), investor);
+      Assert.IsInstanceOf(typeof(AustralianInvestor), investor);
     }
 
     [Test]
@@ -49,7 +49,7 @@ namespace BusinessRules.Evolution_Two.Tests
       IInvestor investor = Investor.CreateInvestor(currentCulture, 50000);
 
       Assert.IsNotNull(investor);
-      Assert.IsInstanceOfType(typeof(USAInvestor), investor);
+      Assert.IsInstanceOf(typeof(USAInvestor), investor);
     }
 
     [Test]
@@ -62,7 +62,7 @@ namespace BusinessRules.Evolution_Two.Tests
       IInvestor investor = Investor.CreateInvestor(currentCulture, 50000);
 
       Assert.IsNotNull(investor);
-      Assert.IsInstanceOfType(typeof(NullInvestor), investor);
+      Assert.IsInstanceOf(typeof(NullInvestor), investor);
     }
 
     [TearDown]

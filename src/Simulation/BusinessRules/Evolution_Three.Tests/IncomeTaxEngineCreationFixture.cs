@@ -23,7 +23,7 @@ namespace BusinessRules.Evolution_Three.Tests
       IIncomeTaxEngine taxEngine = IncomeTaxEngine.CreateInstance(currentCulture);
 
       Assert.IsNotNull(taxEngine);
-      Assert.IsInstanceOfType(typeof(NewZealandIncomeTaxEngine), taxEngine);
+      Assert.IsInstanceOf(typeof(NewZealandIncomeTaxEngine), taxEngine);
     }
 
     [Test]
@@ -36,7 +36,7 @@ namespace BusinessRules.Evolution_Three.Tests
       IIncomeTaxEngine taxEngine = IncomeTaxEngine.CreateInstance(currentCulture);
 
       Assert.IsNotNull(taxEngine);
-      Assert.IsInstanceOfType(typeof(AustralianIncomeTaxEngine), taxEngine);
+      Assert.IsInstanceOf(typeof(AustralianIncomeTaxEngine), taxEngine);
     }
 
     [Test]
@@ -49,7 +49,7 @@ namespace BusinessRules.Evolution_Three.Tests
       IIncomeTaxEngine taxEngine = IncomeTaxEngine.CreateInstance(currentCulture);
 
       Assert.IsNotNull(taxEngine);
-      Assert.IsInstanceOfType(typeof(UsaIncomeTaxEngine), taxEngine);
+      Assert.IsInstanceOf(typeof(UsaIncomeTaxEngine), taxEngine);
     }
 
     [Test]
@@ -62,7 +62,7 @@ namespace BusinessRules.Evolution_Three.Tests
       IIncomeTaxEngine taxEngine = IncomeTaxEngine.CreateInstance(currentCulture);
 
       Assert.IsNotNull(taxEngine);
-      Assert.IsInstanceOfType(typeof(NullIncomeTaxEngine), taxEngine);
+      Assert.IsInstanceOf(typeof(NullIncomeTaxEngine), taxEngine);
     }
 
     [TearDown]
