@@ -1,3 +1,6 @@
+using System;
+using System.Data;
+
 namespace Common
 {
     /// <summary>
@@ -7,17 +10,55 @@ namespace Common
     {
         public static UserInfo userInfo = new UserInfo();
         public static LocationInfo locationInfo = new LocationInfo();
+        public static CompanyInfo companyInfo = new CompanyInfo();
+        public static GeneralSetting generalSetting = new GeneralSetting();
+
+        /// <summary>
+        /// The number mask details (NoMaskDet) the numbering reads, loaded at log-in.
+        /// </summary>
+        public static DataTable nomaskConfigTBl;
+
+        /// <summary>
+        /// The schema of the database functions.
+        /// </summary>
+        public static string dbFuncPfix = "dbo.";
+
+        /// <summary>
+        /// The table hint of reads that take no lock (none on PostgreSQL).
+        /// </summary>
+        public static string dbNoLockString = string.Empty;
     }
 
     public class UserInfo
     {
         public string userId = string.Empty;
         public string userName = string.Empty;
+        public string today = string.Empty;
     }
 
     public class LocationInfo
     {
         public string locationID = string.Empty;
         public string brPfix = string.Empty;
+        public string SecID = string.Empty;
+        public string secBrPfix = string.Empty;
+        public string yearStartDt = string.Empty;
+        public string yearEndDt = string.Empty;
+        public string bookBeginDT = string.Empty;
+    }
+
+    public class CompanyInfo
+    {
+        public string ActivePHID = string.Empty;
+        public int mastSecurity;
+        public DateTime mastSecurityFdt;
+        public bool IsVPNNotify;
+        public bool IsVPNUpdate;
+        public bool IsRegVPNClient;
+    }
+
+    public class GeneralSetting
+    {
+        public string lang = string.Empty;
     }
 }

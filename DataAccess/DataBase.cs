@@ -95,7 +95,46 @@ namespace DataAccess
 
         public string getErrorMessage(string errorId)
         {
-            return getString("SELECT Message FROM ErrorMast WHERE ErrorId = '" + errorId.Replace("'", "''") + "'");
+            return getErrorMessage(errorId, null);
+        }
+
+        public string getErrorMessage(string errorId, IDbConnection connection)
+        {
+            return getString("SELECT Message FROM ErrorMast WHERE ErrorId = '" + errorId.Replace("'", "''") + "'", connection);
+        }
+
+        /// <summary>
+        /// The date and time of the database server, which every entry takes.
+        /// </summary>
+        public DateTime GetEntrydt()
+        {
+            return DateTime.Parse(getString("SELECT localtimestamp"));
+        }
+
+        public int ExecuteNonQuery(IDbConnection connection, CommandType commandType, string sql)
+        {
+            using (IDbCommand command = connection.CreateCommand())
+            {
+                command.CommandType = commandType;
+                command.CommandText = sql;
+                return command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// Writes every row of the master data imported from the head office, new or existing.
+        /// </summary>
+        public void MergeMasterData(DataSet importDataDs)
+        {
+            importDataDs.AcceptChanges();
+            foreach (DataTable table in importDataDs.Tables)
+            {
+                foreach (DataRow row in table.Rows)
+                {
+                    row.SetAdded();
+                }
+            }
+            post(importDataDs, EntryEnum.Save);
         }
 
         public string NewPrimaryID(string tableName)

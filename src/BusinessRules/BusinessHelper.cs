@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using Common;
 using DataAccess;
@@ -10,6 +11,11 @@ namespace BusinessRules
     public class BusinessHelper
     {
         /// <summary>
+        /// The account serials, read once a session.
+        /// </summary>
+        public static DataSet accountSerialDS;
+
+        /// <summary>
         /// Adds the error with its text from ErrorMast (the code itself where it has none)
         /// to errorData, and returns false for the caller's validation result.
         /// </summary>
@@ -18,6 +24,144 @@ namespace BusinessRules
             string message = new DataBase().getErrorMessage(errorCode);
             errorData.Tables["Error"].Rows.Add(errorCode, message == string.Empty ? errorCode : message);
             return false;
+        }
+
+        public static bool logerror(string errorCode, string message, ErrorData errorData)
+        {
+            errorData.Tables["Error"].Rows.Add(errorCode, message);
+            return false;
+        }
+
+        public static bool logerror(string errorCode, ErrorData errorData, IDbConnection connection)
+        {
+            string message = new DataBase().getErrorMessage(errorCode, connection);
+            return logerror(errorCode, message == string.Empty ? errorCode : message, errorData);
+        }
+
+        public static string NewPrimaryID(string tableName)
+        {
+            return new DataBase().NewPrimaryID(tableName);
+        }
+
+        public static DateTime getEntryDt()
+        {
+            return new DataBase().GetEntrydt();
+        }
+
+        /// <summary>
+        /// A new number that marks one transaction.
+        /// </summary>
+        public static string getTranNumber()
+        {
+            return new DataBase().NewPrimaryID("TranNo");
+        }
+
+        public static string getDataBaseName()
+        {
+            using (IDbConnection connection = new DataBase().GetConnection())
+            {
+                return connection.Database;
+            }
+        }
+
+        /// <summary>
+        /// Adds a column of the type (STRING, DECIMAL or INTEGER) to the first table of ds.
+        /// </summary>
+        public static void createColumn(DataSet ds, string columnName, string typeName)
+        {
+            ds.Tables[0].Columns.Add(columnName, typeName == "DECIMAL" ? typeof(decimal) : typeName == "INTEGER" ? typeof(int) : typeof(string));
+        }
+
+        /// <summary>
+        /// The months from one date to another, a row each with its first and last date
+        /// (startdt, enddt), the first and the last cut at the two dates.
+        /// </summary>
+        public static DataSet getThareeku(string fromDate, string toDate)
+        {
+            DataSet ds = new DataSet();
+            DataTable table = ds.Tables.Add("Thareeku");
+            table.Columns.Add("startdt", typeof(DateTime));
+            table.Columns.Add("enddt", typeof(DateTime));
+            DateTime endDate = DateTime.Parse(toDate).Date;
+            for (DateTime start = DateTime.Parse(fromDate).Date; start <= endDate; start = new DateTime(start.Year, start.Month, 1).AddMonths(1))
+            {
+                DateTime monthEnd = new DateTime(start.Year, start.Month, 1).AddMonths(1).AddDays(-1);
+                table.Rows.Add(start, monthEnd < endDate ? monthEnd : endDate);
+            }
+            return ds;
+        }
+
+        /// <summary>
+        /// The two-sided statement of the trading account, profit and loss and balance sheet:
+        /// a row a line (SLNO), expenditure on the E side and income on the I side.
+        /// </summary>
+        public static DataSet createTPBds()
+        {
+            DataSet ds = new DataSet();
+            DataTable table = ds.Tables.Add("TPB");
+            table.Columns.Add("SLNO", typeof(int));
+            foreach (string side in new string[] { "E", "I" })
+            {
+                table.Columns.Add(side + "ACPARENTID");
+                table.Columns.Add(side + "ACPARENTNAME");
+                table.Columns.Add(side + "ACMASTID");
+                table.Columns.Add(side + "ACCOUNT");
+                table.Columns.Add(side + "BALANCE", typeof(decimal));
+            }
+            return ds;
+        }
+
+        /// <summary>
+        /// Puts the accounts (AcParentId, AcParentName, AcmastId, Account, Balance) on the next free
+        /// lines of one side (E or I) of the statement, their balances made positive.
+        /// </summary>
+        public static void fillTPBtoDS(DataSet ds, DataRow[] rows, string side)
+        {
+            DataTable table = ds.Tables[0];
+            int slno = table.Select(side + "ACMASTID IS NOT NULL").Length;
+            foreach (DataRow row in rows)
+            {
+                slno++;
+                DataRow[] lines = table.Select("SLNO = " + slno);
+                DataRow line = lines.Length > 0 ? lines[0] : table.Rows.Add(slno);
+                line[side + "ACPARENTID"] = row["AcParentId"];
+                line[side + "ACPARENTNAME"] = row["AcParentName"];
+                line[side + "ACMASTID"] = row["AcmastId"];
+                line[side + "ACCOUNT"] = row["Account"];
+                line[side + "BALANCE"] = Math.Abs(decimal.Parse(row["Balance"].ToString()));
+            }
+        }
+
+        /// <summary>
+        /// Writes the key of the master row into the detail tables that hold the key column.
+        /// </summary>
+        public static void FillLink(DataSet ds, string tableName, string keyColumn)
+        {
+            object key = ds.Tables[tableName].Rows[0][keyColumn];
+            foreach (DataTable table in ds.Tables)
+            {
+                if (table.TableName != tableName && table.Columns.Contains(keyColumn))
+                {
+                    foreach (DataRow row in table.Rows)
+                    {
+                        if (row.RowState != DataRowState.Deleted)
+                        {
+                            row[keyColumn] = key;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Marks the rows of the table cancelled (R = 1).
+        /// </summary>
+        public static void fillCancelFlag(DataSet ds, string tableName)
+        {
+            foreach (DataRow row in ds.Tables[tableName].Rows)
+            {
+                row["R"] = 1;
+            }
         }
 
         /// <summary>

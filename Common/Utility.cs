@@ -1,0 +1,66 @@
+using System;
+using System.Data;
+using System.Globalization;
+
+namespace Common
+{
+    /// <summary>
+    /// Helpers for the values that the rules read from forms and pass into SQL.
+    /// </summary>
+    public class Utility
+    {
+        /// <summary>
+        /// The date of a date text as yyyy-MM-dd, as SQL reads it; an empty text stays empty.
+        /// </summary>
+        public static string CleanDate(string date)
+        {
+            if (string.IsNullOrEmpty(date) || date.Trim() == string.Empty)
+            {
+                return string.Empty;
+            }
+            return DateTime.Parse(date).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The text trimmed, with its runs of white space made one space.
+        /// </summary>
+        public static string CleanString(string text)
+        {
+            return string.Join(" ", text.Split(new char[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+        }
+
+        public static bool isNumber(string text)
+        {
+            decimal number;
+            return decimal.TryParse(text, out number);
+        }
+
+        public static decimal roundToNearest(decimal value, int decimals)
+        {
+            return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
+        /// The values of a column of the rows of ds as a quoted list for an SQL IN (...),
+        /// of the rows whose filterColumn is 1; empty when there are none.
+        /// </summary>
+        public static string inQueryString(DataSet ds, string column, string filterColumn)
+        {
+            string list = string.Empty;
+            foreach (DataRow row in ds.Tables[0].Select(filterColumn + " = 1"))
+            {
+                list += (list == string.Empty ? "'" : ",'") + row[column].ToString().Replace("'", "''") + "'";
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The first day (1 April) of the financial year of a date.
+        /// </summary>
+        public static string getFinancialStartDt(string date)
+        {
+            DateTime day = DateTime.Parse(date);
+            return CleanDate(new DateTime(day.Month < 4 ? day.Year - 1 : day.Year, 4, 1).ToString());
+        }
+    }
+}
