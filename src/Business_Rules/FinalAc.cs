@@ -1644,7 +1644,7 @@ namespace BusinessRules
             }
             else
             {
-                System.Data.DataSet locInfo = loc.getBookBeginingDate(strLocID);
+                string locInfo = loc.getBookBeginingDate(strLocID);
 
                 this.fillstock("OP", finalAcDS.Tables["expense"], Utility.CleanDate(stockDate.ToString()), strLocID, strSecID, calcMethod, pricelistID);
                 this.fillstock("CL", finalAcDS.Tables["income"], Utility.CleanDate(toDate), strLocID, strSecID, calcMethod, pricelistID);

@@ -44,7 +44,7 @@ namespace BusinessRules
         {
             try
             {
-                BusinessHelper.BusinessHelper.FillDeleteFlag(ds, "Acmast", "AcmastId");
+                BusinessHelper.FillDeleteFlag(ds, "Acmast", "AcmastId");
                 AccountDB acDB = new AccountDB();
                 acDB.post(ds, EntryEnum.DELETE);
                 return true;
@@ -150,32 +150,32 @@ namespace BusinessRules
             DataRow dr = ds.Acmast.Rows[0];
             if (dr["AcmastId"].ToString() == String.Empty)
             {
-                isValidate &= BusinessHelper.BusinessHelper.logerror("#INTERNALIDBLANK", errorData);
+                isValidate &= BusinessHelper.logerror("#INTERNALIDBLANK", errorData);
             }
             if (entry == EntryEnum.CREATE && dr["AcmastId"].ToString().Length > 5)
             {
-                isValidate &= BusinessHelper.BusinessHelper.logerror(string.Empty, "Internal ID Length should not be greater than 5", errorData);
+                isValidate &= BusinessHelper.logerror(string.Empty, "Internal ID Length should not be greater than 5", errorData);
             }
 
             if (dr["Account"].ToString() == String.Empty)
             {
-                isValidate &= BusinessHelper.BusinessHelper.logerror("#CMAC1", errorData);
+                isValidate &= BusinessHelper.logerror("#CMAC1", errorData);
             }
             if (dr["AcParentId"].ToString() == String.Empty && dr["AcmastId"].ToString().Substring(0, 1) != "#")
             {
-                isValidate &= BusinessHelper.BusinessHelper.logerror("#CMAC3", errorData);
+                isValidate &= BusinessHelper.logerror("#CMAC3", errorData);
             }
             if (dr["AcSuperId"] == null || dr["AcSuperId"].ToString() == string.Empty)
             {
-                isValidate &= BusinessHelper.BusinessHelper.logerror("#CMSUPERGRPBLANK", errorData);
+                isValidate &= BusinessHelper.logerror("#CMSUPERGRPBLANK", errorData);
             }
             if (dr["HasSubAc"].ToString() == "1" && dr["Linksub"].ToString() == "1")
             {
-                isValidate &= BusinessHelper.BusinessHelper.logerror("#CMACHLEQUAL", errorData);
+                isValidate &= BusinessHelper.logerror("#CMACHLEQUAL", errorData);
             }
             if (dr["HasSubAc"].ToString() == "1" && dr["Pfix"].ToString() == string.Empty)
             {
-                isValidate &= BusinessHelper.BusinessHelper.logerror(string.Empty, "Prefix/Code should not be blank", errorData);
+                isValidate &= BusinessHelper.logerror(string.Empty, "Prefix/Code should not be blank", errorData);
             }
             if (dr["HasSubAc"].ToString() == "1")
             {
@@ -184,7 +184,7 @@ namespace BusinessRules
                     DataRow cRow = ds.Tables["AcNoSec"].Rows[i];
                     if ((cRow.RowState != DataRowState.Deleted) && (cRow["NomastId"] == DBNull.Value))
                     {
-                        isValidate &= BusinessHelper.BusinessHelper.logerror("#CMACNOIDBLANK", errorData);
+                        isValidate &= BusinessHelper.logerror("#CMACNOIDBLANK", errorData);
                         break;
                     }
                 }                
@@ -193,14 +193,14 @@ namespace BusinessRules
             if (strAcmastId != null && strAcmastId != string.Empty && strAcmastId != dr["AcMastId"].ToString())
             {
  
-                isValidate &= BusinessHelper.BusinessHelper.logerror("#CMAC2", errorData);
+                isValidate &= BusinessHelper.logerror("#CMAC2", errorData);
             }
             if (dr["Pfix"].ToString() != string.Empty)
             {
                 strAcmastId = getByPfix(Utility.CleanString(dr["Pfix"].ToString()));
                 if (strAcmastId != null && strAcmastId != string.Empty && strAcmastId != dr["AcmastId"].ToString())
                 {
-                    isValidate &= BusinessHelper.BusinessHelper.logerror(string.Empty, "Duplicate Code", errorData);
+                    isValidate &= BusinessHelper.logerror(string.Empty, "Duplicate Code", errorData);
                 }
             }
             if (entry == EntryEnum.UPDATE && dr["HasSubAc"].ToString() == "0")
@@ -208,7 +208,7 @@ namespace BusinessRules
                 SubAccount subAc = new SubAccount();
                 if (subAc.isSubAcFound(dr["Acmastid"].ToString()))
                 {
-                    isValidate &= BusinessHelper.BusinessHelper.logerror("#CMSUBACFOUND", errorData);
+                    isValidate &= BusinessHelper.logerror("#CMSUBACFOUND", errorData);
                 }
             }
             return isValidate;
@@ -390,20 +390,20 @@ namespace BusinessRules
 
         public DataSet getAccountList(string condi)
         {
-            if (BusinessHelper.BusinessHelper.accountSerialDS == null)
+            if (BusinessHelper.accountSerialDS == null)
             {
                 AccountDB acDB = new AccountDB();
-                BusinessHelper.BusinessHelper.accountSerialDS = acDB.populateSerial();
+                BusinessHelper.accountSerialDS = acDB.populateSerial();
             }
-            DataSet ds = BusinessHelper.BusinessHelper.accountSerialDS;
+            DataSet ds = BusinessHelper.accountSerialDS;
 
             DataSet accountds = new DataSet();
             DataTable accountdt = new DataTable();
             accountds.Tables.Add(accountdt);
 
-            BusinessHelper.BusinessHelper.createColumn(accountds, "ACMASTID", "STRING");
-            BusinessHelper.BusinessHelper.createColumn(accountds, "ACCOUNTPFIX", "STRING");
-            BusinessHelper.BusinessHelper.createColumn(accountds, "ACCOUNT", "STRING");
+            BusinessHelper.createColumn(accountds, "ACMASTID", "STRING");
+            BusinessHelper.createColumn(accountds, "ACCOUNTPFIX", "STRING");
+            BusinessHelper.createColumn(accountds, "ACCOUNT", "STRING");
 
             DataRow[] rows = ds.Tables[0].Select(condi,"ACCOUNTPFIX");
 
@@ -463,7 +463,7 @@ namespace BusinessRules
             {
                 dsLoc = loc.getViewLocationsByUserID(userID);
                 //as all the AC values are based on locSecID, we create a field LocSecID to indentify AC values
-                BusinessHelper.BusinessHelper.createColumn(dsLoc, "LOCSECID", "STRING");
+                BusinessHelper.createColumn(dsLoc, "LOCSECID", "STRING");
                 condiString = null;
                 foreach (DataRow dr in dsLoc.Tables[0].Rows)
                 {
@@ -578,9 +578,9 @@ namespace BusinessRules
 
         public DataSet getMonthWiseRandD(string fromDate, string toDate, string strLocation, string strSubLocation, string acmastID, string condiString, string orderSting)
         {
-            DataSet datats = BusinessHelper.BusinessHelper.getThareeku(fromDate, toDate);
-            BusinessHelper.BusinessHelper.createColumn(datats, "CR", "DECIMAL");
-            BusinessHelper.BusinessHelper.createColumn(datats, "DR", "DECIMAL");
+            DataSet datats = BusinessHelper.getThareeku(fromDate, toDate);
+            BusinessHelper.createColumn(datats, "CR", "DECIMAL");
+            BusinessHelper.createColumn(datats, "DR", "DECIMAL");
 
             DataSet ds;
             String startdt, enddt;
@@ -857,15 +857,15 @@ namespace BusinessRules
 
         public DataSet getMonthlyTransactionSummary(string fromDate, string toDate, string strLocation, string strSubLocation, String condiString, string orderString)
         {
-            DataSet datats = BusinessHelper.BusinessHelper.getThareeku(fromDate, toDate);
+            DataSet datats = BusinessHelper.getThareeku(fromDate, toDate);
 
             AccountDB acDB = new AccountDB();
             DataSet ds = acDB.getTranSactionSummary(fromDate, toDate, strLocation, strSubLocation, condiString, orderString);
 
-            BusinessHelper.BusinessHelper.createColumn(datats, "CR", "DECIMAL");
-            BusinessHelper.BusinessHelper.createColumn(datats, "AJCR", "DECIMAL");
-            BusinessHelper.BusinessHelper.createColumn(datats, "DR", "DECIMAL");
-            BusinessHelper.BusinessHelper.createColumn(datats, "AJDR", "DECIMAL");
+            BusinessHelper.createColumn(datats, "CR", "DECIMAL");
+            BusinessHelper.createColumn(datats, "AJCR", "DECIMAL");
+            BusinessHelper.createColumn(datats, "DR", "DECIMAL");
+            BusinessHelper.createColumn(datats, "AJDR", "DECIMAL");
             {
                 
                 for (int i = 0; i < datats.Tables[0].Rows.Count; i++)
@@ -967,7 +967,7 @@ namespace BusinessRules
 
         public DataSet getTradingAccount(string fromDate, string toDate, string strLocID, string strSecID, String condiString, String orderString, string priceID,out decimal grossPL)
         {
-            DataSet resultDS = BusinessRules.BusinessHelper.BusinessHelper.createTPBds();
+            DataSet resultDS = BusinessHelper.createTPBds();
             
 
 
@@ -1003,12 +1003,12 @@ namespace BusinessRules
                 DataRow[] rows = ptStatement.Tables[0].Select("Balance < 0");
                 if (rows.Length > 0)
                 {
-                    BusinessHelper.BusinessHelper.fillTPBtoDS(resultDS, rows, "E");
+                    BusinessHelper.fillTPBtoDS(resultDS, rows, "E");
                 }
                 rows = ptStatement.Tables[0].Select("Balance > 0");
                 if (rows.Length > 0)
                 {
-                    BusinessHelper.BusinessHelper.fillTPBtoDS(resultDS, rows, "I");
+                    BusinessHelper.fillTPBtoDS(resultDS, rows, "I");
                 }
             }
             object count = resultDS.Tables[0].Compute("Count(SLNO)", "1=1");
@@ -1095,7 +1095,7 @@ namespace BusinessRules
 
             decimal grossPL = 0;
             getTradingAccount(fromDate, toDate, strLocID, strSecID, condiString, orderSting, priceID, out grossPL);
-            DataSet resultDS = BusinessRules.BusinessHelper.BusinessHelper.createTPBds();
+            DataSet resultDS = BusinessHelper.createTPBds();
 
             DataRow frow;
             if (grossPL < 0)
@@ -1129,12 +1129,12 @@ namespace BusinessRules
                 DataRow[] rows = plStatement.Tables[0].Select("Balance < 0");
                 if (rows.Length > 0)
                 {
-                    BusinessHelper.BusinessHelper.fillTPBtoDS(resultDS, rows, "E");
+                    BusinessHelper.fillTPBtoDS(resultDS, rows, "E");
                 }
                 rows = plStatement.Tables[0].Select("Balance > 0");
                 if (rows.Length > 0)
                 {
-                    BusinessHelper.BusinessHelper.fillTPBtoDS(resultDS, rows, "I");
+                    BusinessHelper.fillTPBtoDS(resultDS, rows, "I");
                 }
             }
             object count = resultDS.Tables[0].Compute("Count(SLNO)", "1=1");

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Common;
 using DataAccess;
-using BusinessRules.VPN_Service;
 
 namespace BusinessRules
 {
