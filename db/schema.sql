@@ -89,3 +89,399 @@ INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) V
     ('#USERPRICELIST', 'User Price List', 1, '#PRICELIST', '#PRICELIST', '#PRICELIST'),
     ('#CONFIGCATEGORY', 'Configuration Category', 1, NULL, '#CONFIGCATEGORY', '#CONFIGCATEGORY'),
     ('#VOUCHERBILLTYPE', 'Voucher Bill Type', 1, NULL, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
+
+-- G3 inventory: Stock, ItMast, InvBLHelper, Unit, Order
+-- (StockDB, ItmastDB, ItVatGrpDB, InvDALHelperDB, UnitDB, OrderDB, ItmastDS, UnitDS, OrderDS, Item, BillItem)
+
+-- Units: simple (#S1) or compound (#C1: one StockUnitId holds ConvQty of ConvUnitId).
+CREATE TABLE Unit (
+    UnitId varchar(20) PRIMARY KEY,
+    UnitName varchar(50) NOT NULL,
+    UnitTypeId varchar(20),
+    StockUnitId varchar(20),
+    ConvUnitId varchar(20),
+    ConvQty numeric(18,3) DEFAULT 1,
+    UsageCode varchar(20),
+    EqualKg numeric(18,3) DEFAULT 0,
+    DefaultFilter int DEFAULT 0,
+    DecPlaces int DEFAULT 0,
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- Item groups (type 1) and items (type 2).
+CREATE TABLE Itmast (
+    ItmastId varchar(20) PRIMARY KEY,
+    CitCode varchar(30),
+    ItName varchar(100) NOT NULL,
+    ItAliasName varchar(100),
+    ItParentId varchar(20),
+    Type int NOT NULL DEFAULT 2,
+    UnitId varchar(20),
+    BasicUnitId varchar(20),
+    ConvQty numeric(18,3) DEFAULT 1,
+    HasMultiUnit int DEFAULT 0,
+    HasItSub int DEFAULT 0,
+    IsBatch int DEFAULT 0,
+    IsCons int DEFAULT 0,
+    StockCount varchar(1) DEFAULT 'Q',
+    ItVatGrpId varchar(20),
+    RackId varchar(20),
+    MakeMastId varchar(20),
+    PipeProductId varchar(20),
+    PipeGaugeId varchar(20),
+    PipeSizeId varchar(20),
+    PipeDimId varchar(20),
+    PipeMtr numeric(18,3) DEFAULT 0,
+    PipeTon numeric(18,3) DEFAULT 0,
+    PipeKg numeric(18,3) DEFAULT 0,
+    PipeTonPerMtr numeric(18,6) DEFAULT 0,
+    PipeKgPerMtr numeric(18,6) DEFAULT 0,
+    PurchRate numeric(18,4) DEFAULT 0,
+    SaleRate numeric(18,4) DEFAULT 0,
+    PriceListId varchar(20),
+    BarCode varchar(50),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- Batches (track numbers) of items.
+CREATE TABLE ItSub (
+    ItSubId varchar(20) PRIMARY KEY,
+    ItmastId varchar(20),
+    BatchNo varchar(50)
+);
+
+CREATE TABLE Rack (
+    RackId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL
+);
+
+-- VAT classes (heads type 1, classes type 2), VAT item groups and the accounts a group trades through.
+CREATE TABLE VatItClass (
+    VatItClassId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    ParentId varchar(20),
+    Type int DEFAULT 2
+);
+
+CREATE TABLE ItVatGrp (
+    ItVatGrpId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    VatItClassId varchar(20),
+    TaxRate numeric(18,3) DEFAULT 0
+);
+
+CREATE TABLE TradeItConfig (
+    TradeItConfigId varchar(20) PRIMARY KEY,
+    ItVatGrpId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    AcmastId varchar(20),
+    AcHeadId varchar(20),
+    AcSubId varchar(20)
+);
+
+-- GST rates of a tax act by trade type, state and effective date.
+CREATE TABLE GSTData (
+    GSTDataId varchar(20) PRIMARY KEY,
+    TaxActId varchar(20),
+    TradeType varchar(20),
+    StateCode varchar(10),
+    WefDt date,
+    TaxRate numeric(18,3) DEFAULT 0,
+    CGSTRate numeric(18,3) DEFAULT 0,
+    SGSTRate numeric(18,3) DEFAULT 0,
+    IGSTRate numeric(18,3) DEFAULT 0
+);
+
+-- Price lists: the rates of a price list from a date.
+CREATE TABLE RateMast (
+    RateMastId varchar(20) PRIMARY KEY,
+    PriceListId varchar(20),
+    Dt date
+);
+
+CREATE TABLE RateDet (
+    RateDetId varchar(20) PRIMARY KEY,
+    RateMastId varchar(20),
+    ItmastId varchar(20),
+    Rate numeric(18,4) DEFAULT 0
+);
+
+-- Bills (accounted stock). Billmast and BillAdd are shared with the vouchers: only the columns stock reads.
+CREATE TABLE IF NOT EXISTS Billmast (BillmastId varchar(20) PRIMARY KEY);
+ALTER TABLE Billmast
+    ADD COLUMN IF NOT EXISTS Dt date,
+    ADD COLUMN IF NOT EXISTS TNo int DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS RefNo varchar(30),
+    ADD COLUMN IF NOT EXISTS BillNo varchar(30),
+    ADD COLUMN IF NOT EXISTS VcTypeId varchar(20),
+    ADD COLUMN IF NOT EXISTS VcTypeSubId varchar(20),
+    ADD COLUMN IF NOT EXISTS LocId varchar(20),
+    ADD COLUMN IF NOT EXISTS SecId varchar(20),
+    ADD COLUMN IF NOT EXISTS AcmastId varchar(20),
+    ADD COLUMN IF NOT EXISTS AcSubId varchar(20),
+    ADD COLUMN IF NOT EXISTS R int DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS BillAdd (BillmastId varchar(20) PRIMARY KEY);
+ALTER TABLE BillAdd
+    ADD COLUMN IF NOT EXISTS Name varchar(100),
+    ADD COLUMN IF NOT EXISTS PartyBillNo varchar(30),
+    ADD COLUMN IF NOT EXISTS R int DEFAULT 0;
+
+CREATE TABLE BillDet (
+    BillDetId varchar(20) PRIMARY KEY,
+    BillMastId varchar(20),
+    ItmastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    VcTypeId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    TradeCode varchar(10),
+    Qty numeric(18,3) DEFAULT 0,
+    PurchQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MPurchQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TPurchQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    Rate numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+-- The accounted stock: the lines of the live bills.
+CREATE VIEW BillSum AS
+    SELECT BillDet.BillDetId, BillDet.BillMastId, Billmast.Dt, Billmast.TNo, Billmast.BillNo, BillDet.VcTypeId,
+        Billmast.LocId, Billmast.SecId, Billmast.AcmastId, Billmast.AcSubId, BillDet.ItmastId, BillDet.ItSubId,
+        BillDet.PurchQty, BillDet.SalesQty, BillDet.MPurchQty, BillDet.MSalesQty, BillDet.TPurchQty, BillDet.TSalesQty,
+        BillDet.Rate, BillDet.Amount
+    FROM BillDet JOIN Billmast ON Billmast.BillmastId = BillDet.BillMastId
+    WHERE Billmast.R = 0 AND Billmast.T = 0 AND BillDet.R = 0;
+
+-- The physical stock: goods moved in (Purch) and out (Sales) against a base reference (ItRefBaseId: the
+-- reference, with its track number, that brought them in), in trade (WorkId #T) or job work (#J);
+-- a movement whose reference has no BillMastId is not billed yet (unrealised).
+CREATE TABLE ItRefMast (
+    ItRefMastId varchar(20) PRIMARY KEY,
+    TrackNo varchar(30),
+    TNo int DEFAULT 0,
+    Dt date,
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    ItRefBaseId varchar(20),
+    GoodsMastId varchar(20),
+    BillMastId varchar(20),
+    PartyBillNo varchar(30),
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+CREATE TABLE ItRefDet (
+    ItRefDetId varchar(20) PRIMARY KEY,
+    ItRefMastId varchar(20),
+    ItmastId varchar(20),
+    ItSubId varchar(20),
+    Dt date,
+    VcTypeId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    RackId varchar(20),
+    AcSubId varchar(20),
+    WorkId varchar(5) DEFAULT '#T',
+    PurchQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MPurchQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TPurchQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    Dr numeric(18,2) DEFAULT 0,
+    Cr numeric(18,2) DEFAULT 0,
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+CREATE TABLE GoodsAdd (
+    GoodsMastId varchar(20) PRIMARY KEY,
+    Name varchar(100),
+    PartyBillNo varchar(30)
+);
+
+-- Stock values entered by hand for a stock account on a date.
+CREATE TABLE StockTrDet (
+    StockTrDetId varchar(20) PRIMARY KEY,
+    Dt date,
+    AcmastId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    Amount numeric(18,2) DEFAULT 0
+);
+
+-- Orders and their tracking (what later bills clear of each order line).
+CREATE TABLE OrderMast (
+    OrderMastId varchar(20) PRIMARY KEY,
+    Dt date,
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    NoMastId varchar(20),
+    noEntryType int DEFAULT 0,
+    Pfix varchar(10),
+    Vcno int DEFAULT 0,
+    Sfix varchar(10),
+    BillNo varchar(30),
+    AcHeadId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    PartyBillNo varchar(30),
+    LocId varchar(20),
+    SecId varchar(20),
+    TotAmount numeric(18,2) DEFAULT 0,
+    Uid varchar(20),
+    T int DEFAULT 0
+);
+
+CREATE TABLE OrderDet (
+    OrderDetId varchar(20) PRIMARY KEY,
+    OrderMastId varchar(20),
+    ItMastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    EntryQty numeric(18,3) DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    PurchQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    Rate numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    SecId varchar(20)
+);
+
+CREATE TABLE OrdTrackMast (
+    OrdTrackMastId varchar(20) PRIMARY KEY,
+    OrderMastId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    ItmastId varchar(20),
+    Dt date,
+    PartyBillNo varchar(30),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    UnitId varchar(20),
+    ItSubId varchar(20),
+    Uid varchar(20),
+    LocId varchar(20)
+);
+
+CREATE TABLE OrdTrackDet (
+    OrdTrackDetId varchar(20) PRIMARY KEY,
+    OrdTrackMastId varchar(20),
+    OrderMastId varchar(20),
+    OrderDetId varchar(20),
+    Dt date,
+    ItMastId varchar(20),
+    Rate numeric(18,4) DEFAULT 0,
+    EntryQty numeric(18,3) DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    OrderQty numeric(18,3) DEFAULT 0,
+    LocId varchar(20),
+    SecId varchar(20)
+);
+
+-- What the first commit's stock ledgers join: the prefix of a voucher type, the location of a section.
+ALTER TABLE Allmast ADD COLUMN IF NOT EXISTS Pfix varchar(10);
+ALTER TABLE LocSec ADD COLUMN IF NOT EXISTS LocId varchar(20), ADD COLUMN IF NOT EXISTS R int DEFAULT 0;
+
+CREATE VIEW VoucherBillTypeGrp AS
+    SELECT AllMastId AS VoucherBillTypeId, Name, Pfix FROM Allmast WHERE EntityId = '#VOUCHERBILLTYPE';
+
+-- Every item with the names of its group, units, VAT group and rack.
+CREATE VIEW ItAll AS
+    SELECT Itmast.*, Grp.ItName AS GroupName, Unit.UnitName, Basic.UnitName AS BasicUnitName,
+        ItVatGrp.Name AS ItVatGrpName, Rack.Name AS RackName
+    FROM Itmast LEFT JOIN Itmast Grp ON Grp.ItmastId = Itmast.ItParentId
+        LEFT JOIN Unit ON Unit.UnitId = Itmast.UnitId LEFT JOIN Unit Basic ON Basic.UnitId = Itmast.BasicUnitId
+        LEFT JOIN ItVatGrp ON ItVatGrp.ItVatGrpId = Itmast.ItVatGrpId LEFT JOIN Rack ON Rack.RackId = Itmast.RackId;
+
+-- The rates stock is valued at, as on a date; a location or section '' or #ALL stands for all.
+CREATE FUNCTION LastPurchRate(varchar, date, varchar, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT coalesce((SELECT Rate FROM BillSum WHERE ItmastId = $1 AND PurchQty > 0 AND Dt <= $2
+        AND $3 IN ('', '#ALL', LocId) AND $4 IN ('', '#ALL', SecId) ORDER BY Dt DESC, TNo DESC LIMIT 1), 0) $$;
+
+CREATE FUNCTION LandedRate(varchar, date, varchar, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT coalesce((SELECT Amount / PurchQty FROM BillSum WHERE ItmastId = $1 AND PurchQty > 0 AND Dt <= $2
+        AND $3 IN ('', '#ALL', LocId) AND $4 IN ('', '#ALL', SecId) ORDER BY Dt DESC, TNo DESC LIMIT 1), 0) $$;
+
+CREATE FUNCTION ActualCost(varchar, date, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT coalesce((SELECT SUM(Amount) / nullif(SUM(PurchQty), 0) FROM BillSum WHERE ItmastId = $1 AND PurchQty > 0
+        AND Dt <= $2 AND $3 IN ('', '#ALL', LocId)), 0) $$;
+
+CREATE FUNCTION PriceListRate(varchar, varchar, date) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT coalesce((SELECT RateDet.Rate FROM RateDet JOIN RateMast ON RateMast.RateMastId = RateDet.RateMastId
+        WHERE RateDet.ItmastId = $1 AND RateMast.PriceListId = $2 AND RateMast.Dt <= $3 ORDER BY RateMast.Dt DESC LIMIT 1), 0) $$;
+
+-- dbo.ClQty (accounted) and dbo.RefClQty (physical) of the stock ledgers: the closing quantity (M: metres,
+-- T: tons) of an item from the year start to a date at a location.
+CREATE SCHEMA IF NOT EXISTS dbo;
+CREATE FUNCTION dbo.ClQty(varchar, date, date, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT SUM(PurchQty - SalesQty) FROM BillSum WHERE ItmastId = $1 AND Dt BETWEEN $3 AND $2 AND $4 IN ('', '#ALL', LocId) $$;
+CREATE FUNCTION dbo.ClMQty(varchar, date, date, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT SUM(MPurchQty - MSalesQty) FROM BillSum WHERE ItmastId = $1 AND Dt BETWEEN $3 AND $2 AND $4 IN ('', '#ALL', LocId) $$;
+CREATE FUNCTION dbo.ClTQty(varchar, date, date, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT SUM(TPurchQty - TSalesQty) FROM BillSum WHERE ItmastId = $1 AND Dt BETWEEN $3 AND $2 AND $4 IN ('', '#ALL', LocId) $$;
+CREATE FUNCTION dbo.RefClQty(varchar, date, date, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT SUM(PurchQty - SalesQty) FROM ItRefDet WHERE R = 0 AND T = 0 AND ItmastId = $1 AND Dt BETWEEN $3 AND $2 AND $4 IN ('', '#ALL', LocId) $$;
+CREATE FUNCTION dbo.RefClMQty(varchar, date, date, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT SUM(MPurchQty - MSalesQty) FROM ItRefDet WHERE R = 0 AND T = 0 AND ItmastId = $1 AND Dt BETWEEN $3 AND $2 AND $4 IN ('', '#ALL', LocId) $$;
+CREATE FUNCTION dbo.RefClTQty(varchar, date, date, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT SUM(TPurchQty - TSalesQty) FROM ItRefDet WHERE R = 0 AND T = 0 AND ItmastId = $1 AND Dt BETWEEN $3 AND $2 AND $4 IN ('', '#ALL', LocId) $$;
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES
+    ('#ITMAST', 'Item', 0),
+    ('#UNIT', 'Unit', 0),
+    ('#ORDER', 'Order', 0)
+    ON CONFLICT (EntityId) DO NOTHING;
+
+INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) VALUES
+    ('#S1', 'Simple', 2, '#UNITTYPE', '#UNITTYPE', '#UNITTYPE'),
+    ('#C1', 'Compound', 2, '#UNITTYPE', '#UNITTYPE', '#UNITTYPE')
+    ON CONFLICT (AllMastId) DO NOTHING;
+
+INSERT INTO Unit (UnitId, UnitName, UnitTypeId, ConvQty) VALUES
+    ('#NA', 'NA', '#S1', 1),
+    ('#KG', 'KG', '#S1', 1),
+    ('#TON', 'TON', '#S1', 1);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMITCODEDULPLICATE', 'The item code already exists'),
+    ('#CMITEMCITCODEBLANK', 'Item code should not be blank'),
+    ('#CMITEMNAMEBLANK', 'Item name should not be blank'),
+    ('#CMITPRINTNAMEBLANK', 'Item print name should not be blank'),
+    ('#CMITEMGROUPCODEBLANK', 'Select the item group'),
+    ('#CMITEMBASICUNITBLANK', 'The basic unit of the item should not be blank'),
+    ('#CMDUPLICATEITEMNAME', 'An item of this name already exists'),
+    ('#CMUNITNAMEBLANK', 'Unit name should not be blank'),
+    ('#CMUNITTYPEBLANK', 'Select the unit type'),
+    ('#CMUNITFIRSTUNITBALNK', 'Select the first unit of the compound unit'),
+    ('#CMCONVQTYBLANK', 'The conversion quantity should not be blank or zero'),
+    ('#CMUNITCONVRTYPEBLANK', 'Select the unit the compound unit converts to'),
+    ('#CMUNITNAMEDUPLICATE', 'A unit of this name already exists'),
+    ('#CMVCH3', 'Select the voucher type'),
+    ('#CMNOCON2', 'The voucher number should not be zero'),
+    ('#CMVCHDTBOOKFRM', 'The date is before the books begin'),
+    ('#CMVCHDTFINDPERIOD', 'The date is outside the financial year'),
+    ('#CMORDERPARTYAC', 'Select the party account of the order'),
+    ('#CMORDERPARTYSUBAC', 'Select the party sub account of the order'),
+    ('#CMVCH9', 'The total amount should not be zero'),
+    ('#CMBILLMAINVALIDNOIDBLANK', 'The voucher type has no number series'),
+    ('#CMBILLMAINVALIDLOCATION', 'Select the location and section'),
+    ('#CMVCH5', 'The bill number already exists'),
+    ('#CMUNITBLANK', 'Select the unit of each item'),
+    ('#CMBATCHBLANK', 'Select the batch of each item that has batches')
+    ON CONFLICT (ErrorId) DO NOTHING;

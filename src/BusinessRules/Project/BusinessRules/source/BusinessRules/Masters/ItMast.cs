@@ -3,7 +3,6 @@ using System.Data;
 
 using Common;
 using DataAccess;
-using BusinessRules.Helper;
 using System.Collections.Generic;
 using Common.Model;
 
