@@ -25,8 +25,8 @@ namespace BusinessRules
 
         public bool insert(SubAccountDS subAccountDS, ErrorData errorData, string mid)
         {
-                setData((DataSet)subAccountDS, EntryEnum.Insert, mid);
-                isValidated = validate((DataSet)subAccountDS, errorData);
+                setData(subAccountDS, EntryEnum.Insert, mid);
+                isValidated = validate(subAccountDS, errorData);
             if(isValidated)
                 {
                 SubAccountDB subAccountDB = new SubAccountDB();
@@ -39,8 +39,8 @@ namespace BusinessRules
         public bool insertupdateEntryMode(SubAccountDS subAccountDS, ErrorData errorData, string mid, EntryEnum entry)
         {
 
-            setData((DataSet)subAccountDS, entry, mid);
-            isValidated = validate((DataSet)subAccountDS, errorData);
+            setData(subAccountDS, entry, mid);
+            isValidated = validate(subAccountDS, errorData);
             if (isValidated)
             {
                 SubAccountDB subAccountDB = new SubAccountDB();
@@ -53,8 +53,8 @@ namespace BusinessRules
             , ErrorData errorData, string mid)
         {
             
-            setData((DataSet)subAccountDS, EntryEnum.Update, mid);
-            isValidated = validate((DataSet)subAccountDS, errorData);
+            setData(subAccountDS, EntryEnum.Update, mid);
+            isValidated = validate(subAccountDS, errorData);
             if(isValidated)
                 {
                 SubAccountDB subAccountDB = new SubAccountDB();
@@ -88,7 +88,7 @@ namespace BusinessRules
             string nomasterID = string.Empty;
             DateTime opendate;
             Nomast nomastBL;
-            Number noConfig;
+            Common.Model.Number noConfig;
 
             if (entry == EntryEnum.Insert)
             {
