@@ -65,11 +65,17 @@ namespace BusinessRules
         }
 
         /// <summary>
-        /// Adds a column of the type (STRING, DECIMAL or INTEGER) to the first table of ds.
+        /// Adds a column of the type (STRING, DECIMAL or INTEGER) to the first table of ds;
+        /// a number column starts at 0 in every row.
         /// </summary>
         public static void createColumn(DataSet ds, string columnName, string typeName)
         {
-            ds.Tables[0].Columns.Add(columnName, typeName == "DECIMAL" ? typeof(decimal) : typeName == "INTEGER" ? typeof(int) : typeof(string));
+            DataColumn column = new DataColumn(columnName, typeName == "DECIMAL" ? typeof(decimal) : typeName == "INTEGER" ? typeof(int) : typeof(string));
+            if (typeName != "STRING")
+            {
+                column.DefaultValue = 0;
+            }
+            ds.Tables[0].Columns.Add(column);
         }
 
         /// <summary>
