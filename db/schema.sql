@@ -244,6 +244,105 @@ CREATE TABLE Voucher (
     DescAcSubId varchar(20),
     VatClassId varchar(20),
     Narration varchar(500),
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+-- The day totals of each head (and linked head) by location and section.
+CREATE VIEW Trig_DayAc AS
+SELECT Dt, AcmastId, AcHeadId, LocId, SecId, sum(Dr) AS Dr, sum(Cr) AS Cr
+FROM Voucher GROUP BY Dt, AcmastId, AcHeadId, LocId, SecId;
+
+-- The profit or loss carried to the next year (AcMastId #ACMASPANDLAC), one row by year end, location and section.
+CREATE TABLE Ywise (
+    YwiseId varchar(20) PRIMARY KEY,
+    AcMastId varchar(20),
+    Dt date,
+    Dr numeric(16,2) DEFAULT 0,
+    Cr numeric(16,2) DEFAULT 0,
+    LocId varchar(20),
+    SecId varchar(20),
+    BId varchar(20),
+    R int DEFAULT 0,
+    T int DEFAULT 0,
+    SlNo int,
+    CDt date,
+    EDt timestamp,
+    PhId varchar(20)
+);
+
+-- Year-end provisions: each moves an amount between an income or expense head and a balance sheet head
+-- (EffectCode N: a normal provision, else one shown as current and previous reserves).
+CREATE TABLE ProvTrMast (
+    ProvTrMastId varchar(20) PRIMARY KEY,
+    BillmastId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    NoMastId varchar(20),
+    Dt date NOT NULL,
+    LocId varchar(20),
+    SecId varchar(20),
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+CREATE TABLE ProvTrDet (
+    ProvTrDetId varchar(20) PRIMARY KEY,
+    ProvTrMastId varchar(20),
+    IncomeExpAcMastId varchar(20),
+    BalSheetAcMastId varchar(20),
+    Dr numeric(16,2) DEFAULT 0,
+    Cr numeric(16,2) DEFAULT 0,
+    EffectCode varchar(5)
+);
+
+-- How the final accounts show a linked head: one line (DispName) for each set of the heads it links.
+CREATE TABLE RepAcLink (
+    RepAcLinkId varchar(20) PRIMARY KEY,
+    AcmastId varchar(20),
+    DispName varchar(150),
+    DispNameK varchar(150),
+    PrintOrder int DEFAULT 0
+);
+
+CREATE TABLE RepAcLinkDet (
+    RepAcLinkDetId varchar(20) PRIMARY KEY,
+    RepAcLinkId varchar(20),
+    AcHeadId varchar(20)
+);
+
+-- The date a location's books begin.
+ALTER TABLE LocSec ADD COLUMN IF NOT EXISTS BookBeginDT date;
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#INTERNALIDBLANK', 'Internal ID should not be blank'),
+    ('#CMAC1', 'Account name should not be blank'),
+    ('#CMAC2', 'Account name already exists'),
+    ('#CMACHLEQUAL', 'An account cannot both have sub-accounts and link sub-accounts'),
+    ('#CMACNOIDBLANK', 'Select the number series of each section'),
+    ('#CMSUBACFOUND', 'Sub-accounts exist under this account');
+
+INSERT INTO AcAct (AcActId, Name, Type, AcSuperId) VALUES
+    ('#ACACTGENERAL', 'General', 2, NULL),
+    ('#ACACTCASH', 'Cash', 2, '#ASSETS'),
+    ('#ACACTBANK', 'Bank', 2, '#ASSETS'),
+    ('#TDSOPACS', 'TDS', 2, '#LIABILITIES'),
+    ('#COLLECTOR', 'Deposit Collector', 9, '#LIABILITIES'),
+    ('#HOAC', 'Head Office', 2, '#ASSETS'),
+    ('#BRDIV', 'Branch', 2, '#ASSETS');
+
+-- The top groups, the profit and loss account and the cash account.
+INSERT INTO Acmast (AcmastId, Account, Type, AcParentId, AcSuperId, RefAcmastId, AcActId, BalSheet, DrCr, PrintOrder) VALUES
+    ('#ASSETS', 'Assets', 1, '#ROOT', '#ASSETS', '#ASSETS', NULL, 1, 1, 1),
+    ('#LIABILITIES', 'Liabilities', 1, '#ROOT', '#LIABILITIES', '#LIABILITIES', NULL, 1, 2, 2),
+    ('#TRINCOME', 'Trading Income', 1, '#ROOT', '#TRINCOME', '#TRINCOME', NULL, 2, 2, 3),
+    ('#TREXPENSES', 'Trading Expenses', 1, '#ROOT', '#TREXPENSES', '#TREXPENSES', NULL, 2, 1, 4),
+    ('#INCOME', 'Income', 1, '#ROOT', '#INCOME', '#INCOME', NULL, 3, 2, 5),
+    ('#EXPENSES', 'Expenses', 1, '#ROOT', '#EXPENSES', '#EXPENSES', NULL, 3, 1, 6),
+    ('#NETPROFITGRP', 'Net Profit', 1, '#ROOT', '#NETPROFITGRP', '#NETPROFITGRP', NULL, 3, 2, 7),
+    ('#ACMASPANDLAC', 'Profit and Loss Account', 2, '#LIABILITIES', '#LIABILITIES', '#LIABILITIES', '#ACACTGENERAL', 1, 2, 99),
+    ('#CASH', 'Cash', 2, '#ASSETS', '#ASSETS', '#ASSETS', '#ACACTCASH', 1, 1, 1);
+
 -- G3 inventory: Stock, ItMast, InvBLHelper, Unit, Order
 -- (StockDB, ItmastDB, ItVatGrpDB, InvDALHelperDB, UnitDB, OrderDB, ItmastDS, UnitDS, OrderDS, Item, BillItem)
 
@@ -438,100 +537,6 @@ CREATE TABLE ItRefMast (
     T int DEFAULT 0
 );
 
--- The day totals of each head (and linked head) by location and section.
-CREATE VIEW Trig_DayAc AS
-SELECT Dt, AcmastId, AcHeadId, LocId, SecId, sum(Dr) AS Dr, sum(Cr) AS Cr
-FROM Voucher GROUP BY Dt, AcmastId, AcHeadId, LocId, SecId;
-
--- The profit or loss carried to the next year (AcMastId #ACMASPANDLAC), one row by year end, location and section.
-CREATE TABLE Ywise (
-    YwiseId varchar(20) PRIMARY KEY,
-    AcMastId varchar(20),
-    Dt date,
-    Dr numeric(16,2) DEFAULT 0,
-    Cr numeric(16,2) DEFAULT 0,
-    LocId varchar(20),
-    SecId varchar(20),
-    BId varchar(20),
-    R int DEFAULT 0,
-    T int DEFAULT 0,
-    SlNo int,
-    CDt date,
-    EDt timestamp,
-    PhId varchar(20)
-);
-
--- Year-end provisions: each moves an amount between an income or expense head and a balance sheet head
--- (EffectCode N: a normal provision, else one shown as current and previous reserves).
-CREATE TABLE ProvTrMast (
-    ProvTrMastId varchar(20) PRIMARY KEY,
-    BillmastId varchar(20),
-    VcTypeId varchar(20),
-    VcTypeSubId varchar(20),
-    NoMastId varchar(20),
-    Dt date NOT NULL,
-    LocId varchar(20),
-    SecId varchar(20),
-    R int DEFAULT 0,
-    T int DEFAULT 0
-);
-
-CREATE TABLE ProvTrDet (
-    ProvTrDetId varchar(20) PRIMARY KEY,
-    ProvTrMastId varchar(20),
-    IncomeExpAcMastId varchar(20),
-    BalSheetAcMastId varchar(20),
-    Dr numeric(16,2) DEFAULT 0,
-    Cr numeric(16,2) DEFAULT 0,
-    EffectCode varchar(5)
-);
-
--- How the final accounts show a linked head: one line (DispName) for each set of the heads it links.
-CREATE TABLE RepAcLink (
-    RepAcLinkId varchar(20) PRIMARY KEY,
-    AcmastId varchar(20),
-    DispName varchar(150),
-    DispNameK varchar(150),
-    PrintOrder int DEFAULT 0
-);
-
-CREATE TABLE RepAcLinkDet (
-    RepAcLinkDetId varchar(20) PRIMARY KEY,
-    RepAcLinkId varchar(20),
-    AcHeadId varchar(20)
-);
-
--- The date a location's books begin.
-ALTER TABLE LocSec ADD COLUMN IF NOT EXISTS BookBeginDT date;
-
-INSERT INTO ErrorMast (ErrorId, Message) VALUES
-    ('#INTERNALIDBLANK', 'Internal ID should not be blank'),
-    ('#CMAC1', 'Account name should not be blank'),
-    ('#CMAC2', 'Account name already exists'),
-    ('#CMACHLEQUAL', 'An account cannot both have sub-accounts and link sub-accounts'),
-    ('#CMACNOIDBLANK', 'Select the number series of each section'),
-    ('#CMSUBACFOUND', 'Sub-accounts exist under this account');
-
-INSERT INTO AcAct (AcActId, Name, Type, AcSuperId) VALUES
-    ('#ACACTGENERAL', 'General', 2, NULL),
-    ('#ACACTCASH', 'Cash', 2, '#ASSETS'),
-    ('#ACACTBANK', 'Bank', 2, '#ASSETS'),
-    ('#TDSOPACS', 'TDS', 2, '#LIABILITIES'),
-    ('#COLLECTOR', 'Deposit Collector', 9, '#LIABILITIES'),
-    ('#HOAC', 'Head Office', 2, '#ASSETS'),
-    ('#BRDIV', 'Branch', 2, '#ASSETS');
-
--- The top groups, the profit and loss account and the cash account.
-INSERT INTO Acmast (AcmastId, Account, Type, AcParentId, AcSuperId, RefAcmastId, AcActId, BalSheet, DrCr, PrintOrder) VALUES
-    ('#ASSETS', 'Assets', 1, '#ROOT', '#ASSETS', '#ASSETS', NULL, 1, 1, 1),
-    ('#LIABILITIES', 'Liabilities', 1, '#ROOT', '#LIABILITIES', '#LIABILITIES', NULL, 1, 2, 2),
-    ('#TRINCOME', 'Trading Income', 1, '#ROOT', '#TRINCOME', '#TRINCOME', NULL, 2, 2, 3),
-    ('#TREXPENSES', 'Trading Expenses', 1, '#ROOT', '#TREXPENSES', '#TREXPENSES', NULL, 2, 1, 4),
-    ('#INCOME', 'Income', 1, '#ROOT', '#INCOME', '#INCOME', NULL, 3, 2, 5),
-    ('#EXPENSES', 'Expenses', 1, '#ROOT', '#EXPENSES', '#EXPENSES', NULL, 3, 1, 6),
-    ('#NETPROFITGRP', 'Net Profit', 1, '#ROOT', '#NETPROFITGRP', '#NETPROFITGRP', NULL, 3, 2, 7),
-    ('#ACMASPANDLAC', 'Profit and Loss Account', 2, '#LIABILITIES', '#LIABILITIES', '#LIABILITIES', '#ACACTGENERAL', 1, 2, 99),
-    ('#CASH', 'Cash', 2, '#ASSETS', '#ASSETS', '#ASSETS', '#ACACTCASH', 1, 1, 1);
 CREATE TABLE ItRefDet (
     ItRefDetId varchar(20) PRIMARY KEY,
     ItRefMastId varchar(20),
@@ -733,6 +738,7 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMUNITBLANK', 'Select the unit of each item'),
     ('#CMBATCHBLANK', 'Select the batch of each item that has batches')
     ON CONFLICT (ErrorId) DO NOTHING;
+
 -- G2 sub-accounts, party, tax: SubAccountDB, SubAccountOPBalDB, SubOrgNoHelperDB, SupportLogDB, TableReportDB,
 -- TaxActDB, PartyDB, SubAccountDS, TaxActDS, SupportLogDS, TableReportDS, Common.Model.SubAc, Common.Model.PartyHead.
 
