@@ -354,7 +354,7 @@ namespace BusinessRules
             if (menuItemId != null && menuItemId != string.Empty)
             {
                 if (allMastID != string.Empty)
-                    dsPermission= userDB.getPermission(menuItemId, acMastID, allMastID);
+                    dsPermission= userDB.getPermission(menuItemId, acMastID, allMastID, strUserID);
                 else if (acMastID != string.Empty)
                     dsPermission = userDB.getPermission(menuItemId, acMastID,strUserID);
                 else
@@ -536,12 +536,12 @@ namespace BusinessRules
 
         public DataSet getFingerMastListByUserName(string strUserName)
         {
-            string strRefresh = BusinessHelper.getDataBaseName() + "_P.dbo.";
+            string strRefresh = string.Empty; // PostgreSQL reads no other database by name: the query runs on the _P database
             string strPartyMastId = getPartyMastIdByUserName(strUserName);
             string strSQLcommand = @"SELECT " + strRefresh + "FingerMast.FingerMastID," + strRefresh + "FingerMast.PartyMastId," + strRefresh + "FingerMast.FingerCode," + strRefresh + "FingerMast.BioCode," + strRefresh + "FingerMast.PartyNo," + strRefresh + "FingerMast.Name, ROW_NUMBER() OVER (ORDER BY " + strRefresh + @"FingerMast.FingerMastID) AS RowNum FROM " + strRefresh + @"FingerMast  Where " + strRefresh + @"Fingermast.PartyMastId = '" + (strPartyMastId ?? string.Empty).Replace("'", "''") + "' and " + strRefresh + @"Fingermast.R =0  AND " + strRefresh + @"Fingermast.T =0";
 
             UserDB userDB = new UserDB();
-            return userDB.getFingerMastListBySqlCommand(strSQLcommand,false);
+            return userDB.getFingerMastListBySqlCommand(strSQLcommand,true);
 
 
         }
