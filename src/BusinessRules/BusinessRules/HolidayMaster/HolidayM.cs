@@ -333,7 +333,6 @@ namespace BusinessRules
                 using (IDbConnection dataBaseconn = dataBase.GetConnection())
                 {
                     tran = dataBaseconn.BeginTransaction(IsolationLevel.ReadCommitted);
-                    Voucher vbl = new Voucher();
                     switch (entry)
                     {
                         //Inserts into the holiday master
