@@ -7,6 +7,7 @@ namespace Common
     {
         public static UserInfo userInfo = new UserInfo();
         public static LocationInfo locationInfo = new LocationInfo();
+        public static CompanyInfo companyInfo = new CompanyInfo();
     }
 
     public class UserInfo
@@ -19,5 +20,10 @@ namespace Common
     {
         public string locationID = string.Empty;
         public string brPfix = string.Empty;
+    }
+
+    public class CompanyInfo
+    {
+        public string ActivePHID = string.Empty;
     }
 }

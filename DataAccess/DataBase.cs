@@ -93,6 +93,30 @@ namespace DataAccess
             return table.Rows.Count == 0 ? string.Empty : table.Rows[0][0].ToString();
         }
 
+        /// <summary>
+        /// Runs a command that reads nothing, on the given connection or, when it is null, on a new one;
+        /// returns the number of rows it touched.
+        /// </summary>
+        protected int execute(string sql)
+        {
+            return execute(sql, null);
+        }
+
+        protected int execute(string sql, IDbConnection connection)
+        {
+            if (connection == null)
+            {
+                using (IDbConnection newConnection = GetConnection())
+                {
+                    return execute(sql, newConnection);
+                }
+            }
+            using (NpgsqlCommand command = new NpgsqlCommand(sql, (NpgsqlConnection)connection))
+            {
+                return command.ExecuteNonQuery();
+            }
+        }
+
         public string getErrorMessage(string errorId)
         {
             return getString("SELECT Message FROM ErrorMast WHERE ErrorId = '" + errorId.Replace("'", "''") + "'");

@@ -89,3 +89,63 @@ INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) V
     ('#USERPRICELIST', 'User Price List', 1, '#PRICELIST', '#PRICELIST', '#PRICELIST'),
     ('#CONFIGCATEGORY', 'Configuration Category', 1, NULL, '#CONFIGCATEGORY', '#CONFIGCATEGORY'),
     ('#VOUCHERBILLTYPE', 'Voucher Bill Type', 1, NULL, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
+
+-- LocKind, Company, ControlBs and Maintenance (LocKindDB, CompanyDB, ControlDB, MaintenanceDB).
+
+-- The location kinds: groups (type 1) and kinds (type 2).
+CREATE TABLE LocKind (
+    LocKindId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    Type int DEFAULT 2,
+    EntityId varchar(30)
+);
+
+-- The company record: the customer id of its licence, versions, lock dates, user limit, sync numbers.
+CREATE TABLE Company (
+    CompanyId varchar(20) PRIMARY KEY,
+    Name varchar(100),
+    PridalinCustomerId varchar(30) NOT NULL,
+    ActivePhId varchar(20),
+    MajorVer varchar(20),
+    ScriptVer varchar(20),
+    VersionDt date,
+    OldVersionDt date,
+    AddLockDt date,
+    EditLockDt date,
+    UserLmt int,
+    LastEntryDt timestamp,
+    LastSendTNo bigint,
+    SoftwareId varchar(40),
+    AppId varchar(40),
+    SupportTeamId varchar(20),
+    MACAddress varchar(30),
+    PLTransferAcId varchar(20)
+);
+
+-- The log of the entries made at each location (Edt: when).
+CREATE TABLE BackLog (
+    BackLogId varchar(20) PRIMARY KEY,
+    LocId varchar(20),
+    Edt timestamp
+);
+
+-- The control table: a row for each table (ControlId its name), its import code and id prefix.
+CREATE TABLE Control (
+    ControlId varchar(63) PRIMARY KEY,
+    Name varchar(100),
+    ImpCode varchar(30),
+    TblPrefix varchar(10)
+);
+
+-- The rebuilds of the summaries kept for vouchers, stock, batches and accounts (procedures of the
+-- SQL Server database). Their tables come with Voucher, Stock, ItBatch and AccountGroup: until then
+-- there is nothing to rebuild, and whoever brings the tables writes the bodies.
+CREATE FUNCTION resetCurItem() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION rebuildVoucher() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION rebuildInventory() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION rebuildAcTree() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION deleteDeletedRecords() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#AISCUSTERR', 'Invalid Pridalin customer id');

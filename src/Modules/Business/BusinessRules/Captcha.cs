@@ -68,6 +68,7 @@ namespace BusinessRules
         public Captcha(Size imageSize, Font imageFont, Color foreColor,
                             Color backColor, int length = 6, bool matchCase = true, double imageDistortion = 8)
         {
+            InitializeDefaultValues();
             Length = length;
             MatchCase = matchCase;
             ImageSize = imageSize;
@@ -289,7 +290,7 @@ namespace BusinessRules
                     }
                 }
             }
-            return image;   // returns image
+            return new Bitmap(image, ImageSize);   // returns image
         }
         public enum CharacterOptions
         {

@@ -1,0 +1,19 @@
+using System;
+using System.Globalization;
+
+namespace Common
+{
+    /// <summary>
+    /// Small helpers of values.
+    /// </summary>
+    public class Utility
+    {
+        /// <summary>
+        /// The date without its time, as yyyy-MM-dd, for SQL and for DateTime.Parse.
+        /// </summary>
+        public static string CleanDate(string date)
+        {
+            return DateTime.Parse(date).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+    }
+}
