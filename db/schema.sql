@@ -89,3 +89,142 @@ INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) V
     ('#USERPRICELIST', 'User Price List', 1, '#PRICELIST', '#PRICELIST', '#PRICELIST'),
     ('#CONFIGCATEGORY', 'Configuration Category', 1, NULL, '#CONFIGCATEGORY', '#CONFIGCATEGORY'),
     ('#VOUCHERBILLTYPE', 'Voucher Bill Type', 1, NULL, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
+
+-- ---------------------------------------------------------------------------------------------
+-- Numbering and account masters: NoMask, OneTimeScript, AcAct, AcUnicode, AcLinkHasSub,
+-- AcPartyHead, Element, ElementAc, Denomi.
+
+-- The number masks: the parts of a number in their order (NoElementType 1 location prefix, 2 section
+-- prefix, 4 voucher-number type, 5 voucher prefix (the running number), 6 suffix, right after 5,
+-- 7 and 8 the date), each with its width, fill character and separator (SaparatorPosition 0 before
+-- the part, 1 after it).
+CREATE TABLE NoMask (
+    NoMaskId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    NoMaskType int,
+    NoGenCode varchar(10)
+);
+
+CREATE TABLE NoMaskDet (
+    NoMaskDetId varchar(20) PRIMARY KEY,
+    NoMaskId varchar(20) NOT NULL,
+    NoElementType int NOT NULL DEFAULT 0,
+    NoElementOrd int NOT NULL DEFAULT 0,
+    ElementWidth int NOT NULL DEFAULT 0,
+    PrefixChar varchar(1),
+    Saparator varchar(5),
+    SaparatorPosition int DEFAULT 0
+);
+
+-- The number masters (series), and the mask a master holds as its own.
+CREATE TABLE NoMast (
+    NoMastId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    NoMastType int,
+    NoGenCode varchar(10),
+    HasOwnNoMask int DEFAULT 0
+);
+
+CREATE TABLE NoMastMask (
+    NoMastId varchar(20) PRIMARY KEY,
+    NoMaskId varchar(20) NOT NULL
+);
+
+-- The one-time scripts that have run.
+CREATE TABLE OneTimeScript (
+    ScriptFileName varchar(200) PRIMARY KEY,
+    UpdatedOn timestamp DEFAULT now()
+);
+
+-- The account acts (behaviours an account can be given).
+CREATE TABLE AcAct (
+    AcActId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    Type int,
+    AcSuperId varchar(20)
+);
+
+-- The names of accounts in other languages.
+CREATE TABLE AcUnicode (
+    AcUnicodeId varchar(20) PRIMARY KEY,
+    AcMastId varchar(20) NOT NULL,
+    Lang varchar(20) NOT NULL,
+    Name varchar(200)
+);
+
+-- The heads linked to an account that has sub accounts; AllowClosedAc 1 lets closed sub accounts be used.
+CREATE TABLE AcLinkHasSub (
+    AcLinkHasSubId varchar(20) PRIMARY KEY,
+    AcMastId varchar(20) NOT NULL,
+    AcHeadId varchar(20),
+    AllowClosedAc int DEFAULT 0
+);
+
+-- The party heads: the account head of each party prefix, its number mask, location and section prefixes.
+CREATE TABLE AcPartyHead (
+    AcMastId varchar(20) PRIMARY KEY,
+    AcPartyHdPfix varchar(10),
+    NoMaskId varchar(20),
+    LocPfix varchar(10),
+    SecPfix varchar(10)
+);
+
+-- The account elements (ElementType P principal, I interest, IO overdue interest, O other charges,
+-- B bonus, C commission, S share, ST service tax, CG/SG/IG the GST parts).
+CREATE TABLE Element (
+    ElementId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    ElementType varchar(5) NOT NULL,
+    ElementOrd int NOT NULL DEFAULT 0
+);
+
+-- For each account head (under its super group), the account each element posts to.
+CREATE TABLE ElementAc (
+    ElementAcId varchar(20) PRIMARY KEY,
+    AcMastId varchar(20) NOT NULL,
+    AcSuperId varchar(20),
+    ElementId varchar(20) NOT NULL,
+    ElementAcMastId varchar(20)
+);
+
+-- The cash denominations, and their counts by date and location.
+CREATE TABLE Denomi (
+    DenomiId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    Value numeric(12, 2) NOT NULL,
+    DenomiType int DEFAULT 0
+);
+
+CREATE TABLE DenomiTr (
+    DenomiTrId varchar(20) PRIMARY KEY,
+    Dt date NOT NULL,
+    LocId varchar(20) NOT NULL,
+    DenomiId varchar(20) NOT NULL,
+    Nos int NOT NULL DEFAULT 0
+);
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES
+    ('#DENOMI', 'Denomination', 0);
+
+INSERT INTO AcAct (AcActId, Name, Type, AcSuperId) VALUES
+    ('#ACACTCASH', 'Cash', 2, '#ASSETS'),
+    ('#ACACTBANK', 'Bank', 2, '#ASSETS'),
+    ('#HOAC', 'Head Office', 2, '#ASSETS'),
+    ('#BRDIV', 'Branch Division', 2, '#ASSETS'),
+    ('#TDSOPACS', 'TDS', 2, '#LIABILITIES');
+
+INSERT INTO Element (ElementId, Name, ElementType, ElementOrd) VALUES
+    ('#PRINCIPLE', 'Principal', 'P', 1),
+    ('#INT', 'Interest', 'I', 2),
+    ('#INT-REBATE', 'Interest Rebate', 'I', 3),
+    ('#INT-PENAL', 'Penal Interest', 'I', 4),
+    ('#INT-ODINT', 'Overdue Interest', 'IO', 5),
+    ('#INT-OCHINT', 'Interest on Other Charges', 'IO', 6),
+    ('#OTHER-CH', 'Other Charges', 'O', 7),
+    ('#BONUS', 'Bonus', 'B', 8),
+    ('#COMISN', 'Commission', 'C', 9),
+    ('#SHARE', 'Share', 'S', 10),
+    ('#STAX', 'Service Tax', 'ST', 11),
+    ('#CG', 'Central GST', 'CG', 12),
+    ('#SG', 'State GST', 'SG', 13),
+    ('#IG', 'Integrated GST', 'IG', 14);

@@ -21,6 +21,15 @@ namespace BusinessRules
         }
 
         /// <summary>
+        /// Adds the error with the message given to errorData, and returns false for the caller's validation result.
+        /// </summary>
+        public static bool logerror(string errorCode, string message, ErrorData errorData)
+        {
+            errorData.Tables["Error"].Rows.Add(errorCode, message);
+            return false;
+        }
+
+        /// <summary>
         /// Marks the rows of the table for deletion, and the rows of the other tables
         /// that hold the same key (its details), so that posting deletes them.
         /// </summary>

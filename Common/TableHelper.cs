@@ -1,0 +1,9 @@
+namespace SmUtils
+{
+    /// <summary>
+    /// Helpers on DataTables that the business rules share.
+    /// </summary>
+    public class TableHelper
+    {
+    }
+}

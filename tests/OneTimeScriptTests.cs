@@ -1,0 +1,16 @@
+using NUnit.Framework;
+
+namespace BusinessRules.Tests
+{
+    [TestFixture]
+    public class OneTimeScriptTests
+    {
+        [Test]
+        public void aScriptHasRunWhenItIsRecorded()
+        {
+            NoMaskTests.execute("INSERT INTO OneTimeScript (ScriptFileName) VALUES ('OT1.sql')");
+            Assert.IsTrue(new OneTimeScript().isScriptUpdated("OT1.sql"));
+            Assert.IsFalse(new OneTimeScript().isScriptUpdated("OT2.sql"));
+        }
+    }
+}
