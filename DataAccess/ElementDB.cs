@@ -71,7 +71,7 @@ namespace DataAccess
         /// </summary>
         public DataSet getAcElementListByVoAcmastID(string acmastID)
         {
-            return getDataSet(AC_SELECT + "ElementAc.ElementAcMastId = " + quote(acmastID) + " ORDER BY Element.ElementOrd");
+            return getDataSet(AC_SELECT + "ElementAc.ElementAcMastId = " + quote(acmastID) + " ORDER BY Element.ElementOrd, ElementAc.AcMastId");
         }
     }
 }
