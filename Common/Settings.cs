@@ -7,6 +7,8 @@ namespace Common
     {
         public static UserInfo userInfo = new UserInfo();
         public static LocationInfo locationInfo = new LocationInfo();
+        public static CompanyInfo companyInfo = new CompanyInfo();
+        public static GeneralSetting generalSetting = new GeneralSetting();
     }
 
     public class UserInfo
@@ -19,5 +21,15 @@ namespace Common
     {
         public string locationID = string.Empty;
         public string brPfix = string.Empty;
+    }
+
+    public class CompanyInfo
+    {
+        public bool isCoreBank = false;
+    }
+
+    public class GeneralSetting
+    {
+        public string lang = string.Empty;
     }
 }

@@ -98,6 +98,14 @@ namespace DataAccess
             return getString("SELECT Message FROM ErrorMast WHERE ErrorId = '" + errorId.Replace("'", "''") + "'");
         }
 
+        /// <summary>
+        /// The date and time of an entry: the database server's.
+        /// </summary>
+        public DateTime GetEntrydt()
+        {
+            return (DateTime)getDataSet("SELECT localtimestamp(0)").Tables[0].Rows[0][0];
+        }
+
         public string NewPrimaryID(string tableName)
         {
             return Settings.locationInfo.brPfix + getString("SELECT nextval('PrimaryIdSeq')");
@@ -129,6 +137,28 @@ namespace DataAccess
             }
             ds.AcceptChanges();
             return true;
+        }
+
+        /// <summary>
+        /// Posts the entry with the tally state tStatus in the column T of each table that has one
+        /// (1 for the entries merged from elsewhere).
+        /// </summary>
+        public bool postEntryMode(DataSet ds, EntryEnum entry, int tStatus)
+        {
+            foreach (DataTable table in ds.Tables)
+            {
+                if (table.Columns.Contains("T"))
+                {
+                    foreach (DataRow row in table.Rows)
+                    {
+                        if (row.RowState != DataRowState.Deleted)
+                        {
+                            row["T"] = tStatus;
+                        }
+                    }
+                }
+            }
+            return post(ds, entry);
         }
 
         public void postanyway(DataSet ds, EntryEnum entry)

@@ -9,6 +9,22 @@ namespace BusinessRules
     /// </summary>
     public class BusinessHelper
     {
+        // The tables and columns of the configuration rules.
+        public const string CONFIGRULE = "RuleSet";
+        public const string CONFIGRULE_RULESETID = "RuleSetId";
+        public const string CONFIGRULE_RULESETNAME = "RuleSetName";
+        public const string USERCONFIG = "UserConfig";
+        public const string USERCONFIG_CONFIGMASTID = "ConfigMastId";
+        public const string USERCONFIGDET = "UserConfigDet";
+        public const string USERCONFIGDET_USERCONFIGID = "UserConfigId";
+        public const string USERCONFIGDET_ANYVALUE = "AnyValue";
+        public const string CONFIGDET = "ConfigMast";
+        public const string CONFIGDET_ANYVALUE = "AnyValue";
+        public const string COMMON_MID = "MId";
+        public const string COMMON_RESPONSETYPE = "ResponseType";
+        public const string COMMON_CONFIGTYPE = "ConfigType";
+        public const string DOCTRTYPE_DOCENTITYID = "DocEntityId";
+
         /// <summary>
         /// Adds the error with its text from ErrorMast (the code itself where it has none)
         /// to errorData, and returns false for the caller's validation result.
@@ -17,6 +33,16 @@ namespace BusinessRules
         {
             string message = new DataBase().getErrorMessage(errorCode);
             errorData.Tables["Error"].Rows.Add(errorCode, message == string.Empty ? errorCode : message);
+            return false;
+        }
+
+        /// <summary>
+        /// Adds the error with its text from ErrorMast followed by message (message alone
+        /// where the code has no text), and returns false for the caller's validation result.
+        /// </summary>
+        public static bool logerror(string errorCode, string message, ErrorData errorData)
+        {
+            errorData.Tables["Error"].Rows.Add(errorCode, new DataBase().getErrorMessage(errorCode) + message);
             return false;
         }
 
