@@ -8,6 +8,7 @@ namespace Common
         public static UserInfo userInfo = new UserInfo();
         public static LocationInfo locationInfo = new LocationInfo();
         public static CompanyInfo companyInfo = new CompanyInfo();
+        public static GeneralSetting generalSetting = new GeneralSetting();
     }
 
     public class UserInfo
@@ -25,5 +26,11 @@ namespace Common
     public class CompanyInfo
     {
         public string ActivePHID = string.Empty;
+        public bool isCoreBank = false;
+    }
+
+    public class GeneralSetting
+    {
+        public string lang = string.Empty;
     }
 }

@@ -15,5 +15,14 @@ namespace Common
         {
             return DateTime.Parse(date).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
+
+        /// <summary>
+        /// The typed text without its surrounding blanks, as names are compared
+        /// (the data layer escapes the quotes where it pastes the text into SQL).
+        /// </summary>
+        public static string CleanString(string text)
+        {
+            return (text ?? string.Empty).Trim();
+        }
     }
 }

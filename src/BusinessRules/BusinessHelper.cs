@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using Common;
 using DataAccess;
@@ -9,6 +10,22 @@ namespace BusinessRules
     /// </summary>
     public class BusinessHelper
     {
+        // The tables and columns of the configuration rules.
+        public const string CONFIGRULE = "RuleSet";
+        public const string CONFIGRULE_RULESETID = "RuleSetId";
+        public const string CONFIGRULE_RULESETNAME = "RuleSetName";
+        public const string USERCONFIG = "UserConfig";
+        public const string USERCONFIG_CONFIGMASTID = "ConfigMastId";
+        public const string USERCONFIGDET = "UserConfigDet";
+        public const string USERCONFIGDET_USERCONFIGID = "UserConfigId";
+        public const string USERCONFIGDET_ANYVALUE = "AnyValue";
+        public const string CONFIGDET = "ConfigMast";
+        public const string CONFIGDET_ANYVALUE = "AnyValue";
+        public const string COMMON_MID = "MId";
+        public const string COMMON_RESPONSETYPE = "ResponseType";
+        public const string COMMON_CONFIGTYPE = "ConfigType";
+        public const string DOCTRTYPE_DOCENTITYID = "DocEntityId";
+
         /// <summary>
         /// Adds the error with its text from ErrorMast (the code itself where it has none)
         /// to errorData, and returns false for the caller's validation result.
@@ -21,11 +38,12 @@ namespace BusinessRules
         }
 
         /// <summary>
-        /// Adds the error with the caller's text to errorData, and returns false.
+        /// Adds the error with its text from ErrorMast followed by message (message alone
+        /// where the code has no text), and returns false for the caller's validation result.
         /// </summary>
         public static bool logerror(string errorCode, string message, ErrorData errorData)
         {
-            errorData.Tables["Error"].Rows.Add(errorCode, message);
+            errorData.Tables["Error"].Rows.Add(errorCode, new DataBase().getErrorMessage(errorCode) + message);
             return false;
         }
 
@@ -40,7 +58,7 @@ namespace BusinessRules
             {
                 foreach (DataTable table in ds.Tables)
                 {
-                    if (table.TableName != tableName && table.Columns.Contains(keyColumn))
+                    if (!table.TableName.Equals(tableName, StringComparison.OrdinalIgnoreCase) && table.Columns.Contains(keyColumn))
                     {
                         foreach (DataRow row in table.Select(keyColumn + " = '" + masterRow[keyColumn].ToString().Replace("'", "''") + "'"))
                         {
