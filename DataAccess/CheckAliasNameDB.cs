@@ -16,16 +16,6 @@ namespace DataAccess
             return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
         }
 
-        private int execute(string sql)
-        {
-            using (IDbConnection connection = GetConnection())
-            using (IDbCommand command = connection.CreateCommand())
-            {
-                command.CommandText = sql;
-                return command.ExecuteNonQuery();
-            }
-        }
-
         public DataSet getByFieldName(string fieldName)
         {
             return getDataSet(SELECT + "ForeignKey = " + quote(fieldName) + ORDER);
