@@ -93,6 +93,25 @@ namespace DataAccess
             return table.Rows.Count == 0 ? string.Empty : table.Rows[0][0].ToString();
         }
 
+        /// <summary>
+        /// Runs a command on the given connection or, when it is null, on a new one; returns the rows it touched.
+        /// </summary>
+        public int ExecuteNonQuery(IDbConnection connection, CommandType commandType, string sql)
+        {
+            if (connection == null)
+            {
+                using (IDbConnection newConnection = GetConnection())
+                {
+                    return ExecuteNonQuery(newConnection, commandType, sql);
+                }
+            }
+            using (NpgsqlCommand command = new NpgsqlCommand(sql, (NpgsqlConnection)connection))
+            {
+                command.CommandType = commandType;
+                return command.ExecuteNonQuery();
+            }
+        }
+
         public string getErrorMessage(string errorId)
         {
             return getString("SELECT Message FROM ErrorMast WHERE ErrorId = '" + errorId.Replace("'", "''") + "'");

@@ -9,6 +9,11 @@ namespace BusinessRules
     /// </summary>
     public class BusinessHelper
     {
+        // The table of the favourite menu items and its columns.
+        public const string FAVORITE = "Favorite";
+        public const string FAVORITE_FAVORITEID = "FavoriteId";
+        public const string FAVORITE_APPUSERID = "AppUserID";
+
         /// <summary>
         /// Adds the error with its text from ErrorMast (the code itself where it has none)
         /// to errorData, and returns false for the caller's validation result.

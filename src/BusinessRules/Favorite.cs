@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using Common;
 using System.Windows.Forms;
 using DataAccess;
-using SmUtils;
 
 namespace BusinessRules
 {
@@ -67,7 +66,7 @@ namespace BusinessRules
 		private bool validate(DataSet favoriteDS, ErrorData errorData)
 		{
 			bool isValidated=true;
-			foreach(DataRow row in favoriteDS.Tables[BusinessHelper.FAVORITE].Rows)
+			foreach(DataRow row in favoriteDS.Tables[BusinessHelper.FAVORITE].Select())
 			{
 				if(row.RowState!=DataRowState.Deleted && row[BusinessHelper.FAVORITE_FAVORITEID]==System.DBNull.Value)
 				{
