@@ -104,15 +104,21 @@ namespace DataAccess
 
         protected int execute(string sql, IDbConnection connection)
         {
+            return ExecuteNonQuery(connection, CommandType.Text, sql);
+        }
+
+        public int ExecuteNonQuery(IDbConnection connection, CommandType commandType, string sql)
+        {
             if (connection == null)
             {
                 using (IDbConnection newConnection = GetConnection())
                 {
-                    return execute(sql, newConnection);
+                    return ExecuteNonQuery(newConnection, commandType, sql);
                 }
             }
             using (NpgsqlCommand command = new NpgsqlCommand(sql, (NpgsqlConnection)connection))
             {
+                command.CommandType = commandType;
                 return command.ExecuteNonQuery();
             }
         }

@@ -117,7 +117,7 @@ namespace BusinessRules.Tests
             later["AppUserId"] = "CFMUSER";
             later["EffDt"] = "2999-01-01";
             Assert.IsTrue(save(ds, new ErrorData()));
-            sql("INSERT INTO AppUser (AppUserId, RuleSetId) VALUES ('CFMRULER', 'CFMRULES')");
+            sql("INSERT INTO AppUser (AppUserId, AppUserName, RuleSetId) VALUES ('CFMRULER', 'Ruler', 'CFMRULES')");
 
             Assert.AreEqual(2, configMast.getAcConfigNByAcMastID("CFMP", "CFMAC", "CFMLOC"));
             Assert.AreEqual(3, configMast.getAcConfigNByAcMastID("CFMP", "CFMOTHER", "CFMLOC"));

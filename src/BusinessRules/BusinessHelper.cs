@@ -25,6 +25,10 @@ namespace BusinessRules
         public const string COMMON_RESPONSETYPE = "ResponseType";
         public const string COMMON_CONFIGTYPE = "ConfigType";
         public const string DOCTRTYPE_DOCENTITYID = "DocEntityId";
+        // The table of the favourite menu items and its columns.
+        public const string FAVORITE = "Favorite";
+        public const string FAVORITE_FAVORITEID = "FavoriteId";
+        public const string FAVORITE_APPUSERID = "AppUserID";
 
         /// <summary>
         /// Adds the error with its text from ErrorMast (the code itself where it has none)
