@@ -5,6 +5,7 @@ using System.Security.Cryptography;
 using Common;
 using System.Windows.Forms;
 using DataAccess;
+using SmUtils;
 
 namespace BusinessRules
 {
