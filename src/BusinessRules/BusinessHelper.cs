@@ -57,8 +57,7 @@ namespace BusinessRules
         /// </summary>
         public static void FillDeleteFlag(DataSet ds, string tableName, string keyColumn)
         {
-            ds.AcceptChanges();
-            foreach (DataRow masterRow in ds.Tables[tableName].Rows)
+            foreach (DataRow masterRow in ds.Tables[tableName].Select())
             {
                 foreach (DataTable table in ds.Tables)
                 {
@@ -66,12 +65,25 @@ namespace BusinessRules
                     {
                         foreach (DataRow row in table.Select(keyColumn + " = '" + masterRow[keyColumn].ToString().Replace("'", "''") + "'"))
                         {
-                            row.Delete();
+                            markDeleted(row);
                         }
                     }
                 }
-                masterRow.Delete();
+                markDeleted(masterRow);
             }
+        }
+
+        /// <summary>
+        /// Marks a row deleted; a row that was added (not read) is taken as read first,
+        /// so that posting deletes it from the database.
+        /// </summary>
+        private static void markDeleted(DataRow row)
+        {
+            if (row.RowState == DataRowState.Added)
+            {
+                row.AcceptChanges();
+            }
+            row.Delete();
         }
     }
 }
