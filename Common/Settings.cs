@@ -55,6 +55,7 @@ namespace Common
         public bool IsVPNNotify;
         public bool IsVPNUpdate;
         public bool IsRegVPNClient;
+        public bool isCoreBank;
     }
 
     public class GeneralSetting

@@ -22,11 +22,12 @@ namespace Common
         }
 
         /// <summary>
-        /// The text trimmed, with its runs of white space made one space.
+        /// The typed text without its surrounding blanks, as names are compared
+        /// (the data layer escapes the quotes where it pastes the text into SQL).
         /// </summary>
         public static string CleanString(string text)
         {
-            return string.Join(" ", text.Split(new char[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            return (text ?? string.Empty).Trim();
         }
 
         public static bool isNumber(string text)

@@ -3,25 +3,22 @@ using System.Data;
 namespace DataAccess
 {
     /// <summary>
-    /// The SQL of the account acts (AcAct).
+    /// The SQL of the account acts (behaviours an account can be given).
     /// </summary>
     public class AcActDB : DataBase
     {
-        private const string SELECT = "SELECT AcAct.* FROM AcAct WHERE ";
-        private const string ORDER = " ORDER BY AcAct.Name";
-
         public DataSet getAcActNameList()
         {
-            return getAcActNameListByCondi("1=1");
+            return getDataSet("SELECT AcAct.* FROM AcAct ORDER BY AcAct.Name");
         }
 
         public DataSet getAcActNameListByCondi(string strCondi)
         {
-            return getDataSet(SELECT + strCondi + ORDER);
+            return getDataSet("SELECT AcAct.* FROM AcAct WHERE " + strCondi + " ORDER BY AcAct.Name");
         }
 
         /// <summary>
-        /// The acts of the head office and branch accounts.
+        /// The acts of the head-office and branch accounts.
         /// </summary>
         public DataSet getHoBranchAct()
         {
@@ -30,7 +27,7 @@ namespace DataAccess
 
         public DataSet getBySuperId(string strAcSuperID)
         {
-            return getAcActNameListByCondi("AcAct.AcSuperId = '" + (strAcSuperID ?? string.Empty).Replace("'", "''") + "'");
+            return getAcActNameListByCondi("AcAct.AcSuperId = '" + strAcSuperID.Replace("'", "''") + "'");
         }
     }
 }

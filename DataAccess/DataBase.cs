@@ -93,6 +93,36 @@ namespace DataAccess
             return table.Rows.Count == 0 ? string.Empty : table.Rows[0][0].ToString();
         }
 
+        /// <summary>
+        /// Runs a command that reads nothing, on the given connection or, when it is null, on a new one;
+        /// returns the number of rows it touched.
+        /// </summary>
+        protected int execute(string sql)
+        {
+            return execute(sql, null);
+        }
+
+        protected int execute(string sql, IDbConnection connection)
+        {
+            return ExecuteNonQuery(connection, CommandType.Text, sql);
+        }
+
+        public int ExecuteNonQuery(IDbConnection connection, CommandType commandType, string sql)
+        {
+            if (connection == null)
+            {
+                using (IDbConnection newConnection = GetConnection())
+                {
+                    return ExecuteNonQuery(newConnection, commandType, sql);
+                }
+            }
+            using (NpgsqlCommand command = new NpgsqlCommand(sql, (NpgsqlConnection)connection))
+            {
+                command.CommandType = commandType;
+                return command.ExecuteNonQuery();
+            }
+        }
+
         public string getErrorMessage(string errorId)
         {
             return getErrorMessage(errorId, null);
@@ -101,24 +131,6 @@ namespace DataAccess
         public string getErrorMessage(string errorId, IDbConnection connection)
         {
             return getString("SELECT Message FROM ErrorMast WHERE ErrorId = '" + errorId.Replace("'", "''") + "'", connection);
-        }
-
-        /// <summary>
-        /// The date and time of the database server, which every entry takes.
-        /// </summary>
-        public DateTime GetEntrydt()
-        {
-            return DateTime.Parse(getString("SELECT localtimestamp"));
-        }
-
-        public int ExecuteNonQuery(IDbConnection connection, CommandType commandType, string sql)
-        {
-            using (IDbCommand command = connection.CreateCommand())
-            {
-                command.CommandType = commandType;
-                command.CommandText = sql;
-                return command.ExecuteNonQuery();
-            }
         }
 
         /// <summary>
@@ -135,6 +147,14 @@ namespace DataAccess
                 }
             }
             post(importDataDs, EntryEnum.Save);
+        }
+
+        /// <summary>
+        /// The date and time of an entry: the database server's.
+        /// </summary>
+        public DateTime GetEntrydt()
+        {
+            return (DateTime)getDataSet("SELECT localtimestamp(0)").Tables[0].Rows[0][0];
         }
 
         public string NewPrimaryID(string tableName)
@@ -168,6 +188,28 @@ namespace DataAccess
             }
             ds.AcceptChanges();
             return true;
+        }
+
+        /// <summary>
+        /// Posts the entry with the tally state tStatus in the column T of each table that has one
+        /// (1 for the entries merged from elsewhere).
+        /// </summary>
+        public bool postEntryMode(DataSet ds, EntryEnum entry, int tStatus)
+        {
+            foreach (DataTable table in ds.Tables)
+            {
+                if (table.Columns.Contains("T"))
+                {
+                    foreach (DataRow row in table.Rows)
+                    {
+                        if (row.RowState != DataRowState.Deleted)
+                        {
+                            row["T"] = tStatus;
+                        }
+                    }
+                }
+            }
+            return post(ds, entry);
         }
 
         public void postanyway(DataSet ds, EntryEnum entry)

@@ -31,7 +31,34 @@ CREATE TABLE AllAct (
 -- Locations and sections.
 CREATE TABLE LocSec (
     LocSecId varchar(20) PRIMARY KEY,
-    Name varchar(100) NOT NULL
+    Name varchar(100) NOT NULL,
+    BookBeginDT date,
+    LocId varchar(20),
+    R int DEFAULT 0,
+    BrPfix varchar(10),
+    MailName varchar(100),
+    IsLoc int DEFAULT 0,
+    IsSec int DEFAULT 0,
+    IsHO int DEFAULT 0,
+    IsExtention int DEFAULT 0,
+    ExtUnderLocId varchar(20),
+    LocKindId varchar(20),
+    AreaId varchar(20),
+    StateId varchar(20),
+    ZoneId varchar(20),
+    RegionId varchar(20),
+    ProductRef varchar(20),
+    GSTNo varchar(20),
+    ChkSumId varchar(40),
+    IsOnline int DEFAULT 0,
+    YearStartDt date,
+    YearEndDt date,
+    DayBeginDt date,
+    DayEndDt date,
+    CuEdt int,
+    EDT timestamp,
+    T int DEFAULT 0,
+    MId varchar(20)
 );
 
 -- The general masters: groups (type 1) and entries (type 2) of every entity.
@@ -52,7 +79,8 @@ CREATE TABLE Allmast (
     LocId varchar(20),
     OrdNo int,
     T int DEFAULT 0,
-    MId varchar(20)
+    MId varchar(20),
+    Pfix varchar(10)
 );
 
 -- The configuration categories.
@@ -148,14 +176,61 @@ CREATE TABLE Acmast (
     R int DEFAULT 0,
     T int DEFAULT 0,
     Edt timestamp DEFAULT now(),
-    MId varchar(20)
+    MId varchar(20),
+    Name varchar(100),
+    LocId varchar(20),
+    SecId varchar(20),
+    AcOpenDt date,
+    NomastId varchar(20),
+    NoEntryType int,
+    Vcno int,
+    Sfix varchar(10),
+    Salute varchar(20),
+    PRelation varchar(20),
+    PName varchar(100),
+    Sex varchar(10),
+    PartyMastId varchar(20),
+    PriPartyMastId varchar(20),
+    QuickAdd int DEFAULT 0,
+    ContactPerson varchar(100),
+    DoorNo varchar(100),
+    Add1 varchar(100),
+    Add2 varchar(100),
+    Add3 varchar(100),
+    Post varchar(100),
+    PinCode varchar(10),
+    PlaceId varchar(20),
+    OfficePhoneCode varchar(10),
+    OfficePhoneNo varchar(20),
+    ResPhoneCode varchar(10),
+    ResPhoneNo varchar(20),
+    MobileNo varchar(20),
+    TinNo varchar(30),
+    EccNo varchar(30),
+    CstNo varchar(30),
+    PanNo varchar(20),
+    GstNo varchar(20),
+    StateId varchar(20),
+    AadharIdNo varchar(20),
+    VoterIdNo varchar(20),
+    PassportNo varchar(20),
+    DlNo varchar(20),
+    RationCrdNo varchar(20),
+    BirthDt date,
+    FreezeType int DEFAULT 0,
+    ActiveType int DEFAULT 0,
+    CollectorSubId varchar(20),
+    AcSubParentId varchar(20),
+    AcSubBaseId varchar(20),
+    UcId varchar(20),
+    Note varchar(500),
+    UID varchar(20)
 );
 
--- Accounts with their parent's names and a sort key (Pname) of parent and own print order.
+-- Accounts with their parent's names.
 CREATE VIEW Account AS
 SELECT Acmast.*, Parent.Account AS AcParentName, Parent.AccountK AS AcParentNameK, Parent.Type AS AcParentType,
-    Parent.PrintOrder AS AcParentPrintOrder,
-    lpad(isnull(Parent.PrintOrder, 0)::int::text, 5, '0') || lpad(isnull(Acmast.PrintOrder, 0)::int::text, 5, '0') AS Pname
+    Parent.PrintOrder AS AcParentPrintOrder
 FROM Acmast LEFT JOIN Acmast Parent ON Parent.AcmastId = Acmast.AcParentId;
 
 -- The extra settings of a head (LinkSubState 0 no link, 1 linked, 2 linked to heads with sub-accounts).
@@ -168,7 +243,8 @@ CREATE TABLE AcHdExtra (
 CREATE TABLE AcLinkHasSub (
     AcLinkHasSubId varchar(20) PRIMARY KEY,
     AcmastId varchar(20),
-    AcHeadId varchar(20)
+    AcHeadId varchar(20),
+    AllowClosedAc int DEFAULT 0
 );
 
 -- The number series of the sub-accounts of a head, by location and section.
@@ -222,7 +298,14 @@ CREATE TABLE Billmast (
     R int DEFAULT 0,
     T int DEFAULT 0,
     Edt timestamp DEFAULT now(),
-    MId varchar(20)
+    MId varchar(20),
+    TNo int DEFAULT 0,
+    Amt numeric(18, 2) DEFAULT 0,
+    UID varchar(20),
+    UCID varchar(20),
+    AID varchar(20),
+    Post int DEFAULT 0,
+    CVID varchar(20)
 );
 
 -- The lines of the vouchers: a debit or a credit to a head (AcmastId), and for a head with sub-accounts
@@ -312,7 +395,7 @@ CREATE TABLE RepAcLinkDet (
 );
 
 -- The date a location's books begin.
-ALTER TABLE LocSec ADD COLUMN IF NOT EXISTS BookBeginDT date;
+
 
 INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#INTERNALIDBLANK', 'Internal ID should not be blank'),
@@ -395,7 +478,8 @@ CREATE TABLE Itmast (
     PriceListId varchar(20),
     BarCode varchar(50),
     T int DEFAULT 0,
-    MId varchar(20)
+    MId varchar(20),
+    TaxActId varchar(20)
 );
 
 -- Batches (track numbers) of items.
@@ -463,26 +547,14 @@ CREATE TABLE RateDet (
 );
 
 -- Bills (accounted stock). Billmast and BillAdd are shared with the vouchers: only the columns stock reads.
-CREATE TABLE IF NOT EXISTS Billmast (BillmastId varchar(20) PRIMARY KEY);
-ALTER TABLE Billmast
-    ADD COLUMN IF NOT EXISTS Dt date,
-    ADD COLUMN IF NOT EXISTS TNo int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS RefNo varchar(30),
-    ADD COLUMN IF NOT EXISTS BillNo varchar(30),
-    ADD COLUMN IF NOT EXISTS VcTypeId varchar(20),
-    ADD COLUMN IF NOT EXISTS VcTypeSubId varchar(20),
-    ADD COLUMN IF NOT EXISTS LocId varchar(20),
-    ADD COLUMN IF NOT EXISTS SecId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcmastId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcSubId varchar(20),
-    ADD COLUMN IF NOT EXISTS R int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
 
-CREATE TABLE IF NOT EXISTS BillAdd (BillmastId varchar(20) PRIMARY KEY);
-ALTER TABLE BillAdd
-    ADD COLUMN IF NOT EXISTS Name varchar(100),
-    ADD COLUMN IF NOT EXISTS PartyBillNo varchar(30),
-    ADD COLUMN IF NOT EXISTS R int DEFAULT 0;
+
+CREATE TABLE BillAdd (
+    BillmastId varchar(20) PRIMARY KEY,
+    Name varchar(100),
+    PartyBillNo varchar(30),
+    R int DEFAULT 0
+);
 
 CREATE TABLE BillDet (
     BillDetId varchar(20) PRIMARY KEY,
@@ -648,8 +720,7 @@ CREATE TABLE OrdTrackDet (
 );
 
 -- What the first commit's stock ledgers join: the prefix of a voucher type, the location of a section.
-ALTER TABLE Allmast ADD COLUMN IF NOT EXISTS Pfix varchar(10);
-ALTER TABLE LocSec ADD COLUMN IF NOT EXISTS LocId varchar(20), ADD COLUMN IF NOT EXISTS R int DEFAULT 0;
+
 
 CREATE VIEW VoucherBillTypeGrp AS
     SELECT AllMastId AS VoucherBillTypeId, Name, Pfix FROM Allmast WHERE EntityId = '#VOUCHERBILLTYPE';
@@ -681,7 +752,7 @@ CREATE FUNCTION PriceListRate(varchar, varchar, date) RETURNS numeric LANGUAGE s
 
 -- dbo.ClQty (accounted) and dbo.RefClQty (physical) of the stock ledgers: the closing quantity (M: metres,
 -- T: tons) of an item from the year start to a date at a location.
-CREATE SCHEMA IF NOT EXISTS dbo;
+CREATE SCHEMA dbo;
 CREATE FUNCTION dbo.ClQty(varchar, date, date, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
     SELECT SUM(PurchQty - SalesQty) FROM BillSum WHERE ItmastId = $1 AND Dt BETWEEN $3 AND $2 AND $4 IN ('', '#ALL', LocId) $$;
 CREATE FUNCTION dbo.ClMQty(varchar, date, date, varchar) RETURNS numeric LANGUAGE sql STABLE AS $$
@@ -698,13 +769,11 @@ CREATE FUNCTION dbo.RefClTQty(varchar, date, date, varchar) RETURNS numeric LANG
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES
     ('#ITMAST', 'Item', 0),
     ('#UNIT', 'Unit', 0),
-    ('#ORDER', 'Order', 0)
-    ON CONFLICT (EntityId) DO NOTHING;
+    ('#ORDER', 'Order', 0);
 
 INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) VALUES
     ('#S1', 'Simple', 2, '#UNITTYPE', '#UNITTYPE', '#UNITTYPE'),
-    ('#C1', 'Compound', 2, '#UNITTYPE', '#UNITTYPE', '#UNITTYPE')
-    ON CONFLICT (AllMastId) DO NOTHING;
+    ('#C1', 'Compound', 2, '#UNITTYPE', '#UNITTYPE', '#UNITTYPE');
 
 INSERT INTO Unit (UnitId, UnitName, UnitTypeId, ConvQty) VALUES
     ('#NA', 'NA', '#S1', 1),
@@ -736,101 +805,21 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMBILLMAINVALIDLOCATION', 'Select the location and section'),
     ('#CMVCH5', 'The bill number already exists'),
     ('#CMUNITBLANK', 'Select the unit of each item'),
-    ('#CMBATCHBLANK', 'Select the batch of each item that has batches')
-    ON CONFLICT (ErrorId) DO NOTHING;
+    ('#CMBATCHBLANK', 'Select the batch of each item that has batches');
 
 -- G2 sub-accounts, party, tax: SubAccountDB, SubAccountOPBalDB, SubOrgNoHelperDB, SupportLogDB, TableReportDB,
 -- TaxActDB, PartyDB, SubAccountDS, TaxActDS, SupportLogDS, TableReportDS, Common.Model.SubAc, Common.Model.PartyHead.
 
 -- A sub account is an Acmast row of type 3 under its account (AcParentId); these are the columns the
 -- sub accounts use, beside those of the accounts.
-ALTER TABLE Acmast
-    ADD COLUMN IF NOT EXISTS Account varchar(30),
-    ADD COLUMN IF NOT EXISTS Name varchar(100),
-    ADD COLUMN IF NOT EXISTS Type int,
-    ADD COLUMN IF NOT EXISTS AcParentId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcSuperId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcActId varchar(20),
-    ADD COLUMN IF NOT EXISTS LocId varchar(20),
-    ADD COLUMN IF NOT EXISTS SecId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcOpenDt date,
-    ADD COLUMN IF NOT EXISTS NomastId varchar(20),
-    ADD COLUMN IF NOT EXISTS NoEntryType int,
-    ADD COLUMN IF NOT EXISTS Pfix varchar(10),
-    ADD COLUMN IF NOT EXISTS Vcno int,
-    ADD COLUMN IF NOT EXISTS Sfix varchar(10),
-    ADD COLUMN IF NOT EXISTS BalSheet int,
-    ADD COLUMN IF NOT EXISTS HasSubAc int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS LinkSub int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS InvEffect int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS BillToBill int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS Salute varchar(20),
-    ADD COLUMN IF NOT EXISTS PRelation varchar(20),
-    ADD COLUMN IF NOT EXISTS PName varchar(100),
-    ADD COLUMN IF NOT EXISTS Sex varchar(10),
-    ADD COLUMN IF NOT EXISTS PartyMastId varchar(20),
-    ADD COLUMN IF NOT EXISTS PriPartyMastId varchar(20),
-    ADD COLUMN IF NOT EXISTS QuickAdd int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS ContactPerson varchar(100),
-    ADD COLUMN IF NOT EXISTS DoorNo varchar(100),
-    ADD COLUMN IF NOT EXISTS Add1 varchar(100),
-    ADD COLUMN IF NOT EXISTS Add2 varchar(100),
-    ADD COLUMN IF NOT EXISTS Add3 varchar(100),
-    ADD COLUMN IF NOT EXISTS Post varchar(100),
-    ADD COLUMN IF NOT EXISTS PinCode varchar(10),
-    ADD COLUMN IF NOT EXISTS PlaceId varchar(20),
-    ADD COLUMN IF NOT EXISTS OfficePhoneCode varchar(10),
-    ADD COLUMN IF NOT EXISTS OfficePhoneNo varchar(20),
-    ADD COLUMN IF NOT EXISTS ResPhoneCode varchar(10),
-    ADD COLUMN IF NOT EXISTS ResPhoneNo varchar(20),
-    ADD COLUMN IF NOT EXISTS MobileNo varchar(20),
-    ADD COLUMN IF NOT EXISTS TinNo varchar(30),
-    ADD COLUMN IF NOT EXISTS EccNo varchar(30),
-    ADD COLUMN IF NOT EXISTS CstNo varchar(30),
-    ADD COLUMN IF NOT EXISTS PanNo varchar(20),
-    ADD COLUMN IF NOT EXISTS GstNo varchar(20),
-    ADD COLUMN IF NOT EXISTS StateId varchar(20),
-    ADD COLUMN IF NOT EXISTS AadharIdNo varchar(20),
-    ADD COLUMN IF NOT EXISTS VoterIdNo varchar(20),
-    ADD COLUMN IF NOT EXISTS PassportNo varchar(20),
-    ADD COLUMN IF NOT EXISTS DlNo varchar(20),
-    ADD COLUMN IF NOT EXISTS RationCrdNo varchar(20),
-    ADD COLUMN IF NOT EXISTS BirthDt date,
-    ADD COLUMN IF NOT EXISTS IsClosed int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS FreezeType int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS ActiveType int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS CollectorSubId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcSubParentId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcSubBaseId varchar(20),
-    ADD COLUMN IF NOT EXISTS UcId varchar(20),
-    ADD COLUMN IF NOT EXISTS Note varchar(500),
-    ADD COLUMN IF NOT EXISTS T int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS MId varchar(20);
+
 
 -- The sub accounts.
 CREATE VIEW AcSub AS SELECT Acmast.* FROM Acmast WHERE Acmast.Type = 3;
 
 -- The voucher rows the sub-account balances and ledgers read: AcmastId is the account posted, AcHeadId
 -- the account that holds the sub account AcSubId; a balance is Cr - Dr; T and R mark dropped rows.
-ALTER TABLE Voucher
-    ADD COLUMN IF NOT EXISTS BillmastId varchar(20),
-    ADD COLUMN IF NOT EXISTS Dt date,
-    ADD COLUMN IF NOT EXISTS AcmastId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcHeadId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcSubId varchar(20),
-    ADD COLUMN IF NOT EXISTS Dr numeric(18,2) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS Cr numeric(18,2) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS LocId varchar(20),
-    ADD COLUMN IF NOT EXISTS SecId varchar(20),
-    ADD COLUMN IF NOT EXISTS Narration varchar(500),
-    ADD COLUMN IF NOT EXISTS T int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS R int DEFAULT 0;
 
-ALTER TABLE LocSec ADD COLUMN IF NOT EXISTS BrPfix varchar(10);
-
-ALTER TABLE Itmast
-    ADD COLUMN IF NOT EXISTS Type int DEFAULT 2,
-    ADD COLUMN IF NOT EXISTS TaxActId varchar(20);
 
 -- The local-language names and address of an account, and those it takes from its party.
 CREATE TABLE AcmastK (
@@ -915,7 +904,10 @@ CREATE TABLE PartyMast (
     ShgPromoterId varchar(20),
     LocId varchar(20),
     T int DEFAULT 0,
-    MId varchar(20)
+    MId varchar(20),
+    AcMastId varchar(20),
+    UID varchar(20),
+    EDt timestamp DEFAULT now()
 );
 
 -- The addresses of the parties by category (#PA permanent, #CA communication).
@@ -991,19 +983,17 @@ CREATE TABLE GQField (
 );
 
 INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    
     ('#CMSAC1', 'The account opening date should not be blank'),
     ('#CMSAC2', 'The account name should not be blank'),
     ('#CMSUBACCOUNTNOBLANK', 'The account number should not be blank'),
-    ('#CMAC2', 'The account already exists'),
     ('#CMTABLEENTRY1', 'The table name should not be blank'),
-    ('#CMTABLEENTRY3', 'The alias should not be blank')
-    ON CONFLICT (ErrorId) DO NOTHING;
+    ('#CMTABLEENTRY3', 'The alias should not be blank');
 
 -- The report types and the control types of the report fields.
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES
     ('#GQRPTTYPE', 'Report Type', 0),
-    ('#GQCTRLTYPE', 'Report Control Type', 0)
-    ON CONFLICT (EntityId) DO NOTHING;
+    ('#GQCTRLTYPE', 'Report Control Type', 0);
 
 INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId, OrdNo) VALUES
     ('#GQRPTTYPE', 'Report Type', 1, NULL, '#GQRPTTYPE', '#GQRPTTYPE', 0),
@@ -1026,32 +1016,31 @@ INSERT INTO PartyMast (PartyMastId, Type, ParentId, Name) VALUES
 -- home location and section, rule set; IsSelectedEntry/IsSelectedView 1: only the locations and sections of
 -- UserLS/UserLSView; IsAllLoc/IsAllSec 1: views all locations/sections; IsInActive 1: locked out.
 -- (Written to stand whether or not a section above has made the table already.)
-CREATE TABLE IF NOT EXISTS AppUser (
-    AppUserId varchar(20) PRIMARY KEY
+CREATE TABLE AppUser (
+    AppUserId varchar(20) PRIMARY KEY,
+    AppUserName varchar(50),
+    Pwd varchar(100),
+    PwdExpDays int DEFAULT 0,
+    PwdExpDt timestamp,
+    HomeLocId varchar(20),
+    HomeSecId varchar(20),
+    RuleSetId varchar(20),
+    PartyMastId varchar(20),
+    IsSelectedEntry int DEFAULT 0,
+    IsSelectedView int DEFAULT 0,
+    IsAllLoc int DEFAULT 0,
+    IsAllSec int DEFAULT 0,
+    IsInActive int DEFAULT 0,
+    IsSecurePwd int DEFAULT 0,
+    IsOnlyView int DEFAULT 0,
+    LastLogSystem varchar(100),
+    LastLogDt timestamp,
+    Captcha varchar(20),
+    Edt timestamp,
+    PHID varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
 );
-ALTER TABLE AppUser
-    ADD COLUMN IF NOT EXISTS AppUserName varchar(50),
-    ADD COLUMN IF NOT EXISTS Pwd varchar(100),
-    ADD COLUMN IF NOT EXISTS PwdExpDays int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS PwdExpDt timestamp,
-    ADD COLUMN IF NOT EXISTS HomeLocId varchar(20),
-    ADD COLUMN IF NOT EXISTS HomeSecId varchar(20),
-    ADD COLUMN IF NOT EXISTS RuleSetId varchar(20),
-    ADD COLUMN IF NOT EXISTS PartyMastId varchar(20),
-    ADD COLUMN IF NOT EXISTS IsSelectedEntry int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS IsSelectedView int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS IsAllLoc int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS IsAllSec int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS IsInActive int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS IsSecurePwd int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS IsOnlyView int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS LastLogSystem varchar(100),
-    ADD COLUMN IF NOT EXISTS LastLogDt timestamp,
-    ADD COLUMN IF NOT EXISTS Captcha varchar(20),
-    ADD COLUMN IF NOT EXISTS Edt timestamp,
-    ADD COLUMN IF NOT EXISTS PHID varchar(20),
-    ADD COLUMN IF NOT EXISTS T int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS MId varchar(20);
 
 -- The roles; IsAdmin 1: its users see every menu item, IsGroup 1: a group role.
 CREATE TABLE Rolemast (
@@ -1169,7 +1158,7 @@ CREATE TABLE MenuItem (
     ModuleName varchar(100),
     Parameter varchar(50),
     Parameter1 varchar(50),
-    RightsFor varchar(5),
+    RightsFor varchar(20),
     AuthenModule varchar(5),
     SelectCondi varchar(1000),
     FromTable varchar(200),
@@ -1179,10 +1168,12 @@ CREATE TABLE MenuItem (
     MId varchar(20)
 );
 
-CREATE TABLE MenuDesignerItem (LIKE MenuItem INCLUDING ALL);
+CREATE TABLE MenuDesignerItem (
+    LIKE MenuItem INCLUDING ALL
+);
 
 -- UserRole.getRolemastListByCondi orders by dbo.Rolemast.RolemastID: the roles as SQL Server names them.
-CREATE SCHEMA IF NOT EXISTS dbo;
+
 CREATE VIEW dbo.Rolemast AS SELECT * FROM Rolemast;
 
 -- The finger prints of the parties. They are P data: User reads them from the database of the P data
@@ -1199,7 +1190,7 @@ CREATE TABLE FingerMast (
 );
 
 -- The SMS and mail events, stamped with the time and transaction number they were last sent under.
-CREATE TABLE IF NOT EXISTS SMSMast (
+CREATE TABLE SMSMast (
     SMSMastId varchar(20) PRIMARY KEY,
     Name varchar(100),
     isSMS int DEFAULT 0,
@@ -1210,119 +1201,100 @@ CREATE TABLE IF NOT EXISTS SMSMast (
 
 -- The columns of the rule sets and configurations that UserDB and UserConfigDB read and UserConfig writes
 -- (the tables of the configuration rules; made here where no section above has made them).
-CREATE TABLE IF NOT EXISTS RuleSet (
-    RuleSetId varchar(20) PRIMARY KEY
+CREATE TABLE RuleSet (
+    RuleSetId varchar(20) PRIMARY KEY,
+    RuleSetName varchar(100),
+    T int DEFAULT 0,
+    MId varchar(20)
 );
-ALTER TABLE RuleSet ADD COLUMN IF NOT EXISTS RuleSetName varchar(100);
 
-CREATE TABLE IF NOT EXISTS ConfigMast (
-    ConfigMastId varchar(20) PRIMARY KEY
+CREATE TABLE ConfigMast (
+    ConfigMastId varchar(20) PRIMARY KEY,
+    ConfigName varchar(200),
+    ConfigCategoryId varchar(20),
+    ValueType varchar(2),
+    NumValue numeric(18, 4) DEFAULT 0,
+    CharValue varchar(500),
+    DtValue timestamp,
+    AnyValue varchar(500),
+    SlNo int,
+    EDt timestamp,
+    PHID varchar(20),
+    R int DEFAULT 0,
+    T int DEFAULT 0,
+    MId varchar(20),
+    ConfigType varchar(2),
+    ResponseType int DEFAULT 0,
+    ConfigValSourceId varchar(20),
+    InBuilt int,
+    ErrorMessage varchar(500),
+    RuleSetId varchar(20),
+    SoftwareId varchar(20)
 );
-ALTER TABLE ConfigMast
-    ADD COLUMN IF NOT EXISTS ConfigName varchar(200),
-    ADD COLUMN IF NOT EXISTS ConfigCategoryId varchar(20),
-    ADD COLUMN IF NOT EXISTS ValueType varchar(2),
-    ADD COLUMN IF NOT EXISTS NumValue numeric(18, 4) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS CharValue varchar(500),
-    ADD COLUMN IF NOT EXISTS DtValue timestamp,
-    ADD COLUMN IF NOT EXISTS AnyValue varchar(500),
-    ADD COLUMN IF NOT EXISTS SlNo int,
-    ADD COLUMN IF NOT EXISTS EDt timestamp,
-    ADD COLUMN IF NOT EXISTS PHID varchar(20),
-    ADD COLUMN IF NOT EXISTS R int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS T int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS MId varchar(20);
 
-CREATE TABLE IF NOT EXISTS UserConfig (
-    UserConfigId varchar(20) PRIMARY KEY
+CREATE TABLE UserConfig (
+    UserConfigId varchar(20) PRIMARY KEY,
+    ConfigMastId varchar(20),
+    RuleSetId varchar(20),
+    AppUserId varchar(20),
+    ConfigKindFieldName varchar(30),
+    ConfigKindFieldValue varchar(20),
+    AcMastId varchar(20),
+    AcActId varchar(20),
+    AcSuperId varchar(20),
+    ConfigLocId varchar(20),
+    LocId varchar(20),
+    ValueType varchar(2),
+    NumValue numeric(18, 4) DEFAULT 0,
+    CharValue varchar(500),
+    DtValue timestamp,
+    AnyValue varchar(500),
+    ErrorMessage varchar(500),
+    TranNo varchar(20),
+    UN varchar(100),
+    Ap varchar(100),
+    UC varchar(100),
+    EDt timestamp,
+    UID varchar(20),
+    PHID varchar(20),
+    MId varchar(20),
+    SecId varchar(20),
+    EffDt timestamp
 );
-ALTER TABLE UserConfig
-    ADD COLUMN IF NOT EXISTS ConfigMastId varchar(20),
-    ADD COLUMN IF NOT EXISTS RuleSetId varchar(20),
-    ADD COLUMN IF NOT EXISTS AppUserId varchar(20),
-    ADD COLUMN IF NOT EXISTS ConfigKindFieldName varchar(30),
-    ADD COLUMN IF NOT EXISTS ConfigKindFieldValue varchar(20),
-    ADD COLUMN IF NOT EXISTS AcMastId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcActId varchar(20),
-    ADD COLUMN IF NOT EXISTS AcSuperId varchar(20),
-    ADD COLUMN IF NOT EXISTS ConfigLocId varchar(20),
-    ADD COLUMN IF NOT EXISTS LocId varchar(20),
-    ADD COLUMN IF NOT EXISTS ValueType varchar(2),
-    ADD COLUMN IF NOT EXISTS NumValue numeric(18, 4) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS CharValue varchar(500),
-    ADD COLUMN IF NOT EXISTS DtValue timestamp,
-    ADD COLUMN IF NOT EXISTS AnyValue varchar(500),
-    ADD COLUMN IF NOT EXISTS ErrorMessage varchar(500),
-    ADD COLUMN IF NOT EXISTS TranNo varchar(20),
-    ADD COLUMN IF NOT EXISTS UN varchar(100),
-    ADD COLUMN IF NOT EXISTS Ap varchar(100),
-    ADD COLUMN IF NOT EXISTS UC varchar(100),
-    ADD COLUMN IF NOT EXISTS EDt timestamp,
-    ADD COLUMN IF NOT EXISTS UID varchar(20),
-    ADD COLUMN IF NOT EXISTS PHID varchar(20),
-    ADD COLUMN IF NOT EXISTS MId varchar(20);
 
 -- isPwdChar 1: a password, kept shifted (UserConfig.updateConfigSub).
-CREATE TABLE IF NOT EXISTS ConfigSub (
-    ConfigSubId varchar(20) PRIMARY KEY
+CREATE TABLE ConfigSub (
+    ConfigSubId varchar(20) PRIMARY KEY,
+    ConfigMastId varchar(20),
+    ValueType varchar(2),
+    NumValue numeric(18, 4) DEFAULT 0,
+    CharValue varchar(500),
+    DtValue timestamp,
+    AnyValue varchar(500),
+    isPwdChar int DEFAULT 0,
+    SlNo int,
+    ConfigCode varchar(30),
+    Name varchar(200)
 );
-ALTER TABLE ConfigSub
-    ADD COLUMN IF NOT EXISTS ConfigMastId varchar(20),
-    ADD COLUMN IF NOT EXISTS ValueType varchar(2),
-    ADD COLUMN IF NOT EXISTS NumValue numeric(18, 4) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS CharValue varchar(500),
-    ADD COLUMN IF NOT EXISTS DtValue timestamp,
-    ADD COLUMN IF NOT EXISTS AnyValue varchar(500),
-    ADD COLUMN IF NOT EXISTS isPwdChar int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS SlNo int;
 
 INSERT INTO Rolemast (RolemastID, RoleName, IsAdmin) VALUES ('#ADMIN', 'Administrator', 1);
 
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES
     ('#APPUSER', 'User', 0),
-    ('#USERROLE', 'User Role', 0)
-    ON CONFLICT DO NOTHING;
+    ('#USERROLE', 'User Role', 0);
 
 INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMAPUSER1', 'The user name should not be blank'),
     ('#CMAPPUSERRULESETRQD', 'Select the rule set of the user'),
     ('#CMUSERROLE1', 'A role of this name exists'),
-    ('#CMMENUITEM', 'A software of this name exists')
-    ON CONFLICT DO NOTHING;
+    ('#CMMENUITEM', 'A software of this name exists');
 
 -- G4 locations, numbers, holidays: LocDB, NomastDB, HolidayMDB, AllmastGroupDB (LocDS, NomastDS, HolidayMDS)
 
 -- A location (IsLoc 1) or section (IsSec 1): LocId its location, BrPfix the prefix its numbers carry,
 -- IsHO 1 at the head office, an extension counter (IsExtention 1) works under ExtUnderLocId;
 -- the book begins on BookBeginDT, the year runs YearStartDt..YearEndDt (CuEdt its end month).
-ALTER TABLE LocSec
-    ADD COLUMN IF NOT EXISTS MailName varchar(100),
-    ADD COLUMN IF NOT EXISTS LocId varchar(20),
-    ADD COLUMN IF NOT EXISTS IsLoc int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS IsSec int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS BrPfix varchar(10),
-    ADD COLUMN IF NOT EXISTS IsHO int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS IsExtention int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS ExtUnderLocId varchar(20),
-    ADD COLUMN IF NOT EXISTS LocKindId varchar(20),
-    ADD COLUMN IF NOT EXISTS AreaId varchar(20),
-    ADD COLUMN IF NOT EXISTS StateId varchar(20),
-    ADD COLUMN IF NOT EXISTS ZoneId varchar(20),
-    ADD COLUMN IF NOT EXISTS RegionId varchar(20),
-    ADD COLUMN IF NOT EXISTS ProductRef varchar(20),
-    ADD COLUMN IF NOT EXISTS GSTNo varchar(20),
-    ADD COLUMN IF NOT EXISTS ChkSumId varchar(40),
-    ADD COLUMN IF NOT EXISTS IsOnline int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS BookBeginDT date,
-    ADD COLUMN IF NOT EXISTS YearStartDt date,
-    ADD COLUMN IF NOT EXISTS YearEndDt date,
-    ADD COLUMN IF NOT EXISTS DayBeginDt date,
-    ADD COLUMN IF NOT EXISTS DayEndDt date,
-    ADD COLUMN IF NOT EXISTS CuEdt int,
-    ADD COLUMN IF NOT EXISTS EDT timestamp,
-    ADD COLUMN IF NOT EXISTS R int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS T int DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS MId varchar(20);
+
 
 -- The local-language name of a location.
 CREATE TABLE LocSecK (
@@ -1359,7 +1331,8 @@ CREATE TABLE LocAcBegin (
 CREATE TABLE LocKind (
     LocKindId varchar(20) PRIMARY KEY,
     Name varchar(100) NOT NULL,
-    Type int DEFAULT 2
+    Type int DEFAULT 2,
+    EntityId varchar(30)
 );
 
 -- A number series. NoGenCode says what keeps a counter of its own: C one for all, L each location,
@@ -1496,3 +1469,517 @@ INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) V
     ('#STATE', 'State', 1, NULL, '#STATE', '#STATE'),
     ('#ZONE', 'Zone', 1, NULL, '#ZONE', '#ZONE'),
     ('#REGION', 'Region', 1, NULL, '#REGION', '#REGION');
+
+-- LocKind, Company, ControlBs and Maintenance (LocKindDB, CompanyDB, ControlDB, MaintenanceDB).
+
+-- The location kinds: groups (type 1) and kinds (type 2).
+
+
+-- The company record: the customer id of its licence, versions, lock dates, user limit, sync numbers.
+CREATE TABLE Company (
+    CompanyId varchar(20) PRIMARY KEY,
+    Name varchar(100),
+    PridalinCustomerId varchar(30) NOT NULL,
+    ActivePhId varchar(20),
+    MajorVer varchar(20),
+    ScriptVer varchar(20),
+    VersionDt date,
+    OldVersionDt date,
+    AddLockDt date,
+    EditLockDt date,
+    UserLmt int,
+    LastEntryDt timestamp,
+    LastSendTNo bigint,
+    SoftwareId varchar(40),
+    AppId varchar(40),
+    SupportTeamId varchar(20),
+    MACAddress varchar(30),
+    PLTransferAcId varchar(20)
+);
+
+-- The log of the entries made at each location (Edt: when).
+CREATE TABLE BackLog (
+    BackLogId varchar(20) PRIMARY KEY,
+    LocId varchar(20),
+    Edt timestamp
+);
+
+-- The control table: a row for each table (ControlId its name), its import code and id prefix.
+CREATE TABLE Control (
+    ControlId varchar(63) PRIMARY KEY,
+    Name varchar(100),
+    ImpCode varchar(30),
+    TblPrefix varchar(10)
+);
+
+-- The rebuilds of the summaries kept for vouchers, stock, batches and accounts (procedures of the
+-- SQL Server database). Their tables come with Voucher, Stock, ItBatch and AccountGroup: until then
+-- there is nothing to rebuild, and whoever brings the tables writes the bodies.
+CREATE FUNCTION resetCurItem() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION rebuildVoucher() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION rebuildInventory() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION rebuildAcTree() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+CREATE FUNCTION deleteDeletedRecords() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+-- ---------------------------------------------------------------------------------------------
+-- Numbering and account masters: NoMask, OneTimeScript, AcAct, AcUnicode, AcLinkHasSub,
+-- AcPartyHead, Element, ElementAc, Denomi.
+
+-- The number masks: the parts of a number in their order (NoElementType 1 location prefix, 2 section
+-- prefix, 4 voucher-number type, 5 voucher prefix (the running number), 6 suffix, right after 5,
+-- 7 and 8 the date), each with its width, fill character and separator (SaparatorPosition 0 before
+-- the part, 1 after it).
+CREATE TABLE NoMask (
+    NoMaskId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    NoMaskType int,
+    NoGenCode varchar(10)
+);
+
+-- The number masters (series), and the mask a master holds as its own.
+
+
+-- The one-time scripts that have run.
+CREATE TABLE OneTimeScript (
+    ScriptFileName varchar(200) PRIMARY KEY,
+    UpdatedOn timestamp DEFAULT now()
+);
+
+-- The account acts (behaviours an account can be given).
+
+
+-- The names of accounts in other languages.
+CREATE TABLE AcUnicode (
+    AcUnicodeId varchar(20) PRIMARY KEY,
+    AcMastId varchar(20) NOT NULL,
+    Lang varchar(20) NOT NULL,
+    Name varchar(200)
+);
+
+-- The heads linked to an account that has sub accounts; AllowClosedAc 1 lets closed sub accounts be used.
+
+
+-- The party heads: the account head of each party prefix, its number mask, location and section prefixes.
+CREATE TABLE AcPartyHead (
+    AcMastId varchar(20) PRIMARY KEY,
+    AcPartyHdPfix varchar(10),
+    NoMaskId varchar(20),
+    LocPfix varchar(10),
+    SecPfix varchar(10)
+);
+
+-- The account elements (ElementType P principal, I interest, IO overdue interest, O other charges,
+-- B bonus, C commission, S share, ST service tax, CG/SG/IG the GST parts).
+CREATE TABLE Element (
+    ElementId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    ElementType varchar(5) NOT NULL,
+    ElementOrd int NOT NULL DEFAULT 0
+);
+
+-- For each account head (under its super group), the account each element posts to.
+CREATE TABLE ElementAc (
+    ElementAcId varchar(20) PRIMARY KEY,
+    AcMastId varchar(20) NOT NULL,
+    AcSuperId varchar(20),
+    ElementId varchar(20) NOT NULL,
+    ElementAcMastId varchar(20)
+);
+
+-- The cash denominations, and their counts by date and location.
+CREATE TABLE Denomi (
+    DenomiId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    Value numeric(12, 2) NOT NULL,
+    DenomiType int DEFAULT 0
+);
+
+CREATE TABLE DenomiTr (
+    DenomiTrId varchar(20) PRIMARY KEY,
+    Dt date NOT NULL,
+    LocId varchar(20) NOT NULL,
+    DenomiId varchar(20) NOT NULL,
+    Nos int NOT NULL DEFAULT 0
+);
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES
+    ('#DENOMI', 'Denomination', 0);
+
+INSERT INTO Element (ElementId, Name, ElementType, ElementOrd) VALUES
+    ('#PRINCIPLE', 'Principal', 'P', 1),
+    ('#INT', 'Interest', 'I', 2),
+    ('#INT-REBATE', 'Interest Rebate', 'I', 3),
+    ('#INT-PENAL', 'Penal Interest', 'I', 4),
+    ('#INT-ODINT', 'Overdue Interest', 'IO', 5),
+    ('#INT-OCHINT', 'Interest on Other Charges', 'IO', 6),
+    ('#OTHER-CH', 'Other Charges', 'O', 7),
+    ('#BONUS', 'Bonus', 'B', 8),
+    ('#COMISN', 'Commission', 'C', 9),
+    ('#SHARE', 'Share', 'S', 10),
+    ('#STAX', 'Service Tax', 'ST', 11),
+    ('#CG', 'Central GST', 'CG', 12),
+    ('#SG', 'State GST', 'SG', 13),
+    ('#IG', 'Integrated GST', 'IG', 14);
+-- ConfigMast, ConfigRule, CommentMast, NarrationMast, DocTrType, CancelRule, CalcTmp, CheckAliasName,
+-- FormDt (FormBl.cs), LangDict; DataBase.GetEntrydt/postEntryMode, TranDB.getTranNo.
+
+-- The numbers of transactions (TranDB.getTranNo).
+CREATE SEQUENCE TranNoSeq START 1;
+
+-- The configuration entries: ConfigType 0 (a value) or F (a feature); ValueType N, S, D or DS;
+-- the value in NumValue, CharValue or DtValue and, as text, in AnyValue.
+
+
+-- The values of a configuration for a rule set, a user, a location, a section or an account
+-- (ConfigKindFieldName names the column of AcMastId, AcActId, AcSuperId that ConfigKindFieldValue fills),
+-- in force from EffDt.
+
+
+-- The subs of a configuration: coded values under it.
+
+
+-- The rule sets and the details of their values.
+
+
+CREATE TABLE UserConfigDet (
+    UserConfigDetId varchar(20) PRIMARY KEY,
+    UserConfigId varchar(20) NOT NULL,
+    RuleSetId varchar(20),
+    ConfigSubId varchar(20),
+    AnyValue varchar(500),
+    MId varchar(20)
+);
+
+-- The users' rule sets, as far as the settings read them.
+
+
+-- The lists that the configuration forms pick from.
+CREATE TABLE YesNo (
+    YesNoId int PRIMARY KEY,
+    Name varchar(20) NOT NULL
+);
+CREATE TABLE ResponseType (
+    ResponseTypeId int PRIMARY KEY,
+    Name varchar(50) NOT NULL
+);
+CREATE TABLE ValueType (
+    ValueTypeId varchar(2) PRIMARY KEY,
+    Name varchar(50) NOT NULL
+);
+CREATE TABLE ConfigType (
+    ConfigTypeId varchar(2) PRIMARY KEY,
+    Name varchar(50) NOT NULL
+);
+CREATE TABLE ConfigKind (
+    ConfigKindId varchar(20) PRIMARY KEY,
+    Name varchar(50) NOT NULL,
+    FieldName varchar(30) NOT NULL
+);
+CREATE TABLE ConfigValSource (
+    ConfigValSourceId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL
+);
+
+INSERT INTO YesNo VALUES (1, 'Yes'), (0, 'No');
+INSERT INTO ResponseType VALUES (0, 'Value'), (1, 'Error'), (2, 'Warning');
+INSERT INTO ValueType VALUES ('N', 'Numeric'), ('S', 'Text'), ('D', 'Date'), ('DS', 'From a list');
+INSERT INTO ConfigType VALUES ('0', 'Value'), ('F', 'Feature');
+INSERT INTO ConfigKind VALUES ('#ACMAST', 'Account', 'AcMastId'), ('#ACACT', 'Account act', 'AcActId'),
+    ('#ACSUPER', 'Super group', 'AcSuperId');
+
+-- The standard comments of a fact table, and the standard narrations.
+CREATE TABLE CommentMast (
+    CommentMastId varchar(20) PRIMARY KEY,
+    Name varchar(500) NOT NULL,
+    FactTableId varchar(30),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+CREATE TABLE NarrationMast (
+    NarrationMastId varchar(20) PRIMARY KEY,
+    Narration varchar(500) NOT NULL,
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- The transaction types of each document entity.
+CREATE TABLE DocTrType (
+    DocTrTypeId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    DocEntityId varchar(30) NOT NULL,
+    NoId varchar(20),
+    OrdNo int
+);
+
+INSERT INTO DocTrType (DocTrTypeId, Name, DocEntityId, OrdNo) VALUES
+    ('#DTSALES', 'Sales', '#BILL', 1),
+    ('#DTSALESRETURN', 'Sales Return', '#BILL', 2),
+    ('#DTPURCHASE', 'Purchase', '#BILL', 3),
+    ('#DTPURCHASERETURN', 'Purchase Return', '#BILL', 4),
+    ('#DTSALESORDER', 'Sales Order', '#ORDER', 1),
+    ('#DTPURCHASEORDER', 'Purchase Order', '#ORDER', 2);
+
+-- The cancel rules of each fact (kind of entry): the SET list that cancels a row of its table;
+-- the entries cancelled and deleted.
+CREATE TABLE CancelRule (
+    CancelRuleId varchar(20) PRIMARY KEY,
+    FactId varchar(30) NOT NULL,
+    Name varchar(100),
+    FactTblName varchar(50) NOT NULL,
+    FactTblFieldName varchar(50) NOT NULL,
+    UpdtString varchar(500) NOT NULL
+);
+
+CREATE TABLE CancelTranMast (
+    CancelTranMastId varchar(20) PRIMARY KEY,
+    FactTblName varchar(50) NOT NULL,
+    TranId varchar(20) NOT NULL,
+    UID varchar(20),
+    UN varchar(100),
+    EDt timestamp
+);
+
+CREATE TABLE DeletedTranMast (
+    DeletedTranMastId varchar(20) PRIMARY KEY,
+    FactTblName varchar(50) NOT NULL,
+    TranId varchar(20) NOT NULL,
+    UID varchar(20),
+    UN varchar(100),
+    EDt timestamp
+);
+
+-- The calculation templates and their lines.
+CREATE TABLE CalcTmpM (
+    CalcTmpMId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+CREATE TABLE CalcTmpD (
+    CalcTmpDId varchar(20) PRIMARY KEY,
+    CalcTmpMId varchar(20) NOT NULL,
+    SlNo int,
+    Name varchar(100),
+    Formula varchar(500)
+);
+
+-- The foreign key fields and the fields they refer to (a field named otherwise is an alias).
+CREATE TABLE FrnKeyRef (
+    TblId varchar(20) PRIMARY KEY,
+    TblName varchar(50) NOT NULL,
+    ForeignKey varchar(50) NOT NULL,
+    OriginalTbl varchar(50),
+    OriginalField varchar(50)
+);
+
+-- The form definitions.
+CREATE TABLE Form (
+    FormId varchar(50) PRIMARY KEY,
+    FormName varchar(100),
+    UID varchar(20),
+    UCID varchar(20),
+    UN varchar(100),
+    AP varchar(100),
+    UC varchar(100),
+    AID varchar(20),
+    EDt timestamp,
+    CDt timestamp,
+    LocId varchar(20),
+    SecId varchar(20),
+    SlNo int,
+    MID varchar(20),
+    Tno varchar(20)
+);
+
+-- The language dictionary.
+CREATE TABLE LangDict (
+    LangDictId varchar(20) PRIMARY KEY,
+    English varchar(200) NOT NULL,
+    Word varchar(200),
+    Lang varchar(10)
+);
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES
+    ('#CONFIGMAST', 'Configuration', 0),
+    ('#CONFIGRULE', 'Rule Set', 0),
+    ('#COMMENTMAST', 'Comment', 0),
+    ('#NARRATIONMAST', 'Narration', 0),
+    ('#CALCTMP', 'Calculation Template', 0);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMCONFIGMAST2', 'The configuration id should not be blank'),
+    ('#CMCONFIGMAST3', 'The configuration name should not be blank'),
+    ('#CMCONFIGMAST7', 'Say whether the configuration is in-built'),
+    ('#CMCONFIGMERMSGNULL', 'The error message should not be blank'),
+    ('#CMCONFIGRULEANYVALUEIVALID', 'The value is invalid.'),
+    ('#CMCONFIGRULE1', 'A rule set of this name exists'),
+    ('#CMCONFIGRULE2', 'The rule set name should not be blank');
+
+-- The in-built configurations that the rules read.
+INSERT INTO ConfigMast (ConfigMastId, ConfigName, ConfigType, ValueType, ResponseType, NumValue, AnyValue, InBuilt, ErrorMessage) VALUES
+    ('#CM467', 'Centralised database', '0', 'N', 0, 0, '0', 1, 'The database is not centralised'),
+    ('#CM713', 'P data in the same database', '0', 'N', 0, 0, '0', 1, 'The P data is kept apart');
+
+-- ===== Users, menus and permissions, authentication lists, head-office sync, watch dog =====
+-- (UserMenuItem, AuthenticationLst, AllPermission, AcPermission, MenuPakage, Meta, Metacol, Favorite,
+--  DataForHO, WatchDog)
+
+-- Users, roles and the roles of each user.
+
+
+-- The programs and their menu items; RightsFor names to whom the item's rights are given ('0' to all).
+
+
+-- The menu items given to a user (or a role) with their rights: 1 yes, 0 no, 2 deny.
+
+
+-- The accounts (acts, heads) and the general masters a user's menu item (or a role) is opened to.
+
+
+-- The acts of the accounts and the accounts (type 1 groups, 2 heads, 3 sub-accounts).
+-- Rows waiting for authentication have no UCID (the user who checked them).
+
+
+ALTER TABLE Allmast ADD UID varchar(20), ADD EDt timestamp DEFAULT now(), ADD UCID varchar(20);
+
+-- Transactions: authenticated (UCID), approved (AID), posted (Post), verified by the cashier (CVID).
+
+
+-- Goods notes (GRN, DC ... and consignments).
+CREATE TABLE Goodsmast (
+    GoodsmastId varchar(20) PRIMARY KEY,
+    VcTypeId varchar(20),
+    Dt date,
+    BillNo varchar(40),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    IsConsignment int DEFAULT 0,
+    UID varchar(20),
+    EDt timestamp DEFAULT now(),
+    UCID varchar(20),
+    T int DEFAULT 0,
+    R int DEFAULT 0
+);
+
+CREATE TABLE QuotMast (
+    QuotMastId varchar(20) PRIMARY KEY,
+    Dt date,
+    QuotNo varchar(40),
+    AcSubId varchar(20),
+    UID varchar(20),
+    EDt timestamp DEFAULT now(),
+    UCID varchar(20)
+);
+
+-- Requests to undo a fact (UID is the request's id).
+CREATE TABLE UndoRule (
+    UID varchar(20) PRIMARY KEY,
+    FactId varchar(20),
+    Reason varchar(500),
+    EDt timestamp DEFAULT now(),
+    UCID varchar(20)
+);
+
+-- Photos and signatures of accounts.
+CREATE TABLE PhotoMast (
+    PhotoMastId varchar(20) PRIMARY KEY,
+    AcMastId varchar(20),
+    UID varchar(20),
+    EDt timestamp DEFAULT now(),
+    UCID varchar(20)
+);
+
+-- Menu packages and their menu items.
+CREATE TABLE PakageMast (
+    PakageMastId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    SoftwareId varchar(20),
+    MId varchar(20)
+);
+
+CREATE TABLE PakageDet (
+    PakageDetId varchar(20) PRIMARY KEY,
+    PakageMastId varchar(20),
+    MenuItemId varchar(20)
+);
+
+-- Table metadata: FieldListType 'I' takes every field of the table, else the MetaField rows.
+CREATE TABLE MetaTable (
+    MetaTableID varchar(20) PRIMARY KEY,
+    MetaTableName varchar(100) NOT NULL,
+    FieldListType varchar(1),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+CREATE TABLE MetaField (
+    MetaFieldID varchar(20) PRIMARY KEY,
+    MetaTableID varchar(20),
+    FieldName varchar(100),
+    Caption varchar(100),
+    FieldType varchar(1),
+    OrdNo int
+);
+
+CREATE TABLE Favorite (
+    FavoriteId varchar(20) PRIMARY KEY,
+    AppUserID varchar(20),
+    MenuItemId varchar(20),
+    MId varchar(20)
+);
+
+-- Head-office sync: rows a branch keeps to send (IsSent), rows the head office keeps for each branch (IsSync).
+CREATE TABLE DataForHo (
+    DataForHoId varchar(20) PRIMARY KEY,
+    FactTable varchar(50),
+    FactId varchar(20),
+    byteData bytea,
+    EDt timestamp DEFAULT now(),
+    IsSent int DEFAULT 0
+);
+
+CREATE TABLE DataForBR (
+    DataForBRId varchar(20) PRIMARY KEY,
+    NotifyId varchar(20),
+    FactTableName varchar(50),
+    FactTableId varchar(20),
+    EDt timestamp DEFAULT now()
+);
+
+CREATE TABLE DataForBRDet (
+    DataForBRDetId varchar(20) PRIMARY KEY,
+    DataForBRId varchar(20),
+    BranchPhId varchar(20),
+    byteData bytea,
+    IsSync int DEFAULT 0
+);
+
+-- Actions logged for a supervisor to verify.
+CREATE TABLE WatchDog (
+    WatchDogID varchar(20) PRIMARY KEY,
+    EventName varchar(100),
+    Description varchar(500),
+    UID varchar(20),
+    EDt timestamp DEFAULT now(),
+    Verified int DEFAULT 0,
+    VerifiedBy varchar(20),
+    VerifiedDt timestamp
+);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    
+    ('CMUSERMENUITEM1', 'The user name already exists'),
+    ('#CMMENUPACKAGE1', 'The package name already exists'),
+    ('#CMMENUPACKAGE2', 'Package name should not be blank');
+
+
+
+INSERT INTO Software (SoftwareId, SoftwareName) VALUES ('#ACCOUNTS', 'Accounts');
+
+INSERT INTO MenuItem (MenuItemId, Name, ParentId, SoftwareId, RightsFor, OrdNo) VALUES
+    ('#MIMASTERS', 'Masters', NULL, '#ACCOUNTS', '0', 1),
+    ('#MIACCOUNT', 'Account', '#MIMASTERS', '#ACCOUNTS', '0', 2),
+    ('#MIVOUCHER', 'Voucher', NULL, '#ACCOUNTS', '0', 3),
+    ('#MIUSER', 'Users', NULL, '#ACCOUNTS', '#ADMIN', 4);
