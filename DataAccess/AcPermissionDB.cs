@@ -7,11 +7,6 @@ namespace DataAccess
     /// </summary>
     public class AcPermissionDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public DataSet getAcAct()
         {
             return getDataSet("SELECT AcActId, Name FROM AcAct ORDER BY Name");

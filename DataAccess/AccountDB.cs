@@ -33,11 +33,6 @@ namespace DataAccess
         /// </summary>
         private const string LINKED = " FROM Voucher CROSS JOIN LATERAL (SELECT Voucher.Dt) AcSubSum(Dt) WHERE Voucher.AcSubId IS NOT NULL AND ";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         private static bool isAll(string id)
         {
             return string.IsNullOrEmpty(id) || id == "#ALL";

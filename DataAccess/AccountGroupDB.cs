@@ -11,11 +11,6 @@ namespace DataAccess
         private const string SELECT = "SELECT Account.* FROM Account WHERE ";
         private const string ORDER = " ORDER BY Account.Pname, Account.Account";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(AccountGroupDS ds, string acMastId)
         {
             fill(ds, "Acmast", "SELECT * FROM Acmast WHERE AcmastId = " + quote(acMastId), string.Empty);

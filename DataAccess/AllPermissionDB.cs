@@ -7,11 +7,6 @@ namespace DataAccess
     /// </summary>
     public class AllPermissionDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         /// <summary>
         /// The rows of fromTable that selectCondi picks (all when it is empty), ordered by the column name.
         /// </summary>

@@ -11,11 +11,6 @@ namespace DataAccess
         private const string SELECT = "SELECT Allmast.* FROM Allmast WHERE ";
         private const string ORDER = " ORDER BY Allmast.OrdNo, Allmast.Name";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(AllmastDS ds, string allMastId, string strConn)
         {
             fill(ds, "Allmast", SELECT + "AllMastId = " + quote(allMastId), strConn);

@@ -11,11 +11,6 @@ namespace DataAccess
         private const string SELECT = "SELECT FrnKeyRef.* FROM FrnKeyRef WHERE ";
         private const string ORDER = " ORDER BY FrnKeyRef.TblName, FrnKeyRef.ForeignKey";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public DataSet getByFieldName(string fieldName)
         {
             return getDataSet(SELECT + "ForeignKey = " + quote(fieldName) + ORDER);

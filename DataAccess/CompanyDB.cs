@@ -10,11 +10,6 @@ namespace DataAccess
     {
         private const string SELECT = "SELECT Company.* FROM Company WHERE ";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(CompanyDS ds, string companyId)
         {
             fill(ds, "Company", SELECT + "Company.CompanyId = " + quote(companyId), string.Empty);

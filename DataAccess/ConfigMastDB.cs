@@ -13,11 +13,6 @@ namespace DataAccess
     /// </summary>
     public class ConfigMastDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         private static IDbConnection connectionOf(IDbConnection connection, IDbTransaction tran)
         {
             return tran != null ? tran.Connection : connection;

@@ -8,11 +8,6 @@ namespace DataAccess
     /// </summary>
     public class ConfigRuleDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(ConfigRuleDS ds, string ruleSetID)
         {
             string condition = " WHERE RuleSetId = " + quote(ruleSetID);

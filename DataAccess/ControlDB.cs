@@ -11,11 +11,6 @@ namespace DataAccess
     {
         private const string TABLES = "(SELECT CAST(table_name AS varchar) AS name FROM information_schema.tables WHERE table_schema = current_schema() AND table_type = 'BASE TABLE') t";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public string getImpCode(string controlID)
         {
             return getString("SELECT ImpCode FROM Control WHERE ControlId = " + quote(controlID));

@@ -123,6 +123,14 @@ namespace DataAccess
             }
         }
 
+        /// <summary>
+        /// The value as a quoted SQL literal, its quotes doubled.
+        /// </summary>
+        protected static string quote(string value)
+        {
+            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+        }
+
         public string getErrorMessage(string errorId)
         {
             return getErrorMessage(errorId, null);

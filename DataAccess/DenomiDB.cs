@@ -7,11 +7,6 @@ namespace DataAccess
     /// </summary>
     public class DenomiDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(DataSet ds, string denomiId)
         {
             fill(ds, "Denomi", "SELECT * FROM Denomi WHERE DenomiId = " + quote(denomiId), string.Empty);

@@ -10,11 +10,6 @@ namespace DataAccess
     {
         private const string AC_SELECT = "SELECT Element.*, ElementAc.AcMastId, ElementAc.ElementAcMastId FROM ElementAc JOIN Element ON Element.ElementId = ElementAc.ElementId WHERE ";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public DataSet getElementList(string condition)
         {
             return getElementList(condition, null);

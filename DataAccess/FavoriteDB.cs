@@ -7,11 +7,6 @@ namespace DataAccess
     /// </summary>
     public class FavoriteDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public DataSet fillByID(DataSet ds, string appUserID)
         {
             fill(ds, "Favorite", "SELECT * FROM Favorite WHERE AppUserID = " + quote(appUserID) + " ORDER BY FavoriteId", string.Empty);

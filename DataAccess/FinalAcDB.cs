@@ -17,11 +17,6 @@ namespace DataAccess
             + " ''::varchar AS Tag, NULL::varchar AS RepAcLinkID, NULL::varchar AS LinkAcMastID, NULL::varchar AS LinkLOCID, NULL::varchar AS LinkAcSubId"
             + " FROM Account WHERE Type <> 3 ORDER BY Pname, Account";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         private static string locSec(string alias, string locId, string secId)
         {
             return (string.IsNullOrEmpty(locId) || locId == "#ALL" ? string.Empty : " AND " + alias + ".LocId = " + quote(locId))

@@ -9,11 +9,6 @@ namespace DataAccess
     /// </summary>
     public class HolidayMDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         private static string date(DateTime dt)
         {
             return "'" + dt.ToString("yyyy-MM-dd") + "'";

@@ -13,11 +13,6 @@ namespace DataAccess
         protected const string SELECT = "SELECT Itmast.* FROM Itmast WHERE ";
         protected const string ORDER = " ORDER BY Itmast.ItName";
 
-        protected static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         /// <summary>
         /// The pattern of what starts with value; SQL Server's [_] for a plain underscore is \_ in LIKE.
         /// </summary>

@@ -16,11 +16,6 @@ namespace DataAccess
         private const string LOCATIONS = "LocSec.IsLoc = 1 AND coalesce(LocSec.IsExtention, 0) = 0";
         private const string SECTIONS = "LocSec.IsSec = 1";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(LocDS ds, string locSecId)
         {
             string condition = " WHERE LocSecId = " + quote(locSecId);

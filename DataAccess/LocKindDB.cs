@@ -8,11 +8,6 @@ namespace DataAccess
     /// </summary>
     public class LocKindDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(KindDS ds, string locKindID)
         {
             fill(ds, "LocKind", "SELECT LocKind.* FROM LocKind WHERE LocKind.LocKindId = " + quote(locKindID), string.Empty);

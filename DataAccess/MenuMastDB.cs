@@ -10,11 +10,6 @@ namespace DataAccess
     /// </summary>
     public class MenuMastDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         /// <summary>
         /// The items of the table that the user may open: all for the administrator (#ADMIN) and the users
         /// of an administrator role, else those his or his roles' rights let him select.

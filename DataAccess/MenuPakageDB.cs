@@ -8,11 +8,6 @@ namespace DataAccess
     /// </summary>
     public class MenuPakageDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         /// <summary>
         /// The menu items of the software given to the user, to be put in packages.
         /// </summary>

@@ -8,11 +8,6 @@ namespace DataAccess
     /// </summary>
     public class MetaDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public DataSet fillByID(MetaTableDS ds, string metaTableID)
         {
             return fillByCondi(ds, "MetaTableID = " + quote(metaTableID));

@@ -7,11 +7,6 @@ namespace DataAccess
     /// </summary>
     public class MetacolDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public DataSet getMetacolList(string metaTableID)
         {
             return getDataSet("SELECT * FROM MetaField WHERE MetaTableID = " + quote(metaTableID) + " ORDER BY OrdNo, FieldName");

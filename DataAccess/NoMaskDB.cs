@@ -8,11 +8,6 @@ namespace DataAccess
     /// </summary>
     public class NoMaskDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(NoMaskDS ds, string noMaskID)
         {
             fill(ds, "NoMask", "SELECT * FROM NoMask WHERE NoMaskId = " + quote(noMaskID), string.Empty);

@@ -14,11 +14,6 @@ namespace DataAccess
         private const string SELECT = "SELECT Nomast.* FROM Nomast WHERE ";
         private const string ORDER = " ORDER BY Nomast.Name";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(NomastDS ds, string noMastId)
         {
             string condition = " WHERE NoMastId = " + quote(noMastId);

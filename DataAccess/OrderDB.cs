@@ -8,11 +8,6 @@ namespace DataAccess
     /// </summary>
     public class OrderDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(OrderDS ds, string orderMastId)
         {
             string where = " WHERE OrderMastId = " + quote(orderMastId);

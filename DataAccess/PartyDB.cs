@@ -11,11 +11,6 @@ namespace DataAccess
     {
         private const string LIST = "SELECT PartyMast.PartyMastId, PartyMast.PartyNo, PartyMast.Name, PartyMast.PName, PartyMast.ParentId FROM PartyMast WHERE ";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         private static IDbConnection on(IDbConnection connection, IDbTransaction tran)
         {
             return connection ?? (tran == null ? null : tran.Connection);

@@ -29,11 +29,6 @@ namespace DataAccess
             + " LEFT JOIN VoucherBillTypeGrp ON VoucherBillTypeGrp.VoucherBillTypeId = BillDet.VcTypeId"
             + " WHERE Billmast.R = 0 AND Billmast.T = 0 AND BillDet.R = 0";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         /// <summary>
         /// The name of a source: the last word of a derived table.
         /// </summary>

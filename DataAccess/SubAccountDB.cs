@@ -14,11 +14,6 @@ namespace DataAccess
         private const string LIVE = " AND isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0";
         private const string OPENING = "isnull((SELECT sum(AcOpBal.OpBal) FROM AcOpBal WHERE AcOpBal.AcMastId = AcSub.AcmastId), 0)";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         private static string condi(string condition)
         {
             return string.IsNullOrEmpty(condition) ? "1=1" : "(" + condition + ")";

@@ -7,11 +7,6 @@ namespace DataAccess
     /// </summary>
     public class SubOrgNoHelperDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         /// <summary>
         /// The records of sqlQry (a SELECT with no WHERE) whose number or name is the typed text.
         /// </summary>

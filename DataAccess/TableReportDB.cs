@@ -8,11 +8,6 @@ namespace DataAccess
     /// </summary>
     public class TableReportDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(TableReportDS ds, string gqTblMastID)
         {
             fill(ds, "GQTblMast", "SELECT * FROM GQTblMast WHERE GQTblMastID = " + quote(gqTblMastID), string.Empty);

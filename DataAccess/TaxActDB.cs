@@ -10,11 +10,6 @@ namespace DataAccess
     {
         private const string LIST = "SELECT TaxAct.TaxActId, TaxAct.Name, TaxAct.TaxCode, TaxAct.GS, TaxAct.HSNCode FROM TaxAct WHERE ";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(TaxActDS ds, string taxActID)
         {
             fill(ds, "TaxAct", "SELECT * FROM TaxAct WHERE TaxActId = " + quote(taxActID), string.Empty);

@@ -10,11 +10,6 @@ namespace DataAccess
     {
         private const string LIST = "SELECT Unit.*, Allmast.Name AS UnitType FROM Unit LEFT JOIN Allmast ON Allmast.AllMastId = Unit.UnitTypeId WHERE ";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public void fillByID(UnitDS ds, string unitId)
         {
             fill(ds, "Unit", "SELECT * FROM Unit WHERE UnitId = " + quote(unitId), string.Empty);

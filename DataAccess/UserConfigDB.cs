@@ -11,11 +11,6 @@ namespace DataAccess
     {
         private const string ORDER = " ORDER BY ConfigMast.SlNo, ConfigMast.ConfigMastId";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         /// <summary>
         /// Posts the configurations and user configurations; the location, period and user are those the rows carry.
         /// </summary>

@@ -10,11 +10,6 @@ namespace DataAccess
     /// </summary>
     public class UserDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         private int getInt(string sql)
         {
             string value = getString(sql);

@@ -8,11 +8,6 @@ namespace DataAccess
     /// </summary>
     public class UserMenuItemDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         /// <summary>
         /// The user's menu items with their names, in menu order.
         /// </summary>

@@ -14,11 +14,6 @@ namespace DataAccess
         /// </summary>
         internal const string YESNODENY = "SELECT * FROM (VALUES (1, 'Yes'), (0, 'No'), (2, 'Deny')) AS YesNoDeny(Id, Name)";
 
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public DataSet getRoles()
         {
             return getDataSet("SELECT Rolemast.* FROM Rolemast ORDER BY Rolemast.RoleName");

@@ -8,11 +8,6 @@ namespace DataAccess
     /// </summary>
     public class WatchDogDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
         public DataSet getWatchDogEventByCondi(string strCondi)
         {
             return getDataSet("SELECT * FROM WatchDog" + (string.IsNullOrEmpty(strCondi) ? string.Empty : " WHERE " + strCondi) + " ORDER BY EDt");
