@@ -54,19 +54,5 @@ namespace DataAccess
             return dataBase.post(ds, entry, transaction);
         }
 
-        /// <summary>
-        /// Posts with the master rows in the tally state tStatus.
-        /// </summary>
-        public bool postEntryMode(DataSet ds, EntryEnum entry, int tStatus)
-        {
-            foreach (DataRow row in ds.Tables[0].Rows)
-            {
-                if (row.RowState != DataRowState.Deleted)
-                {
-                    row["T"] = tStatus;
-                }
-            }
-            return post(ds, entry);
-        }
     }
 }

@@ -22,21 +22,6 @@ namespace DataAccess
             fill(ds, "NoMastMask", "SELECT * FROM NoMastMask" + condition, string.Empty);
         }
 
-        /// <summary>
-        /// Posts with the master rows in the tally state tStatus.
-        /// </summary>
-        public bool postEntryMode(DataSet ds, EntryEnum entry, int tStatus)
-        {
-            foreach (DataRow row in ds.Tables[0].Rows)
-            {
-                if (row.RowState != DataRowState.Deleted)
-                {
-                    row["T"] = tStatus;
-                }
-            }
-            return post(ds, entry);
-        }
-
         public DataSet getNoMastList(int tState)
         {
             return getNoMastListByCondi("coalesce(Nomast.T, 0) = " + tState);

@@ -87,14 +87,6 @@ namespace DataAccess
             return getString("SELECT " + column + " FROM AcSub WHERE AcSub.AcmastId = " + quote(acmastID));
         }
 
-        /// <summary>
-        /// Posts in any entry mode; anyway is 1 when the warnings were accepted (posting is the same).
-        /// </summary>
-        public bool postEntryMode(DataSet ds, EntryEnum entry, int anyway)
-        {
-            return post(ds, entry);
-        }
-
         public void fillByID(SubAccountDS ds, string acmastID)
         {
             fill(ds, "AcMast", "SELECT * FROM Acmast WHERE AcMastId = " + quote(acmastID), string.Empty);

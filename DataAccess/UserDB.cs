@@ -16,14 +16,6 @@ namespace DataAccess
             return value == string.Empty ? 0 : int.Parse(value);
         }
 
-        private int execute(string sql)
-        {
-            using (IDbConnection connection = GetConnection())
-            {
-                return ExecuteNonQuery(connection, CommandType.Text, sql);
-            }
-        }
-
         /// <summary>
         /// The UserM rows that give the user rights: his own and those of his roles.
         /// </summary>
@@ -116,27 +108,6 @@ namespace DataAccess
             post(userDs, entry);
             ds.AcceptChanges();
             return true;
-        }
-
-        /// <summary>
-        /// Posts the entry with the tally state tStatus (1: an entry that came from elsewhere) in T of the tables that have it.
-        /// </summary>
-        public bool postEntryMode(DataSet ds, EntryEnum entry, int tStatus)
-        {
-            foreach (DataTable table in ds.Tables)
-            {
-                if (table.Columns.Contains("T"))
-                {
-                    foreach (DataRow row in table.Rows)
-                    {
-                        if (row.RowState != DataRowState.Deleted)
-                        {
-                            row["T"] = tStatus;
-                        }
-                    }
-                }
-            }
-            return post(ds, entry);
         }
 
         /// <summary>
