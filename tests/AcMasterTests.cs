@@ -11,10 +11,10 @@ namespace BusinessRules.Tests
         public void readAccountActs()
         {
             AcAct acAct = new AcAct();
-            Assert.AreEqual(5, acAct.getAcActNameList().Tables[0].Rows.Count);
+            Assert.AreEqual(7, acAct.getAcActNameList().Tables[0].Rows.Count);
             DataTable hoBranch = acAct.getHoBranchAct().Tables[0];
-            Assert.AreEqual(new[] { "Branch Division", "Head Office" }, new[] { hoBranch.Rows[0]["Name"], hoBranch.Rows[1]["Name"] });
-            Assert.AreEqual("#TDSOPACS", acAct.getBySuperId("#LIABILITIES").Tables[0].Rows[0]["AcActId"]);
+            Assert.AreEqual(new[] { "Branch", "Head Office" }, new[] { hoBranch.Rows[0]["Name"], hoBranch.Rows[1]["Name"] });
+            Assert.AreEqual("#TDSOPACS", acAct.getBySuperId("#LIABILITIES").Tables[0].Rows[1]["AcActId"]);
             Assert.AreEqual(2, acAct.getAcActNameListByCondi("AcActId = '#ACACTBANK'").Tables[0].Rows[0]["Type"]);
         }
 

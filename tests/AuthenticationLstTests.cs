@@ -12,7 +12,7 @@ namespace BusinessRules.Tests
         public void pendingAccountsMastersAndTransactionsAreListedAndCounted()
         {
             TestSql.run("INSERT INTO Acmast (AcMastId, Account, AcSuperId, Type, UCID) VALUES ('AL1', 'Rent', '#EXP', 2, NULL), ('AL2', 'Salary', '#EXP', 2, 'ADMIN');"
-                + "INSERT INTO PartyMast (PartyMastId, PName) VALUES ('AL3', 'Ravi');"
+                + "INSERT INTO PartyMast (PartyMastId, Name, PName) VALUES ('AL3', 'Ravi', 'Ravi');"
                 + "INSERT INTO Billmast (BillMastId, Dt, BillNo, UCID) VALUES ('AL4', '2024-04-01', 'B1', NULL), ('AL5', '2024-04-02', 'B2', 'ADMIN')");
             AllmastDS master = new AllmastDS();
             master.Allmast.Rows.Add("AL6", "Retail");
