@@ -150,13 +150,13 @@ namespace DataAccess
         /// <summary>
         /// Sets number.no (and pZero) by the mask: its elements in their order, each filled to its
         /// width and with its separator. The series prefix, zeros, number and suffix together fill
-        /// the width of the number (the widths of elements 4, 5 and 6); a prefix or suffix that the
-        /// mask has no element for goes next to the number. Without a number element: prefix, number, suffix.
+        /// the width of the number (the widths of elements 4, 5 and 6); a prefix (4) or suffix (6) that the
+        /// mask has no element for goes next to the number (5). Without a number element: prefix, number, suffix.
         /// </summary>
         private static Number build(DataTable mask, Number number, DateTime dt)
         {
             object width = mask.Compute("Sum(ElementWidth)", "NoElementType IN (4, 5, 6)");
-            DataRow[] noRows = mask.Select("NoElementType = 4");
+            DataRow[] noRows = mask.Select("NoElementType = 5");
             string noFill = noRows.Length == 0 ? string.Empty : noRows[0]["PrefixChar"].ToString().Trim();
             int zeros = (width == DBNull.Value ? 0 : Convert.ToInt32(width)) - (number.pPfix + number.vcNo + number.sPfix).Length;
             number.pZero = zeros > 0 ? new string(noFill == string.Empty ? '0' : noFill[0], zeros) : string.Empty;
@@ -165,7 +165,7 @@ namespace DataAccess
                 number.no = number.pPfix + number.pZero + number.vcNo + number.sPfix;
                 return number;
             }
-            bool hasPfix = mask.Select("NoElementType = 5").Length > 0;
+            bool hasPfix = mask.Select("NoElementType = 4").Length > 0;
             bool hasSfix = mask.Select("NoElementType = 6").Length > 0;
             number.no = string.Empty;
             foreach (DataRow row in mask.Rows)
@@ -184,11 +184,11 @@ namespace DataAccess
                     case "3":
                         text = number.acPfix.Trim();
                         break;
-                    case "4":
+                    case "5":
                         text = (hasPfix ? string.Empty : number.pPfix) + number.pZero + number.vcNo + (hasSfix ? string.Empty : number.sPfix);
                         elementWidth = 0;
                         break;
-                    case "5":
+                    case "4":
                         text = number.pPfix;
                         elementWidth = 0;
                         break;

@@ -1384,7 +1384,7 @@ CREATE TABLE NoTran (
 );
 
 -- The elements of a number mask in their order: NoElementType 1 location prefix, 2 section prefix,
--- 3 head prefix, 4 the running number, 5 the series prefix, 6 the series suffix, 7 year, 8 month;
+-- 3 head prefix, 4 the series prefix, 5 the running number, 6 the series suffix (right after 5), 7 year, 8 month;
 -- ElementWidth filled with PrefixChar; Saparator put before (SaparatorPosition 0) or after (1) it.
 -- The widths of 4, 5 and 6 make the width of the number (prefix, zeros, number, suffix).
 CREATE TABLE NoMaskDet (
@@ -1443,12 +1443,12 @@ INSERT INTO NoGenCode (NoGenCode, Name, IsParty, IsShareTran) VALUES
 INSERT INTO NoMaskDet (NoMaskDetId, NoMaskId, NoElementType, NoElementOrd, ElementWidth, PrefixChar) VALUES
     ('#NOMASKDET1', '#NOMASK1', 1, 1, 2, '0'),
     ('#NOMASKDET2', '#NOMASK1', 2, 2, 2, '0'),
-    ('#NOMASKDET3', '#NOMASK1', 5, 3, 0, ''),
-    ('#NOMASKDET4', '#NOMASK1', 4, 4, 6, '0'),
+    ('#NOMASKDET3', '#NOMASK1', 4, 3, 0, ''),
+    ('#NOMASKDET4', '#NOMASK1', 5, 4, 6, '0'),
     ('#NOMASKDET5', '#NOMASK1', 6, 5, 0, ''),
     ('#NOMASKDET6', '#NOMASK2', 1, 1, 2, '0'),
-    ('#NOMASKDET7', '#NOMASK2', 5, 2, 0, ''),
-    ('#NOMASKDET8', '#NOMASK2', 4, 3, 6, '0'),
+    ('#NOMASKDET7', '#NOMASK2', 4, 2, 0, ''),
+    ('#NOMASKDET8', '#NOMASK2', 5, 3, 6, '0'),
     ('#NOMASKDET9', '#NOMASK2', 6, 4, 0, '');
 
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES
@@ -1525,15 +1525,13 @@ CREATE FUNCTION deleteDeletedRecords() RETURNS void LANGUAGE plpgsql AS $$ BEGIN
 -- Numbering and account masters: NoMask, OneTimeScript, AcAct, AcUnicode, AcLinkHasSub,
 -- AcPartyHead, Element, ElementAc, Denomi.
 
--- The number masks: the parts of a number in their order (NoElementType 1 location prefix, 2 section
--- prefix, 4 voucher-number type, 5 voucher prefix (the running number), 6 suffix, right after 5,
--- 7 and 8 the date), each with its width, fill character and separator (SaparatorPosition 0 before
--- the part, 1 after it).
+-- The number masks: the parts of a number in their order (NoMaskDet, see there), each with its width,
+-- fill character and separator.
 CREATE TABLE NoMask (
     NoMaskId varchar(20) PRIMARY KEY,
     Name varchar(100) NOT NULL,
     NoMaskType int,
-    NoGenCode varchar(10)
+    NoGenCode varchar(5)
 );
 
 -- The number masters (series), and the mask a master holds as its own.

@@ -58,7 +58,7 @@ namespace BusinessRules.Tests
         {
             noMask.insert(newMask("NM2", "L"), new ErrorData());
             noMask.insert(newMask("NM3", "L"), new ErrorData());
-            execute("INSERT INTO NoMast VALUES ('NMA', 'Loans', 2, 'L', 1), ('NMB', 'Deposits', 2, 'L', 0);"
+            execute("INSERT INTO NoMast (NoMastId, Name, NoMastType, NoGenCode, HasOwnNoMask) VALUES ('NMA', 'Loans', 2, 'L', 1), ('NMB', 'Deposits', 2, 'L', 0);"
                 + "INSERT INTO NoMastMask VALUES ('NMA', 'NM3')");
 
             Assert.AreEqual("NM3", noMask.getNoMaskIdByNoMastID("NMA"));
