@@ -9,10 +9,8 @@ namespace Common
     {
         public AllmastDS()
         {
-            DataTable allmast = addTable("Allmast", "AllMastId", "Name", "NameK", "Type", "AllParentId", "AllSuperId", "EntityId",
+            addTable("Allmast", "AllMastId", "Name", "NameK", "Type", "AllParentId", "AllSuperId", "EntityId",
                 "AllLinkId", "AllGrpCode", "AllActId", "InheritId", "NoId", "SecId", "LocId", "OrdNo", "T", "MId");
-            // A new entry is one of this database (T 0), as the lists that read T = 0 take it.
-            allmast.Columns["T"].DefaultValue = "0";
         }
 
         public DataTable Allmast

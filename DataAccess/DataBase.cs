@@ -232,7 +232,8 @@ namespace DataAccess
 
         /// <summary>
         /// Deletes the deleted rows, the last table first, then writes the added and modified rows.
-        /// An added row is inserted in a new entry and inserted or updated in any other.
+        /// An added row is inserted (its empty columns taking the table's defaults) in a new entry,
+        /// and inserted or updated in any other.
         /// </summary>
         public bool post(DataSet ds, EntryEnum entry, IDbTransaction transaction)
         {
@@ -271,14 +272,20 @@ namespace DataAccess
                     {
                         where.Add(key.ColumnName + " = " + addParameter(command, row[key, keyVersion]));
                     }
+                    List<string> insertColumns = new List<string>();
                     List<string> values = new List<string>();
                     List<string> sets = new List<string>();
                     if (state != DataRowState.Deleted)
                     {
                         foreach (string column in columns)
                         {
-                            values.Add(addParameter(command, row[column]));
-                            sets.Add(column + " = " + values[values.Count - 1]);
+                            string parameter = addParameter(command, row[column]);
+                            sets.Add(column + " = " + parameter);
+                            if (row[column] != DBNull.Value)
+                            {
+                                insertColumns.Add(column);
+                                values.Add(parameter);
+                            }
                         }
                     }
                     if (state == DataRowState.Deleted)
@@ -291,7 +298,7 @@ namespace DataAccess
                     }
                     else
                     {
-                        command.CommandText = "INSERT INTO " + table.TableName + " (" + string.Join(", ", columns) + ") VALUES (" + string.Join(", ", values) + ")";
+                        command.CommandText = "INSERT INTO " + table.TableName + " (" + string.Join(", ", insertColumns) + ") VALUES (" + string.Join(", ", values) + ")";
                         if (entry != EntryEnum.Insert)
                         {
                             List<string> keyNames = new List<string>();
