@@ -47,7 +47,7 @@ namespace DataAccess
                 + " AND coalesce(AcSuperId, '') IN ('', " + quote(acSuperID) + ")"
                 + " AND coalesce(ConfigLocId, '') IN ('', " + quote(locID) + ")"
                 + " AND coalesce(SecId, '') IN ('', " + quote(secID) + ")"
-                + " AND coalesce(PHID, '') IN ('', " + quote(phID) + ")"
+                + (phID == null ? string.Empty : " AND coalesce(PHID, '') IN ('', " + quote(phID) + ")")
                 + " AND coalesce(EffDt, '-infinity') <= " + (dt == null ? "localtimestamp" : "CAST(" + quote(dt) + " AS timestamp)")
                 + userCondition(userID)
                 + " UNION ALL SELECT NumValue, CharValue, DtValue, AnyValue, NULL, -1 FROM ConfigMast WHERE ConfigMastId = " + quote(configMastID)
