@@ -10,9 +10,9 @@ namespace Common
             addTable("ItMast", "ItmastId", "CitCode", "ItName", "ItAliasName", "ItParentId", "Type", "UnitId", "BasicUnitId",
                 "ConvQty", "HasMultiUnit", "HasItSub", "IsBatch", "IsCons", "StockCount", "ItVatGrpId", "RackId", "MakeMastId",
                 "PipeProductId", "PipeGaugeId", "PipeSizeId", "PipeDimId", "PipeMtr", "PipeTon", "PipeKg", "PipeTonPerMtr",
-                "PipeKgPerMtr", "PurchRate", "SaleRate", "PriceListId", "BarCode", "T", "MId");
+                "PipeKgPerMtr", "PurchRate", "SaleRate", "PriceListId", "BarCode", "T", "R", "MId");
             foreach (string column in new string[] { "HasMultiUnit", "HasItSub", "IsBatch", "IsCons", "PipeMtr", "PipeTon",
-                "PipeKg", "PipeTonPerMtr", "PipeKgPerMtr", "PurchRate", "SaleRate", "T" })
+                "PipeKg", "PipeTonPerMtr", "PipeKgPerMtr", "PurchRate", "SaleRate", "T", "R" })
             {
                 Tables["ItMast"].Columns[column].DefaultValue = "0";
             }

@@ -1,6 +1,7 @@
 using System.Data;
 using Common;
 using Common.Model;
+using Npgsql;
 
 namespace DataAccess
 {
@@ -25,6 +26,21 @@ namespace DataAccess
         {
             string value = getString(sql);
             return value == string.Empty ? 0 : int.Parse(value);
+        }
+
+        /// <summary>
+        /// Posts the items; false where the database refuses a row whose key is there already, as ItMast.insert reads it.
+        /// </summary>
+        public new bool post(DataSet ds, EntryEnum entry)
+        {
+            try
+            {
+                return base.post(ds, entry);
+            }
+            catch (PostgresException e) when (e.SqlState == "23505")
+            {
+                return false;
+            }
         }
 
         public void fillByID(ItmastDS ds, string itMastId)

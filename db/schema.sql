@@ -445,7 +445,7 @@ CREATE TABLE Unit (
     MId varchar(20)
 );
 
--- Item groups (type 1) and items (type 2).
+-- Item groups (type 1) and items (type 2); R 1: cancelled.
 CREATE TABLE Itmast (
     ItmastId varchar(20) PRIMARY KEY,
     CitCode varchar(30),
@@ -478,6 +478,7 @@ CREATE TABLE Itmast (
     PriceListId varchar(20),
     BarCode varchar(50),
     T int DEFAULT 0,
+    R int DEFAULT 0,
     MId varchar(20),
     TaxActId varchar(20)
 );
@@ -719,8 +720,9 @@ CREATE TABLE OrdTrackDet (
     SecId varchar(20)
 );
 
--- What the first commit's stock ledgers join: the prefix of a voucher type, the location of a section.
-
+-- What the first commit's stock ledgers join: the prefix of a voucher type, the location of a section,
+-- the heads of account (AccountMast: the accounts less the sub accounts).
+CREATE VIEW AccountMast AS SELECT Acmast.* FROM Acmast WHERE Acmast.Type <> 3;
 
 CREATE VIEW VoucherBillTypeGrp AS
     SELECT AllMastId AS VoucherBillTypeId, Name, Pfix FROM Allmast WHERE EntityId = '#VOUCHERBILLTYPE';
