@@ -1822,6 +1822,10 @@ INSERT INTO ConfigMast (ConfigMastId, ConfigName, ConfigType, ValueType, Respons
     ('#CM467', 'Centralised database', '0', 'N', 0, 0, '0', 1, 'The database is not centralised'),
     ('#CM713', 'P data in the same database', '0', 'N', 0, 0, '0', 1, 'The P data is kept apart');
 
+-- How the final accounts value the stock (FinalAc): #MANUAL, the values entered by hand (StockTrDet).
+INSERT INTO ConfigMast (ConfigMastId, ConfigName, ConfigType, ValueType, ResponseType, CharValue, AnyValue, InBuilt, ErrorMessage) VALUES
+    ('#CM301', 'Stock valuation method', '0', 'S', 0, '#MANUAL', '#MANUAL', 1, 'Select the stock valuation method');
+
 -- ===== Users, menus and permissions, authentication lists, head-office sync, watch dog =====
 -- (UserMenuItem, AuthenticationLst, AllPermission, AcPermission, MenuPakage, Meta, Metacol, Favorite,
 --  DataForHO, WatchDog)

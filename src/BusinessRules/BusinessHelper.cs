@@ -133,13 +133,14 @@ namespace BusinessRules
         }
 
         /// <summary>
-        /// Puts the accounts (AcParentId, AcParentName, AcmastId, Account, Balance) on the next free
-        /// lines of one side (E or I) of the statement, their balances made positive.
+        /// Puts the accounts (AcParentId, AcParentName, AcmastId, Account, Balance) on the lines of one
+        /// side (E or I) of the statement after those with a balance (as the callers count them; a line
+        /// of no balance is written over), their balances made positive.
         /// </summary>
         public static void fillTPBtoDS(DataSet ds, DataRow[] rows, string side)
         {
             DataTable table = ds.Tables[0];
-            int slno = table.Select(side + "ACMASTID IS NOT NULL").Length;
+            int slno = table.Select(side + "BALANCE <> 0").Length;
             foreach (DataRow row in rows)
             {
                 slno++;

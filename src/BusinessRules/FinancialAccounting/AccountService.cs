@@ -83,13 +83,16 @@ namespace BusinessRules
             object billsheet = dr["BalSheet"];
             AccountGroup group = new AccountGroup();
             DataSet grpDS = group.getByID(dr["AcParentId"].ToString());
-            if (dr["AcSuperId"] == null || dr["AcSuperId"] == DBNull.Value || dr["AcSuperId"].ToString() == String.Empty)
+            if (grpDS.Tables[0].Rows.Count != 0)
             {
-                dr["AcSuperId"] = grpDS.Tables[0].Rows[0]["AcSuperId"].ToString();
+                if (dr["AcSuperId"] == null || dr["AcSuperId"] == DBNull.Value || dr["AcSuperId"].ToString() == String.Empty)
+                {
+                    dr["AcSuperId"] = grpDS.Tables[0].Rows[0]["AcSuperId"].ToString();
+                }
+                dr["BalSheet"] = int.Parse(grpDS.Tables[0].Rows[0]["BalSheet"].ToString());
+                dr["drcr"] = int.Parse(grpDS.Tables[0].Rows[0]["DrCr"].ToString());
+                dr["RefAcmastId"] = grpDS.Tables[0].Rows[0]["RefAcmastId"];
             }
-            dr["BalSheet"] = int.Parse(grpDS.Tables[0].Rows[0]["BalSheet"].ToString());
-            dr["drcr"] = int.Parse(grpDS.Tables[0].Rows[0]["DrCr"].ToString());
-            dr["RefAcmastId"] = grpDS.Tables[0].Rows[0]["RefAcmastId"];
             if (dr["LinkSub"].ToString() == "1")
             {
                 DataRow[] rAcLink = ds.Tables["AcLinkHasSub"].Select("AcHeadId IS NOT NULL");

@@ -1,0 +1,72 @@
+using System.Data;
+using Common;
+using NUnit.Framework;
+
+namespace BusinessRules.Tests
+{
+    [TestFixture]
+    public class FinalAcTests
+    {
+        private readonly FinalAc finalAc = new FinalAc();
+
+        /// <summary>
+        /// Sales, purchases, rent, wages, bank, capital and a stock head, with a year's vouchers at location FA,
+        /// a rent of the year before and a closing stock entered by hand.
+        /// </summary>
+        [OneTimeSetUp]
+        public void postVouchers()
+        {
+            string[,] heads = { { "FAH1", "#TRINCOME" }, { "FAH2", "#TREXPENSES" }, { "FAH3", "#INCOME" }, { "FAH4", "#EXPENSES" },
+                { "FAH5", "#ASSETS" }, { "FAH6", "#LIABILITIES" }, { "FAH7", "#ASSETS" } };
+            for (int i = 0; i < 7; i++)
+            {
+                new Account().insert(AccountTests.newHead(heads[i, 0], "Final " + i, heads[i, 1], "FA" + i), new ErrorData());
+            }
+            TestSql.run("INSERT INTO LocSec (LocSecId, Name, IsLoc, IsSec) VALUES ('FA', 'Final', 1, 1);"
+                + " INSERT INTO Voucher (VoucherId, Dt, AcmastId, Dr, Cr, LocId, SecId) SELECT 'FAV' || n, d::date, a, dr, cr, 'FA', 'FA' FROM (VALUES"
+                + " (0, '2024-03-15', 'FAH5', 40, 0), (1, '2024-03-15', 'FAH3', 0, 40), (2, '2024-04-10', 'FAH5', 1000, 0), (3, '2024-04-10', 'FAH6', 0, 1000),"
+                + " (4, '2024-05-01', 'FAH2', 300, 0), (5, '2024-05-01', 'FAH5', 0, 300), (6, '2024-06-01', 'FAH5', 500, 0), (7, '2024-06-01', 'FAH1', 0, 500),"
+                + " (8, '2024-07-01', 'FAH4', 100, 0), (9, '2024-07-01', 'FAH5', 0, 100), (10, '2024-08-01', 'FAH5', 50, 0), (11, '2024-08-01', 'FAH3', 0, 50))"
+                + " v(n, d, a, dr, cr); INSERT INTO StockTrDet VALUES ('FAS1', '2025-03-31', 'FAH7', 'FA', 'FA', 80)");
+        }
+
+        private static decimal amount(DataSet ds, string table, string acmastId)
+        {
+            return (decimal)ds.Tables[table].Rows.Find(acmastId)["Amount"];
+        }
+
+        [Test]
+        public void tradingAccountAndProfitAndLoss()
+        {
+            DataSet trading = finalAc.TradingAc("2024-04-01", "2025-03-31", "FA", "FA", 0, false);
+            Assert.AreEqual(new[] { 280m, 500m, 80m, 300m, 280m }, new[] { (decimal)trading.ExtendedProperties["GROSSPROFIT"],
+                amount(trading, "income", "FAH1"), amount(trading, "income", "#CLSTOCKGRP"), amount(trading, "expense", "FAH2"), amount(trading, "expense", "#GROSSPROFIT") });
+
+            DataSet pandL = finalAc.ProfitandLossAc("2024-04-01", "2025-03-31", "FA", "FA", 0, false);
+            Assert.AreEqual(new[] { 230m, 280m, 50m, 100m, 230m }, new[] { (decimal)pandL.ExtendedProperties["NETPROFIT"],
+                amount(pandL, "income", "#GROSSPROFITBF"), amount(pandL, "income", "FAH3"), amount(pandL, "expense", "FAH4"), amount(pandL, "expense", "#NETPROFIT") });
+            Assert.AreEqual(new[] { "2024-04-01", "2024-04-01" }, new[] { finalAc.getYearStartDt("2024-04-01"), finalAc.getYearStartDt("2025-03-31") });
+        }
+
+        [Test]
+        public void theProfitCarriedToTheNextYearBalancesItsBooks()
+        {
+            Assert.AreEqual(230m, finalAc.BalanceSheetProfit("2024-04-01", "2025-03-31", "FA", "FA"));
+            DataSet locations = new DataSet();
+            locations.Tables.Add().Columns.Add("LocSecId");
+            locations.Tables[0].Columns.Add("CuEdt");
+            locations.Tables[0].Rows.Add("FA");
+            Assert.IsTrue(finalAc.ProfitToNextYear(locations, "", "2023-04-01", "2024-03-31"));
+            Assert.AreEqual(40m, TestSql.run("SELECT Cr FROM Ywise WHERE LocId = 'FA' AND SecId = 'FA' AND Dt = '2024-03-31'"));
+
+            DataSet balanceSheet = finalAc.BalanceSheet("2024-04-01", "2025-03-31", "FA", "FA", 0);
+            Assert.AreEqual(new[] { 270m, 1190m, 80m, 1000m, 40m, 230m }, new[] { (decimal)balanceSheet.ExtendedProperties["BALSHEETPROFIT"],
+                amount(balanceSheet, "expense", "FAH5"), amount(balanceSheet, "expense", "#CLSTOCKGRP"), amount(balanceSheet, "income", "FAH6"),
+                amount(balanceSheet, "income", "#NETPROFITOP"), amount(balanceSheet, "income", "#NETPROFITCURRENT") });
+
+            DataTable trialBalance = finalAc.getTrialBal("2025-03-31", "FA", "FA", null, null, "2024-04-01").Tables[0];
+            Assert.AreEqual(new object[] { 0m, 40m, 50m, 7 }, new object[] { trialBalance.Compute("Sum(Amount)", null),
+                trialBalance.Select("AcmastId = '#ACMASPANDLAC'")[0]["Amount"], trialBalance.Select("AcmastId = 'FAH3'")[0]["Amount"], trialBalance.Rows.Count });
+        }
+    }
+}
