@@ -16,12 +16,24 @@ namespace BusinessRules.Tests
         [OneTimeSetUp]
         public void recreate()
         {
+            create(new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["BusinessRules"].ConnectionString).Database);
+
+            Settings.userInfo.userId = "ADMIN";
+            Settings.userInfo.userName = "Admin";
+            Settings.locationInfo.locationID = "HO";
+            Settings.locationInfo.brPfix = "HO";
+        }
+
+        /// <summary>
+        /// Makes the database anew from db/schema.sql, on the server App.config names.
+        /// </summary>
+        internal static void create(string database)
+        {
             NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(
                 ConfigurationManager.ConnectionStrings["BusinessRules"].ConnectionString);
-            string database = builder.Database;
             builder.Database = "postgres";
-            execute(builder.ConnectionString, "DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
-            execute(builder.ConnectionString, "CREATE DATABASE " + database);
+            execute(builder.ConnectionString, "DROP DATABASE IF EXISTS \"" + database + "\" WITH (FORCE)");
+            execute(builder.ConnectionString, "CREATE DATABASE \"" + database + "\"");
             builder.Database = database;
             DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "db", "schema.sql")))
@@ -29,11 +41,6 @@ namespace BusinessRules.Tests
                 dir = dir.Parent;
             }
             execute(builder.ConnectionString, File.ReadAllText(Path.Combine(dir.FullName, "db", "schema.sql")));
-
-            Settings.userInfo.userId = "ADMIN";
-            Settings.userInfo.userName = "Admin";
-            Settings.locationInfo.locationID = "HO";
-            Settings.locationInfo.brPfix = "HO";
         }
 
         private static void execute(string connectionString, string sql)

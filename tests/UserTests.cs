@@ -136,10 +136,7 @@ namespace BusinessRules.Tests
             TestSql.run("INSERT INTO AppUser (AppUserId, AppUserName, PartyMastId) VALUES ('USF', 'Finger', 'USFP')");
             NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["BusinessRules"].ConnectionString);
             string database = builder.Database;
-            NpgsqlConnection.ClearAllPools();
-            builder.Database = "postgres";
-            run(builder, "DROP DATABASE IF EXISTS \"" + database + "_P\" WITH (FORCE)");
-            run(builder, "CREATE DATABASE \"" + database + "_P\" TEMPLATE " + database);
+            TestDatabase.create(database + "_P");
             builder.Database = database + "_P";
             run(builder, "INSERT INTO FingerMast (FingerMastID, PartyMastId, Name, R) VALUES ('USF1', 'USFP', 'Thumb', 0), ('USF2', 'USFP', 'Gone', 1)");
             DataTable prints = user.getFingerMastListByUserName("Finger").Tables[0];
