@@ -56,10 +56,15 @@ namespace DataAccess
                 + a + ".MSalesQty) AS MSalesQty, SUM(" + a + ".TPurchQty) AS TPurchQty, SUM(" + a + ".TSalesQty) AS TSalesQty";
         }
 
+        /// <summary>
+        /// The rows of src with their items and locations; the accounted stock's rows are also named
+        /// ItRefDet, as the final accounts' conditions name them.
+        /// </summary>
         private static string from(string src)
         {
             string a = alias(src);
-            return " FROM " + src + " INNER JOIN ItAll ON ItAll.ItmastId = " + a + ".ItmastId INNER JOIN ItMast ON ItMast.ItmastId = "
+            return " FROM " + src + (src == AC ? " CROSS JOIN LATERAL (SELECT BillSum.LocId, BillSum.SecId) ItRefDet" : string.Empty)
+                + " INNER JOIN ItAll ON ItAll.ItmastId = " + a + ".ItmastId INNER JOIN ItMast ON ItMast.ItmastId = "
                 + a + ".ItmastId LEFT JOIN LocSec ON LocSec.LocSecId = " + a + ".LocId";
         }
 
