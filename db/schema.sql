@@ -1514,15 +1514,25 @@ CREATE TABLE Control (
     TblPrefix varchar(10)
 );
 
--- The rebuilds of the summaries kept for vouchers, stock, batches and accounts (procedures of the
--- SQL Server database). Their tables come with Voucher, Stock, ItBatch and AccountGroup: until then
--- there is nothing to rebuild, and whoever brings the tables writes the bodies.
+-- The rebuilds of the summaries kept for vouchers, stock and batches (procedures of the SQL Server
+-- database). Here the summaries are views (BillSum, Trig_DayAc, AcSub), read as they are, and the
+-- batches and deleted-record flags come with files not yet built: nothing stored to rebuild yet.
 CREATE FUNCTION resetCurItem() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION rebuildVoucher() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION rebuildInventory() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
-CREATE FUNCTION rebuildAcTree() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION deleteDeletedRecords() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+
+-- Gives each group and head the super group, reference group, balance-sheet kind and side of its parent,
+-- from the top groups down.
+CREATE FUNCTION rebuildAcTree() RETURNS void LANGUAGE sql AS $$
+WITH RECURSIVE tree AS (
+    SELECT AcmastId, AcSuperId, RefAcmastId, BalSheet, DrCr FROM Acmast WHERE isnull(AcParentId, '') IN ('', '#ROOT')
+    UNION SELECT Acmast.AcmastId, tree.AcSuperId, tree.RefAcmastId, tree.BalSheet, tree.DrCr FROM Acmast
+    JOIN tree ON Acmast.AcParentId = tree.AcmastId WHERE Acmast.Type IN (1, 2))
+UPDATE Acmast SET AcSuperId = tree.AcSuperId, RefAcmastId = tree.RefAcmastId, BalSheet = tree.BalSheet, DrCr = tree.DrCr
+FROM tree WHERE Acmast.AcmastId = tree.AcmastId AND isnull(Acmast.AcParentId, '') NOT IN ('', '#ROOT');
+$$;
 -- ---------------------------------------------------------------------------------------------
 -- Numbering and account masters: NoMask, OneTimeScript, AcAct, AcUnicode, AcLinkHasSub,
 -- AcPartyHead, Element, ElementAc, Denomi.

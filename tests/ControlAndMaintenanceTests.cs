@@ -72,6 +72,11 @@ namespace BusinessRules.Tests
             maintenance.rebuildAllTree();
             DataRow row = new Allmast().getByID("MT5").Tables[0].Rows[0];
             Assert.AreEqual(new[] { "#CATEGORY", "#CATEGORY" }, new[] { row["AllSuperId"], row["EntityId"] });
+
+            TestSql.run("INSERT INTO Acmast (AcmastId, Account, Type, AcParentId, AcSuperId, RefAcmastId, BalSheet, DrCr) VALUES "
+                + "('MT6', 'Moved', 1, '#LIABILITIES', '#ASSETS', '#LIABILITIES', 1, 1), ('MT7', 'Under moved', 2, 'MT6', '#ASSETS', '#LIABILITIES', 1, 1)");
+            maintenance.rebuildAcTree();
+            Assert.AreEqual("#LIABILITIES2", TestSql.run("SELECT AcSuperId || DrCr FROM Acmast WHERE AcmastId = 'MT7'"));
         }
 
         [Test]
@@ -83,7 +88,6 @@ namespace BusinessRules.Tests
             maintenance.rebuildVoucher();
             maintenance.rebuildInventory();
             maintenance.clearUnUsedBatch();
-            maintenance.rebuildAcTree();
             maintenance.deleteDeletedRecords();
             string database = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["BusinessRules"].ConnectionString).Database;
             Assert.Contains(database, maintenance.getDataBaseList().Split(','));
