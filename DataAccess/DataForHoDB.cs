@@ -13,7 +13,7 @@ namespace DataAccess
         /// </summary>
         public void deleteSyncDataForHO()
         {
-            ExecuteNonQuery(null, CommandType.Text, "DELETE FROM DataForHo WHERE IsSent = 1");
+            ExecuteNonQuery(null, CommandType.Text, "DELETE FROM DataForHo WHERE IsSync = 1");
         }
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace DataAccess
         /// </summary>
         public string getLastPendingDataForHO()
         {
-            return getString("SELECT to_char(max(EDt), 'YYYY-MM-DD HH24:MI:SS') FROM DataForHo WHERE IsSent = 0");
+            return getString("SELECT to_char(max(EDt), 'YYYY-MM-DD HH24:MI:SS') FROM DataForHo WHERE IsSync = 0");
         }
 
         /// <summary>

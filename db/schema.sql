@@ -1947,11 +1947,13 @@ CREATE TABLE Favorite (
 -- Head-office sync: rows a branch keeps to send (IsSent), rows the head office keeps for each branch (IsSync).
 CREATE TABLE DataForHo (
     DataForHoId varchar(20) PRIMARY KEY,
-    FactTable varchar(50),
-    FactId varchar(20),
-    byteData bytea,
-    EDt timestamp DEFAULT now(),
-    IsSent int DEFAULT 0
+    TableName varchar(50),
+    TableId varchar(20),
+    byteData text,
+    Priority int DEFAULT 0,
+    IsSync int DEFAULT 0,
+    EDt timestamp DEFAULT localtimestamp,
+    SyncDt timestamp
 );
 
 CREATE TABLE DataForBR (
@@ -1959,15 +1961,16 @@ CREATE TABLE DataForBR (
     NotifyId varchar(20),
     FactTableName varchar(50),
     FactTableId varchar(20),
-    EDt timestamp DEFAULT now()
+    EDt timestamp DEFAULT now(),
+    byteData text
 );
 
 CREATE TABLE DataForBRDet (
     DataForBRDetId varchar(20) PRIMARY KEY,
     DataForBRId varchar(20),
     BranchPhId varchar(20),
-    byteData bytea,
-    IsSync int DEFAULT 0
+    IsSync int DEFAULT 0,
+    SyncDt timestamp
 );
 
 -- Actions logged for a supervisor to verify.
@@ -1997,3 +2000,24 @@ INSERT INTO MenuItem (MenuItemId, Name, ParentId, SoftwareId, RightsFor, OrdNo) 
     ('#MIACCOUNT', 'Account', '#MIMASTERS', '#ACCOUNTS', '0', 2),
     ('#MIVOUCHER', 'Voucher', NULL, '#ACCOUNTS', '0', 3),
     ('#MIUSER', 'Users', NULL, '#ACCOUNTS', '#ADMIN', 4);
+
+-- G6 head-office sync: VPN_HelperDB (VPN_Helper, VPN_NotifyHelper, NotifyCallBack)
+-- A DataSet is kept in byteData as its XML with schema (text; read as bytes with convert_to where the rules want bytes).
+
+-- At a branch, the data it keeps for the head office: sent oldest first, Priority 0 before 1 (low);
+-- IsSync 1 once the head office has merged it.
+
+
+-- At a branch, the date of the last pull of each kind of data from the head office (#ACGROUP, #ACHEAD, #USERROLE ...).
+CREATE TABLE DataFromHO (
+    DataFromHoId varchar(20) PRIMARY KEY,
+    LastDt timestamp
+);
+
+-- At the head office, the data distributed to branches for a notify id (#PRICELIST, #ACGROUP, #ACHEAD, #ITMAST,
+-- #PARTYMAST), from a row of a fact table, and a row for each branch (BranchPhId, a location) with IsSync 1
+-- once the branch has merged it.
+
+
+-- The branch locations a distribution goes to (G4 adds these columns to LocSec too).
+

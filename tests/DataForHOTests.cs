@@ -8,7 +8,7 @@ namespace BusinessRules.Tests
         [Test]
         public void pendingStatusAndCleanUpOfTheSyncData()
         {
-            TestSql.run("INSERT INTO DataForHo (DataForHoId, EDt, IsSent) VALUES ('DH1', '2024-03-01', 1), ('DH2', '2024-02-01 10:30', 0), ('DH3', '2024-01-01', 0);"
+            TestSql.run("INSERT INTO DataForHo (DataForHoId, EDt, IsSync) VALUES ('DH1', '2024-03-01', 1), ('DH2', '2024-02-01 10:30', 0), ('DH3', '2024-01-01', 0);"
                 + "INSERT INTO DataForBR (DataForBRId) VALUES ('DHB1'), ('DHB2');"
                 + "INSERT INTO DataForBRDet (DataForBRDetId, DataForBRId, IsSync) VALUES ('DHD1', 'DHB1', 1), ('DHD2', 'DHB1', 0), ('DHD3', 'DHB2', 1)");
             DataForHO dataForHO = new DataForHO();
@@ -20,7 +20,7 @@ namespace BusinessRules.Tests
             Assert.AreEqual("DHB1:DHD2", TestSql.run("SELECT string_agg(DataForBRId || ':' || DataForBRDetId, ',') FROM DataForBR NATURAL JOIN DataForBRDet"));
             Assert.AreEqual(1L, TestSql.run("SELECT count(*) FROM DataForBR"));
 
-            TestSql.run("UPDATE DataForHo SET IsSent = 1");
+            TestSql.run("UPDATE DataForHo SET IsSync = 1");
             Assert.AreEqual("", dataForHO.getUpdateStatusOfDataForHO());
         }
     }
