@@ -12,6 +12,10 @@
 // run in an application domain of their own whose config file names the head-office database (connection
 // string BusinessRules), or, with no config file, in this one on this program's database. (The host itself
 // stays here: Mono stops accepting connections in a domain made after a failed connection in another.)
+// Mono's host stops taking connections once it holds 10 sessions (a branch's notify client never closes its
+// own), hence the higher throttle; and it may miss a connection that comes as it turns to wait for the next,
+// till its receive timeout runs out, hence the short one of the ConnectionService (whose sessions last a call).
+// The notify sessions must stay open to be called back: 12 hours.
 // Mono's WCF leaves an active ambient transaction (System.Transactions) on a thread that opens a net.tcp
 // channel or host, which Npgsql would enlist the next connection in: the stub puts back the thread's own.
 using System;
@@ -21,6 +25,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Transactions;
 using System.Xml;
 
@@ -127,8 +132,15 @@ namespace VPNConnectionService
             }
             Transaction ambient = Transaction.Current;
             host.serviceHost = new ServiceHost(host.service);
-            host.serviceHost.AddServiceEndpoint(typeof(IConnectionService), CreateBinding(), "net.tcp://" + centralUrl + "/ConnectionService");
-            host.serviceHost.AddServiceEndpoint(typeof(INotifyService), CreateBinding(), "net.tcp://" + notifyUrl + "/NotifyService");
+            NetTcpBinding binding = CreateBinding();
+            binding.ReceiveTimeout = TimeSpan.FromSeconds(2);
+            host.serviceHost.AddServiceEndpoint(typeof(IConnectionService), binding, "net.tcp://" + centralUrl + "/ConnectionService");
+            binding = CreateBinding();
+            binding.ReceiveTimeout = TimeSpan.FromHours(12);
+            host.serviceHost.AddServiceEndpoint(typeof(INotifyService), binding, "net.tcp://" + notifyUrl + "/NotifyService");
+            ServiceThrottlingBehavior throttle = new ServiceThrottlingBehavior();
+            throttle.MaxConcurrentCalls = throttle.MaxConcurrentSessions = throttle.MaxConcurrentInstances = 10000;
+            host.serviceHost.Description.Behaviors.Add(throttle);
             host.serviceHost.Open();
             Transaction.Current = ambient;
             return host;
