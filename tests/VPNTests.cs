@@ -116,5 +116,15 @@ namespace BusinessRules.Tests
             Assert.AreEqual("DVPH1:1,DVPH2:1", TestSql.run("SELECT string_agg(DataForHoId || ':' || IsSync, ',' ORDER BY DataForHoId) FROM DataForHo WHERE DataForHoId LIKE 'DVPH%'"));
             Assert.AreEqual("Branch is in sync with head office", VPN_Helper.checkBranch());
         }
+
+        [Test]
+        public void theRolesOfTheHeadOfficeArePulledIntoTheBranch()
+        {
+            headOfficeSql("INSERT INTO Rolemast (RolemastID, RoleName, Edt, R, T) VALUES ('VPROLE', 'Cashier', localtimestamp, 0, 0);"
+                + "INSERT INTO UserM (UserMID, RolemastID, MenuItemId, MISelect) VALUES ('VPUM1', 'VPROLE', '#MIVOUCHER', 1)");
+            new UserRole().getUserRoleFromHeadOffice();
+            Assert.AreEqual("Cashier:1", TestSql.run("SELECT RoleName || ':' || MISelect FROM Rolemast JOIN UserM ON UserM.RolemastID = Rolemast.RolemastID WHERE Rolemast.RolemastID = 'VPROLE'"));
+            Assert.AreNotEqual(string.Empty, helper.getLastDateById("#USERROLE"));
+        }
     }
 }
