@@ -105,7 +105,7 @@ namespace BusinessRules.Tests
                 ds.Allmast.Rows.Add(id, "From the branch", null, 2);
                 StringWriter xml = new StringWriter();
                 ds.WriteXml(xml, XmlWriteMode.WriteSchema);
-                TestSql.run("INSERT INTO DataForHo (DataForHoId, byteData, Priority) VALUES ('D" + id + "', '" + xml.ToString().Replace("'", "''") + "', " + (id == "VPH1" ? 0 : 1) + ")");
+                TestSql.run("INSERT INTO DataForHo (DataForHoId, EDt, byteData, Priority) VALUES ('D" + id + "', '2024-01-01', '" + xml.ToString().Replace("'", "''") + "', " + (id == "VPH1" ? 0 : 1) + ")");
             }
             StringAssert.Contains("not yet sent", VPN_Helper.checkBranch());
             VPN_HelperDB branch = new VPN_HelperDB();
