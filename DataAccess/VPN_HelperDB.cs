@@ -15,19 +15,6 @@ namespace DataAccess
     /// </summary>
     public class VPN_HelperDB : DataBase
     {
-        private static string quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
-        }
-
-        private int execute(string sql)
-        {
-            using (IDbConnection connection = GetConnection())
-            {
-                return ExecuteNonQuery(connection, CommandType.Text, sql);
-            }
-        }
-
         private static string toXml(DataSet ds)
         {
             StringWriter writer = new StringWriter();

@@ -58,7 +58,7 @@ namespace BusinessRules.Tests
         [Test]
         public void aLinkAllowsClosedSubAccountsOnlyWhenItSaysSo()
         {
-            NoMaskTests.execute("INSERT INTO AcLinkHasSub VALUES ('AL1', 'ALAC', 'ALH1', 1), ('AL2', 'ALAC', 'ALH2', 0)");
+            TestSql.run("INSERT INTO AcLinkHasSub VALUES ('AL1', 'ALAC', 'ALH1', 1), ('AL2', 'ALAC', 'ALH2', 0)");
             AcLinkHasSub acLinkHasSub = new AcLinkHasSub();
             Assert.AreEqual(1, acLinkHasSub.getAllowClosedAc("ALAC", "ALH1"));
             Assert.AreEqual(0, acLinkHasSub.getAllowClosedAc("ALAC", "ALH2"));

@@ -12,15 +12,6 @@ namespace BusinessRules.Tests
     {
         private readonly ConfigMast configMast = new ConfigMast();
 
-        internal static object sql(string command)
-        {
-            using (NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["BusinessRules"].ConnectionString))
-            {
-                connection.Open();
-                return new NpgsqlCommand(command, connection).ExecuteScalar();
-            }
-        }
-
         /// <summary>
         /// A new configuration as the form fills it: its value in the column of its type.
         /// </summary>
@@ -117,7 +108,7 @@ namespace BusinessRules.Tests
             later["AppUserId"] = "CFMUSER";
             later["EffDt"] = "2999-01-01";
             Assert.IsTrue(save(ds, new ErrorData()));
-            sql("INSERT INTO AppUser (AppUserId, AppUserName, RuleSetId) VALUES ('CFMRULER', 'Ruler', 'CFMRULES')");
+            TestSql.run("INSERT INTO AppUser (AppUserId, AppUserName, RuleSetId) VALUES ('CFMRULER', 'Ruler', 'CFMRULES')");
 
             Assert.AreEqual(2, configMast.getAcConfigNByAcMastID("CFMP", "CFMAC", "CFMLOC"));
             Assert.AreEqual(3, configMast.getAcConfigNByAcMastID("CFMP", "CFMOTHER", "CFMLOC"));

@@ -36,7 +36,7 @@ namespace BusinessRules.Tests
             ds.Tables["Denomi"].Rows.Add("DN2", "Two Thousand", 2000, 0);
             ds.Tables["Denomi"].Rows.Add("DN3", "One", 1, 1);
             denomi.insert(ds, new ErrorData());
-            NoMaskTests.execute("INSERT INTO DenomiTr VALUES ('DN21', '2024-03-31', 'HO', 'DN2', 3), ('DN22', '2024-03-30', 'HO', 'DN3', 7)");
+            TestSql.run("INSERT INTO DenomiTr VALUES ('DN21', '2024-03-31', 'HO', 'DN2', 3), ('DN22', '2024-03-30', 'HO', 'DN3', 7)");
 
             DataTable counts = denomi.getDenomination("2024-03-31", "HO").Tables[0];
             Assert.AreEqual(new object[] { "DN2", 3, 6000m, "DN3", 0, 0m },

@@ -11,16 +11,6 @@ namespace BusinessRules.Tests
     {
         private readonly NoMask noMask = new NoMask();
 
-        /// <summary>Runs SQL on the test database (rows that other, later rules write).</summary>
-        internal static void execute(string sql)
-        {
-            using (NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["BusinessRules"].ConnectionString))
-            {
-                connection.Open();
-                new NpgsqlCommand(sql, connection).ExecuteNonQuery();
-            }
-        }
-
         // A mask "<location>/<number of 5, filled with 0>" of gen code L, and one part left without type.
         private static NoMaskDS newMask(string id, string genCode)
         {
@@ -58,7 +48,7 @@ namespace BusinessRules.Tests
         {
             noMask.insert(newMask("NM2", "L"), new ErrorData());
             noMask.insert(newMask("NM3", "L"), new ErrorData());
-            execute("INSERT INTO NoMast (NoMastId, Name, NoMastType, NoGenCode, HasOwnNoMask) VALUES ('NMA', 'Loans', 2, 'L', 1), ('NMB', 'Deposits', 2, 'L', 0);"
+            TestSql.run("INSERT INTO NoMast (NoMastId, Name, NoMastType, NoGenCode, HasOwnNoMask) VALUES ('NMA', 'Loans', 2, 'L', 1), ('NMB', 'Deposits', 2, 'L', 0);"
                 + "INSERT INTO NoMastMask VALUES ('NMA', 'NM3')");
 
             Assert.AreEqual("NM3", noMask.getNoMaskIdByNoMastID("NMA"));

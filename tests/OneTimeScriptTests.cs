@@ -8,7 +8,7 @@ namespace BusinessRules.Tests
         [Test]
         public void aScriptHasRunWhenItIsRecorded()
         {
-            NoMaskTests.execute("INSERT INTO OneTimeScript (ScriptFileName) VALUES ('OT1.sql')");
+            TestSql.run("INSERT INTO OneTimeScript (ScriptFileName) VALUES ('OT1.sql')");
             Assert.IsTrue(new OneTimeScript().isScriptUpdated("OT1.sql"));
             Assert.IsFalse(new OneTimeScript().isScriptUpdated("OT2.sql"));
         }
