@@ -1,23 +1,20 @@
-// A stand-in for the head-office sync service VPNConnectionService, which can't be had: the service
-// contracts the branch code calls, a client of the named-method calls, and a head-office host that
-// really answers, over net.tcp with NetTcpBinding (security none; Mono's WCF carries it, duplex too).
-// - IConnectionService at net.tcp://<CentralURL>/ConnectionService runs a named public method
-//   ("Namespace.Class", from the assembly named by the first part of the namespace, as BusinessRules.VPN_Helper)
-//   on the head office's own database, and hands back its value and its parameters as the call left them.
-// - INotifyService at net.tcp://<NotifyURL>/NotifyService keeps the registered branch clients, and
-//   HeadOfficeHost.Notify calls them back (INotifyCallBack.DataDistributor). It listens on a port of its own:
-//   Mono's host takes a connection at a time, reading its preamble before the next, and a branch's notify
-//   client connects as soon as it is made, yet may call only after a call to the ConnectionService.
-// HeadOfficeHost.Start(centralUrl, notifyUrl, configFile) opens the host in this program; the named methods
-// run in an application domain of their own whose config file names the head-office database (connection
-// string BusinessRules), or, with no config file, in this one on this program's database. (The host itself
-// stays here: Mono stops accepting connections in a domain made after a failed connection in another.)
-// Mono's host stops taking connections once it holds 10 sessions (a branch's notify client never closes its
-// own), hence the higher throttle; and it may miss a connection that comes as it turns to wait for the next,
-// till its receive timeout runs out, hence the short one of the ConnectionService (whose sessions last a call).
-// The notify sessions must stay open to be called back: 12 hours.
-// Mono's WCF leaves an active ambient transaction (System.Transactions) on a thread that opens a net.tcp
-// channel or host, which Npgsql would enlist the next connection in: the stub puts back the thread's own.
+// A stand-in for the head-office sync service VPNConnectionService, which can't be had: the contracts the
+// branch code calls, a client of the named-method calls, and a head-office host that really answers, over
+// net.tcp with NetTcpBinding, security none (Mono's WCF carries it, duplex callbacks too).
+// - IConnectionService at net.tcp://<CentralURL>/ConnectionService runs a named public method ("Namespace.Class"
+//   from the assembly named by the namespace's first part, as BusinessRules.VPN_Helper) on the head office's
+//   own database, and hands back its value and its parameters as the call left them.
+// - INotifyService at net.tcp://<NotifyURL>/NotifyService keeps the registered branch clients, whom
+//   HeadOfficeHost.Notify calls back (INotifyCallBack.DataDistributor).
+// HeadOfficeHost.Start(centralUrl, notifyUrl, configFile) opens the host in this program; the named methods run
+// in an application domain whose config file names the head-office database (connection string BusinessRules),
+// or with no config file in this one, on this program's database.
+// What Mono's WCF needs here: the notify service has a port of its own (Mono's host reads one connection's
+// preamble before taking the next, and a branch's notify client connects when made but calls later); the host
+// stays in the caller's domain (in a domain made after a failed connection it stops taking connections); a high
+// throttle (it takes no connection once it holds 10 sessions, and notify clients never close theirs); a retry
+// when a channel doesn't open in 10 s (it loses about one connection in a thousand); and the thread's ambient
+// transaction put back after opening a channel or host (Mono leaves an active one, which Npgsql would enlist in).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +23,7 @@ using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.ServiceModel;
 using System.ServiceModel.Description;
+using System.Threading.Tasks;
 using System.Transactions;
 using System.Xml;
 
@@ -76,17 +74,35 @@ namespace VPNConnectionService
         public static object Run(string centralUrl, string classWithNamespace, string methodName, ref object[] objParameters)
         {
             Transaction ambient = Transaction.Current;
-            ChannelFactory<IConnectionService> factory = new ChannelFactory<IConnectionService>(HeadOfficeHost.CreateBinding());
             try
             {
-                factory.Endpoint.Address = new EndpointAddress("net.tcp://" + centralUrl + "/ConnectionService");
-                object[] reply = (object[])FromBytes(factory.CreateChannel().RunMethod(classWithNamespace, methodName, ToBytes(objParameters)));
-                objParameters = (object[])reply[1];
-                return reply[0];
+                for (int attempt = 1; ; attempt++)
+                {
+                    ChannelFactory<IConnectionService> factory = new ChannelFactory<IConnectionService>(HeadOfficeHost.CreateBinding());
+                    try
+                    {
+                        factory.Endpoint.Address = new EndpointAddress("net.tcp://" + centralUrl + "/ConnectionService");
+                        IConnectionService channel = factory.CreateChannel();
+                        if (!Task.Run(() => ((IClientChannel)channel).Open()).Wait(TimeSpan.FromSeconds(10)))
+                        {
+                            if (attempt == 3)
+                            {
+                                throw new TimeoutException("The head office at " + centralUrl + " takes no connection");
+                            }
+                            continue;
+                        }
+                        object[] reply = (object[])FromBytes(channel.RunMethod(classWithNamespace, methodName, ToBytes(objParameters)));
+                        objParameters = (object[])reply[1];
+                        return reply[0];
+                    }
+                    finally
+                    {
+                        factory.Abort();
+                    }
+                }
             }
             finally
             {
-                factory.Abort();
                 Transaction.Current = ambient;
             }
         }
@@ -132,10 +148,8 @@ namespace VPNConnectionService
             }
             Transaction ambient = Transaction.Current;
             host.serviceHost = new ServiceHost(host.service);
+            host.serviceHost.AddServiceEndpoint(typeof(IConnectionService), CreateBinding(), "net.tcp://" + centralUrl + "/ConnectionService");
             NetTcpBinding binding = CreateBinding();
-            binding.ReceiveTimeout = TimeSpan.FromSeconds(2);
-            host.serviceHost.AddServiceEndpoint(typeof(IConnectionService), binding, "net.tcp://" + centralUrl + "/ConnectionService");
-            binding = CreateBinding();
             binding.ReceiveTimeout = TimeSpan.FromHours(12);
             host.serviceHost.AddServiceEndpoint(typeof(INotifyService), binding, "net.tcp://" + notifyUrl + "/NotifyService");
             ServiceThrottlingBehavior throttle = new ServiceThrottlingBehavior();
