@@ -99,8 +99,8 @@ namespace DataAccess
         /// </summary>
         public DataSet getAllAuthenMastlstForMaster(string strCondi)
         {
-            return getDataSet("SELECT * FROM (SELECT AcMastId AS MastId, Account AS Name, '#ACMAST' AS EntityId, UID, EDt FROM Acmast WHERE UCID IS NULL"
-                + " UNION ALL SELECT PartyMastId, PName, '#PARTYMAST', UID, EDt FROM PartyMast WHERE UCID IS NULL"
+            return getDataSet("SELECT * FROM (SELECT AcMastId AS MastId, Account AS Name, '#ACMAST' AS EntityId, UID, EDt FROM Acmast WHERE UCID IS NULL AND Type = 2"
+                + " UNION ALL SELECT PartyMastId, Name, '#PARTYMAST', UID, EDt FROM PartyMast WHERE UCID IS NULL"
                 + " UNION ALL SELECT AllMastId, Name, EntityId, UID, EDt FROM Allmast WHERE UCID IS NULL AND Type = 2) AS AuthenMast"
                 + " WHERE 1 = 1" + and(strCondi) + " ORDER BY EDt");
         }

@@ -27,8 +27,8 @@ namespace DataAccess
         /// </summary>
         public void recreateControl()
         {
-            execute("DELETE FROM Control WHERE ControlId NOT IN (SELECT t.name FROM " + TABLES + "); "
-                + "INSERT INTO Control (ControlId, Name) SELECT t.name, t.name FROM " + TABLES + " WHERE NOT EXISTS (SELECT 1 FROM Control WHERE ControlId = t.name)");
+            execute("DELETE FROM Control WHERE lower(ControlId) NOT IN (SELECT t.name FROM " + TABLES + "); "
+                + "INSERT INTO Control (ControlId, Name) SELECT t.name, t.name FROM " + TABLES + " WHERE NOT EXISTS (SELECT 1 FROM Control WHERE lower(ControlId) = t.name)");
         }
 
         /// <summary>

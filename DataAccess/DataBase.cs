@@ -275,12 +275,14 @@ namespace DataAccess
                     List<string> insertColumns = new List<string>();
                     List<string> values = new List<string>();
                     List<string> sets = new List<string>();
+                    List<string> upserts = new List<string>();
                     if (state != DataRowState.Deleted)
                     {
                         foreach (string column in columns)
                         {
                             string parameter = addParameter(command, row[column]);
                             sets.Add(column + " = " + parameter);
+                            upserts.Add(column + " = " + (row[column] == DBNull.Value ? "DEFAULT" : parameter));
                             if (row[column] != DBNull.Value)
                             {
                                 insertColumns.Add(column);
@@ -306,7 +308,7 @@ namespace DataAccess
                             {
                                 keyNames.Add(key.ColumnName);
                             }
-                            command.CommandText += " ON CONFLICT (" + string.Join(", ", keyNames) + ") DO UPDATE SET " + string.Join(", ", sets);
+                            command.CommandText += " ON CONFLICT (" + string.Join(", ", keyNames) + ") DO UPDATE SET " + string.Join(", ", upserts);
                         }
                     }
                     command.ExecuteNonQuery();

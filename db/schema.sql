@@ -1546,6 +1546,9 @@ CREATE TABLE NoMask (
     NoGenCode varchar(5)
 );
 
+-- The masks of account numbers (#NOMASK1) and party numbers (#NOMASK2), whose parts NoMaskDet seeds.
+INSERT INTO NoMask (NoMaskId, Name, NoGenCode) VALUES ('#NOMASK1', 'Account number', 'LS'), ('#NOMASK2', 'Party number', 'L');
+
 -- The number masters (series), and the mask a master holds as its own.
 
 

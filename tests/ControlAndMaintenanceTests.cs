@@ -33,14 +33,14 @@ namespace BusinessRules.Tests
         {
             ControlBs control = new ControlBs();
             DataTable agent = newRows("Agent", "ControlId,ImpCode,TblPrefix",
-                new object[] { "allmast", "HO", "AM" }, new object[] { "gone", "X", "Y" }).Tables[0];
+                new object[] { "Allmast", "HO", "AM" }, new object[] { "gone", "X", "Y" }).Tables[0];
             using (IDbConnection connection = new DataBase().GetConnection())
             {
                 Assert.AreEqual("2", control.updateAgentControl(agent, connection));
             }
             control.recreateControl();
             Assert.AreEqual(new[] { "HO", "AM", "", "" },
-                new[] { control.getImpCode("allmast"), control.getTblPrefix("allmast"), control.getImpCode("gone"), control.getTblPrefix("gone") });
+                new[] { control.getImpCode("Allmast"), control.getTblPrefix("Allmast"), control.getImpCode("gone"), control.getTblPrefix("gone") });
             using (NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["BusinessRules"].ConnectionString))
             {
                 connection.Open();

@@ -39,7 +39,7 @@ namespace BusinessRules.Tests
             ds = new NoMaskDS();
             noMask.fillByID(ds, "NM1");
             Assert.AreEqual(new object[] { "6", "6" }, new[] { ds.NoMaskDet.Rows[1]["ElementWidth"], ds.NoMaskDet.Rows[2]["NoElementType"] });
-            Assert.AreEqual("Mask NM1", noMask.getNoMaskList().Tables[0].Rows[0]["Name"]);
+            Assert.AreEqual("Mask NM1", noMask.getNoMaskList().Tables[0].Select("NoMaskId = 'NM1'")[0]["Name"]);
             Assert.AreEqual(0, errorData.Tables["Error"].Rows.Count);
         }
 

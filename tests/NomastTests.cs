@@ -131,6 +131,13 @@ namespace BusinessRules.Tests
 
             Assert.AreEqual("0102000012", new SubAccountNo().getAccountNoAsPerNoMastConfig("12", null, "#NOMASK1", "01", "02", "HO"));
             Assert.AreEqual("HOA00012", new Party().getPartyNoAsPerNoMastConfig("A12"));
+
+            NomastDS ds = newSeries("NO6", "Members NO", 0, "L", "P", null);   // a series that owns the party mask
+            ds.Tables["Nomast"].Rows[0]["HasOwnNoMask"] = 1;
+            ds.Tables["NoMastMask"].Rows.Add("NO6", "#NOMASK2");
+            Assert.IsTrue(nomast.insert(ds, new ErrorData()));
+            Assert.AreEqual("HOP00001", nomast.newId("NO6", "HO", "", "HO", ""));
+            Assert.AreEqual(2, nomast.getNoMaskList().Tables[0].Select("NoMaskId LIKE '#NOMASK%'").Length);
         }
     }
 }

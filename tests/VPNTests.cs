@@ -69,6 +69,7 @@ namespace BusinessRules.Tests
             Assert.AreEqual(id + 1, helper.getServerDecimalValue("DataAccess.DataBase", "NewPrimaryID", ref table));
             object[] notify = { "#PRICELIST", "VPNONE" };
             Assert.IsFalse(helper.getServerBoolValue("DataAccess.VPN_HelperDB", "isDataSyncToHo", ref notify));
+            StringAssert.StartsWith("No method DataAccess.DataBase.NoSuchMethod", Assert.Catch(() => helper.getServerStringValue("DataAccess.DataBase", "NoSuchMethod", ref none)).Message);
         }
 
         [Test]
@@ -91,8 +92,9 @@ namespace BusinessRules.Tests
             Assert.IsTrue(helper.prepareDsAndsendDataForBR(priceList, "Allmast", "AllMastId", "#PRICELIST"));
             Assert.AreEqual("VPBR1:0,VPBR2:0", headOfficeSql("SELECT string_agg(BranchPhId || ':' || IsSync, ',' ORDER BY BranchPhId) FROM DataForBRDet WHERE BranchPhId LIKE 'VP%'"));
 
+            TestSql.run("INSERT INTO Allmast (AllMastId, Name, Type, EntityId) VALUES ('VPL1', 'Prices', 2, '#PRICELIST')");
             new NotifyCallBack().DataDistributor("#PRICELIST");
-            Assert.AreEqual("Festival prices", new Allmast().getNameByID("VPL1"));
+            Assert.AreEqual("Festival prices:0", TestSql.run("SELECT Name || ':' || T FROM Allmast WHERE AllMastId = 'VPL1'"));
             Assert.AreEqual("VPBR1:1,VPBR2:0", headOfficeSql("SELECT string_agg(BranchPhId || ':' || IsSync, ',' ORDER BY BranchPhId) FROM DataForBRDet WHERE BranchPhId LIKE 'VP%'"));
         }
 

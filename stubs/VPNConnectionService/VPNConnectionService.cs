@@ -212,7 +212,7 @@ namespace VPNConnectionService
             MethodInfo method = Array.Find(type.GetMethods(), m => m.Name == methodName && takes(m.GetParameters(), args));
             if (method == null)
             {
-                throw new FaultException("No method " + classWithNamespace + "." + methodName + " takes " + args.Length + " such parameters");
+                throw new InvalidOperationException("No method " + classWithNamespace + "." + methodName + " takes " + args.Length + " such parameters");
             }
             try
             {
@@ -221,7 +221,7 @@ namespace VPNConnectionService
             }
             catch (TargetInvocationException ex)
             {
-                throw new FaultException(ex.InnerException.ToString());
+                throw new InvalidOperationException(ex.InnerException.ToString());
             }
         }
 
@@ -257,7 +257,14 @@ namespace VPNConnectionService
 
         public byte[] RunMethod(string classWithNamespace, string methodName, byte[] parameters)
         {
-            return runner.Run(classWithNamespace, methodName, parameters);
+            try
+            {
+                return runner.Run(classWithNamespace, methodName, parameters);
+            }
+            catch (InvalidOperationException ex)
+            {
+                throw new FaultException(ex.Message);
+            }
         }
 
         public void RegisterClient(string clientId)
