@@ -492,22 +492,26 @@ CREATE TABLE ItSub (
 
 CREATE TABLE Rack (
     RackId varchar(20) PRIMARY KEY,
-    Name varchar(100) NOT NULL
+    Name varchar(100) NOT NULL,
+    NoMastId varchar(20),
+    Type int DEFAULT 2
 );
 
--- VAT classes (heads type 1, classes type 2), VAT item groups and the accounts a group trades through.
+-- VAT classes (heads type 1, classes type 2 of a tax rate and voucher type), VAT item groups (whose tax rate
+-- is their class's) and the accounts a group trades through.
 CREATE TABLE VatItClass (
     VatItClassId varchar(20) PRIMARY KEY,
     Name varchar(100) NOT NULL,
     ParentId varchar(20),
-    Type int DEFAULT 2
+    Type int DEFAULT 2,
+    TaxRate numeric(18,3) DEFAULT 0,
+    VcTypeId varchar(20)
 );
 
 CREATE TABLE ItVatGrp (
     ItVatGrpId varchar(20) PRIMARY KEY,
     Name varchar(100) NOT NULL,
-    VatItClassId varchar(20),
-    TaxRate numeric(18,3) DEFAULT 0
+    VatItClassId varchar(20)
 );
 
 CREATE TABLE TradeItConfig (
@@ -533,18 +537,26 @@ CREATE TABLE GSTData (
     IGSTRate numeric(18,3) DEFAULT 0
 );
 
--- Price lists: the rates of a price list from a date.
+-- Price lists: the rates of a price list from a date (at a location and section, or any), per item, batch
+-- (none: any) and sale unit (#NA: any), per piece (P), metre (M), ton (T) or kg (K), with the rate a piece.
 CREATE TABLE RateMast (
     RateMastId varchar(20) PRIMARY KEY,
     PriceListId varchar(20),
-    Dt date
+    Dt date,
+    LocId varchar(20),
+    SecId varchar(20)
 );
 
 CREATE TABLE RateDet (
     RateDetId varchar(20) PRIMARY KEY,
     RateMastId varchar(20),
     ItmastId varchar(20),
-    Rate numeric(18,4) DEFAULT 0
+    ItSubId varchar(20),
+    ItSaleUnitId varchar(20) DEFAULT '#NA',
+    Rate numeric(18,4) DEFAULT 0,
+    RatePer varchar(1) DEFAULT 'P',
+    RatePerItem numeric(18,4) DEFAULT 0,
+    Discount numeric(18,3) DEFAULT 0
 );
 
 -- Bills (accounted stock). Billmast and BillAdd are shared with the vouchers: only the columns stock reads.
@@ -2021,3 +2033,60 @@ CREATE TABLE DataFromHO (
 
 -- The branch locations a distribution goes to (G4 adds these columns to LocSec too).
 
+-- Item classes: ItGroupMast, Makemast, Rack, ItemClass, ItemLevel, ItVatGrp, VatItClass, Price, God
+-- (ItGroupMastDB, MakeMastDB, RackDB, ItemClassDB, ItemLevelDB, ItVatGrpDB, VatItClassDB, PriceDB, GodDB and their DataSets)
+
+-- Makes (type 2) under their groups (type 1, parent '0'); the manufacturers are the group #MANUFACTURER.
+CREATE TABLE MakeMast (
+    MakeMastId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    ParentId varchar(20),
+    Type int DEFAULT 2
+);
+
+-- The product, dimension, size, gauge and length of an item: trees of groups (type 1) and entries (type 2).
+CREATE TABLE PipeProduct (PipeProductId varchar(20) PRIMARY KEY, Name varchar(100) NOT NULL, ParentId varchar(20), Type int DEFAULT 2);
+CREATE TABLE PipeDim (PipeDimId varchar(20) PRIMARY KEY, Name varchar(100) NOT NULL, ParentId varchar(20), Type int DEFAULT 2);
+CREATE TABLE PipeSize (PipeSizeId varchar(20) PRIMARY KEY, Name varchar(100) NOT NULL, ParentId varchar(20), Type int DEFAULT 2);
+CREATE TABLE PipeGauge (PipeGaugeId varchar(20) PRIMARY KEY, Name varchar(100) NOT NULL, ParentId varchar(20), Type int DEFAULT 2);
+CREATE TABLE PipeLength (PipeLengthId varchar(20) PRIMARY KEY, Name varchar(100) NOT NULL, ParentId varchar(20), Type int DEFAULT 2);
+
+-- The minimum and maximum stock levels of items at a location from a date (each line holds its entry's date).
+CREATE TABLE ItemLevelMast (
+    ItemLevelMastId varchar(20) PRIMARY KEY,
+    Dt date,
+    LocId varchar(20),
+    Narration varchar(200)
+);
+
+CREATE TABLE ItemLevelDet (
+    ItemLevelDetId varchar(20) PRIMARY KEY,
+    ItemLevelMastId varchar(20),
+    ItmastId varchar(20),
+    Dt date,
+    MinLevel numeric(18,3) DEFAULT 0,
+    MaxLevel numeric(18,3) DEFAULT 0
+);
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES
+    ('#MAKEMAST', 'Make', 0),
+    ('#RACK', 'Rack', 0),
+    ('#ITEMLEVEL', 'Stock Level', 0),
+    ('#ITVATGRP', 'VAT Item Group', 0),
+    ('#PRICE', 'Price Entry', 0),
+    ('#ALLMAGODCATEGORY', 'Godown Category', 1);
+
+INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) VALUES
+    ('#ALLMAGODCATEGORY', 'Godown Category', 1, NULL, '#ALLMAGODCATEGORY', '#ALLMAGODCATEGORY');
+
+INSERT INTO MakeMast (MakeMastId, Name, ParentId, Type) VALUES ('#MANUFACTURER', 'Manufacturer', '0', 1);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMITEMGROUPBLANK', 'Item group name should not be blank'),
+    ('#CMITEMGROUPDUPLICATE', 'An item group of this name already exists'),
+    ('#CMMKMASTNAMEBLANK', 'Name should not be blank'),
+    ('#CMMKGROUPBLANK', 'Select the group'),
+    ('#CMMKMASTNAMEDUPLICATE', 'This name already exists'),
+    ('#CMVATITGROUPNAMEBLANK', 'VAT group name should not be blank'),
+    ('#CMVATITCLASSIDBLANK', 'Select the VAT class'),
+    ('#CMVATITGROUPDUPLICATE', 'A VAT group of this name already exists');

@@ -87,7 +87,7 @@ namespace BusinessRules.Tests
         [Test]
         public void anItemTakesItsTaxRateAndAccountsFromItsVatGroup()
         {
-            TestSql.run("INSERT INTO ItVatGrp (ItVatGrpId, Name, TaxRate) VALUES ('IMV', 'IM VAT 5', 5);"
+            TestSql.run("INSERT INTO VatItClass (VatItClassId, Name, TaxRate) VALUES ('IMC', 'IM 5%', 5); INSERT INTO ItVatGrp (ItVatGrpId, Name, VatItClassId) VALUES ('IMV', 'IM VAT 5', 'IMC');"
                 + " INSERT INTO TradeItConfig (TradeItConfigId, ItVatGrpId, VcTypeId, VcTypeSubId, AcmastId, AcHeadId, AcSubId) VALUES"
                 + " ('IMT1', 'IMV', '#5', NULL, 'IMSALES', NULL, NULL), ('IMT2', 'IMV', '#5', 'IMSUB', 'IMSALES2', 'IMHEAD', 'IMSUBAC')");
             ItmastDS ds = newItem("IM8", "IM-008", "IM Sugar", "IMU1");

@@ -226,7 +226,7 @@ namespace BusinessRules
                     Decimal itamtper = Decimal.Parse(ds.Tables["Rate"].Rows[0]["RatePerItem"].ToString());
                     String rateper = ds.Tables["Rate"].Rows[0]["Rateper"].ToString();
 
-                    if(strRatePer == System.DBNull.Value || strRatePer.ToString()=="P")
+                    if(strRatePer == System.DBNull.Value || strRatePer.ToString()=="P" || strRatePer.ToString()==String.Empty)
 					{
 										itamount = ItDispRat;
 					}

@@ -23,7 +23,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 ItVatGrpDB db = new ItVatGrpDB();
-                isValidated = db.post(ds, EntryEnum.Position.Add);
+                isValidated = db.post(ds, EntryEnum.Add);
 
             }
             return isValidated;
@@ -36,7 +36,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 ItVatGrpDB db = new ItVatGrpDB();
-                isValidated = db.post(ds, EntryEnum.Position.Edit);
+                isValidated = db.post(ds, EntryEnum.Edit);
             }
             return isValidated;
         }
@@ -46,7 +46,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "ItvatGrp", "ItVatGrpId");
                 ItVatGrpDB db = new ItVatGrpDB();
-                db.post(ds, EntryEnum.Position.Delete);
+                db.post(ds, EntryEnum.Delete);
                 return true;
             }
             catch
@@ -55,7 +55,7 @@ namespace BusinessRules
             }
 
         }
-        public bool postAnyWay(ItvatGrpDS ds, EntryEnum.Position entry)
+        public bool postAnyWay(ItvatGrpDS ds, EntryEnum entry)
         {
             try
             {
