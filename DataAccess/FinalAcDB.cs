@@ -127,12 +127,14 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The year-end provisions of the period; with isPandL those to profit and loss heads only.
+        /// The provisions of the period of the asked type: 0 those posted in the books as provision vouchers
+        /// (VcTypeId #403), else those entered for the statements only; with isPandL those to profit and loss heads only.
         /// </summary>
         public DataSet GetProvisionEntry(string fromDate, string toDate, string locId, string secId, int provType, bool isPandL)
         {
             return getDataSet("SELECT ProvTrDet.*, ProvTrMast.Dt, ProvTrMast.LocId, ProvTrMast.SecId FROM ProvTrDet JOIN ProvTrMast ON ProvTrMast.ProvTrMastId = ProvTrDet.ProvTrMastId"
                 + " WHERE ProvTrMast.Dt BETWEEN " + quote(fromDate) + " AND " + quote(toDate) + locSec("ProvTrMast", locId, secId)
+                + " AND isnull(ProvTrMast.VcTypeId, '') " + (provType == 0 ? "=" : "<>") + " '#403'"
                 + (isPandL ? " AND ProvTrDet.IncomeExpAcMastId IN (SELECT AcmastId FROM Acmast WHERE BalSheet = 3)" : string.Empty)
                 + " ORDER BY ProvTrMast.Dt, ProvTrDet.ProvTrDetId");
         }

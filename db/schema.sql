@@ -355,13 +355,19 @@ CREATE TABLE Ywise (
 );
 
 -- Year-end provisions: each moves an amount between an income or expense head and a balance sheet head
--- (EffectCode N: a normal provision, else one shown as current and previous reserves).
+-- (EffectCode N: a normal provision, else one shown as current and previous reserves). A provision voucher
+-- (VcTypeId #403) is posted in the books too, as the bill BillmastId; the others serve the statements only.
 CREATE TABLE ProvTrMast (
     ProvTrMastId varchar(20) PRIMARY KEY,
     BillmastId varchar(20),
     VcTypeId varchar(20),
     VcTypeSubId varchar(20),
     NoMastId varchar(20),
+    noEntryType int DEFAULT 0,
+    Pfix varchar(20),
+    Vcno int,
+    Sfix varchar(20),
+    BillNo varchar(40),
     Dt date NOT NULL,
     LocId varchar(20),
     SecId varchar(20),
@@ -373,7 +379,9 @@ CREATE TABLE ProvTrDet (
     ProvTrDetId varchar(20) PRIMARY KEY,
     ProvTrMastId varchar(20),
     IncomeExpAcMastId varchar(20),
+    IncomeExpAcSubId varchar(20),
     BalSheetAcMastId varchar(20),
+    BalSheetAcSubId varchar(20),
     Dr numeric(16,2) DEFAULT 0,
     Cr numeric(16,2) DEFAULT 0,
     EffectCode varchar(5)
@@ -2021,3 +2029,180 @@ CREATE TABLE DataFromHO (
 
 -- The branch locations a distribution goes to (G4 adds these columns to LocSec too).
 
+-- Issue 15: code lists (PLCodeMastDB), Form 515 (Form515DB), slabs (PrdSlabTrDB), provisions (ProvTranDB)
+
+-- The code lists (PlEntity) and their codes: PlCode, the value typed, is kept by ValueType as IntCode (N),
+-- DecValue (F) or StrCode (S); a code may hang under a parent code or list (PlParentId).
+CREATE TABLE PlEntity (
+    PlEntityId varchar(30) PRIMARY KEY,
+    Name varchar(100) NOT NULL
+);
+
+CREATE TABLE PlCodeMast (
+    PlCodeMastId varchar(20) PRIMARY KEY,
+    PlEntityId varchar(30),
+    PlParentId varchar(20),
+    PlCodeName varchar(100),
+    PlCodeNameK varchar(100),
+    PlGrpCode varchar(30),
+    ValueType varchar(1),
+    PlCode varchar(50),
+    IntCode int DEFAULT 0,
+    StrCode varchar(50),
+    DecValue numeric(18,4) DEFAULT 0,
+    OrdNo int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+-- The Form 515 given for a goods note (GoodsMastId), numbered by its voucher sub-type (under #F515).
+CREATE TABLE Form515 (
+    Form515Id varchar(20) PRIMARY KEY,
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    NoMastId varchar(20),
+    Form515No varchar(30),
+    Dt date,
+    GoodsMastId varchar(20),
+    DcDate date,
+    Amount numeric(18,2) DEFAULT 0,
+    LocId varchar(20),
+    SecId varchar(20),
+    T int DEFAULT 0
+);
+
+-- A slab schedule of a slab type (an Allmast entry) in force from Dt, and its slabs: by period, the days
+-- FromPrd to ToPrd; by amount, FromAmt to ToAmt.
+CREATE TABLE PrdSlabTr (
+    PrdSlabTrId varchar(20) PRIMARY KEY,
+    PrdSlabTypeId varchar(20),
+    Name varchar(100),
+    Dt date,
+    T int DEFAULT 0
+);
+
+CREATE TABLE PrdSlabTrDet (
+    PrdSlabTrDetId varchar(20) PRIMARY KEY,
+    PrdSlabTrId varchar(20),
+    SlNo int,
+    Name varchar(100),
+    FromPrd int DEFAULT 0,
+    ToPrd int DEFAULT 0,
+    FromAmt numeric(18,2) DEFAULT 0,
+    ToAmt numeric(18,2) DEFAULT 0
+);
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES
+    ('#PLCODEMAST', 'Code', 0),
+    ('#FORM515', 'Form 515', 0),
+    ('#PRDSLABTR', 'Slab Schedule', 0),
+    ('#PROVTR', 'Provision', 0);
+
+INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) VALUES
+    ('#F515', 'Form 515', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
+
+-- The code lists that PLCodeMast reads by name.
+INSERT INTO PlEntity (PlEntityId, Name) VALUES
+    ('#DTPERIODTYPE', 'As On Between'),
+    ('#PLM780', 'Ration Card Type'),
+    ('#STOCKCOUNT', 'Stock Count'),
+    ('#BRPREFIXTYPE', 'Branch Pfix Type No'),
+    ('#ITREFTYPE', 'It Ref Type'),
+    ('#DBKSumType', 'Bill Shrink Type'),
+    ('#REFTYPE', 'Ac Ref Type'),
+    ('#PARTYSTATUS', 'Party Status'),
+    ('#PERIOD', 'Period'),
+    ('#INTPERIOD', 'Int Calc Period'),
+    ('#INTCALCTYPE', 'Int Calc Type'),
+    ('#MODEOPERATION', 'Ac Operate Mode'),
+    ('#OWNMODEOPERATION', 'Own Ac Operate Mode'),
+    ('#ACOPTYPE', 'Ac Op Type'),
+    ('#BLOODGROUP', 'Blood Grp Type'),
+    ('#PLEDGETYPE', 'Pledge Othr Dp Loan Type'),
+    ('#LNTERMS', 'Loan Terms'),
+    ('#LNPRIORITY', 'Loan Priority'),
+    ('#PLM552', 'Npa Loan Code'),
+    ('#REPAYTYPE', 'Loan Repayment Type'),
+    ('#INTELEMENTTYPE', 'Int Element Type'),
+    ('#DRCRTYPE', 'Dr Cr Type'),
+    ('#LNISSUETYPE', 'Loan Issue Type'),
+    ('#LNINTTOPRPRD', 'Loan Int To Pr Transfer Prd Type'),
+    ('#DPINTTOPRPRD', 'Deposit Int To Pr Transfer Prd Type'),
+    ('#VOUCHERTEMPLATE', 'Voucher Template'),
+    ('#ASSETTANGIBLE', 'Asset Tangible List'),
+    ('#LNACTION', 'Loan Action'),
+    ('#LOANSECURITY', 'Loan Security Type'),
+    ('#VDPDRAWMODE', 'Dp With Draw Mode'),
+    ('#VINVRCPTMODE', 'Inv Receipt Mode'),
+    ('#VLNISSUEMODE', 'Ln Issue Mode'),
+    ('#PLM701', 'Transaction Period Type'),
+    ('#WAGEDAY', 'Wage Day Type'),
+    ('#SINSTPRDTYPE', 'S Inst Prd Type'),
+    ('#SINSTTRTYPE', 'S Inst Tr Type'),
+    ('#REMINDERTYPE', 'Reminder Type'),
+    ('#REMINDEROPRPERIOD', 'Reminder Period Type'),
+    ('#REMINDERTODOACTIONS', 'Reminder Action Type'),
+    ('#SINSTMODETYPE', 'S Inst Mode Type'),
+    ('#SINTAMTTYPE', 'Amount Type'),
+    ('#PLM508', 'Pay Sal DMD Element Code'),
+    ('#SINTDUEDTTYPE', 'S Inst Due Dt Type'),
+    ('#SINTACMAINTAINEDAT', 'S Inst Ac At Type'),
+    ('#LNNOTICEACFILTER', 'Ln Notice Ac Filter Type'),
+    ('#LNNOTICEMASTFILTER', 'Ln Notice Mast Ac Filter Type'),
+    ('#PLM862', 'Date Filter Type'),
+    ('#DPSBINTTYPE', 'Sb Interest Calc Type'),
+    ('#DPSIMPINTTYPE', 'Dp Simple Interest Type'),
+    ('#SHDIVIDENDTYPE', 'Share Dividend Calc Type'),
+    ('#ASSETAQMODE', 'Asset Aquire Mode'),
+    ('#SINSTSTATUS', 'S Inst Process Status'),
+    ('#SINSTTODOACTION', 'S Inst Process To Do Action'),
+    ('#PLM656', 'DOB Proof Type'),
+    ('#LNSTATUSSUBPRD', 'Prd Slab Tr Shedule Sub Category'),
+    ('#UPTODPINTTYPE', 'Dp Upto Interest Type'),
+    ('#BRTRANMODE', 'Br Ho Tran Mode Type'),
+    ('#BRVOTYPE', 'Br Ho Vo Tran Type'),
+    ('#BRENTRYTYPE', 'Branch Reconcilation Entry Type'),
+    ('#CCLLOANTYPE', 'CCL Loan Sub Type'),
+    ('#CCLSECTYPE', 'CCL Loan Security Type'),
+    ('#CCLRENTYPE', 'CCL Loan Renew Type'),
+    ('#BRECONSTATUS', 'Branch Reconcil Process Update Status'),
+    ('#PARTYISSUBTYPE', 'Party Is Has Sub Type'),
+    ('#FINREPACBALTYPE', 'Fin Rep Ac Bal Type'),
+    ('#LNLUC', 'Ln Used Mast Code'),
+    ('#PLM570', 'Term Grp Code'),
+    ('#ITBATCHTYPE', 'It Batch Type'),
+    ('#ACFREEZETYPE', 'Ac Freeze Type'),
+    ('#FREEZEACTIONTYPE', 'Freeze Action Type'),
+    ('#ACACTIVETYPE', 'Ac Active Type'),
+    ('#CUSTADDPROOF', 'Cust Add Proof Id List'),
+    ('#CQLEAF', 'Chque Leaf Type List'),
+    ('#SHARERCPTYPE', 'Share Receipt Type List'),
+    ('#TAXRATETYPE', 'Tax Rate Type'),
+    ('#RATEPER', 'Rate Per'),
+    ('#LRSIZE', 'LR Main Size'),
+    ('#PLM516', 'Pay Org Demand Amount Type'),
+    ('#PLM547', 'Common Address Class Code'),
+    ('#PLM574', 'Ac Hd Dp Int Calc Type'),
+    ('#PLM582', 'Deposit Int Pay Type'),
+    ('#PLM593', 'Loan Secure Code'),
+    ('#PLM705', 'Voucher Summerize Type'),
+    ('#YESNO', 'YESNO'),
+    ('#PLM542', 'RBI Rep Source Type'),
+    ('#ASSETTRTYPE', 'Asset Transaction Type'),
+    ('#MOP', 'Asset Mode Of Payment'),
+    ('#MARITAL', 'Marital Status'),
+    ('#PLM806', 'Deposit Risk Code'),
+    ('#PLM602', 'Ln P 20 Type'),
+    ('#PLM628', 'Ln P 20 Area Type'),
+    ('#PLM634', 'Trade P 20 Type'),
+    ('#PLM639', 'Dp Inv P 20 Type'),
+    ('#EMPTYPE', 'Employee Type'),
+    ('#PACS1', 'RCSPACSWKSTATUS'),
+    ('#PACS2', 'RCSPACSVBLSTATUS'),
+    ('#PACS3', 'RCSPACSMNGCTRL'),
+    ('#PACS4', 'RCSPACSSHARECTRBTN'),
+    ('#PACS5', 'RCSPACSNE'),
+    ('#PACS6', 'RCSPACSOFFICE'),
+    ('#PLM785', 'CALCTMPCALCTYPE'),
+    ('#PLM788', 'CALCTMPAMOUNTTYPE'),
+    ('#PLM794', 'TDS Form Type'),
+    ('#SALUTE', 'Salute');
