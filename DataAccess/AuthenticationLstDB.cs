@@ -66,7 +66,7 @@ namespace DataAccess
         {
             return getDataSet("SELECT BillMastId AS FactId, 'Billmast' AS FactTable, Dt, BillNo, UID, EDt FROM Billmast WHERE UCID IS NULL"
                 + " UNION ALL SELECT GoodsmastId, 'Goodsmast', Dt, BillNo, UID, EDt FROM Goodsmast WHERE UCID IS NULL"
-                + " UNION ALL SELECT QuotMastId, 'QuotMast', Dt, QuotNo, UID, EDt FROM QuotMast WHERE UCID IS NULL ORDER BY EDt");
+                + " UNION ALL SELECT QuotMastId, 'QuotMast', Dt, BillNo, UID, EDt FROM QuotMast WHERE UCID IS NULL ORDER BY EDt");
         }
 
         public int getTotAcAuthenMast(string paraCondition)
@@ -138,7 +138,7 @@ namespace DataAccess
 
         public DataSet getAuthenMastlstForQuotation(string strCondi)
         {
-            return list("QuotMast", "UCID IS NULL", strCondi, "Dt, QuotNo");
+            return list("QuotMast", "UCID IS NULL", strCondi, "Dt, BillNo");
         }
 
         public DataSet getCashierVeifyList(string strEDtCondi)

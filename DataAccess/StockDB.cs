@@ -413,6 +413,14 @@ namespace DataAccess
             return refQtyByIt(null, condistring);
         }
 
+        /// <summary>
+        /// Per base reference (track number, party) and item, what moved physically and is not billed yet (a date of null: to date).
+        /// </summary>
+        public DataSet getUnRealizedRefQty(string asondate, string condistring)
+        {
+            return refQty(UNREAL, asondate, condistring, "Base.AcmastId, Base.AcSubId, Base.TrackNo");
+        }
+
         public DataSet getRefJobQty(string asondate, string condistring, string orderstring)
         {
             return refQty(JOB, asondate, condistring, orderstring);

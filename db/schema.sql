@@ -637,7 +637,121 @@ CREATE TABLE ItRefDet (
 CREATE TABLE GoodsAdd (
     GoodsMastId varchar(20) PRIMARY KEY,
     Name varchar(100),
-    PartyBillNo varchar(30)
+    PartyBillNo varchar(30),
+    BillMastId varchar(20),
+    VehicleNo varchar(30),
+    TinNo varchar(30),
+    DeliName varchar(100),
+    DeliAdd1 varchar(100),
+    DeliAdd2 varchar(100),
+    DeliAdd3 varchar(100),
+    TotItem numeric(18,3) DEFAULT 0,
+    TotQty numeric(18,3) DEFAULT 0,
+    TotMQty numeric(18,3) DEFAULT 0,
+    TotTQty numeric(18,3) DEFAULT 0
+);
+
+-- The lines of the goods notes (Goodsmast, below), as Goods and the trade bills write them.
+CREATE TABLE GoodsDet (
+    GoodsDetId varchar(20) PRIMARY KEY,
+    GoodsMastId varchar(20),
+    BillMastId varchar(20),
+    ItMastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    LocId varchar(20),
+    SecId varchar(20),
+    RackId varchar(20),
+    StockBookId varchar(20),
+    AcMastId varchar(20),
+    AcHeadId varchar(20),
+    AcSubId varchar(20),
+    EntryQty numeric(18,3) DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    PurchQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MPurchQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TPurchQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    Rate numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    DirectExp numeric(18,2) DEFAULT 0,
+    DirectDr varchar(20),
+    DirectCr varchar(20),
+    Remark varchar(200),
+    R int DEFAULT 0
+);
+
+-- The tracking of the goods notes: a note's own rows (GoodsQty) and the bill rows (BillMastId, BillDetId)
+-- that realise them, each against the reference of the note (ItRefMastId, its base ItRefBaseId).
+-- A GRN (#11, #19, #126) moves goods in (PurchQty), the purchase bill out; a DN (#12) out, the sales bill in.
+CREATE TABLE GoodsTrack (
+    GoodsTrackId varchar(20) PRIMARY KEY,
+    GoodsMastId varchar(20),
+    GoodsDetId varchar(20),
+    BillMastId varchar(20),
+    BillDetId varchar(20),
+    ItRefMastId varchar(20),
+    ItRefBaseId varchar(20),
+    ItMastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    Dt date,
+    EDt timestamp DEFAULT now(),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    RefType int DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    GoodsQty numeric(18,3) DEFAULT 0,
+    MGoodsQty numeric(18,3) DEFAULT 0,
+    TGoodsQty numeric(18,3) DEFAULT 0,
+    FulfillQty numeric(18,3) DEFAULT 0,
+    MFulfillQty numeric(18,3) DEFAULT 0,
+    TFulfillQty numeric(18,3) DEFAULT 0,
+    PurchQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MPurchQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TPurchQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+-- The terms (taxes, charges, discounts) of a goods note and of a bill: the account they post to,
+-- the rate and the amount; InvEffect 1 puts the amount on the stock's cost.
+CREATE TABLE GoodsTerm (
+    GoodsTermId varchar(20) PRIMARY KEY,
+    GoodsMastId varchar(20),
+    TermTypeId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    Percentage numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    InvEffect int DEFAULT 0
+);
+
+CREATE TABLE BillTerm (
+    BillTermId varchar(20) PRIMARY KEY,
+    BillMastId varchar(20),
+    TermTypeId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    Percentage numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    InvEffect int DEFAULT 0
 );
 
 -- Stock values entered by hand for a stock account on a date.
@@ -717,7 +831,13 @@ CREATE TABLE OrdTrackDet (
     Amount numeric(18,2) DEFAULT 0,
     OrderQty numeric(18,3) DEFAULT 0,
     LocId varchar(20),
-    SecId varchar(20)
+    SecId varchar(20),
+    BillMastId varchar(20),
+    BillDetId varchar(20),
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    FulfillQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0
 );
 
 -- What the first commit's stock ledgers join: the prefix of a voucher type, the location of a section,
@@ -771,7 +891,8 @@ CREATE FUNCTION dbo.RefClTQty(varchar, date, date, varchar) RETURNS numeric LANG
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES
     ('#ITMAST', 'Item', 0),
     ('#UNIT', 'Unit', 0),
-    ('#ORDER', 'Order', 0);
+    ('#ORDER', 'Order', 0),
+    ('#QUOTATION', 'Quotation', 0);
 
 INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) VALUES
     ('#S1', 'Simple', 2, '#UNITTYPE', '#UNITTYPE', '#UNITTYPE'),
@@ -1868,10 +1989,23 @@ ALTER TABLE Allmast ADD UID varchar(20), ADD EDt timestamp DEFAULT now(), ADD UC
 CREATE TABLE Goodsmast (
     GoodsmastId varchar(20) PRIMARY KEY,
     VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
     Dt date,
+    NoMastId varchar(20),
+    noEntryType int DEFAULT 0,
+    Pfix varchar(10),
+    Vcno int DEFAULT 0,
+    Sfix varchar(10),
     BillNo varchar(40),
+    AcHeadId varchar(20),
     AcmastId varchar(20),
     AcSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    BillMastId varchar(20),
+    Mid varchar(20),
+    TotAmt numeric(18,2) DEFAULT 0,
+    TNo int DEFAULT 0,
     IsConsignment int DEFAULT 0,
     UID varchar(20),
     EDt timestamp DEFAULT now(),
@@ -1880,14 +2014,68 @@ CREATE TABLE Goodsmast (
     R int DEFAULT 0
 );
 
+-- Quotations: the quotation, its totals and address (QuotAdd), its lines and its terms.
 CREATE TABLE QuotMast (
     QuotMastId varchar(20) PRIMARY KEY,
     Dt date,
-    QuotNo varchar(40),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    NoMastId varchar(20),
+    noEntryType int DEFAULT 0,
+    Pfix varchar(10),
+    VcNo int DEFAULT 0,
+    Sfix varchar(10),
+    BillNo varchar(40),
+    AcmastId varchar(20),
     AcSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
     UID varchar(20),
     EDt timestamp DEFAULT now(),
-    UCID varchar(20)
+    UCID varchar(20),
+    T int DEFAULT 0
+);
+
+CREATE TABLE QuotAdd (
+    QuotMastId varchar(20) PRIMARY KEY,
+    Name varchar(100),
+    Add1 varchar(100),
+    Add2 varchar(100),
+    Add3 varchar(100),
+    OrderNo varchar(30),
+    OrderDt date,
+    TotItem numeric(18,3) DEFAULT 0,
+    GrossTot numeric(18,2) DEFAULT 0,
+    TotDiscount numeric(18,2) DEFAULT 0,
+    TotTerm numeric(18,2) DEFAULT 0,
+    RoundOff numeric(18,2) DEFAULT 0,
+    TotNetAmt numeric(18,2) DEFAULT 0
+);
+
+CREATE TABLE QuotDet (
+    QuotDetId varchar(20) PRIMARY KEY,
+    QuotMastId varchar(20),
+    ItMastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    EntryQty numeric(18,3) DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    Rate numeric(18,4) DEFAULT 0,
+    Discount numeric(18,2) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0
+);
+
+CREATE TABLE QuotTerm (
+    QuotTermId varchar(20) PRIMARY KEY,
+    QuotMastId varchar(20),
+    TermTypeId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    Percentage numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    InvEffect int DEFAULT 0
 );
 
 -- Requests to undo a fact (UID is the request's id).

@@ -76,6 +76,25 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void pendingOrdersAndTheirTrackNumbers()
+        {
+            order.insert(newOrder("OR6", 11, "ORPARTY", 240, "2024-06-05"), new ErrorData());
+            string track = (string)TestSql.run("SELECT OrdTrackMastId FROM OrdTrackMast WHERE OrderMastId = 'OR6'");
+            TestSql.run("INSERT INTO OrdTrackDet (OrdTrackDetId, OrdTrackMastId, BillMastId, BillDetId, Qty, FulfillQty) VALUES ('OR6B', '" + track + "', 'OR6BILL', 'OR6BILLD', 10, 10)");
+            OrderTrack orderTrack = new OrderTrack();
+            DataRow ord = orderTrack.getSOrdNoPendingList("ORPARTY", "").Tables[0].Select("OrderMastId = 'OR6'")[0];
+            DataRow line = orderTrack.getSOrdPendingList("'OR6'").Tables[0].Rows[0];
+            Assert.AreEqual(new object[] { "SO/11/24", 14m, track, "OR Item", 24m, 10m, 14m }, new[] { ord["BillNo"], ord["BalQty"],
+                line["OrdTrackMastId"], line["ItName"], line["OrderQty"], line["FulfillQty"], line["BalQty"] });
+            Assert.AreEqual(track, orderTrack.getSOrdTrackNo("ORPARTY", "", "ORIT", "'OR6'").Tables[0].Rows[0]["OrdTrackMastId"]);
+            Assert.AreEqual("SO/11/24", orderTrack.getByBillMastID("OR6BILL").Tables[0].Rows[0]["OrderNo"]);
+            Assert.AreEqual(0, orderTrack.getPOrdPendingList("'OR6'").Tables[0].Rows.Count);
+
+            TestSql.run("UPDATE OrdTrackDet SET FulfillQty = 24 WHERE OrdTrackDetId = 'OR6B'");
+            Assert.AreEqual(0, orderTrack.getSOrdTrackNo("ORPARTY", "", "ORIT", "'OR6'").Tables[0].Rows.Count);
+        }
+
+        [Test]
         public void anOrderThatFailsValidationIsNotWritten()
         {
             ErrorData errorData = new ErrorData();

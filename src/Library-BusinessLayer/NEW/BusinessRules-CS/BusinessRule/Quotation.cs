@@ -16,12 +16,12 @@ namespace BusinessRules
 
         public bool insert(QuotationDS ds, ErrorData errorData)
         {
-            setData(ds, EntryEnum.Position.Add);
+            setData(ds, EntryEnum.Add);
             isValidated = validate(ds, errorData);
             if (isValidated)
             {
                 QuotationDB db = new QuotationDB();
-                isValidated = db.post(ds, EntryEnum.Position.Add);
+                isValidated = db.post(ds, EntryEnum.Add);
             }
 
             return isValidated;
@@ -30,12 +30,12 @@ namespace BusinessRules
         public bool update(QuotationDS ds, ErrorData errorData)
         {
 
-            setData(ds, EntryEnum.Position.Edit);
+            setData(ds, EntryEnum.Edit);
             isValidated = validate(ds, errorData);
             if (isValidated)
             {
                 QuotationDB db = new QuotationDB();
-                isValidated = db.post(ds, EntryEnum.Position.Edit);
+                isValidated = db.post(ds, EntryEnum.Edit);
             }
             return isValidated;
         }
@@ -49,7 +49,7 @@ namespace BusinessRules
                 {
                     BusinessHelper.FillDeleteFlag(ds, "QuotMast", "QuotMastId");
                     QuotationDB db = new QuotationDB();
-                    db.post(ds, EntryEnum.Position.Delete);
+                    db.post(ds, EntryEnum.Delete);
                     b = true;
                 }
                 catch
@@ -60,7 +60,7 @@ namespace BusinessRules
 
             return b;
         }
-        public bool postAnyWay(QuotationDS ds, EntryEnum.Position entry)
+        public bool postAnyWay(QuotationDS ds, EntryEnum entry)
         {
             try
             {
@@ -80,7 +80,7 @@ namespace BusinessRules
             QuotationDB db = new QuotationDB();
             db.fillByID(ds, QuotMastId);
         }
-        private void setData(QuotationDS ds, EntryEnum.Position entry)
+        private void setData(QuotationDS ds, EntryEnum entry)
         {
             Allmast allmast = new Allmast();
             DataRow dr;
@@ -92,7 +92,7 @@ namespace BusinessRules
 
             setdataToQuotAdd(quotAddRow, ds.Tables["QuotDet"]);
 
-            if (entry == EntryEnum.Position.Add)
+            if (entry == EntryEnum.Add)
             {
                 Nomast nomast = new Nomast();
                 Common.Model.Number number = nomast.getNoConfig(dr["NoMastId"].ToString(), DateTime.Parse(dr["Dt"].ToString()));

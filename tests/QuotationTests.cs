@@ -1,0 +1,74 @@
+using System.Data;
+using Common;
+using NUnit.Framework;
+
+namespace BusinessRules.Tests
+{
+    [TestFixture]
+    public class QuotationTests
+    {
+        private readonly Quotation quotation = new Quotation();
+
+        [OneTimeSetUp]
+        public void masters()
+        {
+            TestSql.run("INSERT INTO Nomast (NoMastId, Name) VALUES ('QTNO', 'QT Quotations'); INSERT INTO NoConfig (NoConfigId, NoMastId, Dt, PrdTypeId, Pfix, Sfix, NoEntryType, NoLocId, NoSecId)"
+                + " VALUES ('QTNC', 'QTNO', '2024-04-01', '#NR', 'QT/', '/24', 1, '#ALL', '#ALL');"
+                + " INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, EntityId, NoId) VALUES ('QTVST', 'QT Quotation', 2, '#5', '#VOUCHERBILLTYPE', 'QTNO');"
+                + " INSERT INTO Acmast (AcmastId, Account, Type) VALUES ('QTPARTY', 'QT Party', 2), ('QTVAT', 'QT Vat', 2);"
+                + " INSERT INTO Unit (UnitId, UnitName, UnitTypeId, ConvUnitId, ConvQty) VALUES ('QTNOS', 'QT Nos', '#C1', '#NA', 1);"
+                + " INSERT INTO Itmast (ItmastId, CitCode, ItName, UnitId) VALUES ('QTIT', 'QTIT', 'QT Item', 'QTNOS')");
+        }
+
+        private static QuotationDS newQuotation(string id, int vcNo, string acmastId, string unitId)
+        {
+            QuotationDS ds = new QuotationDS();
+            ds.Tables["QuotMast"].Rows.Add(id, "2024-05-10", "#5", "QTVST", null, null, "QT/", vcNo, "/24", null, acmastId, null, null, "QTSEC");
+            ds.Tables["QuotAdd"].Rows.Add(id, "QT Customer");
+            ds.Tables["QuotDet"].Rows.Add(id + "D", id, "QTIT", null, unitId, null, null, 2, 2, 50, 0, 100);
+            ds.Tables["QuotTerm"].Rows.Add(id + "T", id, "#ALLMAONITEMVATRATE", "QTVAT", null, 5, 5);
+            return ds;
+        }
+
+        private static object count(string id)
+        {
+            return TestSql.run("SELECT (SELECT COUNT(*) FROM QuotMast WHERE QuotMastId = '" + id + "') + (SELECT COUNT(*) FROM QuotAdd WHERE QuotMastId = '" + id
+                + "') + (SELECT COUNT(*) FROM QuotDet WHERE QuotMastId = '" + id + "') + (SELECT COUNT(*) FROM QuotTerm WHERE QuotMastId = '" + id + "')");
+        }
+
+        [Test]
+        public void insertReadUpdateAndDeleteAQuotation()
+        {
+            ErrorData errorData = new ErrorData();
+            Assert.IsTrue(quotation.insert(newQuotation("QT1", 3, "QTPARTY", "QTNOS"), errorData));
+            DataRow head = quotation.getByCondi("QuotMast.AcmastId = 'QTPARTY'").Tables[0].Rows[0];
+            Assert.AreEqual(new object[] { "QT1", "QT/3/24", "QTNO", "HO" }, new[] { head["QuotMastId"], head["BillNo"], head["NoMastId"], head["LocId"] });
+            DataRow line = quotation.getQuotDetailByID("QT1").Tables[0].Rows[0];
+            Assert.AreEqual(new object[] { "QT Item", "QT Nos", "#NA", 100m, 1m }, new[] { line["ItName"], line["UnitName"], line["ItSubId"], line["Amount"],
+                TestSql.run("SELECT TotItem FROM QuotAdd WHERE QuotMastId = 'QT1'") });
+            DataRow term = new QuotTerm().getSubNoValuelistByQuotmastId("QT1").Tables[0].Rows[0];
+            Assert.AreEqual(new object[] { "QT Vat", 5m }, new[] { term["AcName"], term["Amount"] });
+
+            QuotationDS ds = new QuotationDS();
+            quotation.fillByID(ds, "QT1");
+            ds.Tables["QuotDet"].Rows[0]["Amount"] = 120;
+            Assert.IsTrue(quotation.update(ds, errorData));
+            Assert.AreEqual(120m, TestSql.run("SELECT Amount FROM QuotDet WHERE QuotMastId = 'QT1'"));
+
+            Assert.IsTrue(quotation.delete(ds, errorData));
+            Assert.AreEqual(0L, count("QT1"));
+            Assert.AreEqual(0, errorData.Tables["Error"].Rows.Count);
+        }
+
+        [Test]
+        public void aQuotationThatFailsValidationIsNotWritten()
+        {
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(quotation.insert(newQuotation("QT2", 4, "", "QTNOS"), errorData));
+            Assert.IsFalse(quotation.insert(newQuotation("QT3", 5, "QTPARTY", null), errorData));
+            Assert.AreEqual(new[] { "#CMORDERPARTYAC", "#CMUNITBLANK" }, new[] { errorData.Tables["Error"].Rows[0][0], errorData.Tables["Error"].Rows[1][0] });
+            Assert.AreEqual(0L, count("QT2"));
+            Assert.AreEqual(0L, count("QT3"));
+        }
+    }
+}
