@@ -685,6 +685,8 @@ CREATE TABLE GoodsDet (
     DirectDr varchar(20),
     DirectCr varchar(20),
     Remark varchar(200),
+    TaxRate numeric(18,4) DEFAULT 0,
+    StockCount varchar(5),
     R int DEFAULT 0
 );
 
@@ -711,6 +713,7 @@ CREATE TABLE GoodsTrack (
     LocId varchar(20),
     SecId varchar(20),
     RefType int DEFAULT 0,
+    StockCount varchar(5),
     Qty numeric(18,3) DEFAULT 0,
     MQty numeric(18,3) DEFAULT 0,
     TQty numeric(18,3) DEFAULT 0,
@@ -737,10 +740,12 @@ CREATE TABLE GoodsTerm (
     GoodsMastId varchar(20),
     TermTypeId varchar(20),
     AcmastId varchar(20),
+    AcHeadId varchar(20),
     AcSubId varchar(20),
     Percentage numeric(18,4) DEFAULT 0,
     Amount numeric(18,2) DEFAULT 0,
-    InvEffect int DEFAULT 0
+    InvEffect int DEFAULT 0,
+    R int DEFAULT 0
 );
 
 CREATE TABLE BillTerm (
@@ -748,10 +753,12 @@ CREATE TABLE BillTerm (
     BillMastId varchar(20),
     TermTypeId varchar(20),
     AcmastId varchar(20),
+    AcHeadId varchar(20),
     AcSubId varchar(20),
     Percentage numeric(18,4) DEFAULT 0,
     Amount numeric(18,2) DEFAULT 0,
-    InvEffect int DEFAULT 0
+    InvEffect int DEFAULT 0,
+    R int DEFAULT 0
 );
 
 -- Stock values entered by hand for a stock account on a date.
@@ -764,7 +771,8 @@ CREATE TABLE StockTrDet (
     Amount numeric(18,2) DEFAULT 0
 );
 
--- Orders and their tracking (what later bills clear of each order line).
+-- Orders and their tracking (what later bills clear of each order line): OrdTrackDet holds the order's own row
+-- (OrderQty) and the bill rows (BillMastId, BillDetId) with what they fulfilled (FulfillQty); the rest is pending.
 CREATE TABLE OrderMast (
     OrderMastId varchar(20) PRIMARY KEY,
     Dt date,

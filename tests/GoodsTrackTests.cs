@@ -45,11 +45,13 @@ namespace BusinessRules.Tests
             DataRow cur = goodsTrack.getByCondi("(goodsTrackCurSum.BalQty <> 0 or goodsTrackCurSum.BalMqty <> 0 or goodsTrackCurSum.BalTQty <> 0)"
                 + " AND goodsTrackCurSum.AcmastId ='GTPARTY' AND goodsTrackCurSum.LocId ='GTLOC' AND goodsTrackCurSum.VcTypeId='#11'").Tables[0].Rows[0];
             Assert.AreEqual(new object[] { "GTRG", 4m }, new[] { cur["ItRefBaseId"], cur["BalQty"] });
-            Assert.AreEqual("T/G", goodsTrack.getByBillMastID("GTB").Tables[0].Rows[0]["TrackNo"]);
+            Assert.AreEqual(new object[] { "T/G", 2, 3 }, new object[] { goodsTrack.getByBillMastID("GTB").Tables[0].Rows[0]["TrackNo"],
+                goodsTrack.getByItRefMastID("GTRG").Tables[0].Rows.Count, goodsTrack.getGoodsTrackPendingList("GoodsTrack.ItMastId = 'GTIT'").Tables[0].Rows.Count });
 
             TestSql.run("INSERT INTO GoodsTrack (GoodsTrackId, BillMastId, ItRefMastId, ItRefBaseId, ItMastId, SalesQty) VALUES ('GTT4', 'GTB2', 'GTRG', 'GTRG', 'GTIT', 4)");
             Assert.AreEqual(0, goodsTrack.getGRNNoPendingList("#11", "GTPARTY", "", "", "").Tables[0].Rows.Count);
-            Assert.AreEqual(new object[] { "GTD" }, new[] { goodsTrack.getPendingList("goodsTrackCurSum.AcmastId = 'GTPARTY'").Tables[0].Rows[0]["GoodsmastId"] });
+            Assert.AreEqual(new object[] { "GTD", "GTT2" }, new[] { goodsTrack.getPendingList("goodsTrackCurSum.AcmastId = 'GTPARTY'").Tables[0].Rows[0]["GoodsmastId"],
+                goodsTrack.getGoodsTrackPendingList("GoodsTrack.ItMastId = 'GTIT'").Tables[0].Rows[0]["GoodsTrackId"] });
             TestSql.run("DELETE FROM GoodsTrack WHERE GoodsTrackId = 'GTT4'");
         }
 

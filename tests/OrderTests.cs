@@ -87,7 +87,9 @@ namespace BusinessRules.Tests
             Assert.AreEqual(new object[] { "SO/11/24", 14m, track, "OR Item", 24m, 10m, 14m }, new[] { ord["BillNo"], ord["BalQty"],
                 line["OrdTrackMastId"], line["ItName"], line["OrderQty"], line["FulfillQty"], line["BalQty"] });
             Assert.AreEqual(track, orderTrack.getSOrdTrackNo("ORPARTY", "", "ORIT", "'OR6'").Tables[0].Rows[0]["OrdTrackMastId"]);
-            Assert.AreEqual("SO/11/24", orderTrack.getByBillMastID("OR6BILL").Tables[0].Rows[0]["OrderNo"]);
+            Assert.AreEqual(new object[] { "SO/11/24", 1, 2, 14m }, new[] { orderTrack.getByBillMastID("OR6BILL").Tables[0].Rows[0]["OrderNo"],
+                orderTrack.getOrdTrackNoByBillDetId("OR6BILLD").Tables[0].Rows.Count, orderTrack.getByOrderTrackMastID(track).Tables[0].Rows.Count,
+                orderTrack.getByCondi("OrdTrackCurSum.OrderMastId = 'OR6'").Tables[0].Rows[0]["BalQty"] });
             Assert.AreEqual(0, orderTrack.getPOrdPendingList("'OR6'").Tables[0].Rows.Count);
 
             TestSql.run("UPDATE OrdTrackDet SET FulfillQty = 24 WHERE OrdTrackDetId = 'OR6B'");

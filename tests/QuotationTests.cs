@@ -47,7 +47,9 @@ namespace BusinessRules.Tests
             Assert.AreEqual(new object[] { "QT Item", "QT Nos", "#NA", 100m, 1m }, new[] { line["ItName"], line["UnitName"], line["ItSubId"], line["Amount"],
                 TestSql.run("SELECT TotItem FROM QuotAdd WHERE QuotMastId = 'QT1'") });
             DataRow term = new QuotTerm().getSubNoValuelistByQuotmastId("QT1").Tables[0].Rows[0];
-            Assert.AreEqual(new object[] { "QT Vat", 5m }, new[] { term["AcName"], term["Amount"] });
+            Assert.AreEqual(new object[] { "QT Vat", 5m, "QT Item", "QT Nos", 1, 0 }, new object[] { term["AcName"], term["Amount"],
+                quotation.getItemnNoValueListByQuotMastId("QT1").Tables[0].Rows[0]["ItName"], quotation.getUnitListByQuotMastId("QT1").Tables[0].Rows[0]["UnitName"],
+                quotation.getentityproperty("QT1").Tables[0].Rows.Count, quotation.getBatchNoListByQuotMastId("QT1").Tables[0].Rows.Count });
 
             QuotationDS ds = new QuotationDS();
             quotation.fillByID(ds, "QT1");
