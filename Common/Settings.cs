@@ -56,6 +56,8 @@ namespace Common
         public bool IsVPNUpdate;
         public bool IsRegVPNClient;
         public bool isCoreBank;
+        public string addLockDt;
+        public string editLockDt;
     }
 
     public class GeneralSetting

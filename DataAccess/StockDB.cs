@@ -37,7 +37,7 @@ namespace DataAccess
             return src.Substring(src.LastIndexOf(' ') + 1);
         }
 
-        private static string at(string src, string locID)
+        protected static string at(string src, string locID)
         {
             return quote(locID) + " IN ('', '#ALL', " + alias(src) + ".LocId)";
         }
@@ -73,7 +73,7 @@ namespace DataAccess
             return alias(src) + ".LocId, " + fields;
         }
 
-        private decimal getDecimal(string sql)
+        protected decimal getDecimal(string sql)
         {
             string value = getString(sql);
             return value == string.Empty ? 0 : decimal.Parse(value);
@@ -472,26 +472,30 @@ namespace DataAccess
         /// </summary>
         public DataSet getItRefLedger(string itmastID, string locID, string fromDt, string toDt, string strItRefBaseID)
         {
-            return getDataSet("SELECT ItRefDet.*, ItRefMast.TrackNo, ItRefMast.ItRefBaseId, ItRefMast.PartyBillNo, ItRefMast.AcmastId FROM " + PHY
-                + " INNER JOIN ItRefMast ON ItRefMast.ItRefMastId = ItRefDet.ItRefMastId WHERE ItRefDet.ItmastId = " + quote(itmastID)
-                + " AND " + at(PHY, locID) + " AND " + quote(strItRefBaseID) + " IN ('', ItRefMast.ItRefBaseId)"
+            return refLedger(false, "ItRefDet.ItmastId = " + quote(itmastID) + " AND " + at(PHY, locID) + " AND " + quote(strItRefBaseID)
+                + " IN ('', ItRefMast.ItRefBaseId)", fromDt, toDt);
+        }
+
+        /// <summary>
+        /// The physical (or job work) movements over the period that meet the condition.
+        /// </summary>
+        protected DataSet refLedger(bool jobWork, string condition, string fromDt, string toDt)
+        {
+            return getDataSet("SELECT ItRefDet.*, ItRefMast.TrackNo, ItRefMast.ItRefBaseId, ItRefMast.PartyBillNo, ItRefMast.AcmastId FROM " + (jobWork ? JOB : PHY)
+                + " INNER JOIN ItRefMast ON ItRefMast.ItRefMastId = ItRefDet.ItRefMastId WHERE " + condition
                 + " AND ItRefDet.Dt BETWEEN " + quote(fromDt) + " AND " + quote(toDt) + " ORDER BY ItRefDet.Dt, ItRefMast.TNo");
         }
 
         /// <summary>
-        /// The bill lines over the period, one row each (InQty what came in, OutQty what went out).
+        /// Per item and group, what came in and went out over the period and at what amounts.
         /// </summary>
         public DataSet getItInAndOut(string fieldList, string itemCondition, string locCondition, string strInvCondi, string groupString, string orderString, string strFromDate, string strToDate)
         {
-            return getDataSet("SELECT BillDet.ItmastId, " + fieldList + ", Billmast.BillmastId, Billmast.Dt, Billmast.BillNo,"
-                + " BillDet.PurchQty AS InQty, BillDet.SalesQty AS OutQty, BillDet.MPurchQty AS InMQty, BillDet.MSalesQty AS OutMQty,"
-                + " BillDet.TPurchQty AS InTQty, BillDet.TSalesQty AS OutTQty, BillDet.Rate, BillDet.Amount" + BILLS
-                + " AND Billmast.Dt BETWEEN " + quote(strFromDate) + " AND " + quote(strToDate)
-                + " AND " + itemCondition + " AND " + locCondition + " AND " + strInvCondi + " ORDER BY " + orderString);
+            return getItInAndOutTrade(fieldList, itemCondition, locCondition, strInvCondi, groupString, orderString, strFromDate, strToDate);
         }
 
         /// <summary>
-        /// Per item, what came in and went out over the period and at what amounts.
+        /// Per item and group, what came in and went out over the period and at what amounts.
         /// </summary>
         public DataSet getItInAndOutTrade(string fieldList, string itemCondition, string locCondition, string strInvCondi, string groupString, string orderString, string strFromDate, string strToDate)
         {

@@ -576,7 +576,9 @@ CREATE TABLE BillDet (
     TSalesQty numeric(18,3) DEFAULT 0,
     Rate numeric(18,4) DEFAULT 0,
     Amount numeric(18,2) DEFAULT 0,
-    R int DEFAULT 0
+    R int DEFAULT 0,
+    RackId varchar(20),
+    StockBookId varchar(20)
 );
 
 -- The accounted stock: the lines of the live bills.
@@ -607,7 +609,10 @@ CREATE TABLE ItRefMast (
     BillMastId varchar(20),
     PartyBillNo varchar(30),
     R int DEFAULT 0,
-    T int DEFAULT 0
+    T int DEFAULT 0,
+    MandiMastId varchar(20),
+    StockBookId varchar(20),
+    MId varchar(20)
 );
 
 CREATE TABLE ItRefDet (
@@ -631,7 +636,13 @@ CREATE TABLE ItRefDet (
     Dr numeric(18,2) DEFAULT 0,
     Cr numeric(18,2) DEFAULT 0,
     R int DEFAULT 0,
-    T int DEFAULT 0
+    T int DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    BillDetId varchar(20),
+    GoodsDetId varchar(20),
+    MandiDetId varchar(20)
 );
 
 CREATE TABLE GoodsAdd (
@@ -640,14 +651,48 @@ CREATE TABLE GoodsAdd (
     PartyBillNo varchar(30)
 );
 
--- Stock values entered by hand for a stock account on a date.
+-- Stock values entered by hand (stock transactions, StockTr) for a stock account on a date; StkValCode
+-- #ML: valued by hand.
+CREATE TABLE StockTrMast (
+    StockTrMastId varchar(20) PRIMARY KEY,
+    Dt date,
+    LocId varchar(20),
+    SecId varchar(20),
+    Narration varchar(500),
+    MId varchar(20),
+    T int DEFAULT 0
+);
+
 CREATE TABLE StockTrDet (
     StockTrDetId varchar(20) PRIMARY KEY,
     Dt date,
     AcmastId varchar(20),
     LocId varchar(20),
     SecId varchar(20),
-    Amount numeric(18,2) DEFAULT 0
+    Amount numeric(18,2) DEFAULT 0,
+    StockTrMastId varchar(20),
+    AcHeadId varchar(20),
+    AcSubId varchar(20),
+    Dr numeric(18,2) DEFAULT 0,
+    Cr numeric(18,2) DEFAULT 0,
+    StkValCode varchar(20)
+);
+
+-- Stock books (a line's stock kept apart, e.g. free stock: ActId #ALLACFREESTOCK).
+CREATE TABLE StockBook (
+    StockBookId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    ActId varchar(20)
+);
+INSERT INTO AllAct (AllActId, Name, EntityId) VALUES ('#ALLACFREESTOCK', 'Free stock', '#STOCKBOOK');
+INSERT INTO StockBook (StockBookId, Name, ActId) VALUES ('#FREE', 'Free', '#ALLACFREESTOCK');
+
+-- The page of an item in the stock register of a location.
+CREATE TABLE ItPgNo (
+    ItmastId varchar(20),
+    LocId varchar(20),
+    PgNo varchar(20),
+    PRIMARY KEY (ItmastId, LocId)
 );
 
 -- Orders and their tracking (what later bills clear of each order line).
@@ -720,6 +765,16 @@ CREATE TABLE OrdTrackDet (
     SecId varchar(20)
 );
 
+-- The current stock of an item per location and section: the accounted and the unrealised together.
+CREATE VIEW Trig_CurItem AS
+    SELECT Cur.ItmastId, Cur.LocId, Cur.SecId, SUM(Cur.PurchQty - Cur.SalesQty) AS BalQty,
+        SUM(Cur.MPurchQty - Cur.MSalesQty) AS BalMQty, SUM(Cur.TPurchQty - Cur.TSalesQty) AS BalTQty
+    FROM (SELECT ItmastId, LocId, SecId, PurchQty, SalesQty, MPurchQty, MSalesQty, TPurchQty, TSalesQty FROM BillSum
+        UNION ALL SELECT ItRefDet.ItmastId, ItRefDet.LocId, ItRefDet.SecId, ItRefDet.PurchQty, ItRefDet.SalesQty, ItRefDet.MPurchQty,
+            ItRefDet.MSalesQty, ItRefDet.TPurchQty, ItRefDet.TSalesQty FROM ItRefDet JOIN ItRefMast ON ItRefMast.ItRefMastId = ItRefDet.ItRefMastId
+        WHERE ItRefDet.R = 0 AND ItRefDet.T = 0 AND ItRefDet.WorkId = '#T' AND ItRefMast.BillMastId IS NULL) Cur
+    GROUP BY Cur.ItmastId, Cur.LocId, Cur.SecId;
+
 -- What the first commit's stock ledgers join: the prefix of a voucher type, the location of a section,
 -- the heads of account (AccountMast: the accounts less the sub accounts).
 CREATE VIEW AccountMast AS SELECT Acmast.* FROM Acmast WHERE Acmast.Type <> 3;
@@ -771,7 +826,10 @@ CREATE FUNCTION dbo.RefClTQty(varchar, date, date, varchar) RETURNS numeric LANG
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES
     ('#ITMAST', 'Item', 0),
     ('#UNIT', 'Unit', 0),
-    ('#ORDER', 'Order', 0);
+    ('#ORDER', 'Order', 0),
+    ('#STOCKTR', 'Stock transaction', 0),
+    ('#ITSUB', 'Item batch', 0),
+    ('#STOCKBOOK', 'Stock book', 0);
 
 INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) VALUES
     ('#S1', 'Simple', 2, '#UNITTYPE', '#UNITTYPE', '#UNITTYPE'),
@@ -1515,12 +1573,16 @@ CREATE TABLE Control (
 );
 
 -- The rebuilds of the summaries kept for vouchers, stock and batches (procedures of the SQL Server
--- database). Here the summaries are views (BillSum, Trig_DayAc, AcSub), read as they are, and the
--- batches and deleted-record flags come with files not yet built: nothing stored to rebuild yet.
+-- database). Here the summaries are views (BillSum, Trig_DayAc, Trig_CurItem, AcSub), read as they are, and the
+-- deleted-record flags come with files not yet built: nothing stored to rebuild yet.
 CREATE FUNCTION resetCurItem() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION rebuildVoucher() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION rebuildInventory() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
-CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+-- A batch (ItSub) that no bill, goods or order line names is deleted.
+CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE sql AS $$
+    DELETE FROM ItSub WHERE NOT EXISTS (SELECT 1 FROM BillDet WHERE BillDet.ItSubId = ItSub.ItSubId)
+        AND NOT EXISTS (SELECT 1 FROM ItRefDet WHERE ItRefDet.ItSubId = ItSub.ItSubId)
+        AND NOT EXISTS (SELECT 1 FROM OrderDet WHERE OrderDet.ItSubId = ItSub.ItSubId) $$;
 CREATE FUNCTION deleteDeletedRecords() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 
 -- Gives each group and head the super group, reference group, balance-sheet kind and side of its parent,

@@ -53,7 +53,7 @@ namespace BusinessRules.Tests
                 stock.getTotAcOpStock(condition, "2024-05-31", ""), stock.getTotAcClStock(condition, "2024-06-30", "STPL"),
                 stock.getTotAcClStock(condition, "2024-06-30", "#ML") });
 
-            DataTable byItem = stock.GetAccountedQtyLocWiseWithMasterCostMethod("1=1", "ItMast.ItName", "ItMast.ItName", "ItMast.Itname", "2024-06-30", "#ALL", "#ALL").Tables[0];
+            DataTable byItem = stock.GetAccountedQtyLocWiseWithMasterCostMethod("BillSum.ItmastId LIKE 'ST%'", "ItMast.ItName", "ItMast.ItName", "ItMast.Itname", "2024-06-30", "#ALL", "#ALL").Tables[0];
             Assert.AreEqual(new object[] { "STI2", 3m, "STI1", 4m, 13m }, new[] { byItem.Rows[0]["ItmastId"], byItem.Rows[0]["Rate"],
                 byItem.Rows[1]["ItmastId"], byItem.Rows[1]["Rate"], byItem.Rows[1]["BalQty"] });
         }

@@ -819,6 +819,7 @@ namespace BusinessRules
             string strInvCondi = secCondition + " AND " + generalCondition;
 
             fieldList += ",BillDet.VcTypeId,VoucherBillTypeGrp.Name,VoucherBillTypeGrp.Pfix";
+            groupString += ",BillDet.VcTypeId,VoucherBillTypeGrp.Name,VoucherBillTypeGrp.Pfix";
             DataSet dsInAndOut = objStockDB.getItInAndOut(fieldList, itemCondition, locCondition, strInvCondi, groupString, orderString, strFromDate, strToDate);
             dsInAndOut.Tables[0].TableName = "inout";
             DataTable dtInvOut = dsInAndOut.Tables["inout"];

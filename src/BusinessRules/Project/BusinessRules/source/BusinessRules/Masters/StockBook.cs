@@ -1,7 +1,5 @@
 using Common;
 using DataAccess;
-using BusinessRules.BusinessService;
-using BusinessRules.Helper;
 using System.Data;
 
 
