@@ -72,6 +72,9 @@ namespace BusinessRules.Tests
                 + " || ' ' || StkValCode || ' ' || (SELECT COUNT(*) FROM StockTrDet WHERE StockTrMastId = 'ISTR1') FROM StockTrMast JOIN StockTrDet USING (StockTrMastId) WHERE StockTrMastId = 'ISTR1'"));
             ds = new StockTrDS();
             stockTr.fillByID(ds, "ISTR1");
+            ds.Tables["StockTrDet"].Rows[0]["Amount"] = 700;
+            Assert.IsTrue(stockTr.update(ds, errorData, "M2"));
+            Assert.AreEqual(700m, TestSql.run("SELECT Dr FROM StockTrDet WHERE StockTrDetId = 'ISTR11'"));
             Assert.IsTrue(stockTr.delete(ds, errorData));
             Assert.AreEqual(0L, TestSql.run("SELECT COUNT(*) FROM StockTrDet WHERE StockTrMastId = 'ISTR1'"));
 
