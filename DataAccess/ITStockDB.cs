@@ -48,7 +48,7 @@ namespace DataAccess
 
         public decimal getItPhStockWithBatch(string strCondi)
         {
-            return balance(REF, strCondi);
+            return getItPhStock(strCondi);
         }
 
         /// <summary>
