@@ -12,6 +12,7 @@ namespace Common
         public static LocationInfo locationInfo = new LocationInfo();
         public static CompanyInfo companyInfo = new CompanyInfo();
         public static GeneralSetting generalSetting = new GeneralSetting();
+        public static SoftwareInfo softwareInfo = new SoftwareInfo();
 
         /// <summary>
         /// The number mask details (NoMaskDet) the numbering reads, loaded at log-in.
@@ -56,6 +57,15 @@ namespace Common
         public bool IsVPNUpdate;
         public bool IsRegVPNClient;
         public bool isCoreBank;
+        public string aiscustomerID;
+    }
+
+    public class SoftwareInfo
+    {
+        /// <summary>
+        /// 1 when the P data (photos, finger prints) are kept in this database, 0 in the database named with _P.
+        /// </summary>
+        public int IsPDataInSameDB;
     }
 
     public class GeneralSetting

@@ -8,7 +8,7 @@ namespace Common
         public TableReportDS()
         {
             addTable("GQTblMast", "GQTblMastID", "TableName", "Alias", "RptType", "T", "MId");
-            addTable("GQField", "GQFieldID", "GQTblMastID", "FieldName", "Alias", "CtrlType", "DefaultData", "OrdNo");
+            addTable("GQField", "GQFieldID", "GQTblMastID", "FieldName", "Alias", "CtrlType", "DefaultData", "OrdNo", "FieldType", "QueryString", "IsId");
         }
     }
 }

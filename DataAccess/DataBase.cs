@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.Data.Common;
 using System.Globalization;
 using Common;
 using Npgsql;
@@ -121,6 +122,43 @@ namespace DataAccess
                 command.CommandType = commandType;
                 return command.ExecuteNonQuery();
             }
+        }
+
+        /// <summary>
+        /// A call of a stored procedure: the database function of the name, its parameters added by name.
+        /// </summary>
+        public DbCommand getStoredProcCommand(string procedureName)
+        {
+            return new NpgsqlCommand(procedureName) { CommandType = CommandType.StoredProcedure };
+        }
+
+        /// <summary>
+        /// Adds a parameter of the procedure, named as the function's parameter (lower case, as PostgreSQL folds it).
+        /// </summary>
+        public void addInParameter(DbCommand command, string name, DbType dbType, object value)
+        {
+            command.Parameters.Add(new NpgsqlParameter(name.TrimStart('@').ToLowerInvariant(), dbType) { Value = value ?? DBNull.Value });
+        }
+
+        public void addOutParameter(DbCommand command, string name, DbType dbType, int size)
+        {
+            command.Parameters.Add(new NpgsqlParameter(name.TrimStart('@').ToLowerInvariant(), dbType) { Direction = ParameterDirection.Output, Size = size });
+        }
+
+        public object getParameterValue(DbCommand command, string name)
+        {
+            return command.Parameters[name.TrimStart('@').ToLowerInvariant()].Value;
+        }
+
+        /// <summary>
+        /// Runs the procedure on the connection: its output parameters take the values of the row it returns;
+        /// returns the number of rows it wrote where it returns one (as SQL Server counts them), else 0.
+        /// </summary>
+        public int ExecuteNonQuery(IDbConnection connection, DbCommand command)
+        {
+            command.Connection = (NpgsqlConnection)connection;
+            object written = command.ExecuteScalar();
+            return written is int ? (int)written : 0;
         }
 
         /// <summary>
@@ -249,11 +287,28 @@ namespace DataAccess
             return true;
         }
 
+        /// <summary>
+        /// Writes the one table of ds in the transaction, its rows found by keyField.
+        /// </summary>
+        public void UpdateDataset(DataSet ds, EntryEnum entry, IDbTransaction transaction, string tableName, string keyField)
+        {
+            DataTable table = ds.Tables[tableName];
+            DataColumn[] keys = new DataColumn[] { table.Columns[keyField] };
+            foreach (DataRowState state in new[] { DataRowState.Deleted, DataRowState.Added, DataRowState.Modified })
+            {
+                postTable(table, state, entry, transaction, keys);
+            }
+        }
+
         private void postTable(DataTable table, DataRowState state, EntryEnum entry, IDbTransaction transaction)
+        {
+            postTable(table, state, entry, transaction, table.PrimaryKey.Length > 0 ? table.PrimaryKey : new DataColumn[] { table.Columns[0] });
+        }
+
+        private void postTable(DataTable table, DataRowState state, EntryEnum entry, IDbTransaction transaction, DataColumn[] keys)
         {
             NpgsqlConnection connection = (NpgsqlConnection)transaction.Connection;
             List<string> columns = null;
-            DataColumn[] keys = table.PrimaryKey.Length > 0 ? table.PrimaryKey : new DataColumn[] { table.Columns[0] };
             foreach (DataRow row in table.Rows)
             {
                 if (row.RowState != state)

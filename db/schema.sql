@@ -974,6 +974,8 @@ CREATE TABLE GQTblMast (
     MId varchar(20)
 );
 
+-- A field's FieldType is N (numeric), T (text) or D (date); QueryString fills its combo box, IsId 1 marks a field
+-- whose value is picked from that list.
 CREATE TABLE GQField (
     GQFieldID varchar(40) PRIMARY KEY,
     GQTblMastID varchar(40) NOT NULL,
@@ -981,7 +983,193 @@ CREATE TABLE GQField (
     Alias varchar(100),
     CtrlType varchar(20),
     DefaultData varchar(200),
+    OrdNo int,
+    FieldType varchar(3),
+    QueryString varchar(250),
+    IsId int DEFAULT 0
+);
+
+-- The reports of the query builder (ReportDtls, RptType one of #GQRPTTYPE) and the tables each is drawn from.
+CREATE TABLE GQRptMast (
+    GQRptMastID varchar(40) PRIMARY KEY,
+    ReportName varchar(100) NOT NULL,
+    RptType varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+CREATE TABLE GQRptTbl (
+    GQRptTblID varchar(40) PRIMARY KEY,
+    GQRptMastID varchar(40) NOT NULL,
+    GQTblMastID varchar(40),
     OrdNo int
+);
+
+-- The operators of the query builder's conditions; ForId 1 for those that compare a field picked from a list.
+CREATE TABLE GQOperator (
+    GQOperatorId varchar(20) PRIMARY KEY,
+    OperatorName varchar(50) NOT NULL,
+    OperatorSymbol varchar(15) NOT NULL,
+    ForId int DEFAULT 0,
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+INSERT INTO GQOperator (GQOperatorId, OperatorName, OperatorSymbol, ForId) VALUES
+    ('#Opt1', 'Equal To', '=', 1),
+    ('#Opt2', 'Not Equal To', '<>', 1),
+    ('#Opt3', 'Greater Than', '>', 0),
+    ('#Opt4', 'Less Than', '<', 0),
+    ('#Opt5', 'Greater Than Or Equal To', '>=', 0),
+    ('#Opt6', 'Less Than Or Equal To', '<=', 0),
+    ('#Opt7', 'In', 'IN', 1),
+    ('#Opt8', 'Like', 'LIKE', 0);
+
+-- The saved queries of the query builder (CBussinessCommand, Query): a query of a report kept under a file name,
+-- its conditions (QueryDet) and sort (QueryOrder) in the order given, and the where and order strings built from
+-- them for SQL (QueryBuilderString, OrderBuilderString) and for Crystal Reports (CryQueryBuilderString,
+-- CryOrderBuilderString). The report type of a query is the RptType of its report.
+CREATE TABLE QueryMast (
+    QueryMastId varchar(40) PRIMARY KEY,
+    QueryFilename varchar(100) NOT NULL,
+    ReportId varchar(40),
+    QueryBuilderString varchar(5000),
+    OrderBuilderString varchar(5000),
+    CryQueryBuilderString varchar(5000),
+    CryOrderBuilderString varchar(5000),
+    UN varchar(50),
+    UID varchar(20),
+    EDt timestamp DEFAULT localtimestamp,
+    MId varchar(20)
+);
+
+CREATE TABLE QueryDet (
+    QueryDetId varchar(40) PRIMARY KEY,
+    QueryMastId varchar(40) NOT NULL,
+    QJoin varchar(10),
+    QOpenBracket varchar(10),
+    QFields varchar(100),
+    QOperator varchar(20),
+    QValue varchar(500),
+    QCloseBracket varchar(10),
+    SlNo serial
+);
+
+CREATE TABLE QueryOrder (
+    QOrderId varchar(40) PRIMARY KEY,
+    QueryMastId varchar(40) NOT NULL,
+    QFields varchar(100),
+    QOrderBy varchar(10),
+    SlNo serial
+);
+
+-- The stored procedures of the query builder, called by name (DataBase.getStoredProcCommand). AddQuery and AddOrder
+-- save a query a row at a time: flag 1 (its first row) writes the query (anew when its id is saved already) and
+-- clears its conditions (AddQuery) or sort (AddOrder); Qflag 1 adds the row's condition or sort field. They and
+-- DeleteQuery return the number of rows written.
+CREATE FUNCTION saveQueryMast(varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar)
+    RETURNS void LANGUAGE sql AS $$
+    INSERT INTO QueryMast (QueryMastId, QueryFilename, ReportId, QueryBuilderString, OrderBuilderString, CryQueryBuilderString,
+        CryOrderBuilderString, MId, UN, UID) VALUES ($1, $2, $3, $4, $5, $6, $7, $8, $9, $10)
+    ON CONFLICT (QueryMastId) DO UPDATE SET QueryFilename = excluded.QueryFilename, ReportId = excluded.ReportId,
+        QueryBuilderString = excluded.QueryBuilderString, OrderBuilderString = excluded.OrderBuilderString,
+        CryQueryBuilderString = excluded.CryQueryBuilderString, CryOrderBuilderString = excluded.CryOrderBuilderString,
+        MId = excluded.MId, UN = excluded.UN, UID = excluded.UID, EDt = localtimestamp
+$$;
+
+CREATE FUNCTION AddQuery(QueryMastId varchar, QueryDetId varchar, QueryFilename varchar, ReportId varchar, QJoin varchar,
+    QOpenBracket varchar, QFields varchar, QOperator varchar, QValue varchar, QCloseBracket varchar, QueryBuilderString varchar,
+    OrderBuilderString varchar, CryQueryBuilderString varchar, CryOrderBuilderString varchar, flag int, Qflag int,
+    MId varchar, UN varchar, UID varchar) RETURNS int LANGUAGE plpgsql AS $$
+DECLARE written int := 0;
+BEGIN
+    IF flag = 1 THEN
+        PERFORM saveQueryMast($1, $3, $4, $11, $12, $13, $14, $17, $18, $19);
+        DELETE FROM QueryDet WHERE QueryDet.QueryMastId = $1;
+        written := 1;
+    END IF;
+    IF Qflag = 1 THEN
+        INSERT INTO QueryDet (QueryDetId, QueryMastId, QJoin, QOpenBracket, QFields, QOperator, QValue, QCloseBracket)
+            VALUES ($2, $1, $5, $6, $7, $8, $9, $10);
+        written := written + 1;
+    END IF;
+    RETURN written;
+END $$;
+
+CREATE FUNCTION AddOrder(QFactId varchar, ReportId varchar, QOrderId varchar, QFields varchar, QOrderBy varchar,
+    QueryFilename varchar, QueryBuilderString varchar, OrderBuilderString varchar, CryQueryBuilderString varchar,
+    CryOrderBuilderString varchar, flag int, Qflag int, MId varchar, UN varchar, UID varchar) RETURNS int LANGUAGE plpgsql AS $$
+DECLARE written int := 0;
+BEGIN
+    IF flag = 1 THEN
+        PERFORM saveQueryMast($1, $6, $2, $7, $8, $9, $10, $13, $14, $15);
+        DELETE FROM QueryOrder WHERE QueryOrder.QueryMastId = $1;
+        written := 1;
+    END IF;
+    IF Qflag = 1 THEN
+        INSERT INTO QueryOrder (QOrderId, QueryMastId, QFields, QOrderBy) VALUES ($3, $1, $4, $5);
+        written := written + 1;
+    END IF;
+    RETURN written;
+END $$;
+
+-- Deletes the query of the file name and report with its conditions and sort (UN, UID, MId: who deletes it).
+CREATE FUNCTION DeleteQuery(QueryFilename varchar, ReportId varchar, MId varchar, UN varchar, UID varchar)
+    RETURNS int LANGUAGE plpgsql AS $$
+DECLARE written int;
+BEGIN
+    DELETE FROM QueryDet WHERE QueryDet.QueryMastId IN (SELECT QueryMast.QueryMastId FROM QueryMast WHERE QueryMast.QueryFilename = $1 AND QueryMast.ReportId = $2);
+    DELETE FROM QueryOrder WHERE QueryOrder.QueryMastId IN (SELECT QueryMast.QueryMastId FROM QueryMast WHERE QueryMast.QueryFilename = $1 AND QueryMast.ReportId = $2);
+    DELETE FROM QueryMast WHERE QueryMast.QueryFilename = $1 AND QueryMast.ReportId = $2;
+    GET DIAGNOSTICS written = ROW_COUNT;
+    RETURN written;
+END $$;
+
+-- The type, combo box query, control type, id flag and alias of a field of a report.
+CREATE FUNCTION GetGQType(ReportId varchar, FieldName varchar, OUT mOutType varchar, OUT mOutQueryString varchar,
+    OUT mOutControlType varchar, OUT mOutIsId int, OUT mOutAlias varchar) LANGUAGE sql AS $$
+    SELECT GQField.FieldType, GQField.QueryString, GQField.CtrlType, GQField.IsId, GQField.Alias FROM GQRptTbl
+    JOIN GQField ON GQField.GQTblMastID = GQRptTbl.GQTblMastID WHERE GQRptTbl.GQRptMastID = $1 AND GQField.FieldName = $2
+    ORDER BY GQRptTbl.OrdNo, GQField.OrdNo LIMIT 1
+$$;
+
+-- The saved query of the file name whose report is of the report type; CheckQueryReport finds it whatever the case
+-- of the name, as a new name is checked against those taken.
+CREATE FUNCTION GetQueryReport(Filename varchar, reportType varchar, OUT mOutReportID varchar, OUT mOutQueryString varchar,
+    OUT mOutOrderString varchar, OUT mOutQueryFileName varchar) LANGUAGE sql AS $$
+    SELECT QueryMast.ReportId, QueryMast.QueryBuilderString, QueryMast.OrderBuilderString, QueryMast.QueryFilename FROM QueryMast
+    JOIN GQRptMast ON GQRptMast.GQRptMastID = QueryMast.ReportId WHERE QueryMast.QueryFilename = $1 AND GQRptMast.RptType = $2
+$$;
+
+CREATE FUNCTION CheckQueryReport(Filename varchar, reportType varchar, OUT mOutReportID varchar, OUT mOutQueryString varchar,
+    OUT mOutOrderString varchar, OUT mOutQueryFileName varchar) LANGUAGE sql AS $$
+    SELECT QueryMast.ReportId, QueryMast.QueryBuilderString, QueryMast.OrderBuilderString, QueryMast.QueryFilename FROM QueryMast
+    JOIN GQRptMast ON GQRptMast.GQRptMastID = QueryMast.ReportId WHERE upper(QueryMast.QueryFilename) = upper(trim($1))
+    AND GQRptMast.RptType = $2 LIMIT 1
+$$;
+
+CREATE FUNCTION GetOperatorValue(operatorId varchar, OUT mOutOperatorSymbol varchar) LANGUAGE sql AS $$
+    SELECT OperatorSymbol FROM GQOperator WHERE GQOperatorId = $1
+$$;
+
+-- The reports (ReportDet) and the forms they are opened from, stamped as entries.
+CREATE TABLE Report (
+    ReportId varchar(40) PRIMARY KEY,
+    ReportName varchar(100),
+    FormId varchar(50),
+    UID varchar(20),
+    UCID varchar(20),
+    UN varchar(50),
+    AP varchar(50),
+    UC varchar(50),
+    AID varchar(20),
+    EDt timestamp,
+    CDt timestamp,
+    LocId varchar(20),
+    SecId varchar(20),
+    SlNo int,
+    MID varchar(20),
+    Tno varchar(20)
 );
 
 INSERT INTO ErrorMast (ErrorId, Message) VALUES
@@ -990,7 +1178,8 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMSAC2', 'The account name should not be blank'),
     ('#CMSUBACCOUNTNOBLANK', 'The account number should not be blank'),
     ('#CMTABLEENTRY1', 'The table name should not be blank'),
-    ('#CMTABLEENTRY3', 'The alias should not be blank');
+    ('#CMTABLEENTRY3', 'The alias should not be blank'),
+    ('#CMREPORTENTRY3', 'The report name should not be blank');
 
 -- The report types and the control types of the report fields.
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES
@@ -1496,14 +1685,16 @@ CREATE TABLE Company (
     AppId varchar(40),
     SupportTeamId varchar(20),
     MACAddress varchar(30),
-    PLTransferAcId varchar(20)
+    PLTransferAcId varchar(20),
+    RegCode varchar(40)
 );
 
--- The log of the entries made at each location (Edt: when).
+-- The log of the entries made at each location (Edt: when, MenuItemId: on what).
 CREATE TABLE BackLog (
     BackLogId varchar(20) PRIMARY KEY,
     LocId varchar(20),
-    Edt timestamp
+    Edt timestamp,
+    MenuItemId varchar(20)
 );
 
 -- The control table: a row for each table (ControlId its name), its import code and id prefix.
@@ -2021,3 +2212,61 @@ CREATE TABLE DataFromHO (
 
 -- The branch locations a distribution goes to (G4 adds these columns to LocSec too).
 
+-- The log of remote log-ins (RemoteLog.getRemoteUserId reads the last one's user).
+CREATE TABLE RemoteLog (
+    RemoteLogId varchar(20) PRIMARY KEY,
+    UserId varchar(20),
+    EDt timestamp DEFAULT localtimestamp
+);
+
+-- The DataSets of the modules of each software, which VersionTest writes a test row into.
+CREATE TABLE SoftDs (
+    SoftDsId varchar(20) PRIMARY KEY,
+    SoftwareId varchar(20),
+    ModuleName varchar(50),
+    DsName varchar(100)
+);
+
+-- The installer's notes on a version of a module (InstallerNoteBL.moduleList: A, C, D, L, ...).
+CREATE TABLE InstallerNote (
+    InstallerNoteId varchar(20) PRIMARY KEY,
+    Dt date,
+    ModuleId varchar(10),
+    Version varchar(20),
+    Note varchar(4000),
+    EDt timestamp DEFAULT localtimestamp,
+    MId varchar(20)
+);
+
+-- The IFSC codes of bank branches (IFSCCode reads them as IFSCCodeList).
+CREATE TABLE IFSCMast (
+    IFSCMastID varchar(20) PRIMARY KEY,
+    IFSCCode varchar(11) NOT NULL,
+    BankName varchar(100),
+    Branch varchar(100),
+    Address varchar(300),
+    City varchar(50),
+    State varchar(50),
+    MICRCode varchar(9)
+);
+
+-- The exports to NAV (InteropDataExportB): what is exported and from which table, and the map of each,
+-- a row a field with the NAV field it goes to.
+CREATE TABLE IntExportMast (
+    IntExportMastID varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    TableName varchar(63)
+);
+
+CREATE TABLE IntExportDet (
+    IntExportDetID varchar(20) PRIMARY KEY,
+    IntExportMastID varchar(20) NOT NULL,
+    FieldName varchar(100),
+    NavFieldName varchar(100),
+    OrdNo int,
+    MID varchar(20)
+);
+
+INSERT INTO IntExportMast (IntExportMastID, Name, TableName) VALUES
+    ('#EXPACMAST', 'Accounts', 'Acmast'),
+    ('#EXPPARTY', 'Parties', 'PartyMast');

@@ -64,6 +64,30 @@ namespace BusinessRules
         }
 
         /// <summary>
+        /// The entry date as SQL reads it (yyyy-MM-dd).
+        /// </summary>
+        public static string getCleanedEntryDt()
+        {
+            return Utility.CleanDate(getEntryDt().ToString());
+        }
+
+        /// <summary>
+        /// Runs a command the caller built; returns the number of rows it touched.
+        /// </summary>
+        public static int excuteAnyNonQuerySqlCommandString(string sqlCommand)
+        {
+            return new DataBase().ExecuteNonQuery(null, CommandType.Text, sqlCommand);
+        }
+
+        /// <summary>
+        /// The rows of a query the caller built.
+        /// </summary>
+        public static DataTable getAnySqlCmdStringDataTable(string sqlCommand)
+        {
+            return new DACommand().DSType(sqlCommand).Tables[0];
+        }
+
+        /// <summary>
         /// A new number that marks one transaction.
         /// </summary>
         public static string getTranNumber()

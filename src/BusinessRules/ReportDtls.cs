@@ -119,8 +119,8 @@ namespace BusinessRules
 
         public DataSet getTblList()
         {
-            ReportDB objReportDB = new ReportDB();
-            return objReportDB.getTblList();
+            TableReportDB objReportDB = new TableReportDB();
+            return objReportDB.getTblMastList();
         }
 
         public void fillByID(ReportDS ds, string paraID)

@@ -38,7 +38,7 @@ namespace BusinessRules
             {
                 tableName = dr["TBLNAME"].ToString().Trim();
                 primaryKeyName = versionTestDB.getPrimaryKeyCONSTRAINT_NAME(tableName);
-                if (!String.IsNullOrEmpty(primaryKeyName))
+                if (String.IsNullOrEmpty(primaryKeyName))
                 {
                     workRow = dsReturn.Tables[0].NewRow();
 
