@@ -63,5 +63,15 @@ namespace Common
             DateTime day = DateTime.Parse(date);
             return CleanDate(new DateTime(day.Month < 4 ? day.Year - 1 : day.Year, 4, 1).ToString());
         }
+
+        /// <summary>
+        /// Adds a blank row to the table, its columns at their default values.
+        /// </summary>
+        public static DataRow CreateBlank(DataTable table)
+        {
+            DataRow row = table.NewRow();
+            table.Rows.Add(row);
+            return row;
+        }
     }
 }

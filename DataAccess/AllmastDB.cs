@@ -46,6 +46,15 @@ namespace DataAccess
             return getDataSet(SELECT + condition + ORDER, connection);
         }
 
+        /// <summary>
+        /// The entries of the condition, which names their entity as entityColumn (a list of one entity).
+        /// </summary>
+        public DataSet getEntriesByCondi(string entityColumn, string condition)
+        {
+            return getDataSet("SELECT * FROM (SELECT Allmast.*, Allmast.EntityId AS " + entityColumn + " FROM Allmast WHERE Allmast.Type = 2) AS Allmast WHERE "
+                + condition + ORDER);
+        }
+
         public DataSet getListByCondi(string condition)
         {
             return getByCondi("Allmast.Type = 2 AND " + condition);

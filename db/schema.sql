@@ -930,6 +930,109 @@ CREATE TABLE AddressAll (
     PostK varchar(100)
 );
 
+-- Places, PIN codes, temple parties, vehicles, TDS lists: PlaceMastDB, PinMastDB, TemplePartyMastDB, VehicleMastDB,
+-- TDSNatureDB, TDSPartyClassDB, TaxSectionDB (PlaceMastDS, PinMastDS, TemplePartyMastDS, VehicleMastDS).
+
+-- The places by Type: 1 country, 2 state, 3 district, 4 taluk, 5 village, each under its parent (#ROOT for a country);
+-- a village may name the location it belongs to.
+CREATE TABLE PlaceMast (
+    PlaceMastId varchar(20) PRIMARY KEY,
+    PlaceName varchar(100) NOT NULL,
+    Type int NOT NULL DEFAULT 5,
+    PlaceParentId varchar(20),
+    LocId varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- A village with its taluk, district, state and country.
+CREATE VIEW Village AS
+    SELECT Village.PlaceMastId AS VillageId, Village.PlaceName, Village.LocId, Taluk.PlaceMastId AS TalukId, Taluk.PlaceName AS TalukName,
+        District.PlaceMastId AS DistrictId, District.PlaceName AS DistrictName, State.PlaceMastId AS StateId, State.PlaceName AS StateName,
+        Country.PlaceMastId AS CountryId, Country.PlaceName AS CountryName
+    FROM PlaceMast AS Village
+    LEFT JOIN PlaceMast AS Taluk ON Taluk.PlaceMastId = Village.PlaceParentId
+    LEFT JOIN PlaceMast AS District ON District.PlaceMastId = Taluk.PlaceParentId
+    LEFT JOIN PlaceMast AS State ON State.PlaceMastId = District.PlaceParentId
+    LEFT JOIN PlaceMast AS Country ON Country.PlaceMastId = State.PlaceParentId
+    WHERE Village.Type = 5;
+
+-- The PIN codes with their post offices and districts.
+CREATE TABLE PinMast (
+    PinMastId varchar(20) PRIMARY KEY,
+    PinCode varchar(10),
+    Post varchar(100),
+    DistrictId varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- The temple parties and their addresses by category (#ADDCATEGORY); ComAddressId is the category written to.
+CREATE TABLE PartyMastTemple (
+    PartyMastTempleId varchar(20) PRIMARY KEY,
+    PartyNo varchar(30),
+    Name varchar(100) NOT NULL,
+    ComAddressId varchar(20),
+    UserId varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+CREATE TABLE AddressTemple (
+    AddressTempleId varchar(20) PRIMARY KEY,
+    PartyMastTempleId varchar(20) NOT NULL,
+    AddcategoryId varchar(20),
+    Name varchar(100),
+    Add1 varchar(100),
+    Add2 varchar(100),
+    PlaceId varchar(20),
+    Post varchar(100),
+    PinCode varchar(10)
+);
+
+CREATE TABLE VehicleMast (
+    VehicleMastId varchar(20) PRIMARY KEY,
+    VehicleNo varchar(20) NOT NULL,
+    VehicleName varchar(100),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- The address categories and the lists of tax deducted at source are general masters.
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES
+    ('#PINMAST', 'PIN Code', 0),
+    ('#VEHICLEMAST', 'Vehicle', 0),
+    ('#ADDCATEGORY', 'Address Category', 1),
+    ('#TNGROUP', 'TDS Nature', 1),
+    ('#TDSPARTYCLASSGRP', 'TDS Party Class', 1),
+    ('#TAXSECTIONGRP', 'Tax Section', 1);
+
+INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId, OrdNo) VALUES
+    ('#ADDCATEGORY', 'Address Category', 1, NULL, '#ADDCATEGORY', '#ADDCATEGORY', NULL),
+    ('#PA', 'Permanent', 2, '#ADDCATEGORY', '#ADDCATEGORY', '#ADDCATEGORY', 1),
+    ('#CA', 'Communication', 2, '#ADDCATEGORY', '#ADDCATEGORY', '#ADDCATEGORY', 2),
+    ('#TNGROUP', 'TDS Nature', 1, NULL, '#TNGROUP', '#TNGROUP', NULL),
+    ('#TN194A', 'Interest other than interest on securities', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 1),
+    ('#TN194C', 'Payments to contractors', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 2),
+    ('#TN194H', 'Commission or brokerage', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 3),
+    ('#TN194I', 'Rent', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 4),
+    ('#TN194J', 'Fees for professional or technical services', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 5),
+    ('#TDSPARTYCLASSGRP', 'TDS Party Class', 1, NULL, '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', NULL),
+    ('#TDSPCIND', 'Individual or HUF', 2, '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', 1),
+    ('#TDSPCCOM', 'Company', 2, '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', 2),
+    ('#TDSPCOTH', 'Others', 2, '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', 3),
+    ('#TAXSECTIONGRP', 'Tax Section', 1, NULL, '#TAXSECTIONGRP', '#TAXSECTIONGRP', NULL),
+    ('#TS194A', '194A', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 1),
+    ('#TS194C', '194C', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 2),
+    ('#TS194H', '194H', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 3),
+    ('#TS194I', '194I', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 4),
+    ('#TS194J', '194J', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 5);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMPLACENAMEBLANK', 'Place name should not be blank'),
+    ('#CMVNOBLANK', 'Vehicle number should not be blank'),
+    ('#CMVLNAMEBLANK', 'Vehicle name should not be blank');
+
 -- The tax acts: tax classes of goods (GS = G) and services (GS = S), and their GST rates from a date.
 CREATE TABLE TaxAct (
     TaxActId varchar(20) PRIMARY KEY,

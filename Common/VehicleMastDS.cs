@@ -1,0 +1,13 @@
+namespace Common
+{
+    /// <summary>
+    /// The vehicles: number and name.
+    /// </summary>
+    public class VehicleMastDS : TypedDataSet
+    {
+        public VehicleMastDS()
+        {
+            addTable("VehicleMast", "VehicleMastId", "VehicleNo", "VehicleName", "T", "MId");
+        }
+    }
+}
