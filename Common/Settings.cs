@@ -45,6 +45,9 @@ namespace Common
         public string yearStartDt = string.Empty;
         public string yearEndDt = string.Empty;
         public string bookBeginDT = string.Empty;
+        public string dayBeginDT = string.Empty;
+        public string dayEndDT = string.Empty;
+        public int isOnline;
     }
 
     public class CompanyInfo
@@ -56,10 +59,23 @@ namespace Common
         public bool IsVPNUpdate;
         public bool IsRegVPNClient;
         public bool isCoreBank;
+
+        /// <summary>
+        /// No new entry (addLockDt), edit (editLockDt) or any entry (prevCutDt: the data split) on or before these dates.
+        /// </summary>
+        public string addLockDt = string.Empty;
+        public string editLockDt = string.Empty;
+        public string prevCutDt = string.Empty;
     }
 
     public class GeneralSetting
     {
         public string lang = string.Empty;
+
+        /// <summary>
+        /// No transaction on or before this date (null: none).
+        /// </summary>
+        public string tranRestrictDate;
+        public bool isServiceTaxEnabled;
     }
 }

@@ -42,6 +42,15 @@ namespace Common
         }
 
         /// <summary>
+        /// The value rounded to the nearest multiple of the round-off type (1 a rupee, 0.5, 0.05 ...);
+        /// a type of 0 rounds to the paise.
+        /// </summary>
+        public static decimal roundByRoundOffType(decimal value, decimal roundOffType)
+        {
+            return roundOffType <= 0 ? roundToNearest(value, 2) : roundToNearest(value / roundOffType, 0) * roundOffType;
+        }
+
+        /// <summary>
         /// The values of a column of the rows of ds as a quoted list for an SQL IN (...),
         /// of the rows whose filterColumn is 1; empty when there are none.
         /// </summary>

@@ -26,7 +26,8 @@ namespace DataAccess
         /// The voucher lines with their voucher and head.
         /// </summary>
         private const string LINES = "SELECT Voucher.*, Billmast.BillNo, Billmast.RefNo, Billmast.Narration AS BillNarration, " + NAMES
-            + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId LEFT JOIN Billmast ON Billmast.BillmastId = Voucher.BillmastId WHERE ";
+            + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId LEFT JOIN Billmast ON Billmast.BillmastId = Voucher.BillmastId"
+            + " WHERE isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0 AND ";
 
         /// <summary>
         /// The voucher lines of the heads that link sub-accounts; AcSubSum names their date in the callers' conditions.
@@ -63,7 +64,8 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The sums of the voucher lines that meet the condition (on Voucher and Account), by the key columns:
+        /// The sums of the lines that balances count (AcTran: the live voucher lines and the sub accounts' opening
+        /// balances) that meet the condition (on Voucher and Account), by the key columns:
         /// OpBal before fromDt, Dr and Cr from fromDt to toDt, ClBal to toDt. A head outside the balance sheet
         /// counts from the start of the financial year (yrStartDt, else the year of fromDt).
         /// </summary>
@@ -73,7 +75,7 @@ namespace DataAccess
             return "SELECT " + keys + ", sum(CASE WHEN Voucher.Dt < " + from + " THEN Voucher.Cr - Voucher.Dr ELSE 0 END) AS OpBal,"
                 + " sum(CASE WHEN Voucher.Dt >= " + from + " THEN Voucher.Dr ELSE 0 END) AS Dr,"
                 + " sum(CASE WHEN Voucher.Dt >= " + from + " THEN Voucher.Cr ELSE 0 END) AS Cr, sum(Voucher.Cr - Voucher.Dr) AS ClBal"
-                + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE Voucher.Dt <= " + quote(toDt)
+                + " FROM AcTran Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE Voucher.Dt <= " + quote(toDt)
                 + " AND (Account.BalSheet = 1 OR Voucher.Dt >= " + (string.IsNullOrEmpty(yrStartDt) ? "FinYrStart(" + from + ")" : quote(yrStartDt)) + ")"
                 + locSec("Voucher", locId, secId) + " AND " + condi(condition) + " GROUP BY " + keys;
         }
@@ -485,7 +487,7 @@ namespace DataAccess
         /// </summary>
         public decimal getTotAcBalance(string acmastID, object acHeadID, object acSubID, string locID, string secID, bool isNonBlAllBal, string strYrStartDt, IDbConnection connection, IDbTransaction tran)
         {
-            string sql = "SELECT isnull(sum(Voucher.Cr - Voucher.Dr), 0) FROM Voucher JOIN Acmast ON Acmast.AcmastId = Voucher.AcmastId WHERE Voucher.AcmastId = " + quote(acmastID)
+            string sql = "SELECT isnull(sum(Voucher.Cr - Voucher.Dr), 0) FROM AcTran Voucher JOIN Acmast ON Acmast.AcmastId = Voucher.AcmastId WHERE Voucher.AcmastId = " + quote(acmastID)
                 + (acHeadID == null || acHeadID.ToString() == string.Empty ? string.Empty : " AND Voucher.AcHeadId = " + quote(acHeadID.ToString()))
                 + (acSubID == null || acSubID.ToString() == string.Empty ? string.Empty : " AND Voucher.AcSubId = " + quote(acSubID.ToString()))
                 + locSec("Voucher", locID, secID);

@@ -35,13 +35,14 @@ namespace DataAccess
 
         /// <summary>
         /// Each head that meets the condition (on Account) with its top group, its closing type and the
-        /// Dr, Cr and balance of its lines of the dates, zero where it has none.
+        /// Dr, Cr and balance of its lines of the dates (AcTran: the live voucher lines and the sub accounts'
+        /// opening balances), zero where it has none.
         /// </summary>
         private DataSet getBalances(string condition, string dateCondition, string locId, string secId)
         {
             return getDataSet("SELECT Account.AcmastId, Account.RefAcmastId, isnull(Account.IsClosed, 0) AS IsClosed, isnull(v.Cr - v.Dr, 0) AS Balance,"
                 + " isnull(v.Dr, 0) AS RandD_Dr, isnull(v.Cr, 0) AS RandD_Cr FROM Account LEFT JOIN (SELECT Voucher.AcmastId, sum(Voucher.Dr) AS Dr,"
-                + " sum(Voucher.Cr) AS Cr FROM Voucher WHERE " + dateCondition + locSec("Voucher", locId, secId) + " GROUP BY Voucher.AcmastId) v"
+                + " sum(Voucher.Cr) AS Cr FROM AcTran Voucher WHERE " + dateCondition + locSec("Voucher", locId, secId) + " GROUP BY Voucher.AcmastId) v"
                 + " ON v.AcmastId = Account.AcmastId WHERE Account.Type NOT IN (1, 3) AND " + condition + " ORDER BY Account.Pname");
         }
 
@@ -112,14 +113,14 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The balance (Amount) of each head at toDate, those outside the balance sheet from the start of
+        /// The balance (Amount) of each head at toDate (of AcTran's lines), those outside the balance sheet from the start of
         /// the financial year; the profit and loss head is left to the rule.
         /// </summary>
         public DataSet getTrialBalance(string toDate, string locId, string secId, string condition, string orderString)
         {
             return getDataSet("SELECT Account.AcParentId, Account.AcParentName, Account.AcParentNameK, Account.AcParentType, Account.AcParentPrintOrder,"
                 + " Account.AcmastId, Account.Account, Account.AccountK, Account.Type, Account.PrintOrder, Account.Pname, b.Balance AS Amount FROM Account JOIN"
-                + " (SELECT Voucher.AcmastId, sum(Voucher.Cr - Voucher.Dr) AS Balance FROM Voucher JOIN Acmast ON Acmast.AcmastId = Voucher.AcmastId"
+                + " (SELECT Voucher.AcmastId, sum(Voucher.Cr - Voucher.Dr) AS Balance FROM AcTran Voucher JOIN Acmast ON Acmast.AcmastId = Voucher.AcmastId"
                 + " WHERE Voucher.Dt <= " + quote(toDate) + " AND (Acmast.BalSheet = 1 OR Voucher.Dt >= FinYrStart(" + quote(toDate) + "))"
                 + locSec("Voucher", locId, secId) + " GROUP BY Voucher.AcmastId) b ON b.AcmastId = Account.AcmastId"
                 + " WHERE Account.AcmastId <> '#ACMASPANDLAC' AND " + (string.IsNullOrEmpty(condition) ? "1=1" : condition)

@@ -116,7 +116,10 @@ INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) V
     ('#PRICELIST', 'Price List', 1, NULL, '#PRICELIST', '#PRICELIST'),
     ('#USERPRICELIST', 'User Price List', 1, '#PRICELIST', '#PRICELIST', '#PRICELIST'),
     ('#CONFIGCATEGORY', 'Configuration Category', 1, NULL, '#CONFIGCATEGORY', '#CONFIGCATEGORY'),
-    ('#VOUCHERBILLTYPE', 'Voucher Bill Type', 1, NULL, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
+    ('#VOUCHERBILLTYPE', 'Voucher Bill Type', 1, NULL, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
+    ('#1', 'Cash', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
+    ('#2', 'Bank', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
+    ('#7', 'Journal', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
 
 -- G1 accounts: AccountDB, AcActDB, AccountGroupDB, FinalAcDB, AccountDS, AccountGroupDS, Common.Model.Account
 
@@ -305,7 +308,56 @@ CREATE TABLE Billmast (
     UCID varchar(20),
     AID varchar(20),
     Post int DEFAULT 0,
-    CVID varchar(20)
+    CVID varchar(20),
+    NoEntryType int DEFAULT 0,
+    Tm varchar(20),
+    VoFormType int DEFAULT 0,
+    FactTableId varchar(20),
+    CID varchar(20),
+    IsTranSkip int DEFAULT 0,
+    NoticeActId varchar(20)
+);
+
+-- The extra details of a voucher: DataPostType 0 an entry of this location, DayBeginDt the day an exceptional
+-- voucher (VoFormType 5, entered after the day end) belongs to.
+CREATE TABLE BillExtra (
+    BillmastId varchar(20) PRIMARY KEY,
+    Dt date,
+    SecId varchar(20),
+    DataPostType int DEFAULT 0,
+    DayBeginDt date
+);
+
+-- The bills a voucher line raises or adjusts (AcRefMastId: the bill, a raise and its adjustments share it;
+-- what is due is Cr - Dr); RefType 3 a stock reference.
+CREATE TABLE AcRefDet (
+    AcRefDetId varchar(20) PRIMARY KEY,
+    AcRefMastId varchar(20),
+    VoucherId varchar(20),
+    BillMastId varchar(20),
+    Dt date,
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    RefType int,
+    Dr numeric(16,2) DEFAULT 0,
+    Cr numeric(16,2) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+CREATE TABLE RefType (
+    RefType int PRIMARY KEY,
+    Name varchar(50) NOT NULL
+);
+
+INSERT INTO RefType VALUES (1, 'New bill'), (2, 'Against bill'), (3, 'Stock reference');
+
+-- Each lock of all transactions (Voucher.lockAllTransactions), which sets the lock dates of the company.
+CREATE TABLE TranLock (
+    LockDt date,
+    LocId varchar(20),
+    UserId varchar(20),
+    UserName varchar(100),
+    Edt timestamp DEFAULT now()
 );
 
 -- The lines of the vouchers: a debit or a credit to a head (AcmastId), and for a head with sub-accounts
@@ -328,7 +380,15 @@ CREATE TABLE Voucher (
     VatClassId varchar(20),
     Narration varchar(500),
     R int DEFAULT 0,
-    T int DEFAULT 0
+    T int DEFAULT 0,
+    Tm varchar(20),
+    PrefixId varchar(20),
+    VomastId varchar(20),
+    MandiMastId varchar(20),
+    CGST numeric(6,2),
+    CGSTAMT numeric(16,2),
+    SGST numeric(6,2),
+    SGSTAMT numeric(16,2)
 );
 
 -- The day totals of each head (and linked head) by location and section.
@@ -510,6 +570,21 @@ CREATE TABLE ItVatGrp (
     TaxRate numeric(18,3) DEFAULT 0
 );
 
+-- The service tax and GST rates of a tax group by tax class (VatClassHeadId #CG, #SG, #IG; VatParentId #S:
+-- the single service tax), from a date (WefDt), at a location or all (LocId empty), with the heads the tax is
+-- posted to on purchases (InputTaxAcmastId) and sales (OutputTaxAcmastId).
+CREATE TABLE ItVatGrpDet (
+    ItVatGrpDetId varchar(20) PRIMARY KEY,
+    ItVatGrpId varchar(20),
+    VatClassHeadId varchar(20),
+    VatParentId varchar(20),
+    WefDt date,
+    LocId varchar(20),
+    TaxRate numeric(18,3) DEFAULT 0,
+    InputTaxAcmastId varchar(20),
+    OutputTaxAcmastId varchar(20)
+);
+
 CREATE TABLE TradeItConfig (
     TradeItConfigId varchar(20) PRIMARY KEY,
     ItVatGrpId varchar(20),
@@ -554,7 +629,8 @@ CREATE TABLE BillAdd (
     BillmastId varchar(20) PRIMARY KEY,
     Name varchar(100),
     PartyBillNo varchar(30),
-    R int DEFAULT 0
+    R int DEFAULT 0,
+    StockBookId varchar(20)
 );
 
 CREATE TABLE BillDet (
@@ -631,7 +707,14 @@ CREATE TABLE ItRefDet (
     Dr numeric(18,2) DEFAULT 0,
     Cr numeric(18,2) DEFAULT 0,
     R int DEFAULT 0,
-    T int DEFAULT 0
+    T int DEFAULT 0,
+    VoucherId varchar(20),
+    BillMastId varchar(20),
+    BillDetId varchar(20),
+    ItAcmastId varchar(20),
+    ItAcHeadId varchar(20),
+    ItAcSubId varchar(20),
+    Amt numeric(18,2) DEFAULT 0
 );
 
 CREATE TABLE GoodsAdd (
@@ -1521,7 +1604,17 @@ CREATE FUNCTION resetCurItem() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN;
 CREATE FUNCTION rebuildVoucher() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION rebuildInventory() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
-CREATE FUNCTION deleteDeletedRecords() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+-- A voucher or bill is deleted by deleting its Billmast row and the rows of its tables that were read with it
+-- (BusinessHelper.FillDeleteFlag): this deletes the rows left behind, those of the tables of vouchers and
+-- bills whose Billmast is gone.
+CREATE FUNCTION deleteDeletedRecords() RETURNS void LANGUAGE sql AS $$
+    DELETE FROM Voucher WHERE BillmastId IS NOT NULL AND BillmastId NOT IN (SELECT BillmastId FROM Billmast);
+    DELETE FROM BillExtra WHERE BillmastId NOT IN (SELECT BillmastId FROM Billmast);
+    DELETE FROM BillAdd WHERE BillmastId NOT IN (SELECT BillmastId FROM Billmast);
+    DELETE FROM BillDet WHERE BillMastId IS NOT NULL AND BillMastId NOT IN (SELECT BillmastId FROM Billmast);
+    DELETE FROM AcRefDet WHERE BillMastId IS NOT NULL AND BillMastId NOT IN (SELECT BillmastId FROM Billmast);
+    DELETE FROM ItRefDet WHERE BillMastId IS NOT NULL AND BillMastId NOT IN (SELECT BillmastId FROM Billmast);
+$$;
 
 -- Gives each group and head the super group, reference group, balance-sheet kind and side of its parent,
 -- from the top groups down.
@@ -2021,3 +2114,94 @@ CREATE TABLE DataFromHO (
 
 -- The branch locations a distribution goes to (G4 adds these columns to LocSec too).
 
+
+-- G12 vouchers and bill types: VoucherDB, BillSetDB, ServiceTaxDB (Voucher, VoucherWF, VoucherCOM, BillSet, ServiceTax).
+
+-- The settings of each bill (voucher) type (a row a type, AllMastId of its Allmast row): IsOverride 1 where a
+-- sub type has trade settings of its own, the sections it may be entered in (AllowanySec 1: any), its print
+-- (IsPrg 2: a report layout by location), trade head and rounding, line narrations, price list, VAT check, lock
+-- after print, licence check of the party, save type (hold), the skip of the invoice entry, the VAT rate and
+-- kind (BillType S sales, P purchases) of a VAT bill type.
+CREATE TABLE BillTypeSet (
+    AllMastId varchar(20) PRIMARY KEY,
+    IsOverride int DEFAULT 0,
+    AllowanySec int DEFAULT 0,
+    IsPrg int DEFAULT 0,
+    AcmastId varchar(20),
+    TradeHeadType varchar(20),
+    RoundOffType numeric(6,2) DEFAULT 0,
+    IsLineNar int DEFAULT 0,
+    PricelistId varchar(20),
+    IsFixedRate int DEFAULT 0,
+    ValidateVat int DEFAULT 0,
+    LockAfterPrint int DEFAULT 0,
+    LicenceValidation int DEFAULT 0,
+    SaveType int DEFAULT 0,
+    MTTypeId varchar(20),
+    IsSkipInvoice int DEFAULT 0,
+    LocalDevLayout varchar(100),
+    TaxRate numeric(18,3),
+    BillType varchar(2)
+);
+
+-- The locations and sections that may enter a bill type.
+CREATE TABLE BillRight (
+    BillRightId varchar(20) PRIMARY KEY,
+    AllMastId varchar(20),
+    BillLocID varchar(20),
+    BillSecID varchar(20)
+);
+
+-- The report layout of a bill type at a location.
+CREATE TABLE BillRepXLayout (
+    BillRepXLayoutId varchar(20) PRIMARY KEY,
+    AllMastId varchar(20),
+    RepLocId varchar(20),
+    RepXLayoutId varchar(20)
+);
+
+-- The sub accounts (parties) a bill type may be entered for.
+CREATE TABLE BillTypeAc (
+    AllMastId varchar(20),
+    AcSubId varchar(20),
+    PRIMARY KEY (AllMastId, AcSubId)
+);
+
+-- The terms (tax, discount ...) of a bill type, in their order, with the head each is posted to.
+CREATE TABLE TradeTermConfig (
+    TradeTermConfigId varchar(20) PRIMARY KEY,
+    AllMastId varchar(20),
+    TermTypeId varchar(20),
+    AcmastId varchar(20),
+    Percentage numeric(6,2) DEFAULT 0,
+    AdjOrder int DEFAULT 0
+);
+
+-- The fields of a bill type's entry and whether each is shown.
+CREATE TABLE BillFieldConfig (
+    AllMastId varchar(20),
+    FieldName varchar(50),
+    IsVisible int DEFAULT 1,
+    PRIMARY KEY (AllMastId, FieldName)
+);
+
+-- The lines that balances count: the live voucher lines, and each sub account's opening balance (AcOpBal) as a
+-- line of its head, dated before every voucher.
+CREATE VIEW AcTran AS
+    SELECT VoucherId, BillmastId, VcTypeId, Dt, AcmastId, AcHeadId, AcSubId, Dr, Cr, LocId, SecId FROM Voucher
+    WHERE isnull(T, 0) = 0 AND isnull(R, 0) = 0
+    UNION ALL
+    SELECT NULL, NULL, NULL, date '1900-01-01', AcSub.AcParentId, AcSub.AcParentId, AcSub.AcmastId, greatest(-AcOpBal.OpBal, 0),
+        greatest(AcOpBal.OpBal, 0), AcSub.LocId, AcSub.SecId
+    FROM AcOpBal JOIN AcSub ON AcSub.AcmastId = AcOpBal.AcMastId;
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMVCH8', 'Select the voucher sub type'),
+    ('#CMVCH4', 'The debit and credit totals of the voucher differ'),
+    ('#CMVCH6', 'Select the sub account of the head'),
+    ('#CMVCH7', 'Select the account of each amount'),
+    ('#VCHVATID', 'Select the VAT class of the VAT head'),
+    ('#CMINVALIDCASHINVOUCHER', 'A cash or bank voucher needs one cash or bank account'),
+    ('#FUTDTTRANSACTION', 'The date is after today'),
+    ('#CMBLANKSECTION', 'Select the section'),
+    ('#CMBLANKNOID', 'Select the number series');

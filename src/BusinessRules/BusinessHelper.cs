@@ -230,5 +230,48 @@ namespace BusinessRules
             }
             row.Delete();
         }
+
+        /// <summary>
+        /// The date is not before the location's book begin date (none set: any date).
+        /// </summary>
+        public bool validateDateGreaterThanBookBDate(string locId, DateTime dt, IDbConnection connection)
+        {
+            string bookBegin = new LocDB().getBookBeginingDateByLocID(locId, connection);
+            return bookBegin == string.Empty || dt >= DateTime.Parse(bookBegin);
+        }
+
+        /// <summary>
+        /// The date is in the location's financial year (none set: any date).
+        /// </summary>
+        public bool validateDateInFinYear(string locId, DateTime dt, IDbConnection connection)
+        {
+            LocDB locDB = new LocDB();
+            string start = locDB.getYearStartDate(locId, connection);
+            string end = locDB.getYearEndDate(locId, connection);
+            return (start == string.Empty || dt >= DateTime.Parse(start)) && (end == string.Empty || dt <= DateTime.Parse(end));
+        }
+
+        /// <summary>
+        /// The date is not after the entry date (Settings.userInfo.today, else the server's date).
+        /// </summary>
+        public bool validateFutureDateTransaction(string tranDt, IDbConnection connection)
+        {
+            DateTime today = string.IsNullOrEmpty(Settings.userInfo.today) ? getEntryDt().Date : DateTime.Parse(Settings.userInfo.today);
+            return DateTime.Parse(tranDt) <= today;
+        }
+
+        /// <summary>
+        /// Where back-dated entries are restricted (configuration #CMBACKDATE 1), a new entry
+        /// is not dated before the last live voucher.
+        /// </summary>
+        public bool validateBackDateTransaction(string tranDt, string billmastId, EntryEnum entry, string vcTypeId, IDbConnection connection)
+        {
+            if (entry != EntryEnum.Insert || (int)new ConfigMast().getConfigNByID("#CMBACKDATE", connection) != 1)
+            {
+                return true;
+            }
+            string lastDt = new VoucherDB().getLastVoucherTranDt();
+            return lastDt == string.Empty || DateTime.Parse(tranDt) >= DateTime.Parse(lastDt);
+        }
     }
 }

@@ -8,8 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Xml.Schema;
 using Common;
-using Microsoft.Practices.EnterpriseLibrary.Data;
-using Infragistics.Win;
 using DataAccess;
 
 namespace BusinessRules

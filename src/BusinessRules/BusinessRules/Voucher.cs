@@ -92,6 +92,7 @@ namespace BusinessRules
                 {
                     IDbTransaction tran=  conn.BeginTransaction(IsolationLevel.ReadCommitted);
                     isvalid = this.update(ds, errorData, true, tran, db);
+                    if (isvalid) tran.Commit();
                 }
             }
             return isvalid;

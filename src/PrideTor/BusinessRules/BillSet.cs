@@ -114,7 +114,7 @@ namespace BusinessRules
                 {
                     returnValue &= BusinessHelper.logerror("#CMBLANKSECTION", errorData);
                 }
-                if (row["NoMastId"].ToString() == string.Empty)
+                if (row["NoId"].ToString() == string.Empty)
                 {
                     returnValue &= BusinessHelper.logerror("#CMBLANKNOID", errorData);
                 }

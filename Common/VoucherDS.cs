@@ -1,0 +1,46 @@
+using System.Data;
+
+namespace Common
+{
+    /// <summary>
+    /// A voucher: its header (Billmast), extra and additional details (BillExtra, BillAdd, keyed by BillmastId),
+    /// its debit and credit lines (Voucher), and the bills (AcRefDet) and stock (ItRefDet) the lines adjust.
+    /// Amounts are decimals, as the rules sum and compare them.
+    /// </summary>
+    public class VoucherDS : TypedDataSet
+    {
+        public VoucherDS()
+        {
+            addTable("Billmast", "BillmastId", "VcTypeId", "VcTypeSubId", "NoMastId", "NoEntryType", "Pfix", "VcNo", "Sfix",
+                "BillNo", "RefNo", "Dt", "Tm", "LocId", "SecId", "AcmastId", "AcHeadId", "AcSubId", "TotDr", "TotCr", "Narration",
+                "VoFormType", "FactTableId", "CID", "IsTranSkip", "UserId", "R", "T");
+            addTable("BillExtra", "BillmastId", "Dt", "SecId", "DataPostType", "DayBeginDt");
+            addTable("BillAdd", "BillmastId", "Name", "PartyBillNo", "StockBookId");
+            amounts(addTable("Voucher", "VoucherId", "BillmastId", "VcTypeId", "VcTypeSubId", "Dt", "Tm", "PrefixId", "AcmastId",
+                "AcHeadId", "AcSubId", "Dr", "Cr", "LocId", "SecId", "DescAcMastId", "DescAcSubId", "VatClassId", "VomastId",
+                "MandiMastId", "CGST", "CGSTAMT", "SGST", "SGSTAMT", "Narration", "R", "T"), "Dr", "Cr", "CGST", "CGSTAMT", "SGST", "SGSTAMT");
+            amounts(addTable("AcRefDet", "AcRefDetId", "AcRefMastId", "VoucherId", "BillMastId", "Dt", "AcmastId", "AcSubId",
+                "RefType", "Dr", "Cr", "R"), "Dr", "Cr");
+            amounts(addTable("ItRefDet", "ItRefDetId", "ItRefMastId", "VoucherId", "BillMastId", "BillDetId", "Dt", "WorkId",
+                "ItAcmastId", "ItAcHeadId", "ItAcSubId", "Dr", "Cr", "Amt", "R"), "Dr", "Cr", "Amt");
+        }
+
+        private static void amounts(DataTable table, params string[] columns)
+        {
+            foreach (string column in columns)
+            {
+                table.Columns[column].DataType = typeof(decimal);
+            }
+        }
+
+        public DataTable Billmast
+        {
+            get { return Tables["Billmast"]; }
+        }
+
+        public DataTable Voucher
+        {
+            get { return Tables["Voucher"]; }
+        }
+    }
+}
