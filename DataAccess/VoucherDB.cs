@@ -66,7 +66,7 @@ namespace DataAccess
             string condition = " WHERE BillmastId = " + quote(billmastID);
             foreach (DataTable table in ds.Tables)
             {
-                fill(ds, table.TableName, "SELECT * FROM " + table.TableName + condition, string.Empty);
+                fill(ds, table.TableName, "SELECT * FROM " + table.TableName + condition + " ORDER BY 1", string.Empty);
             }
         }
 
