@@ -18,7 +18,7 @@ namespace Common
             addTable("BillAdd", "BillmastId", "Name", "PartyBillNo", "StockBookId");
             amounts(addTable("Voucher", "VoucherId", "BillmastId", "VcTypeId", "VcTypeSubId", "Dt", "Tm", "PrefixId", "AcmastId",
                 "AcHeadId", "AcSubId", "Dr", "Cr", "LocId", "SecId", "DescAcMastId", "DescAcSubId", "VatClassId", "VomastId",
-                "MandiMastId", "CGST", "CGSTAMT", "SGST", "SGSTAMT", "Narration", "R", "T"), "Dr", "Cr", "CGST", "CGSTAMT", "SGST", "SGSTAMT");
+                "MandiMastId", "CGST", "CGSTAMT", "SGST", "SGSTAMT", "Pt", "Narration", "R", "T"), "Dr", "Cr", "CGST", "CGSTAMT", "SGST", "SGSTAMT");
             amounts(addTable("AcRefDet", "AcRefDetId", "AcRefMastId", "VoucherId", "BillMastId", "Dt", "AcmastId", "AcSubId",
                 "RefType", "Dr", "Cr", "R"), "Dr", "Cr");
             amounts(addTable("ItRefDet", "ItRefDetId", "ItRefMastId", "VoucherId", "BillMastId", "BillDetId", "Dt", "WorkId",

@@ -176,7 +176,8 @@ namespace DataAccess
         /// </summary>
         public DataSet getBillSetProperties(string allmastID)
         {
-            return getDataSet("SELECT BillTypeSet.*, Allmast.SecId, isnull(BillTypeSet.ValidateVat, 0) AS ValidateVat FROM Allmast"
+            return getDataSet("SELECT Allmast.AllMastId, Allmast.SecId, BillTypeSet.PricelistId, BillTypeSet.IsFixedRate, BillTypeSet.AllowanySec,"
+                + " BillTypeSet.IsLineNar, isnull(BillTypeSet.ValidateVat, 0) AS ValidateVat FROM Allmast"
                 + " LEFT JOIN BillTypeSet ON BillTypeSet.AllMastId = Allmast.AllMastId WHERE Allmast.AllMastId = " + quote(allmastID));
         }
 

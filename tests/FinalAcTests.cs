@@ -23,11 +23,15 @@ namespace BusinessRules.Tests
                 new Account().insert(AccountTests.newHead(heads[i, 0], "Final " + i, heads[i, 1], "FA" + i), new ErrorData());
             }
             TestSql.run("INSERT INTO LocSec (LocSecId, Name, IsLoc, IsSec) VALUES ('FA', 'Final', 1, 1);"
-                + " INSERT INTO Voucher (VoucherId, Dt, AcmastId, Dr, Cr, LocId, SecId) SELECT 'FAV' || n, d::date, a, dr, cr, 'FA', 'FA' FROM (VALUES"
-                + " (0, '2024-03-15', 'FAH5', 40, 0), (1, '2024-03-15', 'FAH3', 0, 40), (2, '2024-04-10', 'FAH5', 1000, 0), (3, '2024-04-10', 'FAH6', 0, 1000),"
-                + " (4, '2024-05-01', 'FAH2', 300, 0), (5, '2024-05-01', 'FAH5', 0, 300), (6, '2024-06-01', 'FAH5', 500, 0), (7, '2024-06-01', 'FAH1', 0, 500),"
-                + " (8, '2024-07-01', 'FAH4', 100, 0), (9, '2024-07-01', 'FAH5', 0, 100), (10, '2024-08-01', 'FAH5', 50, 0), (11, '2024-08-01', 'FAH3', 0, 50))"
-                + " v(n, d, a, dr, cr); INSERT INTO StockTrDet VALUES ('FAS1', '2025-03-31', 'FAH7', 'FA', 'FA', 80)");
+                + " INSERT INTO StockTrDet VALUES ('FAS1', '2025-03-31', 'FAH7', 'FA', 'FA', 80)");
+            VoucherTests.setUpVoucherEntry();
+            object[,] vouchers = { { "2024-03-15", "FAH5", "FAH3", 40 }, { "2024-04-10", "FAH5", "FAH6", 1000 }, { "2024-05-01", "FAH2", "FAH5", 300 },
+                { "2024-06-01", "FAH5", "FAH1", 500 }, { "2024-07-01", "FAH4", "FAH5", 100 }, { "2024-08-01", "FAH5", "FAH3", 50 } };
+            for (int i = 0; i < 6; i++)
+            {
+                Assert.IsTrue(new VoucherWF().insert(VoucherTests.newVoucher("FAV" + i, (string)vouchers[i, 0], "FA",
+                    vouchers[i, 1], null, vouchers[i, 3], 0, vouchers[i, 2], null, 0, vouchers[i, 3]), new ErrorData()));
+            }
         }
 
         private static decimal amount(DataSet ds, string table, string acmastId)

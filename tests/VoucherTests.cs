@@ -14,10 +14,12 @@ namespace BusinessRules.Tests
         private readonly SubAccount subAccount = new SubAccount();
 
         /// <summary>
-        /// The journal (VCJ of #7) and cash (VCC of #1) voucher types, numbered by the series VCNO (prefix JV).
+        /// The journal (VCJ of #7) and cash (VCC of #1) voucher types, numbered by the series VCNO (prefix JV),
+        /// and the entry date at the end of the year 2024-25.
         /// </summary>
-        internal static void addVoucherTypes()
+        internal static void setUpVoucherEntry()
         {
+            Settings.userInfo.today = "2025-03-31";
             TestSql.run("INSERT INTO Nomast (NoMastId, Name, NoGenCode) VALUES ('VCNO', 'Vouchers', 'C') ON CONFLICT DO NOTHING;"
                 + " INSERT INTO NoConfig (NoConfigId, NoMastId, Dt, PrdTypeId, StartNo, EndNo, NoEntryType, NoLocId, NoSecId, Pfix)"
                 + " VALUES ('VCC1', 'VCNO', '2000-01-01', '#NR', 1, 0, 0, '#ALL', '#ALL', 'JV') ON CONFLICT DO NOTHING;"
@@ -64,7 +66,7 @@ namespace BusinessRules.Tests
         [OneTimeSetUp]
         public void setUp()
         {
-            addVoucherTypes();
+            setUpVoucherEntry();
             account.insert(AccountTests.newHead("VCH1", "Wages VC", "#EXPENSES", "VW"), new ErrorData());
             AccountDS deposits = AccountTests.newHead("VCH2", "Deposits VC", "#LIABILITIES", "VD");
             deposits.Acmast.Rows[0]["HasSubAc"] = 1;
@@ -167,6 +169,63 @@ Assert.AreEqual(new object[] { 695m, -545m, 695m, 1, 1, 150m }, figures());
             Assert.AreEqual(70m, voucher.getCurVoucherBalance("VCB4", "VCH2", "VCH2", "VCS1"));
             DataTable print = voucher.getVoucherPrintData("VCB4", null, null).Tables[0];
             Assert.AreEqual(new object[] { 2, "VCH1", "VC1", "Anu" }, new[] { print.Rows.Count, print.Rows[0]["AcmastId"], print.Rows[1]["SubAccount"], print.Rows[1]["SubAcName"] });
+        }
+
+        [Test]
+        public void billTypesKeepTheirSettingsAndASubTypeTakesItsParentsTradeSettings()
+        {
+            BillSet billSet = new BillSet();
+            BillSetDS parent = new BillSetDS();
+            billSet.fillByID(parent, "#7");
+            parent.Tables["BillTypeSet"].Rows.Add("#7", 0, 0, 0, "VCH1", "SALES", 0.5m, 0, "PL1", 0, 1);
+            Assert.IsTrue(billSet.update(parent, new ErrorData()));
+
+            BillSetDS ds = new BillSetDS();
+            DataRow type = ds.Tables["Allmast"].Rows.Add("VCT1", "Sales VC", null, 2, "#7");
+            type["SecId"] = "VC";
+            ds.Tables["BillTypeSet"].Rows.Add("VCT1", 0, 0, 0, null, null, 0, 1, "PL2", 0, 0, 1, 1, 2);
+            ds.Tables["BillRight"].Rows.Add("VCR1", "VCT1", "VC", "VC");
+            ds.Tables["BillRight"].Rows.Add("VCR2", "VCT1", "VC", "VC");
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(billSet.insert(ds, errorData));
+            Assert.AreEqual(new object[] { "#CMBLANKNOID", string.Empty }, new[] { errorData.Tables["Error"].Rows[0][0], errorData.Tables["Error"].Rows[1][0] });
+            type["NoId"] = "VCNO";
+            ds.Tables["BillRight"].Rows[1].Delete();
+            Assert.IsTrue(billSet.insert(ds, new ErrorData()));
+
+            Common.Model.BillSet properties = billSet.getBillSetProperties("#7", "VCT1");
+            Assert.AreEqual(new object[] { 0.5m, "SALES", "VCH1", 1, 1, "PL2", true, 1, 2, "#VOUCHERBILLTYPE" }, new object[] {
+                billSet.getRoundOfftype("#7", "VCT1"), billSet.getTradeHeadTypeByBilltype("#7", "VCT1"), billSet.getBillTypeAcmastId("#7", "VCT1"),
+                properties.validateVat, billSet.getLineNarYN("VCT1"), billSet.getPriceListId("VCT1"), billSet.isLockAfterPrint("VCT1"),
+                billSet.getLicenceValidationRequired("VCT1"), billSet.getSaveType("VCT1"), billSet.getentityproperty("VCT1").Tables[0].Rows[0]["EntityId"] });
+
+            BillSetDS saved = new BillSetDS();
+            billSet.fillByID(saved, "VCT1");
+            saved.Tables["BillTypeSet"].Rows[0]["IsOverride"] = 1;
+            Assert.IsTrue(billSet.update(saved, new ErrorData()));
+            Assert.AreEqual(new object[] { 0m, string.Empty, 1 }, new object[] { billSet.getRoundOfftype("#7", "VCT1"),
+                billSet.getTradeHeadTypeByBilltype("#7", "VCT1"), saved.Tables["BillRight"].Rows.Count });
+            Assert.IsTrue(billSet.delete(saved, new ErrorData()));
+            Assert.AreEqual(0L, TestSql.run("SELECT count(*) FROM BillTypeSet WHERE AllMastId = 'VCT1'"));
+        }
+
+        [Test]
+        public void serviceTaxIsWorkedOutAndPostedOnTheVoucherLines()
+        {
+            TestSql.run("UPDATE Acmast SET VatClassId = 'VCG' WHERE AcmastId = 'VCH1';"
+                + " INSERT INTO ItVatGrpDet (ItVatGrpDetId, ItVatGrpId, VatClassHeadId, WefDt, TaxRate, OutputTaxAcmastId) VALUES"
+                + " ('VCG1', 'VCG', '#CG', '2024-04-01', 9, 'VCCG'), ('VCG2', 'VCG', '#SG', '2024-04-01', 9, 'VCSG'), ('VCG3', 'VCG', '#SG', '2023-04-01', 6, 'VCSG')");
+            Settings.generalSetting.isServiceTaxEnabled = true;
+            ServiceTax serviceTax = new ServiceTax();
+            Assert.AreEqual(180m, serviceTax.getServiceTax("VCH1", "2024-05-01", "VC", 1000m, "", ""));
+            Assert.AreEqual(60m, serviceTax.getServiceTax("VCH1", "2024-03-01", "VC", 1000m, "", ""));
+
+            VoucherDS ds = newVoucher("VCB6", "2024-05-01", "VC", "VCH1", null, 0, 1005, "VCH2", "VCS1", 1005, 0);
+            ds.Voucher.Rows[0]["VomastId"] = "VM1";
+            serviceTax.autoFillServiceTax(ds.Voucher, "VM1", "2024-05-01", "VC", "VOUCHER", "", "", 1m);
+            Settings.generalSetting.isServiceTaxEnabled = false;
+            Assert.AreEqual(new object[] { 1185m, 90m, 9m, 4 }, new object[] { ds.Voucher.Compute("Sum(Cr)", null), ds.Voucher.Rows[0]["SGSTAMT"],
+                ds.Voucher.Rows[0]["CGST"], ds.Voucher.Rows.Count });
         }
     }
 }
