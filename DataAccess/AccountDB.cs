@@ -30,9 +30,10 @@ namespace DataAccess
             + " WHERE isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0 AND ";
 
         /// <summary>
-        /// The voucher lines of the heads that link sub-accounts; AcSubSum names their date in the callers' conditions.
+        /// The live voucher lines of the heads that link sub-accounts; AcSubSum names their date in the callers' conditions.
         /// </summary>
-        private const string LINKED = " FROM Voucher CROSS JOIN LATERAL (SELECT Voucher.Dt) AcSubSum(Dt) WHERE Voucher.AcSubId IS NOT NULL AND ";
+        private const string LINKED = " FROM Voucher CROSS JOIN LATERAL (SELECT Voucher.Dt) AcSubSum(Dt) WHERE Voucher.AcSubId IS NOT NULL"
+            + " AND isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0 AND ";
 
         private static bool isAll(string id)
         {

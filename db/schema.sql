@@ -391,10 +391,10 @@ CREATE TABLE Voucher (
     SGSTAMT numeric(16,2)
 );
 
--- The day totals of each head (and linked head) by location and section.
+-- The day totals of each head (and linked head) by location and section, of the live lines.
 CREATE VIEW Trig_DayAc AS
 SELECT Dt, AcmastId, AcHeadId, LocId, SecId, sum(Dr) AS Dr, sum(Cr) AS Cr
-FROM Voucher GROUP BY Dt, AcmastId, AcHeadId, LocId, SecId;
+FROM Voucher WHERE isnull(T, 0) = 0 AND isnull(R, 0) = 0 GROUP BY Dt, AcmastId, AcHeadId, LocId, SecId;
 
 -- The profit or loss carried to the next year (AcMastId #ACMASPANDLAC), one row by year end, location and section.
 CREATE TABLE Ywise (

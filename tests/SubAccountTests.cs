@@ -85,11 +85,13 @@ namespace BusinessRules.Tests
         public void balanceAndLedgerFromTheOpeningBalanceAndVouchers()
         {
             subAccount.insert(newSubAccount("SAS4", "SB000014", "Anu", "SAP1"), new ErrorData(), "ADMIN");
-            TestSql.run("INSERT INTO AcOpBal VALUES ('SAS4', 100); INSERT INTO Voucher (VoucherId, Dt, AcmastId, AcHeadId, AcSubId, Dr, Cr, LocId, SecId) VALUES"
-                + " ('SAV1', '2024-04-05', 'SAH1', 'SAH1', 'SAS4', 0, 500, 'SA', 'SA'), ('SAV2', '2024-05-05', 'SAH1', 'SAH1', 'SAS4', 200, 0, 'SA', 'SA')");
-            Assert.AreEqual(new[] { 600m, 400m, 100m }, new[] { subAccount.getAcSubClbal("SAS4", "SAH1", "2024-04-30", "SA", "SA"),
-                subAccount.getSubAcCommonAcProperties("SAS4", "2024-05-31").acBalance, subAccount.getAcSubOpbal("SAS4", "SAH1", "2024-04-05", "#ALL", "#ALL") });
-            DataTable ledger = subAccount.getAcSubLedger("2024-04-01", "2024-05-31", "SA", "SA", "Voucher.AcSubId = 'SAS4'", null, null).Tables[0];
+            TestSql.run("INSERT INTO AcOpBal VALUES ('SAS4', 100)");
+            VoucherTests.setUpVoucherEntry();
+            Assert.IsTrue(new VoucherWF().insert(VoucherTests.newVoucher("SAV1", "2024-06-05", "SA", "#ACMASPANDLAC", null, 500, 0, "SAH1", "SAS4", 0, 500), new ErrorData()));
+            Assert.IsTrue(new VoucherWF().insert(VoucherTests.newVoucher("SAV2", "2024-07-05", "SA", "SAH1", "SAS4", 200, 0, "#ACMASPANDLAC", null, 0, 200), new ErrorData()));
+            Assert.AreEqual(new[] { 600m, 400m, 100m }, new[] { subAccount.getAcSubClbal("SAS4", "SAH1", "2024-06-30", "SA", "SA"),
+                subAccount.getSubAcCommonAcProperties("SAS4", "2024-07-31").acBalance, subAccount.getAcSubOpbal("SAS4", "SAH1", "2024-06-05", "#ALL", "#ALL") });
+            DataTable ledger = subAccount.getAcSubLedger("2024-06-01", "2024-07-31", "SA", "SA", "Voucher.AcSubId = 'SAS4'", null, null).Tables[0];
             Assert.AreEqual(new object[] { 2, 500m, 200m }, new[] { ledger.Rows.Count, ledger.Rows[0]["Cr"], ledger.Rows[1]["Dr"] });
         }
 
