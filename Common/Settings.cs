@@ -53,19 +53,19 @@ namespace Common
     public class CompanyInfo
     {
         public string ActivePHID = string.Empty;
+
+        /// <summary>
+        /// No entry on or before this date (the data split), beside the add and edit lock dates (addLockDt, editLockDt).
+        /// </summary>
+        public string prevCutDt = string.Empty;
         public int mastSecurity;
         public DateTime mastSecurityFdt;
         public bool IsVPNNotify;
         public bool IsVPNUpdate;
         public bool IsRegVPNClient;
         public bool isCoreBank;
-
-        /// <summary>
-        /// No new entry (addLockDt), edit (editLockDt) or any entry (prevCutDt: the data split) on or before these dates.
-        /// </summary>
-        public string addLockDt = string.Empty;
-        public string editLockDt = string.Empty;
-        public string prevCutDt = string.Empty;
+        public string addLockDt;
+        public string editLockDt;
     }
 
     public class GeneralSetting

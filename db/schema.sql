@@ -710,7 +710,6 @@ CREATE TABLE ItRefDet (
     T int DEFAULT 0,
     VoucherId varchar(20),
     BillMastId varchar(20),
-    BillDetId varchar(20),
     ItAcmastId varchar(20),
     ItAcHeadId varchar(20),
     ItAcSubId varchar(20),

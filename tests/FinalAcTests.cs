@@ -22,7 +22,7 @@ namespace BusinessRules.Tests
             {
                 new Account().insert(AccountTests.newHead(heads[i, 0], "Final " + i, heads[i, 1], "FA" + i), new ErrorData());
             }
-            TestSql.run("INSERT INTO LocSec (LocSecId, Name, IsLoc, IsSec) VALUES ('FA', 'Final', 1, 1);"
+            TestSql.run("INSERT INTO LocSec (LocSecId, Name, YearStartDt, YearEndDt, IsLoc, IsSec) VALUES ('FA', 'Final', '2023-04-01', '2025-03-31', 1, 1);"
                 + " INSERT INTO StockTrDet VALUES ('FAS1', '2025-03-31', 'FAH7', 'FA', 'FA', 80)");
             VoucherTests.setUpVoucherEntry();
             object[,] vouchers = { { "2024-03-15", "FAH5", "FAH3", 40 }, { "2024-04-10", "FAH5", "FAH6", 1000 }, { "2024-05-01", "FAH2", "FAH5", 300 },

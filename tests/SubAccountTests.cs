@@ -22,7 +22,7 @@ namespace BusinessRules.Tests
             ds.Acmast.Rows[0]["HasSubAc"] = 1;
             ds.Tables["AcNoSec"].Rows.Add("SAN1", "SAH1", "SA", "SA", "SANO");
             new Account().insert(ds, new ErrorData());
-            TestSql.run("INSERT INTO LocSec (LocSecId, Name, BrPfix, BookBeginDT, IsLoc, IsSec) VALUES ('SA', 'Subs', 'SB', '2024-06-01', 1, 1);"
+            TestSql.run("INSERT INTO LocSec (LocSecId, Name, BrPfix, BookBeginDT, YearStartDt, YearEndDt, IsLoc, IsSec) VALUES ('SA', 'Subs', 'SB', '2024-06-01', '2024-04-01', '2025-03-31', 1, 1);"
                 + " INSERT INTO Nomast (NoMastId, Name, NoGenCode) VALUES ('SANO', 'Deposits', 'C'); INSERT INTO NoMastMask VALUES ('SANO', 'SAM');"
                 + " INSERT INTO NoConfig (NoConfigId, NoMastId, Dt, PrdTypeId, NoEntryType, NoLocId, NoSecId) VALUES ('SAC1', 'SANO', '2024-01-01', '#NR', 1, '#ALL', '#ALL');"
                 + " INSERT INTO NoMaskDet (NoMaskDetId, NoMaskId, NoElementType, NoElementOrd, ElementWidth, PrefixChar) VALUES ('SAM1', 'SAM', 1, 1, 2, '0'), ('SAM2', 'SAM', 5, 2, 6, '0');"

@@ -53,6 +53,21 @@ namespace BusinessRules
             return false;
         }
 
+        /// <summary>
+        /// Whether the date falls in the financial year of the location.
+        /// </summary>
+        public bool validateDateInFinYear(string locId, DateTime dt)
+        {
+            return validateDateInFinYear(locId, dt, null);
+        }
+
+        public bool validateDateInFinYear(string locId, DateTime dt, IDbConnection connection)
+        {
+            Loc loc = new Loc();
+            string start = loc.getYearStartDate(locId, connection), end = loc.getYearEndDate(locId, connection);
+            return start != string.Empty && end != string.Empty && dt >= DateTime.Parse(start) && dt <= DateTime.Parse(end);
+        }
+
         public static string NewPrimaryID(string tableName)
         {
             return new DataBase().NewPrimaryID(tableName);
@@ -238,17 +253,6 @@ namespace BusinessRules
         {
             string bookBegin = new LocDB().getBookBeginingDateByLocID(locId, connection);
             return bookBegin == string.Empty || dt >= DateTime.Parse(bookBegin);
-        }
-
-        /// <summary>
-        /// The date is in the location's financial year (none set: any date).
-        /// </summary>
-        public bool validateDateInFinYear(string locId, DateTime dt, IDbConnection connection)
-        {
-            LocDB locDB = new LocDB();
-            string start = locDB.getYearStartDate(locId, connection);
-            string end = locDB.getYearEndDate(locId, connection);
-            return (start == string.Empty || dt >= DateTime.Parse(start)) && (end == string.Empty || dt <= DateTime.Parse(end));
         }
 
         /// <summary>
