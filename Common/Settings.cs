@@ -46,11 +46,19 @@ namespace Common
         public string yearStartDt = string.Empty;
         public string yearEndDt = string.Empty;
         public string bookBeginDT = string.Empty;
+        public string dayBeginDT = string.Empty;
+        public string dayEndDT = string.Empty;
+        public int isOnline;
     }
 
     public class CompanyInfo
     {
         public string ActivePHID = string.Empty;
+
+        /// <summary>
+        /// No entry on or before this date (the data split), beside the add and edit lock dates (addLockDt, editLockDt).
+        /// </summary>
+        public string prevCutDt = string.Empty;
         public int mastSecurity;
         public DateTime mastSecurityFdt;
         public bool IsVPNNotify;
@@ -73,5 +81,11 @@ namespace Common
     public class GeneralSetting
     {
         public string lang = string.Empty;
+
+        /// <summary>
+        /// No transaction on or before this date (null: none).
+        /// </summary>
+        public string tranRestrictDate;
+        public bool isServiceTaxEnabled;
     }
 }
