@@ -15,7 +15,7 @@ namespace Common
                 "LocId", "Pfix", "T", "MId");
             addTable("BillTypeSet", "AllMastId", "IsOverride", "AllowanySec", "IsPrg", "AcmastId", "TradeHeadType", "RoundOffType",
                 "IsLineNar", "PricelistId", "IsFixedRate", "ValidateVat", "LockAfterPrint", "LicenceValidation", "SaveType",
-                "MTTypeId", "IsSkipInvoice", "LocalDevLayout");
+                "MTTypeId", "IsSkipInvoice", "LocalDevLayout", "RepTitle");
             addTable("BillRight", "BillRightId", "AllMastId", "BillLocID", "BillSecID");
             addTable("BillRepXLayout", "BillRepXLayoutId", "AllMastId", "RepLocId", "RepXLayoutId");
         }

@@ -10,7 +10,7 @@ namespace Common
             addTable("QuotMast", "QuotMastId", "Dt", "VcTypeId", "VcTypeSubId", "NoMastId", "noEntryType", "Pfix", "VcNo", "Sfix",
                 "BillNo", "AcmastId", "AcSubId", "LocId", "SecId", "UID", "T");
             addTable("QuotAdd", "QuotMastId", "Name", "Add1", "Add2", "Add3", "OrderNo", "OrderDt", "TotItem", "GrossTot",
-                "TotDiscount", "TotTerm", "RoundOff", "TotNetAmt");
+                "TotDiscount", "TotTerm", "RoundOff", "TotNetAmt", "FM", "PSR", "LrNo", "LrDt", "Carriers", "Packings");
             addTable("QuotDet", "QuotDetId", "QuotMastId", "ItMastId", "ItSubId", "UnitId", "LocId", "SecId", "EntryQty", "Qty",
                 "Rate", "Discount", "Amount");
             addTable("QuotTerm", "QuotTermId", "QuotMastId", "TermTypeId", "AcmastId", "AcSubId", "Percentage", "Amount", "InvEffect");

@@ -1,6 +1,8 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Globalization;
+using System.IO;
 
 namespace Common
 {
@@ -81,6 +83,26 @@ namespace Common
             DataRow row = table.NewRow();
             table.Rows.Add(row);
             return row;
+        }
+
+        /// <summary>
+        /// A new, empty temporary text file for a print to be written into.
+        /// </summary>
+        public static string getTempTxtFileName()
+        {
+            string tempFile = Path.GetTempFileName();
+            string txtFile = Path.ChangeExtension(tempFile, ".txt");
+            File.Move(tempFile, txtFile);
+            return txtFile;
+        }
+
+        /// <summary>
+        /// Hands a text print to the printer as a text printer takes it: copies the file to the printer
+        /// port or share (LPT1, \\server\printer) that the calling program's config names at PrinterPort.
+        /// </summary>
+        public static void printTxtFile(string fileName)
+        {
+            File.Copy(fileName, ConfigurationManager.AppSettings["PrinterPort"], true);
         }
     }
 }

@@ -28,7 +28,7 @@ CREATE TABLE AllAct (
     EntityId varchar(30)
 );
 
--- Locations and sections.
+-- Locations and sections, with the address, tax numbers and phones that the prints head with.
 CREATE TABLE LocSec (
     LocSecId varchar(20) PRIMARY KEY,
     Name varchar(100) NOT NULL,
@@ -37,6 +37,15 @@ CREATE TABLE LocSec (
     R int DEFAULT 0,
     BrPfix varchar(10),
     MailName varchar(100),
+    Add1 varchar(100),
+    Add2 varchar(100),
+    Add3 varchar(100),
+    Post varchar(100),
+    PinCode varchar(10),
+    TinNo varchar(30),
+    CstNo varchar(30),
+    PhoneNo varchar(20),
+    FaxNo varchar(20),
     IsLoc int DEFAULT 0,
     IsSec int DEFAULT 0,
     IsHO int DEFAULT 0,
@@ -2490,7 +2499,8 @@ CREATE TABLE Goodsmast (
     R int DEFAULT 0
 );
 
--- Quotations: the quotation, its totals and address (QuotAdd), its lines and its terms.
+-- Quotations: the quotation, its totals and address (QuotAdd, with the dispatch details a delivery challan prints),
+-- its lines and its terms.
 CREATE TABLE QuotMast (
     QuotMastId varchar(20) PRIMARY KEY,
     Dt date,
@@ -2525,7 +2535,13 @@ CREATE TABLE QuotAdd (
     TotDiscount numeric(18,2) DEFAULT 0,
     TotTerm numeric(18,2) DEFAULT 0,
     RoundOff numeric(18,2) DEFAULT 0,
-    TotNetAmt numeric(18,2) DEFAULT 0
+    TotNetAmt numeric(18,2) DEFAULT 0,
+    FM varchar(100),
+    PSR varchar(100),
+    LrNo varchar(30),
+    LrDt date,
+    Carriers varchar(100),
+    Packings varchar(100)
 );
 
 CREATE TABLE QuotDet (
@@ -2987,7 +3003,7 @@ INSERT INTO IntExportMast (IntExportMastID, Name, TableName) VALUES
 -- sub type has trade settings of its own, the sections it may be entered in (AllowanySec 1: any), its print
 -- (IsPrg 2: a report layout by location), trade head and rounding, line narrations, price list, VAT check, lock
 -- after print, licence check of the party, save type (hold), the skip of the invoice entry, the VAT rate and
--- kind (BillType S sales, P purchases) of a VAT bill type.
+-- kind (BillType S sales, P purchases) of a VAT bill type, the title of its text print (RepTitle).
 CREATE TABLE BillTypeSet (
     AllMastId varchar(20) PRIMARY KEY,
     IsOverride int DEFAULT 0,
@@ -3007,7 +3023,8 @@ CREATE TABLE BillTypeSet (
     IsSkipInvoice int DEFAULT 0,
     LocalDevLayout varchar(100),
     TaxRate numeric(18,3),
-    BillType varchar(2)
+    BillType varchar(2),
+    RepTitle varchar(100)
 );
 
 -- The locations and sections that may enter a bill type.

@@ -5,13 +5,7 @@ using System.IO;
 using DataAccess;
 using Common.utils;
 using Common;
-using BusinessRules.Helper;
 using Common.Model;
-using Common.Model.Voucher;
-using BusinessRules.Repository.Item;
-using Common.Helper.Property;
-using DataAccess.Repository.Account;
-using Common.Helper;
 
 namespace BusinessRules.Rep
 {
