@@ -36,6 +36,33 @@ namespace Common
             return decimal.TryParse(text, out number);
         }
 
+        public static void swapIT(ref decimal first, ref decimal second)
+        {
+            decimal value = first;
+            first = second;
+            second = value;
+        }
+
+        /// <summary>
+        /// Links a detail row to its master: the master's key (keyColumn, id), the serial number (SlNo) where the row
+        /// has one, and the master's values of the columns that the row leaves empty.
+        /// </summary>
+        public static void FillLink(DataRow row, DataRow masterRow, string keyColumn, string id, int slNo)
+        {
+            row[keyColumn] = id;
+            if (row.Table.Columns.Contains("SlNo"))
+            {
+                row["SlNo"] = slNo;
+            }
+            foreach (DataColumn column in row.Table.Columns)
+            {
+                if (row.IsNull(column) && masterRow.Table.Columns.Contains(column.ColumnName))
+                {
+                    row[column] = masterRow[column.ColumnName];
+                }
+            }
+        }
+
         public static decimal roundToNearest(decimal value, int decimals)
         {
             return Math.Round(value, decimals, MidpointRounding.AwayFromZero);

@@ -19,6 +19,17 @@ namespace DataAccess
         }
 
         /// <summary>
+        /// Locks the transactions till the transaction ends, so that entries that check and move stock are written one after the other.
+        /// </summary>
+        public static void LockTran(DataBase dataBase, IDbTransaction tran)
+        {
+            using (NpgsqlCommand command = new NpgsqlCommand("SELECT pg_advisory_xact_lock(hashtext('Tran'))", (NpgsqlConnection)tran.Connection, (NpgsqlTransaction)tran))
+            {
+                command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
         /// The sub accounts (AcSubId) of the voucher lines, and in an edit those they had before,
         /// as a quoted list for an SQL IN (...); empty when there are none.
         /// </summary>

@@ -344,6 +344,18 @@ CREATE TABLE AcRefDet (
     R int DEFAULT 0
 );
 
+-- The bill a voucher raises for its party (a trade bill's own: AcRefMastId, BillMastId); AcRefDet holds the raise and what adjusts it.
+CREATE TABLE AcRefMast (
+    AcRefMastId varchar(20) PRIMARY KEY,
+    BillMastId varchar(20),
+    Dt date,
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    RefNo varchar(40),
+    Amount numeric(16,2) DEFAULT 0,
+    R int DEFAULT 0
+);
+
 CREATE TABLE RefType (
     RefType int PRIMARY KEY,
     Name varchar(50) NOT NULL
@@ -650,7 +662,23 @@ CREATE TABLE BillAdd (
     Name varchar(100),
     PartyBillNo varchar(30),
     R int DEFAULT 0,
-    StockBookId varchar(20)
+    StockBookId varchar(20),
+    PricelistId varchar(20),
+    Totamt numeric(18,2) DEFAULT 0,
+    Roundoff numeric(18,2) DEFAULT 0,
+    VehicleNo varchar(30),
+    TinNo varchar(30),
+    DeliName varchar(100),
+    DeliAdd1 varchar(100),
+    DeliAdd2 varchar(100),
+    DeliAdd3 varchar(100),
+    TotItem numeric(18,3) DEFAULT 0,
+    TotQty numeric(18,3) DEFAULT 0,
+    TotMQty numeric(18,3) DEFAULT 0,
+    TotTQty numeric(18,3) DEFAULT 0,
+    TotBillQty numeric(18,3) DEFAULT 0,
+    TotBillMQty numeric(18,3) DEFAULT 0,
+    TotBillTQty numeric(18,3) DEFAULT 0
 );
 
 CREATE TABLE BillDet (
@@ -674,7 +702,31 @@ CREATE TABLE BillDet (
     Amount numeric(18,2) DEFAULT 0,
     R int DEFAULT 0,
     RackId varchar(20),
-    StockBookId varchar(20)
+    StockBookId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    EntryQty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    BillQty numeric(18,3) DEFAULT 0,
+    BillMQty numeric(18,3) DEFAULT 0,
+    BillTQty numeric(18,3) DEFAULT 0,
+    RatePer varchar(1) DEFAULT 'P',
+    Cost numeric(18,2) DEFAULT 0,
+    Discount numeric(18,2) DEFAULT 0,
+    TaxRate numeric(18,4) DEFAULT 0,
+    SD numeric(18,2) DEFAULT 0,
+    SDRate numeric(18,4) DEFAULT 0,
+    SmanAmt numeric(18,2) DEFAULT 0,
+    SmanRate numeric(18,4) DEFAULT 0,
+    Scr numeric(18,2) DEFAULT 0,
+    Sdr numeric(18,2) DEFAULT 0,
+    DirectExp numeric(18,2) DEFAULT 0,
+    DirectDr numeric(18,2) DEFAULT 0,
+    DirectCr numeric(18,2) DEFAULT 0,
+    Dr numeric(18,2) DEFAULT 0,
+    Cr numeric(18,2) DEFAULT 0,
+    Remark varchar(200)
 );
 
 -- The accounted stock: the lines of the live bills.
@@ -868,6 +920,7 @@ CREATE TABLE BillTerm (
     AcmastId varchar(20),
     AcHeadId varchar(20),
     AcSubId varchar(20),
+    MandiMastId varchar(20),
     Percentage numeric(18,4) DEFAULT 0,
     Amount numeric(18,2) DEFAULT 0,
     InvEffect int DEFAULT 0,
@@ -3007,7 +3060,9 @@ CREATE TABLE BillTypeSet (
     IsSkipInvoice int DEFAULT 0,
     LocalDevLayout varchar(100),
     TaxRate numeric(18,3),
-    BillType varchar(2)
+    BillType varchar(2),
+    MinPriceId varchar(20),
+    IsDiscount int DEFAULT 0
 );
 
 -- The locations and sections that may enter a bill type.

@@ -1,7 +1,5 @@
 using DataAccess;
 using Common;
-using Common.Abstraction;
-using BusinessRules.Rep;
 
 namespace BusinessRules
 {

@@ -3,7 +3,6 @@ using System.Data;
 
 using DataAccess;
 using Common;
-using Common.Abstraction;
 
 namespace BusinessRules
 {

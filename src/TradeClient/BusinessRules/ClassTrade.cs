@@ -3,7 +3,6 @@ using System.Data;
 using DataAccess;
 using Common;
 using SmUtils;
-using BusinessRules.StructureClass;
 using Common.Model;
 namespace BusinessRules
 {
@@ -64,7 +63,7 @@ namespace BusinessRules
                 if (isValid)
                 {
                     Voucher voucher = new Voucher();
-                    isValid = voucher.tranValidate(ds,  tran, dataBase);
+                    isValid = voucher.tranValidate(ds,  tran, dataBase, EntryEnum.New);
                 }
             }           
             if (isValid)
@@ -97,7 +96,7 @@ namespace BusinessRules
                 if (isValid)
                 {
                     Voucher voucher = new Voucher();
-                    isValid = voucher.tranValidate(ds,  tran, dataBase);
+                    isValid = voucher.tranValidate(ds,  tran, dataBase, EntryEnum.Edit);
                 }
             }
             if (isValid)
@@ -1635,7 +1634,7 @@ namespace BusinessRules
         public DataSet getAcSubNoListByBillmstId(string billmastID)
         {
             DataAccess.TradeDB tradeDB = new DataAccess.TradeDB();
-            return(tradeDB.getAcSubNoListByBillmstId(billmastID));
+            return(tradeDB.getSubNoValuelistByBillmastId(billmastID));
         }
         public DataSet getBillDetListByBillmastID(string billmastID)
         {
@@ -1645,7 +1644,7 @@ namespace BusinessRules
         public DateTime getBillDt(string billmastID)
         {
             DataAccess.TradeDB tradeDB = new DataAccess.TradeDB();
-            return(tradeDB.getBillDt(billmastID));
+            return(tradeDB.getVchDt(billmastID, null));
         }
         public string getByBillNo(string billNo)
         {
@@ -1655,7 +1654,7 @@ namespace BusinessRules
         public DataSet getByBillMastID(string billMastID)
         {
             DataAccess.TradeDB tradeDB = new DataAccess.TradeDB();
-            return (tradeDB.getByBillMastID(billMastID));
+            return (tradeDB.getBillMastByBillMastID(billMastID));
         }
         public DataSet showHistory(string vcsubtype, string acmastID, string acheadID, string acsubID, string itmastID)
         {
