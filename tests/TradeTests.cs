@@ -1,0 +1,143 @@
+using System;
+using System.Data;
+using Common;
+using NUnit.Framework;
+
+namespace BusinessRules.Tests
+{
+    [TestFixture]
+    public class TradeTests
+    {
+        private readonly TradeWF tradeWF = new TradeWF();
+        private readonly Trade trade = new Trade("#3");
+        private readonly Account account = new Account();
+        private readonly SubAccount subAccount = new SubAccount();
+        private readonly Stock stock = new Stock();
+
+        /// <summary>
+        /// A bill as a front end fills it: the party TRS1 (under debtors TRH1) and one item line of TRI1 (unit TRU), its amount
+        /// posted to the head given (sales TRH2, purchases TRH3), the tax at 5% to TRH4, with the goods note and the party's bill.
+        /// A sale debits the party, a purchase credits it.
+        /// </summary>
+        internal static TradeDS newBill(string id, string vcType, string dt, decimal qty, decimal rate)
+        {
+            bool sale = vcType == "#3";
+            TradeDS ds = new TradeDS();
+            DataRow bill = ds.Billmast.Rows.Add(id, vcType, sale ? "TRS" : "TRP");
+            bill["Dt"] = dt;
+            bill["VcNo"] = 0;
+            bill["LocId"] = bill["SecId"] = "TRL";
+            bill["AcmastId"] = bill["AcHeadId"] = "TRH1";
+            bill["AcSubId"] = "TRS1";
+            decimal amount = qty * rate, tax = amount * 5 / 100;
+            bill["TotDr"] = bill["TotCr"] = amount + tax;
+            ds.Tables["BillExtra"].Rows.Add(id);
+            ds.Tables["BillAdd"].Rows.Add(id)["Totamt"] = amount;
+            DataRow line = ds.BillDet.Rows.Add(id + "-1", id, "TRI1", null, "TRU");
+            line["EntryQty"] = qty;
+            line["Rate"] = rate;
+            line["Amount"] = line["Cost"] = amount;
+            line["TaxRate"] = 5;
+            DataRow term = ds.Tables["BillTerm"].Rows.Add(id + "-T", id, "#ALLMAONITEMVATRATE", "TRH4");
+            term["Percentage"] = 5;
+            term["Amount"] = tax;
+            ds.Tables["GoodsMast"].Rows.Add(id + "-G");
+            ds.Tables["GoodsAdd"].Rows.Add(id + "-G");
+            ds.Tables["AcRefMast"].Rows.Add(id + "-A", id);
+            object[][] lines = { new object[] { "TRH1", "TRS1", amount + tax }, new object[] { sale ? "TRH2" : "TRH3", null, -amount }, new object[] { "TRH4", null, -tax } };
+            foreach (object[] values in lines)
+            {
+                DataRow voucher = ds.Voucher.Rows.Add(id + "-V" + ds.Voucher.Rows.Count);
+                voucher["AcmastId"] = values[0];
+                voucher["LocId"] = "TRL";
+                if (values[1] != null)
+                {
+                    voucher["AcHeadId"] = values[0];
+                    voucher["AcSubId"] = values[1];
+                }
+                decimal dr = (decimal)values[2] * (sale ? 1 : -1);
+                voucher["Dr"] = Math.Max(dr, 0);
+                voucher["Cr"] = Math.Max(-dr, 0);
+            }
+            return ds;
+        }
+
+        /// <summary>
+        /// Location TRL (year 2024-25), the sales (TRS) and purchase (TRP) bill types numbered by VCNO, debtors TRH1 and its party
+        /// TRS1, sales TRH2, purchases TRH3, tax TRH4; the item TRI1 of unit TRU. Back-dated bills are allowed for the user TRUSER.
+        /// </summary>
+        [OneTimeSetUp]
+        public void setUp()
+        {
+            VoucherTests.setUpVoucherEntry();
+            AccountDS debtors = AccountTests.newHead("TRH1", "Debtors TR", "#ASSETS", "TD");
+            debtors.Acmast.Rows[0]["HasSubAc"] = 1;
+            account.insert(debtors, new ErrorData());
+            account.insert(AccountTests.newHead("TRH2", "Sales TR", "#TRINCOME", "TSL"), new ErrorData());
+            account.insert(AccountTests.newHead("TRH3", "Purchases TR", "#TREXPENSES", "TPU"), new ErrorData());
+            account.insert(AccountTests.newHead("TRH4", "Tax TR", "#LIABILITIES", "TTX"), new ErrorData());
+            new Unit().insert(UnitTests.newUnit("TRU", "Piece TR", "#S1", null, null, 1), new ErrorData());
+            new ItMast().insert(ItMastTests.newItem("TRI1", "TR-001", "TR Soap", "TRU"), new ErrorData());
+            TestSql.run("INSERT INTO LocSec (LocSecId, Name, BrPfix, BookBeginDT, YearStartDt, YearEndDt, IsLoc, IsSec)"
+                + " VALUES ('TRL', 'Trade', 'TR', '2024-04-01', '2024-04-01', '2025-03-31', 1, 1);"
+                + " INSERT INTO Acmast (AcmastId, Account, Name, Type, AcParentId, LocId, SecId, AcOpenDt, IsClosed, T, UcId) VALUES"
+                + " ('TRS1', 'TR1', 'Ravi', 3, 'TRH1', 'TRL', 'TRL', '2024-04-01', 0, 0, 'ADMIN');"
+                + " INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId, NoId) VALUES"
+                + " ('TRS', 'Sales TR', 2, '#3', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO'), ('TRP', 'Purchase TR', 2, '#4', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO');"
+                + " INSERT INTO BillTypeSet (AllMastId, ValidateVat) VALUES ('TRS', 1), ('TRP', 0);"
+                + " INSERT INTO UserConfig (UserConfigId, ConfigMastId, AppUserId, NumValue) VALUES ('TRC1', '#CMVBACKDT', 'TRUSER', 1)");
+        }
+
+        [SetUp]
+        public void user()
+        {
+            Settings.userInfo.userId = "TRUSER";
+        }
+
+        [TearDown]
+        public void admin()
+        {
+            Settings.userInfo.userId = "ADMIN";
+        }
+
+        private object[] figures()
+        {
+            return new object[] { stock.getAccountingStock("TRI1", "TRL", "2024-12-31").Tables[0].Rows[0]["BalQty"],
+                subAccount.getAcSubClbal("TRS1", "TRH1", "2024-12-31", "TRL", "TRL"), account.getClbal("TRH2", "2024-12-31", "TRL", "#ALL"),
+                account.getClbal("TRH3", "2024-12-31", "TRL", "#ALL"), account.getClbal("TRH4", "2024-12-31", "TRL", "#ALL") };
+        }
+
+        [Test]
+        public void aPostedBillMovesStockAndBalancesAndIsEditedCancelledAndDeleted()
+        {
+            ErrorData errorData = new ErrorData();
+            Assert.IsTrue(tradeWF.insert(newBill("TRB1", "#4", "2024-05-02", 10, 5), errorData, "#4"), "purchase");
+            TradeDS sale = newBill("TRB2", "#3", "2024-05-10", 4, 8);
+            Assert.IsTrue(tradeWF.insert(sale, errorData, "#3"), "sale");
+            Assert.AreEqual(0, errorData.Tables["Error"].Rows.Count);
+            Assert.That(sale.Billmast.Rows[0]["BillNo"].ToString(), Does.Match("^JV[0-9]+$"));
+            Assert.AreEqual(new object[] { 6m, 52.5m - 33.6m, 32m, -50m, 1.6m - 2.5m }, figures());
+            Assert.AreEqual(4m, TestSql.run("SELECT SalesQty FROM GoodsDet WHERE GoodsMastId = 'TRB2-G'"));
+
+            TradeDS edited = new TradeDS();
+            trade.fillByID(edited, "TRB2");
+            edited.BillDet.Rows[0]["EntryQty"] = 3;
+            edited.BillDet.Rows[0]["Amount"] = edited.BillDet.Rows[0]["Cost"] = edited.Tables["BillAdd"].Rows[0]["Totamt"] = edited.Voucher.Rows[1]["Cr"] = 24m;
+            edited.Tables["BillTerm"].Rows[0]["Amount"] = edited.Voucher.Rows[2]["Cr"] = 1.2m;
+            edited.Voucher.Rows[0]["Dr"] = edited.Billmast.Rows[0]["TotDr"] = edited.Billmast.Rows[0]["TotCr"] = 25.2m;
+            Assert.IsTrue(tradeWF.update(edited, errorData, "#3"), "edit");
+            Assert.AreEqual(new object[] { 7m, 52.5m - 25.2m, 24m, -50m, 1.2m - 2.5m }, figures());
+
+            TradeDS cancelled = new TradeDS();
+            trade.fillByID(cancelled, "TRB2");
+            Assert.IsTrue(trade.cancel(cancelled, errorData));
+            Assert.AreEqual(new object[] { 10m, 52.5m, 0m, -50m, -2.5m }, figures());
+
+            TradeDS deleted = new TradeDS();
+            trade.fillByID(deleted, "TRB1");
+            Assert.IsTrue(tradeWF.delete(deleted, errorData, "#4"));
+            Assert.AreEqual(0L, TestSql.run("SELECT (SELECT count(*) FROM Billmast WHERE BillmastId = 'TRB1') + (SELECT count(*) FROM BillDet WHERE BillMastId = 'TRB1')"
+                + " + (SELECT count(*) FROM Voucher WHERE BillmastId = 'TRB1') + (SELECT count(*) FROM GoodsDet WHERE BillMastId = 'TRB1')"));
+        }
+    }
+}
