@@ -17,7 +17,7 @@ namespace Common
             amounts(add(Tables["BillAdd"], "PricelistId", "Totamt", "Roundoff", "VehicleNo", "TinNo", "DeliName", "DeliAdd1", "DeliAdd2",
                 "DeliAdd3", "TotItem", "TotQty", "TotMQty", "TotTQty", "TotBillQty", "TotBillMQty", "TotBillTQty", "R"),
                 "Totamt", "Roundoff", "TotItem", "TotQty", "TotMQty", "TotTQty", "TotBillQty", "TotBillMQty", "TotBillTQty");
-            amounts(add(Tables["ItRefDet"], "ItmastId", "ItSubId", "VcTypeId", "VcTypeSubId", "SecId", "TNo", "RackId", "AcSubId",
+            amounts(add(Tables["ItRefDet"], "ItmastId", "ItSubId", "VcTypeId", "VcTypeSubId", "LocId", "SecId", "TNo", "RackId", "AcSubId",
                 "EntryRefId", "ItRefBaseId", "StockCount", "RefType", "Qty", "MQty", "TQty", "PurchQty", "SalesQty", "MPurchQty",
                 "MSalesQty", "TPurchQty", "TSalesQty", "Amount", "Flag", "GoodsDetId"),
                 "Qty", "MQty", "TQty", "PurchQty", "SalesQty", "MPurchQty", "MSalesQty", "TPurchQty", "TSalesQty", "Amount");

@@ -63,8 +63,25 @@ namespace BusinessRules.Tests
         }
 
         /// <summary>
+        /// The stock reference of the bill's line: its own (ItRefMastId refId) against the base reference baseId.
+        /// </summary>
+        private static void addReference(TradeDS ds, string refId, string baseId, decimal qty)
+        {
+            string id = ds.Billmast.Rows[0]["BillmastId"].ToString();
+            DataRow reference = ds.Tables["ItRefMast"].Rows.Add(refId);
+            reference["ItRefBaseId"] = baseId;
+            reference["BillMastId"] = id;
+            DataRow line = ds.Tables["ItRefDet"].Rows.Add(refId + "-1", refId, null, id);
+            line["ItmastId"] = "TRI1";
+            line["BillDetId"] = id + "-1";
+            line["ItRefBaseId"] = baseId;
+            line["LocId"] = "TRL";
+            line["Qty"] = qty;
+        }
+
+        /// <summary>
         /// Location TRL (year 2024-25), the sales (TRS) and purchase (TRP) bill types numbered by VCNO, debtors TRH1 and its party
-        /// TRS1, sales TRH2, purchases TRH3, tax TRH4; the item TRI1 of unit TRU. Back-dated bills are allowed for the user TRUSER.
+        /// TRS1, sales TRH2, purchases TRH3, tax TRH4; the item TRI1 of unit TRU, counted in pieces (P). Back-dated bills are allowed for the user TRUSER.
         /// </summary>
         [OneTimeSetUp]
         public void setUp()
@@ -77,15 +94,18 @@ namespace BusinessRules.Tests
             account.insert(AccountTests.newHead("TRH3", "Purchases TR", "#TREXPENSES", "TPU"), new ErrorData());
             account.insert(AccountTests.newHead("TRH4", "Tax TR", "#LIABILITIES", "TTX"), new ErrorData());
             new Unit().insert(UnitTests.newUnit("TRU", "Piece TR", "#S1", null, null, 1), new ErrorData());
-            new ItMast().insert(ItMastTests.newItem("TRI1", "TR-001", "TR Soap", "TRU"), new ErrorData());
+            ItmastDS item = ItMastTests.newItem("TRI1", "TR-001", "TR Soap", "TRU");
+            item.Tables["ItMast"].Rows[0]["StockCount"] = "P";
+            new ItMast().insert(item, new ErrorData());
             TestSql.run("INSERT INTO LocSec (LocSecId, Name, BrPfix, BookBeginDT, YearStartDt, YearEndDt, IsLoc, IsSec)"
                 + " VALUES ('TRL', 'Trade', 'TR', '2024-04-01', '2024-04-01', '2025-03-31', 1, 1);"
                 + " INSERT INTO Acmast (AcmastId, Account, Name, Type, AcParentId, LocId, SecId, AcOpenDt, IsClosed, T, UcId) VALUES"
-                + " ('TRS1', 'TR1', 'Ravi', 3, 'TRH1', 'TRL', 'TRL', '2024-04-01', 0, 0, 'ADMIN');"
+                + " ('TRS1', 'TR1', 'Ravi', 3, 'TRH1', 'TRL', 'TRL', '2024-04-01', 0, 0, 'ADMIN'), ('TRS2', 'TR2', 'Old', 3, 'TRH1', 'TRL', 'TRL', '2024-04-01', 1, 0, 'ADMIN');"
                 + " INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId, NoId) VALUES"
                 + " ('TRS', 'Sales TR', 2, '#3', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO'), ('TRP', 'Purchase TR', 2, '#4', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO');"
                 + " INSERT INTO BillTypeSet (AllMastId, ValidateVat) VALUES ('TRS', 1), ('TRP', 0);"
-                + " INSERT INTO UserConfig (UserConfigId, ConfigMastId, AppUserId, NumValue) VALUES ('TRC1', '#CMVBACKDT', 'TRUSER', 1)");
+                + " INSERT INTO UserConfig (UserConfigId, ConfigMastId, AppUserId, NumValue) VALUES ('TRC1', '#CMVBACKDT', 'TRUSER', 1),"
+                + " ('TRC2', '#CMVBACKDT', 'TRSTOCK', 1), ('TRC3', '#CMSTOCKBILLTOBILL', 'TRSTOCK', 1)");
         }
 
         [SetUp]
@@ -102,7 +122,7 @@ namespace BusinessRules.Tests
 
         private object[] figures()
         {
-            return new object[] { stock.getAccountingStock("TRI1", "TRL", "2024-12-31").Tables[0].Rows[0]["BalQty"],
+            return new object[] { stock.getAccountingStock("TRI1", "TRL", "2024-09-30").Tables[0].Rows[0]["BalQty"],
                 subAccount.getAcSubClbal("TRS1", "TRH1", "2024-12-31", "TRL", "TRL"), account.getClbal("TRH2", "2024-12-31", "TRL", "#ALL"),
                 account.getClbal("TRH3", "2024-12-31", "TRL", "#ALL"), account.getClbal("TRH4", "2024-12-31", "TRL", "#ALL") };
         }
@@ -138,6 +158,67 @@ namespace BusinessRules.Tests
             Assert.IsTrue(tradeWF.delete(deleted, errorData, "#4"));
             Assert.AreEqual(0L, TestSql.run("SELECT (SELECT count(*) FROM Billmast WHERE BillmastId = 'TRB1') + (SELECT count(*) FROM BillDet WHERE BillMastId = 'TRB1')"
                 + " + (SELECT count(*) FROM Voucher WHERE BillmastId = 'TRB1') + (SELECT count(*) FROM GoodsDet WHERE BillMastId = 'TRB1')"));
+        }
+    
+        [Test]
+        public void anInvalidBillFillsErrorDataAndWritesNothing()
+        {
+            Action<TradeDS>[] changes = {
+                ds => ds.Billmast.Rows[0]["AcmastId"] = "",
+                ds => ds.Billmast.Rows[0]["AcSubId"] = "",
+                ds => ds.BillDet.Rows[0]["UnitId"] = "",
+                ds => ds.BillDet.Rows[0]["StockBookId"] = "#FREE",
+                ds => ds.BillDet.Rows[0]["TaxRate"] = 12,
+                ds => ds.Billmast.Rows[0]["Dt"] = "2025-05-01",
+                ds => ds.Billmast.Rows[0]["Dt"] = "2024-03-01",
+                ds => Settings.userInfo.userId = "ADMIN",
+                ds => ds.Billmast.Rows[0]["TotCr"] = 1,
+                ds => ds.Voucher.Rows[0]["AcSubId"] = ds.Billmast.Rows[0]["AcSubId"] = "TRS2" };
+            string[] expected = { "#CMORDERPARTYAC", "#CMORDERPARTYSUBAC", "#CMUNITBLANK", "#CMINVALIDFREESTOCK", "#CMTAXRATEINVALID",
+                "#CMVCHDTFINDPERIOD", "#CMVCHDTBOOKFRM", "Back Date Transaction", "#CMVCH4", "has Closed" };
+            for (int i = 0; i < changes.Length; i++)
+            {
+                ErrorData errorData = new ErrorData();
+                TradeDS ds = newBill("TRE" + i, "#3", "2024-06-10", 1, 10);
+                changes[i](ds);
+                Assert.IsFalse(tradeWF.insert(ds, errorData, "#3"), expected[i]);
+                Settings.userInfo.userId = "TRUSER";
+                string errors = string.Empty;
+                foreach (DataRow error in errorData.Tables["Error"].Rows)
+                {
+                    errors += error[0] + " " + error[1] + "; ";
+                }
+                StringAssert.Contains(expected[i], errors);
+            }
+            Assert.AreEqual(0L, TestSql.run("SELECT (SELECT count(*) FROM Billmast WHERE BillmastId LIKE 'TRE%') + (SELECT count(*) FROM BillDet WHERE BillMastId LIKE 'TRE%')"));
+        }
+
+        [Test]
+        public void billToBillStockIsSoldAgainstItsReferenceOnlyAsFarAsItLasts()
+        {
+            Settings.userInfo.userId = "TRSTOCK";
+            ErrorData errorData = new ErrorData();
+            TradeDS purchase = newBill("TRB3", "#4", "2024-10-02", 10, 5);
+            addReference(purchase, "TRR3", "TRR3", 10);
+            Assert.IsTrue(tradeWF.insert(purchase, errorData, "#4"), "purchase");
+
+            TradeDS tooMuch = newBill("TRB4", "#3", "2024-10-05", 12, 8);
+            addReference(tooMuch, "TRR4", "TRR3", 12);
+            Assert.IsFalse(tradeWF.insert(tooMuch, errorData, "#3"));
+            StringAssert.Contains("Stock for TR-001(TR Soap) is moving to negetive", errorData.Tables["Error"].Rows[0][1].ToString());
+            TradeDS unequal = newBill("TRB4", "#3", "2024-10-05", 4, 8);
+            addReference(unequal, "TRR4", "TRR3", 3);
+            Assert.IsFalse(tradeWF.insert(unequal, errorData, "#3"));
+            StringAssert.Contains("Qty is not equal", errorData.Tables["Error"].Rows[1][1].ToString());
+            Assert.AreEqual(0L, TestSql.run("SELECT count(*) FROM Billmast WHERE BillmastId = 'TRB4'"));
+
+            TradeDS sale = newBill("TRB4", "#3", "2024-10-05", 4, 8);
+            addReference(sale, "TRR4", "TRR3", 4);
+            Assert.IsTrue(tradeWF.insert(sale, errorData, "#3"), "sale");
+            Assert.AreEqual(6m, new ItRef().getPendingItRefList("TRI1", "TRL").Tables[0].Rows[0]["BalQty"]);
+            TradeDS soldFrom = new TradeDS();
+            trade.fillByID(soldFrom, "TRB3");
+            Assert.IsFalse(tradeWF.delete(soldFrom, errorData, "#4"));
         }
     }
 }
