@@ -123,8 +123,8 @@ namespace BusinessRules.Tests
         private object[] figures()
         {
             return new object[] { stock.getAccountingStock("TRI1", "TRL", "2024-09-30").Tables[0].Rows[0]["BalQty"],
-                subAccount.getAcSubClbal("TRS1", "TRH1", "2024-12-31", "TRL", "TRL"), account.getClbal("TRH2", "2024-12-31", "TRL", "#ALL"),
-                account.getClbal("TRH3", "2024-12-31", "TRL", "#ALL"), account.getClbal("TRH4", "2024-12-31", "TRL", "#ALL") };
+                subAccount.getAcSubClbal("TRS1", "TRH1", "2024-09-30", "TRL", "TRL"), account.getClbal("TRH2", "2024-09-30", "TRL", "#ALL"),
+                account.getClbal("TRH3", "2024-09-30", "TRL", "#ALL"), account.getClbal("TRH4", "2024-09-30", "TRL", "#ALL") };
         }
 
         [Test]
@@ -219,6 +219,27 @@ namespace BusinessRules.Tests
             TradeDS soldFrom = new TradeDS();
             trade.fillByID(soldFrom, "TRB3");
             Assert.IsFalse(tradeWF.delete(soldFrom, errorData, "#4"));
+        }
+    
+        [Test]
+        public void aBillIsReadByIdNumberAndConditionWithItsLinesAndHistory()
+        {
+            TestSql.run("INSERT INTO ItSub (ItSubId, ItmastId, BatchNo) VALUES ('TRIS1', 'TRI1', 'TRBATCH')");
+            TradeDS ds = newBill("TRB5", "#4", "2024-11-20", 2, 7);
+            ds.BillDet.Rows[0]["ItSubId"] = "TRIS1";
+            Assert.IsTrue(tradeWF.insert(ds, new ErrorData(), "#4"));
+            string billNo = ds.Billmast.Rows[0]["BillNo"].ToString();
+            DataRow line = trade.getBillDetailByID("TRB5").Tables[0].Rows[0];
+            Assert.AreEqual(new object[] { "TRB5", billNo, "Ravi", "TR Soap", "Piece TR", "TRBATCH", 2m, new DateTime(2024, 11, 20) }, new[] {
+                trade.getByBillNo(billNo), trade.getByBillMastID("TRB5").Tables[0].Rows[0]["BillNo"],
+                trade.getTradeListByCondi("Billmast.BillmastId = 'TRB5'").Tables[0].Rows[0]["PartyName"], line["ItName"], line["UnitName"],
+                line["BatchNo"], trade.getBillDetListByBillmastID("TRB5").Tables[0].Rows[0]["Qty"], trade.getBillDt("TRB5") });
+            Assert.AreEqual(new object[] { "TRI1", "TRU", "TRBATCH", "TR1" }, new[] { trade.getItemnNoValueListByBillmastId("TRB5").Tables[0].Rows[0]["ItmastId"],
+                trade.getUnitListByBillmastId("TRB5").Tables[0].Rows[0]["UnitId"], trade.getBatchNoListByBillmastId("TRB5").Tables[0].Rows[0]["BatchNo"],
+                trade.getAcSubNoListByBillmstId("TRB5").Tables[0].Rows[0]["Account"] });
+            Assert.AreEqual(new object[] { "TRB5", "TRB5", 1 }, new[] { trade.showHistory("TRP", "TRH1", "TRH1", "TRS1", "TRI1").Tables[0].Rows[0]["BillmastId"],
+                trade.getLastTran("Billdet.ItmastId = 'TRI1'").Tables[1].Rows[0]["BillmastId"],
+                trade.getTradeTranList("2024-11-01", "2024-11-30", "TRL", "TRL", "Billmast.VcTypeId = '#4'", null).Tables[0].Rows.Count });
         }
     }
 }
