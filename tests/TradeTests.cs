@@ -241,5 +241,34 @@ namespace BusinessRules.Tests
                 trade.getLastTran("Billdet.ItmastId = 'TRI1'").Tables[1].Rows[0]["BillmastId"],
                 trade.getTradeTranList("2024-11-01", "2024-11-30", "TRL", "TRL", "Billmast.VcTypeId = '#4'", null).Tables[0].Rows.Count });
         }
+    
+        [Test]
+        public void aPurchaseEntryIsWrittenWithItsCostAndDeletedInTheCallersTransaction()
+        {
+            // A purchase entry writes the bill and its lines: it makes no voucher lines.
+            Purchase purchase = new Purchase();
+            TradeDS ds = newBill("TRB6", "#4", "2024-12-05", 3, 7);
+            ds.BillDet.Rows[0]["Qty"] = 3;
+            ds.Tables["BillAdd"].Rows[0]["Roundoff"] = 0.5m;
+            ds.Voucher.Clear();
+            Func<Func<IDbTransaction, DataAccess.DataBase, bool>, bool> inTransaction = post => {
+                DataAccess.DataBase db = new DataAccess.DataBase();
+                using (IDbConnection connection = db.GetConnection())
+                using (IDbTransaction tran = connection.BeginTransaction())
+                {
+                    bool done = post(tran, db);
+                    tran.Commit();
+                    return done;
+                }
+            };
+            Assert.IsTrue(inTransaction((tran, db) => purchase.insert(ds, new ErrorData(), false, tran, db)));
+            DataRow line = trade.getBillDetListByBillmastID("TRB6").Tables[0].Rows[0];
+            Assert.AreEqual(new object[] { 3m, 21.5m, 1 }, new[] { line["PurchQty"], line["Cost"], purchase.getByCondi("Billmast.BillmastId = 'TRB6'").Tables[0].Rows.Count });
+
+            TradeDS saved = new TradeDS();
+            purchase.fillByID(saved, "TRB6");
+            Assert.IsTrue(inTransaction((tran, db) => purchase.delete(saved, new ErrorData(), false, tran, db)));
+            Assert.AreEqual(0, purchase.getByCondi("Billmast.BillmastId = 'TRB6'").Tables[0].Rows.Count);
+        }
     }
 }
