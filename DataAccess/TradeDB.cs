@@ -1,4 +1,5 @@
 using System.Data;
+using Common;
 
 namespace DataAccess
 {
@@ -22,6 +23,18 @@ namespace DataAccess
         private const string BILLS = "SELECT Billmast.*, BillAdd.Name, BillAdd.PartyBillNo, BillAdd.Totamt, Party.Name AS PartyName"
             + " FROM Billmast LEFT JOIN BillAdd ON BillAdd.BillmastId = Billmast.BillmastId"
             + " LEFT JOIN Acmast Party ON Party.AcmastId = isnull(Billmast.AcSubId, Billmast.AcmastId) WHERE ";
+
+        /// <summary>
+        /// Reads the bill table by table (as VoucherDB does), its stock lines with the base reference (ItRefBaseId)
+        /// and the stock count of their items, as the stock checks of an edit read them.
+        /// </summary>
+        public void fillByID(TradeDS ds, string billmastID)
+        {
+            base.fillByID(ds, billmastID);
+            ds.Tables["ItRefDet"].Clear();
+            fill(ds, "ItRefDet", "SELECT ItRefDet.*, ItRefMast.ItRefBaseId, Itmast.StockCount FROM ItRefDet JOIN ItRefMast ON ItRefMast.ItRefMastId = ItRefDet.ItRefMastId"
+                + " LEFT JOIN Itmast ON Itmast.ItmastId = ItRefDet.ItmastId WHERE ItRefMast.BillMastId = " + quote(billmastID) + " ORDER BY ItRefDet.ItRefDetId", string.Empty);
+        }
 
         /// <summary>
         /// The live stock movements against the references listed (quoted, with commas): the lines of the references

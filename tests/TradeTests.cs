@@ -215,7 +215,11 @@ namespace BusinessRules.Tests
             TradeDS sale = newBill("TRB4", "#3", "2024-10-05", 4, 8);
             addReference(sale, "TRR4", "TRR3", 4);
             Assert.IsTrue(tradeWF.insert(sale, errorData, "#3"), "sale");
-            Assert.AreEqual(6m, new ItRef().getPendingItRefList("TRI1", "TRL").Tables[0].Rows[0]["BalQty"]);
+            TradeDS edited = new TradeDS();
+            trade.fillByID(edited, "TRB4");
+            edited.BillDet.Rows[0]["EntryQty"] = edited.Tables["ItRefDet"].Rows[0]["Qty"] = 5;
+            Assert.IsTrue(tradeWF.update(edited, errorData, "#3"), "edit");
+            Assert.AreEqual(5m, new ItRef().getPendingItRefList("TRI1", "TRL").Tables[0].Rows[0]["BalQty"]);
             TradeDS soldFrom = new TradeDS();
             trade.fillByID(soldFrom, "TRB3");
             Assert.IsFalse(tradeWF.delete(soldFrom, errorData, "#4"));
