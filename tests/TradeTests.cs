@@ -80,7 +80,7 @@ namespace BusinessRules.Tests
         }
 
         /// <summary>
-        /// Location TRL (year 2024-25), the sales (TRS) and purchase (TRP) bill types numbered by VCNO, debtors TRH1 and its party
+        /// Location TRL (year 2024-25), the sales (TRS), purchase (TRP) and physical stock (TRX) bill types numbered by VCNO, debtors TRH1 and its party
         /// TRS1, sales TRH2, purchases TRH3, tax TRH4; the item TRI1 of unit TRU, counted in pieces (P). Back-dated bills are allowed for the user TRUSER.
         /// </summary>
         [OneTimeSetUp]
@@ -102,8 +102,9 @@ namespace BusinessRules.Tests
                 + " INSERT INTO Acmast (AcmastId, Account, Name, Type, AcParentId, LocId, SecId, AcOpenDt, IsClosed, T, UcId) VALUES"
                 + " ('TRS1', 'TR1', 'Ravi', 3, 'TRH1', 'TRL', 'TRL', '2024-04-01', 0, 0, 'ADMIN'), ('TRS2', 'TR2', 'Old', 3, 'TRH1', 'TRL', 'TRL', '2024-04-01', 1, 0, 'ADMIN');"
                 + " INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId, NoId) VALUES"
-                + " ('TRS', 'Sales TR', 2, '#3', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO'), ('TRP', 'Purchase TR', 2, '#4', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO');"
-                + " INSERT INTO BillTypeSet (AllMastId, ValidateVat) VALUES ('TRS', 1), ('TRP', 0);"
+                + " ('TRS', 'Sales TR', 2, '#3', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO'), ('TRP', 'Purchase TR', 2, '#4', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO'),"
+                + " ('TRX', 'Physical stock TR', 2, '#120', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO');"
+                + " INSERT INTO BillTypeSet (AllMastId, ValidateVat) VALUES ('TRS', 1), ('TRP', 0), ('TRX', 0);"
                 + " INSERT INTO UserConfig (UserConfigId, ConfigMastId, AppUserId, NumValue) VALUES ('TRC1', '#CMVBACKDT', 'TRUSER', 1),"
                 + " ('TRC2', '#CMVBACKDT', 'TRSTOCK', 1), ('TRC3', '#CMSTOCKBILLTOBILL', 'TRSTOCK', 1)");
         }
@@ -273,6 +274,23 @@ namespace BusinessRules.Tests
             purchase.fillByID(saved, "TRB6");
             Assert.IsTrue(inTransaction((tran, db) => purchase.delete(saved, new ErrorData(), false, tran, db)));
             Assert.AreEqual(0, purchase.getByCondi("Billmast.BillmastId = 'TRB6'").Tables[0].Rows.Count);
+        }
+    
+        [Test]
+        public void aPhysicalStockEntryTakesInWhatIsFoundAndOutWhatIsMissing()
+        {
+            Func<object> balance = () => stock.getAccountingStock("TRI1", "TRL", "2025-01-31").Tables[0].Rows[0]["BalQty"];
+            decimal before = Convert.ToDecimal(balance());
+            TradeDS ds = newBill("TRB7", "#120", "2025-01-15", 3, 0);
+            ds.Billmast.Rows[0]["VcTypeSubId"] = "TRX";
+            ds.Billmast.Rows[0]["AcmastId"] = "TRH3";
+            ds.Billmast.Rows[0]["AcHeadId"] = ds.Billmast.Rows[0]["AcSubId"] = DBNull.Value;
+            ds.BillDet.Rows[0]["Qty"] = 3;
+            ds.BillDet.Rows.Add("TRB7-2", "TRB7", "TRI1", null, "TRU")["Qty"] = -1;
+            ds.Voucher.Clear();
+            Assert.IsTrue(tradeWF.insert(ds, new ErrorData(), "#120"));
+            DataTable lines = trade.getBillDetListByBillmastID("TRB7").Tables[0];
+            Assert.AreEqual(new object[] { before + 2, 3m, 1m, 1m }, new[] { balance(), lines.Rows[0]["PurchQty"], lines.Rows[1]["SalesQty"], lines.Rows[1]["Qty"] });
         }
     }
 }
