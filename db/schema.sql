@@ -654,7 +654,7 @@ CREATE TABLE RateDet (
     Discount numeric(18,3) DEFAULT 0
 );
 
--- Bills (accounted stock). Billmast and BillAdd are shared with the vouchers: only the columns stock reads.
+-- Trade bills (accounted stock): the header and totals (BillAdd) and item lines (BillDet). Billmast and BillAdd are shared with the vouchers.
 
 
 CREATE TABLE BillAdd (
