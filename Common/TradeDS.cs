@@ -4,8 +4,8 @@ namespace Common
 {
     /// <summary>
     /// A trade bill (sales, purchase and the like): a voucher (its header, voucher lines and references, as VoucherDS)
-    /// with its item lines (BillDet), terms (BillTerm), the bill it raises for the party (AcRefMast), its stock
-    /// references (ItRefMast, ItRefDet), the goods note written with it (GoodsMast, GoodsAdd, GoodsDet) and the
+    /// with its item lines (BillDet), terms (BillTerm), printed narration (Narration), the bill it raises for the party
+    /// (AcRefMast), its stock references (ItRefMast, ItRefDet), the goods note written with it (GoodsMast, GoodsAdd, GoodsDet) and the
     /// goods notes (GoodsTrack) and orders (OrdTrackDet) it clears. FlagError, Flag and the reference columns of
     /// ItRefDet (EntryRefId, ItRefBaseId, StockCount, RefType) are the entry's own, not kept.
     /// </summary>
@@ -15,8 +15,10 @@ namespace Common
         {
             add(Billmast, "MId", "TNo");
             amounts(add(Tables["BillAdd"], "PricelistId", "Totamt", "Roundoff", "VehicleNo", "TinNo", "DeliName", "DeliAdd1", "DeliAdd2",
-                "DeliAdd3", "TotItem", "TotQty", "TotMQty", "TotTQty", "TotBillQty", "TotBillMQty", "TotBillTQty", "R"),
-                "Totamt", "Roundoff", "TotItem", "TotQty", "TotMQty", "TotTQty", "TotBillQty", "TotBillMQty", "TotBillTQty");
+                "DeliAdd3", "TotItem", "TotQty", "TotMQty", "TotTQty", "TotBillQty", "TotBillMQty", "TotBillTQty", "R", "Add1", "Add2", "Add3",
+                "OrderNo", "OrderDt", "DlnoteNo", "DlnoteDt", "LrNo", "LrDt", "CarrierId", "Pkgs", "Term", "PartyDt", "GrossTot", "TotDiscount",
+                "TotTerm", "TotNetAmt"), "Totamt", "Roundoff", "TotItem", "TotQty", "TotMQty", "TotTQty", "TotBillQty", "TotBillMQty", "TotBillTQty",
+                "GrossTot", "TotDiscount", "TotTerm", "TotNetAmt");
             amounts(add(Tables["ItRefDet"], "ItmastId", "ItSubId", "VcTypeId", "VcTypeSubId", "LocId", "SecId", "TNo", "RackId", "AcSubId",
                 "EntryRefId", "ItRefBaseId", "StockCount", "RefType", "Qty", "MQty", "TQty", "PurchQty", "SalesQty", "MPurchQty",
                 "MSalesQty", "TPurchQty", "TSalesQty", "Amount", "Flag", "GoodsDetId"),
@@ -25,12 +27,13 @@ namespace Common
                 "LocId", "SecId", "TradeCode", "EntryQty", "Qty", "MQty", "TQty", "BillQty", "BillMQty", "BillTQty", "PurchQty",
                 "SalesQty", "MPurchQty", "MSalesQty", "TPurchQty", "TSalesQty", "Rate", "RatePer", "Amount", "Cost", "Discount",
                 "TaxRate", "SD", "SDRate", "SmanAmt", "SmanRate", "Scr", "Sdr", "DirectExp", "DirectDr", "DirectCr", "Dr", "Cr",
-                "RackId", "StockBookId", "Remark", "FlagError", "R"),
+                "RackId", "StockBookId", "Remark", "FlagError", "R", "DisRate", "EDAmount", "CessAmt", "OtherAmt", "StdRate"),
                 "EntryQty", "Qty", "MQty", "TQty", "BillQty", "BillMQty", "BillTQty", "PurchQty", "SalesQty", "MPurchQty",
                 "MSalesQty", "TPurchQty", "TSalesQty", "Rate", "Amount", "Cost", "Discount", "TaxRate", "SD", "SDRate", "SmanAmt",
-                "SmanRate", "Scr", "Sdr", "DirectExp", "DirectDr", "DirectCr", "Dr", "Cr");
+                "SmanRate", "Scr", "Sdr", "DirectExp", "DirectDr", "DirectCr", "Dr", "Cr", "DisRate", "EDAmount", "CessAmt", "OtherAmt", "StdRate");
             amounts(addTable("BillTerm", "BillTermId", "BillMastId", "TermTypeId", "AcmastId", "AcHeadId", "AcSubId", "MandiMastId",
                 "Percentage", "Amount", "InvEffect", "R"), "Percentage", "Amount", "InvEffect");
+            addTable("Narration", "BillmastId", "Narration");
             amounts(addTable("AcRefMast", "AcRefMastId", "BillMastId", "Dt", "AcmastId", "AcSubId", "RefNo", "Amount", "R"), "Amount");
             addTable("ItRefMast", "ItRefMastId", "TrackNo", "TNo", "Dt", "VcTypeId", "VcTypeSubId", "LocId", "SecId", "AcmastId",
                 "AcSubId", "ItRefBaseId", "GoodsMastId", "BillMastId", "PartyBillNo", "StockBookId", "R", "T");

@@ -28,7 +28,8 @@ CREATE TABLE AllAct (
     EntityId varchar(30)
 );
 
--- Locations and sections, with the address, tax numbers and phones that the prints head with.
+-- Locations and sections, with the address, tax numbers and phones that the prints head with and the lines
+-- their footers end with (RptFoot1-3).
 CREATE TABLE LocSec (
     LocSecId varchar(20) PRIMARY KEY,
     Name varchar(100) NOT NULL,
@@ -44,8 +45,12 @@ CREATE TABLE LocSec (
     PinCode varchar(10),
     TinNo varchar(30),
     CstNo varchar(30),
+    PhoneCode varchar(10),
     PhoneNo varchar(20),
     FaxNo varchar(20),
+    RptFoot1 varchar(100),
+    RptFoot2 varchar(100),
+    RptFoot3 varchar(100),
     IsLoc int DEFAULT 0,
     IsSec int DEFAULT 0,
     IsHO int DEFAULT 0,
@@ -286,7 +291,7 @@ CREATE TABLE Trig_CurAc (
     LastEdt timestamp
 );
 
--- Vouchers (bills): the header of an entry.
+-- Vouchers (bills): the header of an entry (Tm: the date and time it was made, as the bill prints show it).
 CREATE TABLE Billmast (
     BillmastId varchar(20) PRIMARY KEY,
     VcTypeId varchar(20),
@@ -319,7 +324,7 @@ CREATE TABLE Billmast (
     Post int DEFAULT 0,
     CVID varchar(20),
     NoEntryType int DEFAULT 0,
-    Tm varchar(20),
+    Tm timestamp,
     VoFormType int DEFAULT 0,
     FactTableId varchar(20),
     CID varchar(20),
@@ -663,7 +668,8 @@ CREATE TABLE RateDet (
     Discount numeric(18,3) DEFAULT 0
 );
 
--- Trade bills (accounted stock): the header and totals (BillAdd) and item lines (BillDet). Billmast and BillAdd are shared with the vouchers.
+-- Trade bills (accounted stock): the header and totals (BillAdd, with the party's address and the order, delivery note and
+-- transport details the prints show) and item lines (BillDet). Billmast and BillAdd are shared with the vouchers.
 
 
 CREATE TABLE BillAdd (
@@ -687,7 +693,24 @@ CREATE TABLE BillAdd (
     TotTQty numeric(18,3) DEFAULT 0,
     TotBillQty numeric(18,3) DEFAULT 0,
     TotBillMQty numeric(18,3) DEFAULT 0,
-    TotBillTQty numeric(18,3) DEFAULT 0
+    TotBillTQty numeric(18,3) DEFAULT 0,
+    Add1 varchar(100),
+    Add2 varchar(100),
+    Add3 varchar(100),
+    OrderNo varchar(30),
+    OrderDt date,
+    DlnoteNo varchar(30),
+    DlnoteDt date,
+    LrNo varchar(30),
+    LrDt date,
+    CarrierId varchar(20),
+    Pkgs varchar(30),
+    Term varchar(100),
+    PartyDt date,
+    GrossTot numeric(18,2) DEFAULT 0,
+    TotDiscount numeric(18,2) DEFAULT 0,
+    TotTerm numeric(18,2) DEFAULT 0,
+    TotNetAmt numeric(18,2) DEFAULT 0
 );
 
 CREATE TABLE BillDet (
@@ -723,7 +746,8 @@ CREATE TABLE BillDet (
     RatePer varchar(1) DEFAULT 'P',
     Cost numeric(18,2) DEFAULT 0,
     Discount numeric(18,2) DEFAULT 0,
-    TaxRate numeric(18,4) DEFAULT 0,
+    TaxRate numeric(18,3) DEFAULT 0,
+    DisRate numeric(18,3) DEFAULT 0,
     SD numeric(18,2) DEFAULT 0,
     SDRate numeric(18,4) DEFAULT 0,
     SmanAmt numeric(18,2) DEFAULT 0,
@@ -735,7 +759,11 @@ CREATE TABLE BillDet (
     DirectCr numeric(18,2) DEFAULT 0,
     Dr numeric(18,2) DEFAULT 0,
     Cr numeric(18,2) DEFAULT 0,
-    Remark varchar(200)
+    Remark varchar(200),
+    EDAmount numeric(18,2) DEFAULT 0,
+    CessAmt numeric(18,2) DEFAULT 0,
+    OtherAmt numeric(18,2) DEFAULT 0,
+    StdRate numeric(18,4) DEFAULT 0
 );
 
 -- The accounted stock: the lines of the live bills.
@@ -934,6 +962,12 @@ CREATE TABLE BillTerm (
     Amount numeric(18,2) DEFAULT 0,
     InvEffect int DEFAULT 0,
     R int DEFAULT 0
+);
+
+-- The narration printed on a trade bill.
+CREATE TABLE Narration (
+    BillmastId varchar(20) PRIMARY KEY,
+    Narration varchar(500)
 );
 
 -- Stock values entered by hand (stock transactions, StockTr) for a stock account on a date; StkValCode

@@ -5,8 +5,6 @@ using System.Data;
 using Common;
 using DataAccess;
 using Common.utils;
-using Common.Abstraction;
-using BusinessRules.Rep.Abstarction;
 
 namespace BusinessRules.Rep
 {

@@ -42,7 +42,7 @@ namespace BusinessRules.Tests
         /// <summary>
         /// Prints through the class as the front end does and gives what the printer got.
         /// </summary>
-        private static string print(BasePrint print, DataSet ds)
+        internal static string print(BasePrint print, DataSet ds)
         {
             File.Delete(ConfigurationManager.AppSettings["PrinterPort"]);
             print.print(ds);

@@ -62,7 +62,7 @@ namespace BusinessRules.Tests
         public void aProvisionVoucherIsPostedAsABillAndDeletedWithIt()
         {
             ProvTrDS ds = newProvision("PV2", "#403", "PV2B", 300);
-            ds.Tables["BillMast"].Rows.Add("PV2B", "#403", "PVVST", null, null, "PR/", 2, "/25", null, "2025-03-31", "10:00");
+            ds.Tables["BillMast"].Rows.Add("PV2B", "#403", "PVVST", null, null, "PR/", 2, "/25", null, "2025-03-31", "2025-03-31 10:00");
             ds.Tables["Voucher"].Rows.Add("PV2V1", null, null, null, null, null, "PVEXP", null, null, 300, 0);
             ds.Tables["Voucher"].Rows.Add("PV2V2", null, null, null, null, null, "PVRES", null, null, 0, 300);
             Assert.IsTrue(provTran.insert(ds, new ErrorData()));

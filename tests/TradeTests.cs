@@ -6,7 +6,7 @@ using NUnit.Framework;
 namespace BusinessRules.Tests
 {
     [TestFixture]
-    public class TradeTests
+    public partial class TradeTests
     {
         private readonly TradeWF tradeWF = new TradeWF();
         private readonly Trade trade = new Trade("#3");
