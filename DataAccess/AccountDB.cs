@@ -67,7 +67,7 @@ namespace DataAccess
         /// OpBal before fromDt, Dr and Cr from fromDt to toDt, ClBal to toDt. A head outside the balance sheet
         /// counts from the start of the financial year (yrStartDt, else the year of fromDt).
         /// </summary>
-        private static string balances(string keys, string fromDt, string toDt, string yrStartDt, string locId, string secId, string condition)
+        protected static string balances(string keys, string fromDt, string toDt, string yrStartDt, string locId, string secId, string condition)
         {
             string from = quote(fromDt);
             return "SELECT " + keys + ", sum(CASE WHEN Voucher.Dt < " + from + " THEN Voucher.Cr - Voucher.Dr ELSE 0 END) AS OpBal,"

@@ -391,6 +391,7 @@ CREATE TABLE RepAcLink (
 CREATE TABLE RepAcLinkDet (
     RepAcLinkDetId varchar(20) PRIMARY KEY,
     RepAcLinkId varchar(20),
+    AcmastId varchar(20),
     AcHeadId varchar(20)
 );
 

@@ -20,7 +20,7 @@ namespace BusinessRules.Tests
             return ds;
         }
 
-        private static string[] messages(ErrorData errorData)
+        internal static string[] messages(ErrorData errorData)
         {
             DataRowCollection rows = errorData.Tables["Error"].Rows;
             string[] texts = new string[rows.Count];
