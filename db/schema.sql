@@ -395,6 +395,24 @@ CREATE TABLE RepAcLinkDet (
     AcHeadId varchar(20)
 );
 
+-- The bill references of a party (its sub-account AcSubId under the head AcmastId or, for a linked head, AcHeadId;
+-- ConAcmastId the control head): each bill raised, by its number and date. The lines that raise and adjust
+-- a reference are its AcRefDet rows; what is still due is their Cr - Dr.
+CREATE TABLE AcRefMast (
+    AcRefMastId varchar(20) PRIMARY KEY,
+    BillmastId varchar(20),
+    VoMastId varchar(20),
+    ConAcmastId varchar(20),
+    AcmastId varchar(20),
+    AcHeadId varchar(20),
+    AcSubId varchar(20),
+    RefNo varchar(40),
+    BillDt date,
+    LocId varchar(20),
+    SecId varchar(20),
+    R int DEFAULT 0
+);
+
 -- The date a location's books begin.
 
 
