@@ -615,7 +615,9 @@ CREATE TABLE BillDet (
     TSalesQty numeric(18,3) DEFAULT 0,
     Rate numeric(18,4) DEFAULT 0,
     Amount numeric(18,2) DEFAULT 0,
-    R int DEFAULT 0
+    R int DEFAULT 0,
+    RackId varchar(20),
+    StockBookId varchar(20)
 );
 
 -- The accounted stock: the lines of the live bills.
@@ -646,7 +648,10 @@ CREATE TABLE ItRefMast (
     BillMastId varchar(20),
     PartyBillNo varchar(30),
     R int DEFAULT 0,
-    T int DEFAULT 0
+    T int DEFAULT 0,
+    MandiMastId varchar(20),
+    StockBookId varchar(20),
+    MId varchar(20)
 );
 
 CREATE TABLE ItRefDet (
@@ -670,26 +675,188 @@ CREATE TABLE ItRefDet (
     Dr numeric(18,2) DEFAULT 0,
     Cr numeric(18,2) DEFAULT 0,
     R int DEFAULT 0,
-    T int DEFAULT 0
+    T int DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    BillDetId varchar(20),
+    GoodsDetId varchar(20),
+    MandiDetId varchar(20)
 );
 
 CREATE TABLE GoodsAdd (
     GoodsMastId varchar(20) PRIMARY KEY,
     Name varchar(100),
-    PartyBillNo varchar(30)
+    PartyBillNo varchar(30),
+    BillMastId varchar(20),
+    VehicleNo varchar(30),
+    TinNo varchar(30),
+    DeliName varchar(100),
+    DeliAdd1 varchar(100),
+    DeliAdd2 varchar(100),
+    DeliAdd3 varchar(100),
+    TotItem numeric(18,3) DEFAULT 0,
+    TotQty numeric(18,3) DEFAULT 0,
+    TotMQty numeric(18,3) DEFAULT 0,
+    TotTQty numeric(18,3) DEFAULT 0
 );
 
--- Stock values entered by hand for a stock account on a date.
+-- The lines of the goods notes (Goodsmast, below), as Goods and the trade bills write them.
+CREATE TABLE GoodsDet (
+    GoodsDetId varchar(20) PRIMARY KEY,
+    GoodsMastId varchar(20),
+    BillMastId varchar(20),
+    ItMastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    LocId varchar(20),
+    SecId varchar(20),
+    RackId varchar(20),
+    StockBookId varchar(20),
+    AcMastId varchar(20),
+    AcHeadId varchar(20),
+    AcSubId varchar(20),
+    EntryQty numeric(18,3) DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    PurchQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MPurchQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TPurchQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    Rate numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    DirectExp numeric(18,2) DEFAULT 0,
+    DirectDr varchar(20),
+    DirectCr varchar(20),
+    Remark varchar(200),
+    TaxRate numeric(18,4) DEFAULT 0,
+    StockCount varchar(5),
+    R int DEFAULT 0
+);
+
+-- The tracking of the goods notes: a note's own rows (GoodsQty) and the bill rows (BillMastId, BillDetId)
+-- that realise them, each against the reference of the note (ItRefMastId, its base ItRefBaseId).
+-- A GRN (#11, #19, #126) moves goods in (PurchQty), the purchase bill out; a DN (#12) out, the sales bill in.
+CREATE TABLE GoodsTrack (
+    GoodsTrackId varchar(20) PRIMARY KEY,
+    GoodsMastId varchar(20),
+    GoodsDetId varchar(20),
+    BillMastId varchar(20),
+    BillDetId varchar(20),
+    ItRefMastId varchar(20),
+    ItRefBaseId varchar(20),
+    ItMastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    Dt date,
+    EDt timestamp DEFAULT now(),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    RefType int DEFAULT 0,
+    StockCount varchar(5),
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    GoodsQty numeric(18,3) DEFAULT 0,
+    MGoodsQty numeric(18,3) DEFAULT 0,
+    TGoodsQty numeric(18,3) DEFAULT 0,
+    FulfillQty numeric(18,3) DEFAULT 0,
+    MFulfillQty numeric(18,3) DEFAULT 0,
+    TFulfillQty numeric(18,3) DEFAULT 0,
+    PurchQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MPurchQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TPurchQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+-- The terms (taxes, charges, discounts) of a goods note and of a bill: the account they post to,
+-- the rate and the amount; InvEffect 1 puts the amount on the stock's cost.
+CREATE TABLE GoodsTerm (
+    GoodsTermId varchar(20) PRIMARY KEY,
+    GoodsMastId varchar(20),
+    TermTypeId varchar(20),
+    AcmastId varchar(20),
+    AcHeadId varchar(20),
+    AcSubId varchar(20),
+    Percentage numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    InvEffect int DEFAULT 0,
+    R int DEFAULT 0
+);
+
+CREATE TABLE BillTerm (
+    BillTermId varchar(20) PRIMARY KEY,
+    BillMastId varchar(20),
+    TermTypeId varchar(20),
+    AcmastId varchar(20),
+    AcHeadId varchar(20),
+    AcSubId varchar(20),
+    Percentage numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    InvEffect int DEFAULT 0,
+    R int DEFAULT 0
+);
+
+-- Stock values entered by hand (stock transactions, StockTr) for a stock account on a date; StkValCode
+-- #ML: valued by hand.
+CREATE TABLE StockTrMast (
+    StockTrMastId varchar(20) PRIMARY KEY,
+    Dt date,
+    LocId varchar(20),
+    SecId varchar(20),
+    Narration varchar(500),
+    MId varchar(20),
+    T int DEFAULT 0
+);
+
 CREATE TABLE StockTrDet (
     StockTrDetId varchar(20) PRIMARY KEY,
     Dt date,
     AcmastId varchar(20),
     LocId varchar(20),
     SecId varchar(20),
-    Amount numeric(18,2) DEFAULT 0
+    Amount numeric(18,2) DEFAULT 0,
+    StockTrMastId varchar(20),
+    AcHeadId varchar(20),
+    AcSubId varchar(20),
+    Dr numeric(18,2) DEFAULT 0,
+    Cr numeric(18,2) DEFAULT 0,
+    StkValCode varchar(20)
 );
 
--- Orders and their tracking (what later bills clear of each order line).
+-- Stock books (a line's stock kept apart, e.g. free stock: ActId #ALLACFREESTOCK).
+CREATE TABLE StockBook (
+    StockBookId varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    ActId varchar(20)
+);
+INSERT INTO AllAct (AllActId, Name, EntityId) VALUES ('#ALLACFREESTOCK', 'Free stock', '#STOCKBOOK');
+INSERT INTO StockBook (StockBookId, Name, ActId) VALUES ('#FREE', 'Free', '#ALLACFREESTOCK');
+
+-- The page of an item in the stock register of a location.
+CREATE TABLE ItPgNo (
+    ItmastId varchar(20),
+    LocId varchar(20),
+    PgNo varchar(20),
+    PRIMARY KEY (ItmastId, LocId)
+);
+
+-- Orders and their tracking (what later bills clear of each order line): OrdTrackDet holds the order's own row
+-- (OrderQty) and the bill rows (BillMastId, BillDetId) with what they fulfilled (FulfillQty); the rest is pending.
 CREATE TABLE OrderMast (
     OrderMastId varchar(20) PRIMARY KEY,
     Dt date,
@@ -756,8 +923,24 @@ CREATE TABLE OrdTrackDet (
     Amount numeric(18,2) DEFAULT 0,
     OrderQty numeric(18,3) DEFAULT 0,
     LocId varchar(20),
-    SecId varchar(20)
+    SecId varchar(20),
+    BillMastId varchar(20),
+    BillDetId varchar(20),
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    FulfillQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0
 );
+
+-- The current stock of an item per location and section: the accounted and the unrealised together.
+CREATE VIEW Trig_CurItem AS
+    SELECT Cur.ItmastId, Cur.LocId, Cur.SecId, SUM(Cur.PurchQty - Cur.SalesQty) AS BalQty,
+        SUM(Cur.MPurchQty - Cur.MSalesQty) AS BalMQty, SUM(Cur.TPurchQty - Cur.TSalesQty) AS BalTQty
+    FROM (SELECT ItmastId, LocId, SecId, PurchQty, SalesQty, MPurchQty, MSalesQty, TPurchQty, TSalesQty FROM BillSum
+        UNION ALL SELECT ItRefDet.ItmastId, ItRefDet.LocId, ItRefDet.SecId, ItRefDet.PurchQty, ItRefDet.SalesQty, ItRefDet.MPurchQty,
+            ItRefDet.MSalesQty, ItRefDet.TPurchQty, ItRefDet.TSalesQty FROM ItRefDet JOIN ItRefMast ON ItRefMast.ItRefMastId = ItRefDet.ItRefMastId
+        WHERE ItRefDet.R = 0 AND ItRefDet.T = 0 AND ItRefDet.WorkId = '#T' AND ItRefMast.BillMastId IS NULL) Cur
+    GROUP BY Cur.ItmastId, Cur.LocId, Cur.SecId;
 
 -- What the first commit's stock ledgers join: the prefix of a voucher type, the location of a section,
 -- the heads of account (AccountMast: the accounts less the sub accounts).
@@ -810,7 +993,11 @@ CREATE FUNCTION dbo.RefClTQty(varchar, date, date, varchar) RETURNS numeric LANG
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES
     ('#ITMAST', 'Item', 0),
     ('#UNIT', 'Unit', 0),
-    ('#ORDER', 'Order', 0);
+    ('#ORDER', 'Order', 0),
+    ('#QUOTATION', 'Quotation', 0),
+    ('#STOCKTR', 'Stock transaction', 0),
+    ('#ITSUB', 'Item batch', 0),
+    ('#STOCKBOOK', 'Stock book', 0);
 
 INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) VALUES
     ('#S1', 'Simple', 2, '#UNITTYPE', '#UNITTYPE', '#UNITTYPE'),
@@ -969,6 +1156,109 @@ CREATE TABLE AddressAll (
     PostK varchar(100)
 );
 
+-- Places, PIN codes, temple parties, vehicles, TDS lists: PlaceMastDB, PinMastDB, TemplePartyMastDB, VehicleMastDB,
+-- TDSNatureDB, TDSPartyClassDB, TaxSectionDB (PlaceMastDS, PinMastDS, TemplePartyMastDS, VehicleMastDS).
+
+-- The places by Type: 1 country, 2 state, 3 district, 4 taluk, 5 village, each under its parent (#ROOT for a country);
+-- a village may name the location it belongs to.
+CREATE TABLE PlaceMast (
+    PlaceMastId varchar(20) PRIMARY KEY,
+    PlaceName varchar(100) NOT NULL,
+    Type int NOT NULL DEFAULT 5,
+    PlaceParentId varchar(20),
+    LocId varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- A village with its taluk, district, state and country.
+CREATE VIEW Village AS
+    SELECT Village.PlaceMastId AS VillageId, Village.PlaceName, Village.LocId, Taluk.PlaceMastId AS TalukId, Taluk.PlaceName AS TalukName,
+        District.PlaceMastId AS DistrictId, District.PlaceName AS DistrictName, State.PlaceMastId AS StateId, State.PlaceName AS StateName,
+        Country.PlaceMastId AS CountryId, Country.PlaceName AS CountryName
+    FROM PlaceMast AS Village
+    LEFT JOIN PlaceMast AS Taluk ON Taluk.PlaceMastId = Village.PlaceParentId
+    LEFT JOIN PlaceMast AS District ON District.PlaceMastId = Taluk.PlaceParentId
+    LEFT JOIN PlaceMast AS State ON State.PlaceMastId = District.PlaceParentId
+    LEFT JOIN PlaceMast AS Country ON Country.PlaceMastId = State.PlaceParentId
+    WHERE Village.Type = 5;
+
+-- The PIN codes with their post offices and districts.
+CREATE TABLE PinMast (
+    PinMastId varchar(20) PRIMARY KEY,
+    PinCode varchar(10),
+    Post varchar(100),
+    DistrictId varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- The temple parties and their addresses by category (#ADDCATEGORY); ComAddressId is the category written to.
+CREATE TABLE PartyMastTemple (
+    PartyMastTempleId varchar(20) PRIMARY KEY,
+    PartyNo varchar(30),
+    Name varchar(100) NOT NULL,
+    ComAddressId varchar(20),
+    UserId varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+CREATE TABLE AddressTemple (
+    AddressTempleId varchar(20) PRIMARY KEY,
+    PartyMastTempleId varchar(20) NOT NULL,
+    AddcategoryId varchar(20),
+    Name varchar(100),
+    Add1 varchar(100),
+    Add2 varchar(100),
+    PlaceId varchar(20),
+    Post varchar(100),
+    PinCode varchar(10)
+);
+
+CREATE TABLE VehicleMast (
+    VehicleMastId varchar(20) PRIMARY KEY,
+    VehicleNo varchar(20) NOT NULL,
+    VehicleName varchar(100),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+-- The address categories and the lists of tax deducted at source are general masters.
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES
+    ('#PINMAST', 'PIN Code', 0),
+    ('#VEHICLEMAST', 'Vehicle', 0),
+    ('#ADDCATEGORY', 'Address Category', 1),
+    ('#TNGROUP', 'TDS Nature', 1),
+    ('#TDSPARTYCLASSGRP', 'TDS Party Class', 1),
+    ('#TAXSECTIONGRP', 'Tax Section', 1);
+
+INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId, OrdNo) VALUES
+    ('#ADDCATEGORY', 'Address Category', 1, NULL, '#ADDCATEGORY', '#ADDCATEGORY', NULL),
+    ('#PA', 'Permanent', 2, '#ADDCATEGORY', '#ADDCATEGORY', '#ADDCATEGORY', 1),
+    ('#CA', 'Communication', 2, '#ADDCATEGORY', '#ADDCATEGORY', '#ADDCATEGORY', 2),
+    ('#TNGROUP', 'TDS Nature', 1, NULL, '#TNGROUP', '#TNGROUP', NULL),
+    ('#TN194A', 'Interest other than interest on securities', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 1),
+    ('#TN194C', 'Payments to contractors', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 2),
+    ('#TN194H', 'Commission or brokerage', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 3),
+    ('#TN194I', 'Rent', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 4),
+    ('#TN194J', 'Fees for professional or technical services', 2, '#TNGROUP', '#TNGROUP', '#TNGROUP', 5),
+    ('#TDSPARTYCLASSGRP', 'TDS Party Class', 1, NULL, '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', NULL),
+    ('#TDSPCIND', 'Individual or HUF', 2, '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', 1),
+    ('#TDSPCCOM', 'Company', 2, '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', 2),
+    ('#TDSPCOTH', 'Others', 2, '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', '#TDSPARTYCLASSGRP', 3),
+    ('#TAXSECTIONGRP', 'Tax Section', 1, NULL, '#TAXSECTIONGRP', '#TAXSECTIONGRP', NULL),
+    ('#TS194A', '194A', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 1),
+    ('#TS194C', '194C', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 2),
+    ('#TS194H', '194H', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 3),
+    ('#TS194I', '194I', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 4),
+    ('#TS194J', '194J', 2, '#TAXSECTIONGRP', '#TAXSECTIONGRP', '#TAXSECTIONGRP', 5);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMPLACENAMEBLANK', 'Place name should not be blank'),
+    ('#CMVNOBLANK', 'Vehicle number should not be blank'),
+    ('#CMVLNAMEBLANK', 'Vehicle name should not be blank');
+
 -- The tax acts: tax classes of goods (GS = G) and services (GS = S), and their GST rates from a date.
 CREATE TABLE TaxAct (
     TaxActId varchar(20) PRIMARY KEY,
@@ -1013,6 +1303,8 @@ CREATE TABLE GQTblMast (
     MId varchar(20)
 );
 
+-- A field's FieldType is N (numeric), T (text) or D (date); QueryString fills its combo box, IsId 1 marks a field
+-- whose value is picked from that list.
 CREATE TABLE GQField (
     GQFieldID varchar(40) PRIMARY KEY,
     GQTblMastID varchar(40) NOT NULL,
@@ -1020,7 +1312,193 @@ CREATE TABLE GQField (
     Alias varchar(100),
     CtrlType varchar(20),
     DefaultData varchar(200),
+    OrdNo int,
+    FieldType varchar(3),
+    QueryString varchar(250),
+    IsId int DEFAULT 0
+);
+
+-- The reports of the query builder (ReportDtls, RptType one of #GQRPTTYPE) and the tables each is drawn from.
+CREATE TABLE GQRptMast (
+    GQRptMastID varchar(40) PRIMARY KEY,
+    ReportName varchar(100) NOT NULL,
+    RptType varchar(20),
+    T int DEFAULT 0,
+    MId varchar(20)
+);
+
+CREATE TABLE GQRptTbl (
+    GQRptTblID varchar(40) PRIMARY KEY,
+    GQRptMastID varchar(40) NOT NULL,
+    GQTblMastID varchar(40),
     OrdNo int
+);
+
+-- The operators of the query builder's conditions; ForId 1 for those that compare a field picked from a list.
+CREATE TABLE GQOperator (
+    GQOperatorId varchar(20) PRIMARY KEY,
+    OperatorName varchar(50) NOT NULL,
+    OperatorSymbol varchar(15) NOT NULL,
+    ForId int DEFAULT 0,
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+INSERT INTO GQOperator (GQOperatorId, OperatorName, OperatorSymbol, ForId) VALUES
+    ('#Opt1', 'Equal To', '=', 1),
+    ('#Opt2', 'Not Equal To', '<>', 1),
+    ('#Opt3', 'Greater Than', '>', 0),
+    ('#Opt4', 'Less Than', '<', 0),
+    ('#Opt5', 'Greater Than Or Equal To', '>=', 0),
+    ('#Opt6', 'Less Than Or Equal To', '<=', 0),
+    ('#Opt7', 'In', 'IN', 1),
+    ('#Opt8', 'Like', 'LIKE', 0);
+
+-- The saved queries of the query builder (CBussinessCommand, Query): a query of a report kept under a file name,
+-- its conditions (QueryDet) and sort (QueryOrder) in the order given, and the where and order strings built from
+-- them for SQL (QueryBuilderString, OrderBuilderString) and for Crystal Reports (CryQueryBuilderString,
+-- CryOrderBuilderString). The report type of a query is the RptType of its report.
+CREATE TABLE QueryMast (
+    QueryMastId varchar(40) PRIMARY KEY,
+    QueryFilename varchar(100) NOT NULL,
+    ReportId varchar(40),
+    QueryBuilderString varchar(5000),
+    OrderBuilderString varchar(5000),
+    CryQueryBuilderString varchar(5000),
+    CryOrderBuilderString varchar(5000),
+    UN varchar(50),
+    UID varchar(20),
+    EDt timestamp DEFAULT localtimestamp,
+    MId varchar(20)
+);
+
+CREATE TABLE QueryDet (
+    QueryDetId varchar(40) PRIMARY KEY,
+    QueryMastId varchar(40) NOT NULL,
+    QJoin varchar(10),
+    QOpenBracket varchar(10),
+    QFields varchar(100),
+    QOperator varchar(20),
+    QValue varchar(500),
+    QCloseBracket varchar(10),
+    SlNo serial
+);
+
+CREATE TABLE QueryOrder (
+    QOrderId varchar(40) PRIMARY KEY,
+    QueryMastId varchar(40) NOT NULL,
+    QFields varchar(100),
+    QOrderBy varchar(10),
+    SlNo serial
+);
+
+-- The stored procedures of the query builder, called by name (DataBase.getStoredProcCommand). AddQuery and AddOrder
+-- save a query a row at a time: flag 1 (its first row) writes the query (anew when its id is saved already) and
+-- clears its conditions (AddQuery) or sort (AddOrder); Qflag 1 adds the row's condition or sort field. They and
+-- DeleteQuery return the number of rows written.
+CREATE FUNCTION saveQueryMast(varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar)
+    RETURNS void LANGUAGE sql AS $$
+    INSERT INTO QueryMast (QueryMastId, QueryFilename, ReportId, QueryBuilderString, OrderBuilderString, CryQueryBuilderString,
+        CryOrderBuilderString, MId, UN, UID) VALUES ($1, $2, $3, $4, $5, $6, $7, $8, $9, $10)
+    ON CONFLICT (QueryMastId) DO UPDATE SET QueryFilename = excluded.QueryFilename, ReportId = excluded.ReportId,
+        QueryBuilderString = excluded.QueryBuilderString, OrderBuilderString = excluded.OrderBuilderString,
+        CryQueryBuilderString = excluded.CryQueryBuilderString, CryOrderBuilderString = excluded.CryOrderBuilderString,
+        MId = excluded.MId, UN = excluded.UN, UID = excluded.UID, EDt = localtimestamp
+$$;
+
+CREATE FUNCTION AddQuery(QueryMastId varchar, QueryDetId varchar, QueryFilename varchar, ReportId varchar, QJoin varchar,
+    QOpenBracket varchar, QFields varchar, QOperator varchar, QValue varchar, QCloseBracket varchar, QueryBuilderString varchar,
+    OrderBuilderString varchar, CryQueryBuilderString varchar, CryOrderBuilderString varchar, flag int, Qflag int,
+    MId varchar, UN varchar, UID varchar) RETURNS int LANGUAGE plpgsql AS $$
+DECLARE written int := 0;
+BEGIN
+    IF flag = 1 THEN
+        PERFORM saveQueryMast($1, $3, $4, $11, $12, $13, $14, $17, $18, $19);
+        DELETE FROM QueryDet WHERE QueryDet.QueryMastId = $1;
+        written := 1;
+    END IF;
+    IF Qflag = 1 THEN
+        INSERT INTO QueryDet (QueryDetId, QueryMastId, QJoin, QOpenBracket, QFields, QOperator, QValue, QCloseBracket)
+            VALUES ($2, $1, $5, $6, $7, $8, $9, $10);
+        written := written + 1;
+    END IF;
+    RETURN written;
+END $$;
+
+CREATE FUNCTION AddOrder(QFactId varchar, ReportId varchar, QOrderId varchar, QFields varchar, QOrderBy varchar,
+    QueryFilename varchar, QueryBuilderString varchar, OrderBuilderString varchar, CryQueryBuilderString varchar,
+    CryOrderBuilderString varchar, flag int, Qflag int, MId varchar, UN varchar, UID varchar) RETURNS int LANGUAGE plpgsql AS $$
+DECLARE written int := 0;
+BEGIN
+    IF flag = 1 THEN
+        PERFORM saveQueryMast($1, $6, $2, $7, $8, $9, $10, $13, $14, $15);
+        DELETE FROM QueryOrder WHERE QueryOrder.QueryMastId = $1;
+        written := 1;
+    END IF;
+    IF Qflag = 1 THEN
+        INSERT INTO QueryOrder (QOrderId, QueryMastId, QFields, QOrderBy) VALUES ($3, $1, $4, $5);
+        written := written + 1;
+    END IF;
+    RETURN written;
+END $$;
+
+-- Deletes the query of the file name and report with its conditions and sort (UN, UID, MId: who deletes it).
+CREATE FUNCTION DeleteQuery(QueryFilename varchar, ReportId varchar, MId varchar, UN varchar, UID varchar)
+    RETURNS int LANGUAGE plpgsql AS $$
+DECLARE written int;
+BEGIN
+    DELETE FROM QueryDet WHERE QueryDet.QueryMastId IN (SELECT QueryMast.QueryMastId FROM QueryMast WHERE QueryMast.QueryFilename = $1 AND QueryMast.ReportId = $2);
+    DELETE FROM QueryOrder WHERE QueryOrder.QueryMastId IN (SELECT QueryMast.QueryMastId FROM QueryMast WHERE QueryMast.QueryFilename = $1 AND QueryMast.ReportId = $2);
+    DELETE FROM QueryMast WHERE QueryMast.QueryFilename = $1 AND QueryMast.ReportId = $2;
+    GET DIAGNOSTICS written = ROW_COUNT;
+    RETURN written;
+END $$;
+
+-- The type, combo box query, control type, id flag and alias of a field of a report.
+CREATE FUNCTION GetGQType(ReportId varchar, FieldName varchar, OUT mOutType varchar, OUT mOutQueryString varchar,
+    OUT mOutControlType varchar, OUT mOutIsId int, OUT mOutAlias varchar) LANGUAGE sql AS $$
+    SELECT GQField.FieldType, GQField.QueryString, GQField.CtrlType, GQField.IsId, GQField.Alias FROM GQRptTbl
+    JOIN GQField ON GQField.GQTblMastID = GQRptTbl.GQTblMastID WHERE GQRptTbl.GQRptMastID = $1 AND GQField.FieldName = $2
+    ORDER BY GQRptTbl.OrdNo, GQField.OrdNo LIMIT 1
+$$;
+
+-- The saved query of the file name whose report is of the report type; CheckQueryReport finds it whatever the case
+-- of the name, as a new name is checked against those taken.
+CREATE FUNCTION GetQueryReport(Filename varchar, reportType varchar, OUT mOutReportID varchar, OUT mOutQueryString varchar,
+    OUT mOutOrderString varchar, OUT mOutQueryFileName varchar) LANGUAGE sql AS $$
+    SELECT QueryMast.ReportId, QueryMast.QueryBuilderString, QueryMast.OrderBuilderString, QueryMast.QueryFilename FROM QueryMast
+    JOIN GQRptMast ON GQRptMast.GQRptMastID = QueryMast.ReportId WHERE QueryMast.QueryFilename = $1 AND GQRptMast.RptType = $2
+$$;
+
+CREATE FUNCTION CheckQueryReport(Filename varchar, reportType varchar, OUT mOutReportID varchar, OUT mOutQueryString varchar,
+    OUT mOutOrderString varchar, OUT mOutQueryFileName varchar) LANGUAGE sql AS $$
+    SELECT QueryMast.ReportId, QueryMast.QueryBuilderString, QueryMast.OrderBuilderString, QueryMast.QueryFilename FROM QueryMast
+    JOIN GQRptMast ON GQRptMast.GQRptMastID = QueryMast.ReportId WHERE upper(QueryMast.QueryFilename) = upper(trim($1))
+    AND GQRptMast.RptType = $2 LIMIT 1
+$$;
+
+CREATE FUNCTION GetOperatorValue(operatorId varchar, OUT mOutOperatorSymbol varchar) LANGUAGE sql AS $$
+    SELECT OperatorSymbol FROM GQOperator WHERE GQOperatorId = $1
+$$;
+
+-- The reports (ReportDet) and the forms they are opened from, stamped as entries.
+CREATE TABLE Report (
+    ReportId varchar(40) PRIMARY KEY,
+    ReportName varchar(100),
+    FormId varchar(50),
+    UID varchar(20),
+    UCID varchar(20),
+    UN varchar(50),
+    AP varchar(50),
+    UC varchar(50),
+    AID varchar(20),
+    EDt timestamp,
+    CDt timestamp,
+    LocId varchar(20),
+    SecId varchar(20),
+    SlNo int,
+    MID varchar(20),
+    Tno varchar(20)
 );
 
 INSERT INTO ErrorMast (ErrorId, Message) VALUES
@@ -1029,7 +1507,8 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMSAC2', 'The account name should not be blank'),
     ('#CMSUBACCOUNTNOBLANK', 'The account number should not be blank'),
     ('#CMTABLEENTRY1', 'The table name should not be blank'),
-    ('#CMTABLEENTRY3', 'The alias should not be blank');
+    ('#CMTABLEENTRY3', 'The alias should not be blank'),
+    ('#CMREPORTENTRY3', 'The report name should not be blank');
 
 -- The report types and the control types of the report fields.
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES
@@ -1535,14 +2014,16 @@ CREATE TABLE Company (
     AppId varchar(40),
     SupportTeamId varchar(20),
     MACAddress varchar(30),
-    PLTransferAcId varchar(20)
+    PLTransferAcId varchar(20),
+    RegCode varchar(40)
 );
 
--- The log of the entries made at each location (Edt: when).
+-- The log of the entries made at each location (Edt: when, MenuItemId: on what).
 CREATE TABLE BackLog (
     BackLogId varchar(20) PRIMARY KEY,
     LocId varchar(20),
-    Edt timestamp
+    Edt timestamp,
+    MenuItemId varchar(20)
 );
 
 -- The control table: a row for each table (ControlId its name), its import code and id prefix.
@@ -1554,12 +2035,16 @@ CREATE TABLE Control (
 );
 
 -- The rebuilds of the summaries kept for vouchers, stock and batches (procedures of the SQL Server
--- database). Here the summaries are views (BillSum, Trig_DayAc, AcSub), read as they are, and the
--- batches and deleted-record flags come with files not yet built: nothing stored to rebuild yet.
+-- database). Here the summaries are views (BillSum, Trig_DayAc, Trig_CurItem, AcSub), read as they are, and the
+-- deleted-record flags come with files not yet built: nothing stored to rebuild yet.
 CREATE FUNCTION resetCurItem() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION rebuildVoucher() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION rebuildInventory() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
-CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
+-- A batch (ItSub) that no bill, goods or order line names is deleted.
+CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE sql AS $$
+    DELETE FROM ItSub WHERE NOT EXISTS (SELECT 1 FROM BillDet WHERE BillDet.ItSubId = ItSub.ItSubId)
+        AND NOT EXISTS (SELECT 1 FROM ItRefDet WHERE ItRefDet.ItSubId = ItSub.ItSubId)
+        AND NOT EXISTS (SELECT 1 FROM OrderDet WHERE OrderDet.ItSubId = ItSub.ItSubId) $$;
 CREATE FUNCTION deleteDeletedRecords() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 
 -- Gives each group and head the super group, reference group, balance-sheet kind and side of its parent,
@@ -1907,10 +2392,23 @@ ALTER TABLE Allmast ADD UID varchar(20), ADD EDt timestamp DEFAULT now(), ADD UC
 CREATE TABLE Goodsmast (
     GoodsmastId varchar(20) PRIMARY KEY,
     VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
     Dt date,
+    NoMastId varchar(20),
+    noEntryType int DEFAULT 0,
+    Pfix varchar(10),
+    Vcno int DEFAULT 0,
+    Sfix varchar(10),
     BillNo varchar(40),
+    AcHeadId varchar(20),
     AcmastId varchar(20),
     AcSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    BillMastId varchar(20),
+    Mid varchar(20),
+    TotAmt numeric(18,2) DEFAULT 0,
+    TNo int DEFAULT 0,
     IsConsignment int DEFAULT 0,
     UID varchar(20),
     EDt timestamp DEFAULT now(),
@@ -1919,14 +2417,68 @@ CREATE TABLE Goodsmast (
     R int DEFAULT 0
 );
 
+-- Quotations: the quotation, its totals and address (QuotAdd), its lines and its terms.
 CREATE TABLE QuotMast (
     QuotMastId varchar(20) PRIMARY KEY,
     Dt date,
-    QuotNo varchar(40),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    NoMastId varchar(20),
+    noEntryType int DEFAULT 0,
+    Pfix varchar(10),
+    VcNo int DEFAULT 0,
+    Sfix varchar(10),
+    BillNo varchar(40),
+    AcmastId varchar(20),
     AcSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
     UID varchar(20),
     EDt timestamp DEFAULT now(),
-    UCID varchar(20)
+    UCID varchar(20),
+    T int DEFAULT 0
+);
+
+CREATE TABLE QuotAdd (
+    QuotMastId varchar(20) PRIMARY KEY,
+    Name varchar(100),
+    Add1 varchar(100),
+    Add2 varchar(100),
+    Add3 varchar(100),
+    OrderNo varchar(30),
+    OrderDt date,
+    TotItem numeric(18,3) DEFAULT 0,
+    GrossTot numeric(18,2) DEFAULT 0,
+    TotDiscount numeric(18,2) DEFAULT 0,
+    TotTerm numeric(18,2) DEFAULT 0,
+    RoundOff numeric(18,2) DEFAULT 0,
+    TotNetAmt numeric(18,2) DEFAULT 0
+);
+
+CREATE TABLE QuotDet (
+    QuotDetId varchar(20) PRIMARY KEY,
+    QuotMastId varchar(20),
+    ItMastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    EntryQty numeric(18,3) DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    Rate numeric(18,4) DEFAULT 0,
+    Discount numeric(18,2) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0
+);
+
+CREATE TABLE QuotTerm (
+    QuotTermId varchar(20) PRIMARY KEY,
+    QuotMastId varchar(20),
+    TermTypeId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    Percentage numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    InvEffect int DEFAULT 0
 );
 
 -- Requests to undo a fact (UID is the request's id).
@@ -2297,3 +2849,61 @@ INSERT INTO PlEntity (PlEntityId, Name) VALUES
     ('#PLM788', 'CALCTMPAMOUNTTYPE'),
     ('#PLM794', 'TDS Form Type'),
     ('#SALUTE', 'Salute');
+-- The log of remote log-ins (RemoteLog.getRemoteUserId reads the last one's user).
+CREATE TABLE RemoteLog (
+    RemoteLogId varchar(20) PRIMARY KEY,
+    UserId varchar(20),
+    EDt timestamp DEFAULT localtimestamp
+);
+
+-- The DataSets of the modules of each software, which VersionTest writes a test row into.
+CREATE TABLE SoftDs (
+    SoftDsId varchar(20) PRIMARY KEY,
+    SoftwareId varchar(20),
+    ModuleName varchar(50),
+    DsName varchar(100)
+);
+
+-- The installer's notes on a version of a module (InstallerNoteBL.moduleList: A, C, D, L, ...).
+CREATE TABLE InstallerNote (
+    InstallerNoteId varchar(20) PRIMARY KEY,
+    Dt date,
+    ModuleId varchar(10),
+    Version varchar(20),
+    Note varchar(4000),
+    EDt timestamp DEFAULT localtimestamp,
+    MId varchar(20)
+);
+
+-- The IFSC codes of bank branches (IFSCCode reads them as IFSCCodeList).
+CREATE TABLE IFSCMast (
+    IFSCMastID varchar(20) PRIMARY KEY,
+    IFSCCode varchar(11) NOT NULL,
+    BankName varchar(100),
+    Branch varchar(100),
+    Address varchar(300),
+    City varchar(50),
+    State varchar(50),
+    MICRCode varchar(9)
+);
+
+-- The exports to NAV (InteropDataExportB): what is exported and from which table, and the map of each,
+-- a row a field with the NAV field it goes to.
+CREATE TABLE IntExportMast (
+    IntExportMastID varchar(20) PRIMARY KEY,
+    Name varchar(100) NOT NULL,
+    TableName varchar(63)
+);
+
+CREATE TABLE IntExportDet (
+    IntExportDetID varchar(20) PRIMARY KEY,
+    IntExportMastID varchar(20) NOT NULL,
+    FieldName varchar(100),
+    NavFieldName varchar(100),
+    OrdNo int,
+    MID varchar(20)
+);
+
+INSERT INTO IntExportMast (IntExportMastID, Name, TableName) VALUES
+    ('#EXPACMAST', 'Accounts', 'Acmast'),
+    ('#EXPPARTY', 'Parties', 'PartyMast');

@@ -53,6 +53,21 @@ namespace BusinessRules
             return false;
         }
 
+        /// <summary>
+        /// Whether the date falls in the financial year of the location.
+        /// </summary>
+        public bool validateDateInFinYear(string locId, DateTime dt)
+        {
+            return validateDateInFinYear(locId, dt, null);
+        }
+
+        public bool validateDateInFinYear(string locId, DateTime dt, IDbConnection connection)
+        {
+            Loc loc = new Loc();
+            string start = loc.getYearStartDate(locId, connection), end = loc.getYearEndDate(locId, connection);
+            return start != string.Empty && end != string.Empty && dt >= DateTime.Parse(start) && dt <= DateTime.Parse(end);
+        }
+
         public static string NewPrimaryID(string tableName)
         {
             return new DataBase().NewPrimaryID(tableName);
@@ -61,6 +76,30 @@ namespace BusinessRules
         public static DateTime getEntryDt()
         {
             return new DataBase().GetEntrydt();
+        }
+
+        /// <summary>
+        /// The entry date as SQL reads it (yyyy-MM-dd).
+        /// </summary>
+        public static string getCleanedEntryDt()
+        {
+            return Utility.CleanDate(getEntryDt().ToString());
+        }
+
+        /// <summary>
+        /// Runs a command the caller built; returns the number of rows it touched.
+        /// </summary>
+        public static int excuteAnyNonQuerySqlCommandString(string sqlCommand)
+        {
+            return new DataBase().ExecuteNonQuery(null, CommandType.Text, sqlCommand);
+        }
+
+        /// <summary>
+        /// The rows of a query the caller built.
+        /// </summary>
+        public static DataTable getAnySqlCmdStringDataTable(string sqlCommand)
+        {
+            return new DACommand().DSType(sqlCommand).Tables[0];
         }
 
         /// <summary>
