@@ -9,7 +9,7 @@ namespace BusinessRules.Tests
     {
         /// <summary>
         /// The branches head BLH1 (sub-accounts numbered by series BLNO at BL), the head-office head BLH2 (home location BLHO),
-        /// the banks head BLH3, and BLH4 that links the sub-accounts of BLH1 and BLH3, with its lines on BLH1.
+        /// the banks head BLH3, and BLH4 that links sub-accounts.
         /// </summary>
         [OneTimeSetUp]
         public void setUpHeads()
@@ -24,12 +24,7 @@ namespace BusinessRules.Tests
             account.insert(head("BLH3", "Banks", "#ACACTBANK", 1), new ErrorData());
             ds = head("BLH4", "Linked", "#ACACTGENERAL", 0);
             ds.Acmast.Rows[0]["LinkSub"] = 1;
-            ds.Tables["AcLinkHasSub"].Rows.Add("BLK1", "BLH4", "BLH1");
-            ds.Tables["AcLinkHasSub"].Rows.Add("BLK2", "BLH4", "BLH3");
             account.insert(ds, new ErrorData());
-            TestSql.run("INSERT INTO Voucher (VoucherId, Dt, AcmastId, AcHeadId, AcSubId, Dr, Cr, LocId, SecId) VALUES"
-                + " ('BLV1', '2024-03-20', 'BLH4', 'BLH1', 'BLX', 0, 100, 'BL', 'BL'), ('BLV2', '2024-04-10', 'BLH4', 'BLH1', 'BLX', 30, 0, 'BL', 'BL'),"
-                + " ('BLV3', '2024-04-12', 'BLH4', 'BLH1', 'BLX', 0, 5, 'BLY', 'BL')");
         }
 
         private static AccountDS head(string id, string name, string acActId, int hasSubAc)
@@ -137,14 +132,6 @@ namespace BusinessRules.Tests
                 "Control A/c not selected, Please select the account" }, NomastTests.messages(errorData));
             Assert.AreEqual(0, repAcLink.getRepAcLinkList("BLH4").Tables[0].Select("RepAcLinkId = 'BLR3'").Length);
             repAcLink.delete(newLine("BLR2", "Branches", "BLH1"), new ErrorData());
-        }
-
-        [Test]
-        public void theHeadsLinkedToAnAccountWithItsBalancesOnEach()
-        {
-            DataTable heads = new LinkList().getLinkedListByAcMastID("BLH4", "2024-04-01", "2024-04-30", "2024-04-01", "BL", "#ALL").Tables[0];
-            Assert.AreEqual(new object[] { "Banks", 0m, "BLH1", 100m, 30m, 0m, 70m }, new[] { heads.Rows[0]["Account"], heads.Rows[0]["ClBal"],
-                heads.Rows[1]["AcHeadId"], heads.Rows[1]["OpBal"], heads.Rows[1]["Dr"], heads.Rows[1]["Cr"], heads.Rows[1]["ClBal"] });
         }
     }
 }

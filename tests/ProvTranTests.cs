@@ -16,7 +16,7 @@ namespace BusinessRules.Tests
             TestSql.run("INSERT INTO Nomast (NoMastId, Name) VALUES ('PVNO', 'PV Provisions'); INSERT INTO NoConfig (NoConfigId, NoMastId, Dt, PrdTypeId, Pfix, Sfix, NoEntryType, NoLocId, NoSecId)"
                 + " VALUES ('PVNC', 'PVNO', '2024-04-01', '#NR', 'PR/', '/25', 1, '#ALL', '#ALL');"
                 + " INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, EntityId, NoId) VALUES ('PVVST', 'PV Provision', 2, '#403', '#VOUCHERBILLTYPE', 'PVNO');"
-                + " INSERT INTO Acmast (AcmastId, Account, Type, BalSheet) VALUES ('PVEXP', 'PV Audit Fees', 2, 3), ('PVRES', 'PV Outstanding Fees', 2, 1)");
+                + " INSERT INTO Acmast (AcmastId, Account, Type, BalSheet, RefAcmastId) VALUES ('PVEXP', 'PV Audit Fees', 2, 3, '#EXPENSES'), ('PVRES', 'PV Outstanding Fees', 2, 1, '#LIABILITIES')");
         }
 
         private static ProvTrDS newProvision(string id, string vcTypeId, string billmastId, decimal amount)
