@@ -31,7 +31,7 @@ namespace Common
                 "SmanRate", "Scr", "Sdr", "DirectExp", "DirectDr", "DirectCr", "Dr", "Cr");
             amounts(addTable("BillTerm", "BillTermId", "BillMastId", "TermTypeId", "AcmastId", "AcHeadId", "AcSubId", "MandiMastId",
                 "Percentage", "Amount", "InvEffect", "R"), "Percentage", "Amount", "InvEffect");
-            amounts(addTable("AcRefMast", "AcRefMastId", "BillMastId", "Dt", "AcmastId", "AcSubId", "RefNo", "Amount", "R"), "Amount");
+            amounts(addTable("AcRefMast", "AcRefMastId", "BillMastId", "BillDt", "AcmastId", "AcSubId", "RefNo", "Amount", "R"), "Amount");
             addTable("ItRefMast", "ItRefMastId", "TrackNo", "TNo", "Dt", "VcTypeId", "VcTypeSubId", "LocId", "SecId", "AcmastId",
                 "AcSubId", "ItRefBaseId", "GoodsMastId", "BillMastId", "PartyBillNo", "StockBookId", "R", "T");
             amounts(addTable("GoodsMast", "GoodsMastId", "BillMastId", "Dt", "VcTypeId", "VcTypeSubId", "NoMastId", "NoEntryType",

@@ -329,7 +329,7 @@ CREATE TABLE BillExtra (
 );
 
 -- The bills a voucher line raises or adjusts (AcRefMastId: the bill, a raise and its adjustments share it;
--- what is due is Cr - Dr); RefType 3 a stock reference.
+-- what is due is Cr - Dr); RefType 3 a stock reference, 4 on account (a line adjusted against no bill, AcRefMastId empty).
 CREATE TABLE AcRefDet (
     AcRefDetId varchar(20) PRIMARY KEY,
     AcRefMastId varchar(20),
@@ -345,14 +345,20 @@ CREATE TABLE AcRefDet (
 );
 
 -- The bill a voucher raises for its party (a trade bill's own: AcRefMastId, BillMastId); AcRefDet holds the raise and what adjusts it.
+-- The party is its sub-account AcSubId under the head AcmastId or, for a linked head, AcHeadId; ConAcmastId the control head.
 CREATE TABLE AcRefMast (
     AcRefMastId varchar(20) PRIMARY KEY,
     BillMastId varchar(20),
-    Dt date,
+    VoMastId varchar(20),
+    BillDt date,
+    ConAcmastId varchar(20),
     AcmastId varchar(20),
+    AcHeadId varchar(20),
     AcSubId varchar(20),
     RefNo varchar(40),
     Amount numeric(16,2) DEFAULT 0,
+    LocId varchar(20),
+    SecId varchar(20),
     R int DEFAULT 0
 );
 
@@ -473,24 +479,6 @@ CREATE TABLE RepAcLinkDet (
     RepAcLinkId varchar(20),
     AcmastId varchar(20),
     AcHeadId varchar(20)
-);
-
--- The bill references of a party (its sub-account AcSubId under the head AcmastId or, for a linked head, AcHeadId;
--- ConAcmastId the control head): each bill raised, by its number and date. The lines that raise and adjust
--- a reference are its AcRefDet rows; what is still due is their Cr - Dr.
-CREATE TABLE AcRefMast (
-    AcRefMastId varchar(20) PRIMARY KEY,
-    BillmastId varchar(20),
-    VoMastId varchar(20),
-    ConAcmastId varchar(20),
-    AcmastId varchar(20),
-    AcHeadId varchar(20),
-    AcSubId varchar(20),
-    RefNo varchar(40),
-    BillDt date,
-    LocId varchar(20),
-    SecId varchar(20),
-    R int DEFAULT 0
 );
 
 -- The date a location's books begin.

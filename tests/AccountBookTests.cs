@@ -105,6 +105,8 @@ namespace BusinessRules.Tests
                 acRef.getAcRefSubClBal("ABH2", "ABS1", "2024-05-31", "AB", "#ALL"), acRef.getAcRefSubClBal("ABH2", "ABS1", "2024-05-31", "XX", "#ALL") });
             DataTable bills = acRef.getAcRefSubWiseClBalList("ABH2", "ABS1", "2024-05-31", "AB", "#ALL").Tables[0];
             Assert.AreEqual(new object[] { 1, "ABR1", 600m }, new[] { bills.Rows.Count, bills.Rows[0]["AcRefMastId"], bills.Rows[0]["Bal"] });
+            Assert.AreEqual(new[] { 2, 3, 2 }, new[] { acRef.getReccountByAcRefMastId("ABR1"), acRef.getAcReferenceListByBillMastID("ABB3", null).Tables[0].Rows.Count,
+                acRef.getAcRefMastList("AcRefMast.AcSubId = 'ABS1'").Tables[0].Rows.Count });
         }
 
         [Test]
