@@ -36,5 +36,10 @@ namespace SmUtils
         {
             deleteRows(table.Select());
         }
+
+        public static void deleteRows(DataTable table, string filter)
+        {
+            deleteRows(table.Select(filter));
+        }
     }
 }

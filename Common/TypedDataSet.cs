@@ -18,5 +18,17 @@ namespace Common
             table.PrimaryKey = new DataColumn[] { table.Columns[0] };
             return table;
         }
+
+        /// <summary>
+        /// Makes the columns decimals, as the rules sum and compare them.
+        /// </summary>
+        protected static DataTable amounts(DataTable table, params string[] columns)
+        {
+            foreach (string column in columns)
+            {
+                table.Columns[column].DataType = typeof(decimal);
+            }
+            return table;
+        }
     }
 }

@@ -25,14 +25,6 @@ namespace Common
                 "ItAcmastId", "ItAcHeadId", "ItAcSubId", "Dr", "Cr", "Amt", "R"), "Dr", "Cr", "Amt");
         }
 
-        private static void amounts(DataTable table, params string[] columns)
-        {
-            foreach (string column in columns)
-            {
-                table.Columns[column].DataType = typeof(decimal);
-            }
-        }
-
         public DataTable Billmast
         {
             get { return Tables["Billmast"]; }

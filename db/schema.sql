@@ -3071,3 +3071,142 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#FUTDTTRANSACTION', 'The date is after today'),
     ('#CMBLANKSECTION', 'Select the section'),
     ('#CMBLANKNOID', 'Select the number series');
+
+-- ===== Purchase orders (POClear) =====
+-- A purchase order (POMast, its totals PoAdd, its lines PODet). PORefTrack tracks each line: the order's own rows
+-- hold what was ordered (Qty); a row against a goods reference (PoRefMastId) is received at once (FulfillQty = Qty);
+-- what is left of a line (Qty - FulfillQty of its live rows) is pending. PORefMast and PORefDet are the goods
+-- references the order moves, each against its base reference (PoRefBaseId, an ItRefBaseId).
+CREATE TABLE POMast (
+    POMastId varchar(20) PRIMARY KEY,
+    Dt date,
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    NoMastId varchar(20),
+    noEntryType int DEFAULT 0,
+    Pfix varchar(10),
+    Vcno int DEFAULT 0,
+    Sfix varchar(10),
+    BillNo varchar(30),
+    PartyBillNo varchar(30),
+    AcHeadId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    Narration varchar(500),
+    TNo int DEFAULT 0,
+    Uid varchar(20),
+    MId varchar(20),
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+CREATE TABLE PoAdd (
+    POMastId varchar(20) PRIMARY KEY,
+    Name varchar(100),
+    TotItem numeric(18,3) DEFAULT 0,
+    TotQty numeric(18,3) DEFAULT 0,
+    TotMQty numeric(18,3) DEFAULT 0,
+    TotTQty numeric(18,3) DEFAULT 0
+);
+
+CREATE TABLE PODet (
+    PODetId varchar(20) PRIMARY KEY,
+    POMastId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    SecId varchar(20),
+    ItmastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    StockBookId varchar(20),
+    RatePer varchar(1) DEFAULT 'P',
+    EntryQty numeric(18,3) DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    Rate numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    DirectExp numeric(18,2) DEFAULT 0,
+    DirectCr numeric(18,2) DEFAULT 0,
+    DirectDr numeric(18,2) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+CREATE TABLE PORefTrack (
+    PORefTrackId varchar(20) PRIMARY KEY,
+    POMastId varchar(20),
+    PODetId varchar(20),
+    PoRefMastId varchar(20),
+    ItmastId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    Dt date,
+    SecId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    FulfillQty numeric(18,3) DEFAULT 0,
+    MFulfillQty numeric(18,3) DEFAULT 0,
+    TFulfillQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+CREATE TABLE PORefMast (
+    PoRefMastId varchar(20) PRIMARY KEY,
+    POMastId varchar(20),
+    PoRefBaseId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    TNo int DEFAULT 0,
+    StockBookId varchar(20),
+    R int DEFAULT 0
+);
+
+CREATE TABLE PORefDet (
+    PORefDetId varchar(20) PRIMARY KEY,
+    PoRefMastId varchar(20),
+    POMastId varchar(20),
+    PODetId varchar(20),
+    EntryRefId varchar(20),
+    PoRefBaseId varchar(20),
+    ItmastId varchar(20),
+    StockCount varchar(5),
+    RackId varchar(20),
+    WorkId varchar(5) DEFAULT '#T',
+    RefType int DEFAULT 0,
+    Dt date,
+    SecId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    TNo int DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    PurchQty numeric(18,3) DEFAULT 0,
+    MPurchQty numeric(18,3) DEFAULT 0,
+    TPurchQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+-- The price list below which a bill type may not sell (read with the bill type's features).
+ALTER TABLE BillTypeSet ADD COLUMN IF NOT EXISTS MinPriceId varchar(20);
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES ('#PO', 'Purchase order', 0);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMINVALIDFREESTOCK', 'A free stock line should have no rate');

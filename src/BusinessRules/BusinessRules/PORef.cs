@@ -3,8 +3,6 @@ using System.Data;
 using DataAccess;
 
 using Common;
-using Common.Abstraction;
-using BusinessRules.Rep;
 
 namespace BusinessRules
 {

@@ -3,10 +3,6 @@ using System.Data;
 
 using Common;
 using DataAccess;
-using DataAccess.Repository;
-using DataAccess.Repository.Account;
-using BusinessRules.BusinessService;
-using BusinessRules.Helper;
 using Common.Model;
 
 namespace BusinessRules
