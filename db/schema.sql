@@ -3210,3 +3210,44 @@ INSERT INTO Entity (EntityId, Name, GenForm) VALUES ('#PO', 'Purchase order', 0)
 
 INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMINVALIDFREESTOCK', 'A free stock line should have no rate');
+
+-- ===== Trade registers (TradeRep) =====
+-- The columns the registers read of the bills (BillDet: the line's account, its tax and tally state; BillAdd: the
+-- party's bill date, the net amount, the order and the party's CST number), of the goods references (ItRefDet: the
+-- party, the amount and tax rate of a tax line, Flag 0 a line of its own), of the goods notes' lines and of the
+-- number series (R 1 a cancelled one).
+ALTER TABLE BillDet ADD COLUMN IF NOT EXISTS Dt date, ADD COLUMN IF NOT EXISTS MQty numeric(18,3) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS TQty numeric(18,3) DEFAULT 0, ADD COLUMN IF NOT EXISTS Cost numeric(18,2) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS DirectExp numeric(18,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS Dr numeric(18,2) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS Cr numeric(18,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS AcmastId varchar(20),
+    ADD COLUMN IF NOT EXISTS Tax numeric(18,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
+ALTER TABLE BillAdd ADD COLUMN IF NOT EXISTS PartyDt date, ADD COLUMN IF NOT EXISTS TotNetAmt numeric(18,2) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS OrderNo varchar(30), ADD COLUMN IF NOT EXISTS OrderDt date, ADD COLUMN IF NOT EXISTS VehicleNo varchar(30),
+    ADD COLUMN IF NOT EXISTS TinNo varchar(30), ADD COLUMN IF NOT EXISTS CstNo varchar(30), ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
+ALTER TABLE ItRefDet ADD COLUMN IF NOT EXISTS AcmastId varchar(20), ADD COLUMN IF NOT EXISTS Amount numeric(18,2) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS TaxRate numeric(18,4) DEFAULT 0, ADD COLUMN IF NOT EXISTS Flag int DEFAULT 0;
+ALTER TABLE GoodsDet ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
+ALTER TABLE Nomast ADD COLUMN IF NOT EXISTS R int DEFAULT 0;
+
+-- The locations and sections as the registers name them, with the state, zone and region (places) of a section.
+CREATE VIEW TranLoc AS
+    SELECT LocSecId AS TranLocId, Name AS TranLocName, BrPfix FROM LocSec WHERE IsLoc = 1;
+CREATE VIEW TranSec AS
+    SELECT LocSec.LocSecId AS TranSecId, LocSec.Name AS TranSecName, LocSec.LocId, LocSec.StateId, State.PlaceName AS StateName,
+        LocSec.ZoneId AS ZonalId, Zone.PlaceName AS ZonalName, LocSec.RegionId, Region.PlaceName AS RegionName
+    FROM LocSec LEFT JOIN PlaceMast State ON State.PlaceMastId = LocSec.StateId LEFT JOIN PlaceMast Zone ON Zone.PlaceMastId = LocSec.ZoneId
+        LEFT JOIN PlaceMast Region ON Region.PlaceMastId = LocSec.RegionId
+    WHERE LocSec.IsSec = 1;
+
+-- The sub accounts with their village (Acmast.PlaceId) and its name as their area.
+CREATE VIEW AcSubMastAll AS
+    SELECT AcSub.*, AcSub.PlaceId AS VillageId, Village.PlaceName AS AreaName
+    FROM AcSub LEFT JOIN PlaceMast Village ON Village.PlaceMastId = AcSub.PlaceId;
+
+-- The VAT classes as the voucher lines name them (Voucher.VatClassId).
+CREATE VIEW VatClass AS
+    SELECT VatItClassId AS VatClassId, Name, TaxRate FROM VatItClass;
+
+-- The rate of an item in a price list on a date (its rate per counted unit).
+CREATE FUNCTION dbo.ItemRateByPriceListId(varchar, varchar, varchar, varchar, numeric, numeric) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT PriceListRate($1, $2, $3::date) $$;
