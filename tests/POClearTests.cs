@@ -135,6 +135,22 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void anOrderMovesNoMoreStockThanItsBaseReferenceHolds()
+        {
+            TestSql.run("INSERT INTO ItRefMast (ItRefMastId, ItRefBaseId, LocId) VALUES ('POSTK', 'POSTK', 'POLOC');"
+                + " INSERT INTO ItRefDet (ItRefDetId, ItRefMastId, ItmastId, LocId, RackId, PurchQty) VALUES ('POSTK1', 'POSTK', 'POIT', 'POLOC', '#NA', 10)");
+            PODS ds = newPO("PO7", 12, "POPARTY", 1, 12m, null);
+            DataRow line = ds.Tables["PORefDet"].Rows.Add("PO7RD", "PO7RM", "PO7", "PO7D", null, "POSTK", "POIT");
+            line["RackId"] = "#NA";
+            line["SalesQty"] = 10;
+            ErrorData errorData = new ErrorData();
+            Assert.IsTrue(poClear.stockTranValidate(ds, errorData, null, null, EntryEnum.Insert, "POLOC"));
+            line["SalesQty"] = 11;
+            Assert.IsFalse(poClear.stockTranValidate(ds, errorData, null, null, EntryEnum.Insert, "POLOC"));
+            Assert.AreEqual("Stock for POIT(PO Item) is moving to negetive is not allowed", errorData.Tables["Error"].Rows[0][1]);
+        }
+
+        [Test]
         public void theReadsOfAnOrder()
         {
             poClearWF.insert(newPO("PO6", 11, "POPARTY", 1, 12m, null), new ErrorData(), "POVST");
