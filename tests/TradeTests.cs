@@ -13,6 +13,7 @@ namespace BusinessRules.Tests
         private readonly Account account = new Account();
         private readonly SubAccount subAccount = new SubAccount();
         private readonly Stock stock = new Stock();
+        private static bool mastersMade;
 
         /// <summary>
         /// A bill as a front end fills it: the party TRS1 (under debtors TRH1) and one item line of TRI1 (unit TRU), its amount
@@ -82,10 +83,16 @@ namespace BusinessRules.Tests
         /// <summary>
         /// Location TRL (year 2024-25), the sales (TRS) and purchase (TRP) bill types numbered by VCNO, debtors TRH1 and its party
         /// TRS1, sales TRH2, purchases TRH3, tax TRH4; the item TRI1 of unit TRU, counted in pieces (P). Back-dated bills are allowed for the user TRUSER.
+        /// Made once a run (the trade registers' tests post on them too).
         /// </summary>
         [OneTimeSetUp]
         public void setUp()
         {
+            if (mastersMade)
+            {
+                return;
+            }
+            mastersMade = true;
             VoucherTests.setUpVoucherEntry();
             AccountDS debtors = AccountTests.newHead("TRH1", "Debtors TR", "#ASSETS", "TD");
             debtors.Acmast.Rows[0]["HasSubAc"] = 1;
