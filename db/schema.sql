@@ -80,7 +80,10 @@ CREATE TABLE Allmast (
     OrdNo int,
     T int DEFAULT 0,
     MId varchar(20),
-    Pfix varchar(10)
+    Pfix varchar(10),
+    UID varchar(20),
+    EDt timestamp DEFAULT now(),
+    UCID varchar(20)
 );
 
 -- The configuration categories.
@@ -678,7 +681,13 @@ CREATE TABLE BillAdd (
     TotTQty numeric(18,3) DEFAULT 0,
     TotBillQty numeric(18,3) DEFAULT 0,
     TotBillMQty numeric(18,3) DEFAULT 0,
-    TotBillTQty numeric(18,3) DEFAULT 0
+    TotBillTQty numeric(18,3) DEFAULT 0,
+    PartyDt date,
+    TotNetAmt numeric(18,2) DEFAULT 0,
+    OrderNo varchar(30),
+    OrderDt date,
+    CstNo varchar(30),
+    T int DEFAULT 0
 );
 
 CREATE TABLE BillDet (
@@ -726,7 +735,10 @@ CREATE TABLE BillDet (
     DirectCr numeric(18,2) DEFAULT 0,
     Dr numeric(18,2) DEFAULT 0,
     Cr numeric(18,2) DEFAULT 0,
-    Remark varchar(200)
+    Remark varchar(200),
+    AcmastId varchar(20),
+    Tax numeric(18,2) DEFAULT 0,
+    T int DEFAULT 0
 );
 
 -- The accounted stock: the lines of the live bills.
@@ -796,7 +808,11 @@ CREATE TABLE ItRefDet (
     ItAcmastId varchar(20),
     ItAcHeadId varchar(20),
     ItAcSubId varchar(20),
-    Amt numeric(18,2) DEFAULT 0
+    Amt numeric(18,2) DEFAULT 0,
+    AcmastId varchar(20),
+    Amount numeric(18,2) DEFAULT 0,
+    TaxRate numeric(18,4) DEFAULT 0,
+    Flag int DEFAULT 0
 );
 
 CREATE TABLE GoodsAdd (
@@ -852,7 +868,8 @@ CREATE TABLE GoodsDet (
     Remark varchar(200),
     TaxRate numeric(18,4) DEFAULT 0,
     StockCount varchar(5),
-    R int DEFAULT 0
+    R int DEFAULT 0,
+    T int DEFAULT 0
 );
 
 -- The tracking of the goods notes: a note's own rows (GoodsQty) and the bill rows (BillMastId, BillDetId)
@@ -1981,7 +1998,8 @@ CREATE TABLE Nomast (
     BrPrefixType int DEFAULT 0,
     HasOwnNoMask int DEFAULT 0,
     T int DEFAULT 0,
-    MId varchar(20)
+    MId varchar(20),
+    R int DEFAULT 0
 );
 
 -- The configuration of a series from a date at a location and section (#ALL: any): prefix, suffix,
@@ -2509,7 +2527,6 @@ INSERT INTO ConfigMast (ConfigMastId, ConfigName, ConfigType, ValueType, Respons
 -- Rows waiting for authentication have no UCID (the user who checked them).
 
 
-ALTER TABLE Allmast ADD UID varchar(20), ADD EDt timestamp DEFAULT now(), ADD UCID varchar(20);
 
 -- Transactions: authenticated (UCID), approved (AID), posted (Post), verified by the cashier (CVID).
 
@@ -3258,31 +3275,12 @@ CREATE TABLE PORefDet (
     R int DEFAULT 0
 );
 
--- The price list below which a bill type may not sell (read with the bill type's features).
-ALTER TABLE BillTypeSet ADD COLUMN IF NOT EXISTS MinPriceId varchar(20);
-
 INSERT INTO Entity (EntityId, Name, GenForm) VALUES ('#PO', 'Purchase order', 0);
 
 INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMINVALIDFREESTOCK', 'A free stock line should have no rate');
 
 -- ===== Trade registers (TradeRep) =====
--- The columns the registers read of the bills (BillDet: the line's account, its tax and tally state; BillAdd: the
--- party's bill date, the net amount, the order and the party's CST number), of the goods references (ItRefDet: the
--- party, the amount and tax rate of a tax line, Flag 0 a line of its own), of the goods notes' lines and of the
--- number series (R 1 a cancelled one).
-ALTER TABLE BillDet ADD COLUMN IF NOT EXISTS Dt date, ADD COLUMN IF NOT EXISTS MQty numeric(18,3) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS TQty numeric(18,3) DEFAULT 0, ADD COLUMN IF NOT EXISTS Cost numeric(18,2) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS DirectExp numeric(18,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS Dr numeric(18,2) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS Cr numeric(18,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS AcmastId varchar(20),
-    ADD COLUMN IF NOT EXISTS Tax numeric(18,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
-ALTER TABLE BillAdd ADD COLUMN IF NOT EXISTS PartyDt date, ADD COLUMN IF NOT EXISTS TotNetAmt numeric(18,2) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS OrderNo varchar(30), ADD COLUMN IF NOT EXISTS OrderDt date, ADD COLUMN IF NOT EXISTS VehicleNo varchar(30),
-    ADD COLUMN IF NOT EXISTS TinNo varchar(30), ADD COLUMN IF NOT EXISTS CstNo varchar(30), ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
-ALTER TABLE ItRefDet ADD COLUMN IF NOT EXISTS AcmastId varchar(20), ADD COLUMN IF NOT EXISTS Amount numeric(18,2) DEFAULT 0,
-    ADD COLUMN IF NOT EXISTS TaxRate numeric(18,4) DEFAULT 0, ADD COLUMN IF NOT EXISTS Flag int DEFAULT 0;
-ALTER TABLE GoodsDet ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
-ALTER TABLE Nomast ADD COLUMN IF NOT EXISTS R int DEFAULT 0;
 
 -- The locations and sections as the registers name them, with the state, zone and region (places) of a section.
 CREATE VIEW TranLoc AS
