@@ -18,5 +18,17 @@ namespace Common
             table.PrimaryKey = new DataColumn[] { table.Columns[0] };
             return table;
         }
+
+        /// <summary>
+        /// Gives the columns of the table the type (decimal for the quantities that the rules sum, ...).
+        /// </summary>
+        protected static DataTable setType(DataTable table, System.Type type, params string[] columnNames)
+        {
+            foreach (string columnName in columnNames)
+            {
+                table.Columns[columnName].DataType = type;
+            }
+            return table;
+        }
     }
 }

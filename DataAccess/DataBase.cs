@@ -219,6 +219,20 @@ namespace DataAccess
             }
         }
 
+        /// <summary>
+        /// Cancels (R = 1) every row of the tables of ds that have the column R: a cancelled entry cancels its lines.
+        /// </summary>
+        protected static void cancelAll(DataSet ds)
+        {
+            foreach (DataTable table in ds.Tables)
+            {
+                foreach (DataRow row in table.Columns.Contains("R") ? table.Select() : new DataRow[0])
+                {
+                    row["R"] = 1;
+                }
+            }
+        }
+
         public bool post(DataSet ds, EntryEnum entry)
         {
             return post(ds, entry, string.Empty);

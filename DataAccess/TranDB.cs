@@ -49,6 +49,18 @@ namespace DataAccess
         }
 
         /// <summary>
+        /// The first step of posting an entry: holds the transactions' lock until the transaction ends, so that
+        /// entries that check stock and number series are posted one after the other.
+        /// </summary>
+        public static void LockTran(DataBase dataBase, IDbTransaction tran)
+        {
+            using (NpgsqlCommand command = new NpgsqlCommand("SELECT pg_advisory_xact_lock(1)", (NpgsqlConnection)tran.Connection, (NpgsqlTransaction)tran))
+            {
+                command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
         /// Locks the accounts of the list (Acmast rows) until the transaction ends, so that two entries
         /// on one sub account are written one after the other.
         /// </summary>

@@ -49,13 +49,7 @@ namespace DataAccess
                 }
                 if (bill["R"].ToString() == "1")
                 {
-                    foreach (DataTable table in ds.Tables)
-                    {
-                        foreach (DataRow row in table.Columns.Contains("R") ? table.Select() : new DataRow[0])
-                        {
-                            row["R"] = 1;
-                        }
-                    }
+                    cancelAll(ds);
                 }
             }
             return dataBase.post(ds, entry, tran);

@@ -271,6 +271,16 @@ namespace BusinessRules
         }
 
         /// <summary>
+        /// Whether an entry made at the time may still be changed: it is after the edit lock date
+        /// (Settings.companyInfo.editLockDt), where one is set.
+        /// </summary>
+        public static bool lockOpened(DateTime entryDt)
+        {
+            string lockDt = Settings.companyInfo.editLockDt;
+            return string.IsNullOrEmpty(lockDt) || entryDt.Date > DateTime.Parse(lockDt);
+        }
+
+        /// <summary>
         /// The date is not before the location's book begin date (none set: any date).
         /// </summary>
         public bool validateDateGreaterThanBookBDate(string locId, DateTime dt, IDbConnection connection)

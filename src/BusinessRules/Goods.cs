@@ -56,7 +56,7 @@ namespace BusinessRules
 					GoodsCOM goodsCOM=new GoodsCOM();
 					System.Data.DataRow myGoodsMastRow = ds.Tables["GoodsMast"].Rows[0];
 					if (isValid)
-						isValid=goodsCOM.post(ds ,errorData,Common.EntryEnum.delete,myGoodsMastRow["VcTypeId"].ToString(),myGoodsMastRow["LocId"].ToString());
+						isValid=goodsCOM.post(ds ,errorData,Common.EntryEnum.delete,myGoodsMastRow["VcTypeId", DataRowVersion.Original].ToString(),myGoodsMastRow["LocId", DataRowVersion.Original].ToString());
 				}
 				catch 
 				{
@@ -76,7 +76,7 @@ namespace BusinessRules
 				BusinessHelper.fillCancelFlag(ds,"GoodsMast");
 				GoodsCOM goodsCOM=new GoodsCOM();
 				System.Data.DataRow myGoodsMastRow = ds.Tables["GoodsMast"].Rows[0];
-				if (this.isValidated)
+				if (isValid)
 					isValid=goodsCOM.post(ds ,errorData,Common.EntryEnum.Modify,myGoodsMastRow["VcTypeId"].ToString(),myGoodsMastRow["LocId"].ToString());
 			}
 			catch

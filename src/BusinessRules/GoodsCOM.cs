@@ -102,7 +102,7 @@ namespace BusinessRules
             DataSet sqlDS;
             ItRefDB ItRefDbObj = new ItRefDB();
 
-            if (ds.Tables["Goodsmast"].Rows[0]["VcTypeId"].ToString() == "#50") //Opening stock no need to check
+            if (entry == EntryEnum.Delete || ds.Tables["Goodsmast"].Rows[0]["VcTypeId"].ToString() == "#50") //Opening stock no need to check
             {
                 return status;
             }
