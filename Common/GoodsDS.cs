@@ -19,16 +19,16 @@ namespace Common
             addTable("GoodsAdd", "GoodsMastId", "Name", "PartyBillNo", "PartyDt", "BillMastId", "VehicleNo", "CarrierId", "LRNo", "TinNo",
                 "DeliName", "DeliAdd1", "DeliAdd2", "DeliAdd3", "TotItem", "TotQty", "TotMQty", "TotTQty", "GrossTot", "TotDiscount",
                 "TotTerm", "RoundOff", "TotNetAmt");
-            setType(setType(addTable("GoodsDet", "GoodsDetId", "GoodsMastId", "ItMastId", "ItSubId", "UnitId", "VcTypeId", "VcTypeSubId", "Dt",
+            amounts(amounts(addTable("GoodsDet", "GoodsDetId", "GoodsMastId", "ItMastId", "ItSubId", "UnitId", "VcTypeId", "VcTypeSubId", "Dt",
                 "LocId", "SecId", "RackId", "StockBookId", "AcMastId", "AcHeadId", "AcSubId", "EntryQty", "Qty", "MQty", "TQty", "PurchQty",
                 "SalesQty", "MPurchQty", "MSalesQty", "TPurchQty", "TSalesQty", "Rate", "Discount", "Amount", "TaxRate", "StockCount", "Remark", "R"),
-                typeof(decimal), QTY), typeof(decimal), "Rate", "Discount", "Amount", "TaxRate");
-            setType(addTable("GoodsTerm", "GoodsTermId", "GoodsMastId", "TermTypeId", "AcmastId", "AcHeadId", "AcSubId", "Percentage", "Amount",
-                "InvEffect", "R"), typeof(decimal), "Percentage", "Amount");
-            moves(setType(addTable("GoodsTrack", "GoodsTrackId", "GoodsMastId", "GoodsDetId", "ItRefMastId", "ItRefBaseId", "ItMastId", "ItSubId",
+                QTY), "Rate", "Discount", "Amount", "TaxRate");
+            amounts(addTable("GoodsTerm", "GoodsTermId", "GoodsMastId", "TermTypeId", "AcmastId", "AcHeadId", "AcSubId", "Percentage", "Amount",
+                "InvEffect", "R"), "Percentage", "Amount");
+            moves(amounts(addTable("GoodsTrack", "GoodsTrackId", "GoodsMastId", "GoodsDetId", "ItRefMastId", "ItRefBaseId", "ItMastId", "ItSubId",
                 "UnitId", "AcmastId", "AcSubId", "Dt", "EDt", "VcTypeId", "VcTypeSubId", "LocId", "SecId", "RefType", "StockCount", "Qty", "MQty",
                 "TQty", "GoodsQty", "MGoodsQty", "TGoodsQty", "FulfillQty", "MFulfillQty", "TFulfillQty", "PurchQty", "SalesQty", "MPurchQty",
-                "MSalesQty", "TPurchQty", "TSalesQty", "Flag", "R"), typeof(decimal), "GoodsQty", "MGoodsQty", "TGoodsQty", "FulfillQty",
+                "MSalesQty", "TPurchQty", "TSalesQty", "Flag", "R"), "GoodsQty", "MGoodsQty", "TGoodsQty", "FulfillQty",
                 "MFulfillQty", "TFulfillQty"));
             setType(addTable("ItRefMast", "ItRefMastId", "TrackNo", "TNo", "Dt", "EDt", "VcTypeId", "VcTypeSubId", "LocId", "SecId", "AcmastId",
                 "AcSubId", "ItRefBaseId", "GoodsMastId", "PartyBillNo", "StockBookId", "R"), typeof(DateTime), "EDt");
@@ -39,7 +39,7 @@ namespace Common
 
         private static void moves(System.Data.DataTable table)
         {
-            setType(setType(setType(table, typeof(decimal), QTY), typeof(int), "RefType", "Flag", "R"), typeof(DateTime), "EDt");
+            setType(setType(amounts(table, QTY), typeof(int), "RefType", "Flag", "R"), typeof(DateTime), "EDt");
         }
     }
 }

@@ -30,5 +30,13 @@ namespace Common
             }
             return table;
         }
+
+        /// <summary>
+        /// Makes the columns decimals, as the rules sum and compare them.
+        /// </summary>
+        protected static DataTable amounts(DataTable table, params string[] columns)
+        {
+            return setType(table, typeof(decimal), columns);
+        }
     }
 }

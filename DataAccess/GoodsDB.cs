@@ -72,24 +72,17 @@ namespace DataAccess
                 + " WHERE ItRefMast.GoodsMastId = " + quote(goodsMastId) + " ORDER BY 1", string.Empty);
         }
 
-        private static string movedAgainst(string itRefMastIdList)
-        {
-            return " FROM ItRefDet JOIN ItRefMast ON ItRefMast.ItRefMastId = ItRefDet.ItRefMastId WHERE ItRefDet.ItRefMastId IN ("
-                + itRefMastIdList + ") OR ItRefMast.ItRefBaseId IN (" + itRefMastIdList + ")";
-        }
-
         /// <summary>
-        /// The reference lines of the listed references (ids quoted, with commas) and of every entry that moved against them.
+        /// The live reference lines of the listed references (ids quoted, with commas) and of every entry that moved against them.
         /// </summary>
         public DataSet getEntryRefIdListByItRefmastIdList(string itRefmastIdList)
         {
-            return getDataSet("SELECT ItRefDet.ItRefDetId, ItRefDet.ItRefMastId, ItRefMast.ItRefBaseId, ItRefMast.GoodsMastId, ItRefMast.BillMastId"
-                + movedAgainst(itRefmastIdList == string.Empty ? "NULL" : itRefmastIdList));
+            return new TradeDB().getEntryRefIdListByItRefmastIdList(itRefmastIdList == string.Empty ? "NULL" : itRefmastIdList);
         }
 
         public int getReccountByItRefMastId(string strItRefMastIdList)
         {
-            return int.Parse(getString("SELECT COUNT(*)" + movedAgainst(strItRefMastIdList)));
+            return new TradeDB().getReccountByItRefMastId(strItRefMastIdList);
         }
 
         public DataSet getGoodsListByCondi(string dCondi)

@@ -19,6 +19,17 @@ namespace DataAccess
         }
 
         /// <summary>
+        /// Locks the transactions till the transaction ends, so that entries that check and move stock are written one after the other.
+        /// </summary>
+        public static void LockTran(DataBase dataBase, IDbTransaction tran)
+        {
+            using (NpgsqlCommand command = new NpgsqlCommand("SELECT pg_advisory_xact_lock(hashtext('Tran'))", (NpgsqlConnection)tran.Connection, (NpgsqlTransaction)tran))
+            {
+                command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
         /// The sub accounts (AcSubId) of the voucher lines, and in an edit those they had before,
         /// as a quoted list for an SQL IN (...); empty when there are none.
         /// </summary>
@@ -46,18 +57,6 @@ namespace DataAccess
                 }
             }
             return string.Join(",", ids);
-        }
-
-        /// <summary>
-        /// The first step of posting an entry: holds the transactions' lock until the transaction ends, so that
-        /// entries that check stock and number series are posted one after the other.
-        /// </summary>
-        public static void LockTran(DataBase dataBase, IDbTransaction tran)
-        {
-            using (NpgsqlCommand command = new NpgsqlCommand("SELECT pg_advisory_xact_lock(1)", (NpgsqlConnection)tran.Connection, (NpgsqlTransaction)tran))
-            {
-                command.ExecuteNonQuery();
-            }
         }
 
         /// <summary>

@@ -344,6 +344,18 @@ CREATE TABLE AcRefDet (
     R int DEFAULT 0
 );
 
+-- The bill a voucher raises for its party (a trade bill's own: AcRefMastId, BillMastId); AcRefDet holds the raise and what adjusts it.
+CREATE TABLE AcRefMast (
+    AcRefMastId varchar(20) PRIMARY KEY,
+    BillMastId varchar(20),
+    Dt date,
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    RefNo varchar(40),
+    Amount numeric(16,2) DEFAULT 0,
+    R int DEFAULT 0
+);
+
 CREATE TABLE RefType (
     RefType int PRIMARY KEY,
     Name varchar(50) NOT NULL
@@ -642,7 +654,7 @@ CREATE TABLE RateDet (
     Discount numeric(18,3) DEFAULT 0
 );
 
--- Bills (accounted stock). Billmast and BillAdd are shared with the vouchers: only the columns stock reads.
+-- Trade bills (accounted stock): the header and totals (BillAdd) and item lines (BillDet). Billmast and BillAdd are shared with the vouchers.
 
 
 CREATE TABLE BillAdd (
@@ -650,7 +662,23 @@ CREATE TABLE BillAdd (
     Name varchar(100),
     PartyBillNo varchar(30),
     R int DEFAULT 0,
-    StockBookId varchar(20)
+    StockBookId varchar(20),
+    PricelistId varchar(20),
+    Totamt numeric(18,2) DEFAULT 0,
+    Roundoff numeric(18,2) DEFAULT 0,
+    VehicleNo varchar(30),
+    TinNo varchar(30),
+    DeliName varchar(100),
+    DeliAdd1 varchar(100),
+    DeliAdd2 varchar(100),
+    DeliAdd3 varchar(100),
+    TotItem numeric(18,3) DEFAULT 0,
+    TotQty numeric(18,3) DEFAULT 0,
+    TotMQty numeric(18,3) DEFAULT 0,
+    TotTQty numeric(18,3) DEFAULT 0,
+    TotBillQty numeric(18,3) DEFAULT 0,
+    TotBillMQty numeric(18,3) DEFAULT 0,
+    TotBillTQty numeric(18,3) DEFAULT 0
 );
 
 CREATE TABLE BillDet (
@@ -674,7 +702,31 @@ CREATE TABLE BillDet (
     Amount numeric(18,2) DEFAULT 0,
     R int DEFAULT 0,
     RackId varchar(20),
-    StockBookId varchar(20)
+    StockBookId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    EntryQty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    BillQty numeric(18,3) DEFAULT 0,
+    BillMQty numeric(18,3) DEFAULT 0,
+    BillTQty numeric(18,3) DEFAULT 0,
+    RatePer varchar(1) DEFAULT 'P',
+    Cost numeric(18,2) DEFAULT 0,
+    Discount numeric(18,2) DEFAULT 0,
+    TaxRate numeric(18,4) DEFAULT 0,
+    SD numeric(18,2) DEFAULT 0,
+    SDRate numeric(18,4) DEFAULT 0,
+    SmanAmt numeric(18,2) DEFAULT 0,
+    SmanRate numeric(18,4) DEFAULT 0,
+    Scr numeric(18,2) DEFAULT 0,
+    Sdr numeric(18,2) DEFAULT 0,
+    DirectExp numeric(18,2) DEFAULT 0,
+    DirectDr numeric(18,2) DEFAULT 0,
+    DirectCr numeric(18,2) DEFAULT 0,
+    Dr numeric(18,2) DEFAULT 0,
+    Cr numeric(18,2) DEFAULT 0,
+    Remark varchar(200)
 );
 
 -- The accounted stock: the lines of the live bills.
@@ -883,6 +935,7 @@ CREATE TABLE BillTerm (
     AcmastId varchar(20),
     AcHeadId varchar(20),
     AcSubId varchar(20),
+    MandiMastId varchar(20),
     Percentage numeric(18,4) DEFAULT 0,
     Amount numeric(18,2) DEFAULT 0,
     InvEffect int DEFAULT 0,
@@ -3025,7 +3078,9 @@ CREATE TABLE BillTypeSet (
     IsSkipInvoice int DEFAULT 0,
     LocalDevLayout varchar(100),
     TaxRate numeric(18,3),
-    BillType varchar(2)
+    BillType varchar(2),
+    MinPriceId varchar(20),
+    IsDiscount int DEFAULT 0
 );
 
 -- The locations and sections that may enter a bill type.
@@ -3089,3 +3144,183 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#FUTDTTRANSACTION', 'The date is after today'),
     ('#CMBLANKSECTION', 'Select the section'),
     ('#CMBLANKNOID', 'Select the number series');
+
+-- ===== Purchase orders (POClear) =====
+-- A purchase order (POMast, its totals PoAdd, its lines PODet). PORefTrack tracks each line: the order's own rows
+-- hold what was ordered (Qty); a row against a goods reference (PoRefMastId) is received at once (FulfillQty = Qty);
+-- what is left of a line (Qty - FulfillQty of its live rows) is pending. PORefMast and PORefDet are the goods
+-- references the order moves, each against its base reference (PoRefBaseId, an ItRefBaseId).
+CREATE TABLE POMast (
+    POMastId varchar(20) PRIMARY KEY,
+    Dt date,
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    NoMastId varchar(20),
+    noEntryType int DEFAULT 0,
+    Pfix varchar(10),
+    Vcno int DEFAULT 0,
+    Sfix varchar(10),
+    BillNo varchar(30),
+    PartyBillNo varchar(30),
+    AcHeadId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    Narration varchar(500),
+    TNo int DEFAULT 0,
+    Uid varchar(20),
+    MId varchar(20),
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+CREATE TABLE PoAdd (
+    POMastId varchar(20) PRIMARY KEY,
+    Name varchar(100),
+    TotItem numeric(18,3) DEFAULT 0,
+    TotQty numeric(18,3) DEFAULT 0,
+    TotMQty numeric(18,3) DEFAULT 0,
+    TotTQty numeric(18,3) DEFAULT 0
+);
+
+CREATE TABLE PODet (
+    PODetId varchar(20) PRIMARY KEY,
+    POMastId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    SecId varchar(20),
+    ItmastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    StockBookId varchar(20),
+    RatePer varchar(1) DEFAULT 'P',
+    EntryQty numeric(18,3) DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    Rate numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    DirectExp numeric(18,2) DEFAULT 0,
+    DirectCr numeric(18,2) DEFAULT 0,
+    DirectDr numeric(18,2) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+CREATE TABLE PORefTrack (
+    PORefTrackId varchar(20) PRIMARY KEY,
+    POMastId varchar(20),
+    PODetId varchar(20),
+    PoRefMastId varchar(20),
+    ItmastId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    Dt date,
+    SecId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    FulfillQty numeric(18,3) DEFAULT 0,
+    MFulfillQty numeric(18,3) DEFAULT 0,
+    TFulfillQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+CREATE TABLE PORefMast (
+    PoRefMastId varchar(20) PRIMARY KEY,
+    POMastId varchar(20),
+    PoRefBaseId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    TNo int DEFAULT 0,
+    StockBookId varchar(20),
+    R int DEFAULT 0
+);
+
+CREATE TABLE PORefDet (
+    PORefDetId varchar(20) PRIMARY KEY,
+    PoRefMastId varchar(20),
+    POMastId varchar(20),
+    PODetId varchar(20),
+    EntryRefId varchar(20),
+    PoRefBaseId varchar(20),
+    ItmastId varchar(20),
+    StockCount varchar(5),
+    RackId varchar(20),
+    WorkId varchar(5) DEFAULT '#T',
+    RefType int DEFAULT 0,
+    Dt date,
+    SecId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    TNo int DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    PurchQty numeric(18,3) DEFAULT 0,
+    MPurchQty numeric(18,3) DEFAULT 0,
+    TPurchQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+-- The price list below which a bill type may not sell (read with the bill type's features).
+ALTER TABLE BillTypeSet ADD COLUMN IF NOT EXISTS MinPriceId varchar(20);
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES ('#PO', 'Purchase order', 0);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMINVALIDFREESTOCK', 'A free stock line should have no rate');
+
+-- ===== Trade registers (TradeRep) =====
+-- The columns the registers read of the bills (BillDet: the line's account, its tax and tally state; BillAdd: the
+-- party's bill date, the net amount, the order and the party's CST number), of the goods references (ItRefDet: the
+-- party, the amount and tax rate of a tax line, Flag 0 a line of its own), of the goods notes' lines and of the
+-- number series (R 1 a cancelled one).
+ALTER TABLE BillDet ADD COLUMN IF NOT EXISTS Dt date, ADD COLUMN IF NOT EXISTS MQty numeric(18,3) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS TQty numeric(18,3) DEFAULT 0, ADD COLUMN IF NOT EXISTS Cost numeric(18,2) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS DirectExp numeric(18,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS Dr numeric(18,2) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS Cr numeric(18,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS AcmastId varchar(20),
+    ADD COLUMN IF NOT EXISTS Tax numeric(18,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
+ALTER TABLE BillAdd ADD COLUMN IF NOT EXISTS PartyDt date, ADD COLUMN IF NOT EXISTS TotNetAmt numeric(18,2) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS OrderNo varchar(30), ADD COLUMN IF NOT EXISTS OrderDt date, ADD COLUMN IF NOT EXISTS VehicleNo varchar(30),
+    ADD COLUMN IF NOT EXISTS TinNo varchar(30), ADD COLUMN IF NOT EXISTS CstNo varchar(30), ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
+ALTER TABLE ItRefDet ADD COLUMN IF NOT EXISTS AcmastId varchar(20), ADD COLUMN IF NOT EXISTS Amount numeric(18,2) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS TaxRate numeric(18,4) DEFAULT 0, ADD COLUMN IF NOT EXISTS Flag int DEFAULT 0;
+ALTER TABLE GoodsDet ADD COLUMN IF NOT EXISTS T int DEFAULT 0;
+ALTER TABLE Nomast ADD COLUMN IF NOT EXISTS R int DEFAULT 0;
+
+-- The locations and sections as the registers name them, with the state, zone and region (places) of a section.
+CREATE VIEW TranLoc AS
+    SELECT LocSecId AS TranLocId, Name AS TranLocName, BrPfix FROM LocSec WHERE IsLoc = 1;
+CREATE VIEW TranSec AS
+    SELECT LocSec.LocSecId AS TranSecId, LocSec.Name AS TranSecName, LocSec.LocId, LocSec.StateId, State.PlaceName AS StateName,
+        LocSec.ZoneId AS ZonalId, Zone.PlaceName AS ZonalName, LocSec.RegionId, Region.PlaceName AS RegionName
+    FROM LocSec LEFT JOIN PlaceMast State ON State.PlaceMastId = LocSec.StateId LEFT JOIN PlaceMast Zone ON Zone.PlaceMastId = LocSec.ZoneId
+        LEFT JOIN PlaceMast Region ON Region.PlaceMastId = LocSec.RegionId
+    WHERE LocSec.IsSec = 1;
+
+-- The sub accounts with their village (Acmast.PlaceId) and its name as their area.
+CREATE VIEW AcSubMastAll AS
+    SELECT AcSub.*, AcSub.PlaceId AS VillageId, Village.PlaceName AS AreaName
+    FROM AcSub LEFT JOIN PlaceMast Village ON Village.PlaceMastId = AcSub.PlaceId;
+
+-- The VAT classes as the voucher lines name them (Voucher.VatClassId).
+CREATE VIEW VatClass AS
+    SELECT VatItClassId AS VatClassId, Name, TaxRate FROM VatItClass;
+
+-- The rate of an item in a price list on a date (its rate per counted unit).
+CREATE FUNCTION dbo.ItemRateByPriceListId(varchar, varchar, varchar, varchar, numeric, numeric) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT PriceListRate($1, $2, $3::date) $$;
