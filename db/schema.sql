@@ -1165,7 +1165,8 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMBILLMAINVALIDLOCATION', 'Select the location and section'),
     ('#CMVCH5', 'The bill number already exists'),
     ('#CMUNITBLANK', 'Select the unit of each item'),
-    ('#CMBATCHBLANK', 'Select the batch of each item that has batches');
+    ('#CMBATCHBLANK', 'Select the batch of each item that has batches'),
+    ('#CMTAXRATEINVALID', 'The VAT rate of the item has no VAT term');
 
 -- G2 sub-accounts, party, tax: SubAccountDB, SubAccountOPBalDB, SubOrgNoHelperDB, SupportLogDB, TableReportDB,
 -- TaxActDB, PartyDB, SubAccountDS, TaxActDS, SupportLogDS, TableReportDS, Common.Model.SubAc, Common.Model.PartyHead.

@@ -153,10 +153,12 @@ namespace BusinessRules.Tests
             noVatTerm.Tables["GoodsDet"].Rows[0]["TaxRate"] = 5;
             GoodsDS locked = newNote("GDX5", "GDGRN", "GDI3", 1, null);
             locked.Tables["GoodsMast"].Rows[0]["EDt"] = DateTime.Parse(today).AddDays(-2);
+            GoodsDS refOff = newNote("GDX6", "GDGRN", "GDI3", 1, null);
+            refOff.Tables["ItRefDet"].Rows[0]["Qty"] = 2;
             Settings.companyInfo.editLockDt = Utility.CleanDate(DateTime.Parse(today).AddDays(-1).ToString());
             try
             {
-                foreach (GoodsDS ds in new[] { over, backDated, noUnit, noVatTerm, locked })
+                foreach (GoodsDS ds in new[] { over, backDated, noUnit, noVatTerm, locked, refOff })
                 {
                     Assert.IsFalse(goods.insert(ds, errorData));
                 }
@@ -166,7 +168,7 @@ namespace BusinessRules.Tests
                 Settings.companyInfo.editLockDt = null;
             }
             Assert.AreEqual("Against Qty is not matching;Back Date Transaction should not be allowed;Select the unit of each item;"
-                + "#CMTAXRATEINVALID;allocated Modification Time is over;", messages(errorData));
+                + "The VAT rate of the item has no VAT term;allocated Modification Time is over;Reference adjustment is invalid ;", messages(errorData));
             Assert.AreEqual(0L, TestSql.run("SELECT COUNT(*) FROM Goodsmast WHERE GoodsmastId LIKE 'GDX%'"));
             Assert.AreEqual(10m, stock("GDI3"));
         }
