@@ -20,15 +20,23 @@ namespace Common
         }
 
         /// <summary>
+        /// Gives the columns of the table the type (decimal for the quantities that the rules sum, ...).
+        /// </summary>
+        protected static DataTable setType(DataTable table, System.Type type, params string[] columnNames)
+        {
+            foreach (string columnName in columnNames)
+            {
+                table.Columns[columnName].DataType = type;
+            }
+            return table;
+        }
+
+        /// <summary>
         /// Makes the columns decimals, as the rules sum and compare them.
         /// </summary>
         protected static DataTable amounts(DataTable table, params string[] columns)
         {
-            foreach (string column in columns)
-            {
-                table.Columns[column].DataType = typeof(decimal);
-            }
-            return table;
+            return setType(table, typeof(decimal), columns);
         }
     }
 }

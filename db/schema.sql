@@ -765,6 +765,7 @@ CREATE TABLE ItRefMast (
     TrackNo varchar(30),
     TNo int DEFAULT 0,
     Dt date,
+    EDt timestamp DEFAULT now(),
     VcTypeId varchar(20),
     VcTypeSubId varchar(20),
     LocId varchar(20),
@@ -788,12 +789,17 @@ CREATE TABLE ItRefDet (
     ItmastId varchar(20),
     ItSubId varchar(20),
     Dt date,
+    EDt timestamp DEFAULT now(),
+    VcTypeSubId varchar(20),
     VcTypeId varchar(20),
     LocId varchar(20),
     SecId varchar(20),
     RackId varchar(20),
     AcSubId varchar(20),
     WorkId varchar(5) DEFAULT '#T',
+    RefType int DEFAULT 0,
+    EntryRefId varchar(20),
+    StockCount varchar(5),
     PurchQty numeric(18,3) DEFAULT 0,
     SalesQty numeric(18,3) DEFAULT 0,
     MPurchQty numeric(18,3) DEFAULT 0,
@@ -827,6 +833,9 @@ CREATE TABLE GoodsAdd (
     Name varchar(100),
     PartyBillNo varchar(30),
     BillMastId varchar(20),
+    PartyDt date,
+    CarrierId varchar(20),
+    LRNo varchar(30),
     VehicleNo varchar(30),
     TinNo varchar(30),
     DeliName varchar(100),
@@ -836,7 +845,12 @@ CREATE TABLE GoodsAdd (
     TotItem numeric(18,3) DEFAULT 0,
     TotQty numeric(18,3) DEFAULT 0,
     TotMQty numeric(18,3) DEFAULT 0,
-    TotTQty numeric(18,3) DEFAULT 0
+    TotTQty numeric(18,3) DEFAULT 0,
+    GrossTot numeric(18,2) DEFAULT 0,
+    TotDiscount numeric(18,2) DEFAULT 0,
+    TotTerm numeric(18,2) DEFAULT 0,
+    RoundOff numeric(18,2) DEFAULT 0,
+    TotNetAmt numeric(18,2) DEFAULT 0
 );
 
 -- The lines of the goods notes (Goodsmast, below), as Goods and the trade bills write them.
@@ -868,6 +882,7 @@ CREATE TABLE GoodsDet (
     TPurchQty numeric(18,3) DEFAULT 0,
     TSalesQty numeric(18,3) DEFAULT 0,
     Rate numeric(18,4) DEFAULT 0,
+    Discount numeric(18,2) DEFAULT 0,
     Amount numeric(18,2) DEFAULT 0,
     DirectExp numeric(18,2) DEFAULT 0,
     DirectDr varchar(20),
@@ -1135,6 +1150,7 @@ INSERT INTO Entity (EntityId, Name, GenForm) VALUES
     ('#UNIT', 'Unit', 0),
     ('#ORDER', 'Order', 0),
     ('#QUOTATION', 'Quotation', 0),
+    ('#GOODS', 'Goods note', 0),
     ('#STOCKTR', 'Stock transaction', 0),
     ('#ITSUB', 'Item batch', 0),
     ('#STOCKBOOK', 'Stock book', 0);
@@ -1173,7 +1189,8 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMBILLMAINVALIDLOCATION', 'Select the location and section'),
     ('#CMVCH5', 'The bill number already exists'),
     ('#CMUNITBLANK', 'Select the unit of each item'),
-    ('#CMBATCHBLANK', 'Select the batch of each item that has batches');
+    ('#CMBATCHBLANK', 'Select the batch of each item that has batches'),
+    ('#CMTAXRATEINVALID', 'The VAT rate of the item has no VAT term');
 
 -- G2 sub-accounts, party, tax: SubAccountDB, SubAccountOPBalDB, SubOrgNoHelperDB, SupportLogDB, TableReportDB,
 -- TaxActDB, PartyDB, SubAccountDS, TaxActDS, SupportLogDS, TableReportDS, Common.Model.SubAc, Common.Model.PartyHead.
@@ -2560,6 +2577,8 @@ CREATE TABLE Goodsmast (
     TotAmt numeric(18,2) DEFAULT 0,
     TNo int DEFAULT 0,
     IsConsignment int DEFAULT 0,
+    Remark varchar(200),
+    Tm varchar(20),
     UID varchar(20),
     EDt timestamp DEFAULT now(),
     UCID varchar(20),
