@@ -70,12 +70,13 @@ namespace DataAccess
 
         /// <summary>
         /// The accounts that the bill type trades the goods of a VAT rate through (TradeItConfig of the type and
-        /// of a VAT group of that rate).
+        /// of a VAT group whose VAT class has that rate).
         /// </summary>
         public BillItem getTradeConfigItAcmastId(string allmastID, double taxRate)
         {
             DataTable table = getDataSet("SELECT TradeItConfig.* FROM TradeItConfig JOIN ItVatGrp ON ItVatGrp.ItVatGrpId = TradeItConfig.ItVatGrpId"
-                + " WHERE TradeItConfig.VcTypeSubId = " + quote(allmastID) + " AND ItVatGrp.TaxRate = "
+                + " JOIN VatItClass ON VatItClass.VatItClassId = ItVatGrp.VatItClassId"
+                + " WHERE TradeItConfig.VcTypeSubId = " + quote(allmastID) + " AND VatItClass.TaxRate = "
                 + taxRate.ToString(System.Globalization.CultureInfo.InvariantCulture) + " LIMIT 1").Tables[0];
             BillItem item = new BillItem();
             if (table.Rows.Count != 0)

@@ -35,6 +35,7 @@ namespace BusinessRules.Tests
             Assert.AreEqual(new[] { 5d, 5d }, new[] { itVatGrp.getTaxRate("IVG1"), new ItMast().getTaxRate("IVI1") });
             Assert.AreEqual("IV Sub", itVatGrp.getSubNoValuelistByItVatGrpId("IVG1").Tables[0].Rows[0]["Account"]);
             Assert.AreEqual("IVSALES", new ItMast().getItemAcmastId("IVI1", "#3", "").acmastId);
+            Assert.AreEqual("IVSALES", new BillSet().getTradeConfigItAcmastId("", "", 5).acmastId);
 
             ds = new ItvatGrpDS();
             itVatGrp.fillByID(ds, "IVG1");
