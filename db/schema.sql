@@ -94,7 +94,10 @@ CREATE TABLE Allmast (
     OrdNo int,
     T int DEFAULT 0,
     MId varchar(20),
-    Pfix varchar(10)
+    Pfix varchar(10),
+    UID varchar(20),
+    EDt timestamp DEFAULT now(),
+    UCID varchar(20)
 );
 
 -- The configuration categories.
@@ -343,7 +346,7 @@ CREATE TABLE BillExtra (
 );
 
 -- The bills a voucher line raises or adjusts (AcRefMastId: the bill, a raise and its adjustments share it;
--- what is due is Cr - Dr); RefType 3 a stock reference.
+-- what is due is Cr - Dr); RefType 3 a stock reference, 4 on account (a line adjusted against no bill, AcRefMastId empty).
 CREATE TABLE AcRefDet (
     AcRefDetId varchar(20) PRIMARY KEY,
     AcRefMastId varchar(20),
@@ -359,14 +362,20 @@ CREATE TABLE AcRefDet (
 );
 
 -- The bill a voucher raises for its party (a trade bill's own: AcRefMastId, BillMastId); AcRefDet holds the raise and what adjusts it.
+-- The party is its sub-account AcSubId under the head AcmastId or, for a linked head, AcHeadId; ConAcmastId the control head.
 CREATE TABLE AcRefMast (
     AcRefMastId varchar(20) PRIMARY KEY,
     BillMastId varchar(20),
-    Dt date,
+    VoMastId varchar(20),
+    BillDt date,
+    ConAcmastId varchar(20),
     AcmastId varchar(20),
+    AcHeadId varchar(20),
     AcSubId varchar(20),
     RefNo varchar(40),
     Amount numeric(16,2) DEFAULT 0,
+    LocId varchar(20),
+    SecId varchar(20),
     R int DEFAULT 0
 );
 
@@ -375,7 +384,7 @@ CREATE TABLE RefType (
     Name varchar(50) NOT NULL
 );
 
-INSERT INTO RefType VALUES (1, 'New bill'), (2, 'Against bill'), (3, 'Stock reference');
+INSERT INTO RefType VALUES (1, 'New bill'), (2, 'Against bill'), (3, 'Stock reference'), (4, 'On account');
 
 -- Each lock of all transactions (Voucher.lockAllTransactions), which sets the lock dates of the company.
 CREATE TABLE TranLock (
@@ -485,6 +494,7 @@ CREATE TABLE RepAcLink (
 CREATE TABLE RepAcLinkDet (
     RepAcLinkDetId varchar(20) PRIMARY KEY,
     RepAcLinkId varchar(20),
+    AcmastId varchar(20),
     AcHeadId varchar(20)
 );
 
@@ -710,7 +720,9 @@ CREATE TABLE BillAdd (
     GrossTot numeric(18,2) DEFAULT 0,
     TotDiscount numeric(18,2) DEFAULT 0,
     TotTerm numeric(18,2) DEFAULT 0,
-    TotNetAmt numeric(18,2) DEFAULT 0
+    TotNetAmt numeric(18,2) DEFAULT 0,
+    CstNo varchar(30),
+    T int DEFAULT 0
 );
 
 CREATE TABLE BillDet (
@@ -763,7 +775,10 @@ CREATE TABLE BillDet (
     EDAmount numeric(18,2) DEFAULT 0,
     CessAmt numeric(18,2) DEFAULT 0,
     OtherAmt numeric(18,2) DEFAULT 0,
-    StdRate numeric(18,4) DEFAULT 0
+    StdRate numeric(18,4) DEFAULT 0,
+    AcmastId varchar(20),
+    Tax numeric(18,2) DEFAULT 0,
+    T int DEFAULT 0
 );
 
 -- The accounted stock: the lines of the live bills.
@@ -783,6 +798,7 @@ CREATE TABLE ItRefMast (
     TrackNo varchar(30),
     TNo int DEFAULT 0,
     Dt date,
+    EDt timestamp DEFAULT now(),
     VcTypeId varchar(20),
     VcTypeSubId varchar(20),
     LocId varchar(20),
@@ -806,12 +822,17 @@ CREATE TABLE ItRefDet (
     ItmastId varchar(20),
     ItSubId varchar(20),
     Dt date,
+    EDt timestamp DEFAULT now(),
+    VcTypeSubId varchar(20),
     VcTypeId varchar(20),
     LocId varchar(20),
     SecId varchar(20),
     RackId varchar(20),
     AcSubId varchar(20),
     WorkId varchar(5) DEFAULT '#T',
+    RefType int DEFAULT 0,
+    EntryRefId varchar(20),
+    StockCount varchar(5),
     PurchQty numeric(18,3) DEFAULT 0,
     SalesQty numeric(18,3) DEFAULT 0,
     MPurchQty numeric(18,3) DEFAULT 0,
@@ -833,7 +854,11 @@ CREATE TABLE ItRefDet (
     ItAcmastId varchar(20),
     ItAcHeadId varchar(20),
     ItAcSubId varchar(20),
-    Amt numeric(18,2) DEFAULT 0
+    Amt numeric(18,2) DEFAULT 0,
+    AcmastId varchar(20),
+    Amount numeric(18,2) DEFAULT 0,
+    TaxRate numeric(18,4) DEFAULT 0,
+    Flag int DEFAULT 0
 );
 
 CREATE TABLE GoodsAdd (
@@ -841,6 +866,9 @@ CREATE TABLE GoodsAdd (
     Name varchar(100),
     PartyBillNo varchar(30),
     BillMastId varchar(20),
+    PartyDt date,
+    CarrierId varchar(20),
+    LRNo varchar(30),
     VehicleNo varchar(30),
     TinNo varchar(30),
     DeliName varchar(100),
@@ -850,7 +878,12 @@ CREATE TABLE GoodsAdd (
     TotItem numeric(18,3) DEFAULT 0,
     TotQty numeric(18,3) DEFAULT 0,
     TotMQty numeric(18,3) DEFAULT 0,
-    TotTQty numeric(18,3) DEFAULT 0
+    TotTQty numeric(18,3) DEFAULT 0,
+    GrossTot numeric(18,2) DEFAULT 0,
+    TotDiscount numeric(18,2) DEFAULT 0,
+    TotTerm numeric(18,2) DEFAULT 0,
+    RoundOff numeric(18,2) DEFAULT 0,
+    TotNetAmt numeric(18,2) DEFAULT 0
 );
 
 -- The lines of the goods notes (Goodsmast, below), as Goods and the trade bills write them.
@@ -882,6 +915,7 @@ CREATE TABLE GoodsDet (
     TPurchQty numeric(18,3) DEFAULT 0,
     TSalesQty numeric(18,3) DEFAULT 0,
     Rate numeric(18,4) DEFAULT 0,
+    Discount numeric(18,2) DEFAULT 0,
     Amount numeric(18,2) DEFAULT 0,
     DirectExp numeric(18,2) DEFAULT 0,
     DirectDr varchar(20),
@@ -889,7 +923,8 @@ CREATE TABLE GoodsDet (
     Remark varchar(200),
     TaxRate numeric(18,4) DEFAULT 0,
     StockCount varchar(5),
-    R int DEFAULT 0
+    R int DEFAULT 0,
+    T int DEFAULT 0
 );
 
 -- The tracking of the goods notes: a note's own rows (GoodsQty) and the bill rows (BillMastId, BillDetId)
@@ -1154,6 +1189,7 @@ INSERT INTO Entity (EntityId, Name, GenForm) VALUES
     ('#UNIT', 'Unit', 0),
     ('#ORDER', 'Order', 0),
     ('#QUOTATION', 'Quotation', 0),
+    ('#GOODS', 'Goods note', 0),
     ('#STOCKTR', 'Stock transaction', 0),
     ('#ITSUB', 'Item batch', 0),
     ('#STOCKBOOK', 'Stock book', 0);
@@ -1192,7 +1228,8 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMBILLMAINVALIDLOCATION', 'Select the location and section'),
     ('#CMVCH5', 'The bill number already exists'),
     ('#CMUNITBLANK', 'Select the unit of each item'),
-    ('#CMBATCHBLANK', 'Select the batch of each item that has batches');
+    ('#CMBATCHBLANK', 'Select the batch of each item that has batches'),
+    ('#CMTAXRATEINVALID', 'The VAT rate of the item has no VAT term');
 
 -- G2 sub-accounts, party, tax: SubAccountDB, SubAccountOPBalDB, SubOrgNoHelperDB, SupportLogDB, TableReportDB,
 -- TaxActDB, PartyDB, SubAccountDS, TaxActDS, SupportLogDS, TableReportDS, Common.Model.SubAc, Common.Model.PartyHead.
@@ -2024,7 +2061,8 @@ CREATE TABLE Nomast (
     BrPrefixType int DEFAULT 0,
     HasOwnNoMask int DEFAULT 0,
     T int DEFAULT 0,
-    MId varchar(20)
+    MId varchar(20),
+    R int DEFAULT 0
 );
 
 -- The configuration of a series from a date at a location and section (#ALL: any): prefix, suffix,
@@ -2552,7 +2590,6 @@ INSERT INTO ConfigMast (ConfigMastId, ConfigName, ConfigType, ValueType, Respons
 -- Rows waiting for authentication have no UCID (the user who checked them).
 
 
-ALTER TABLE Allmast ADD UID varchar(20), ADD EDt timestamp DEFAULT now(), ADD UCID varchar(20);
 
 -- Transactions: authenticated (UCID), approved (AID), posted (Post), verified by the cashier (CVID).
 
@@ -2579,6 +2616,8 @@ CREATE TABLE Goodsmast (
     TotAmt numeric(18,2) DEFAULT 0,
     TNo int DEFAULT 0,
     IsConsignment int DEFAULT 0,
+    Remark varchar(200),
+    Tm varchar(20),
     UID varchar(20),
     EDt timestamp DEFAULT now(),
     UCID varchar(20),
@@ -3177,3 +3216,164 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#FUTDTTRANSACTION', 'The date is after today'),
     ('#CMBLANKSECTION', 'Select the section'),
     ('#CMBLANKNOID', 'Select the number series');
+
+-- ===== Purchase orders (POClear) =====
+-- A purchase order (POMast, its totals PoAdd, its lines PODet). PORefTrack tracks each line: the order's own rows
+-- hold what was ordered (Qty); a row against a goods reference (PoRefMastId) is received at once (FulfillQty = Qty);
+-- what is left of a line (Qty - FulfillQty of its live rows) is pending. PORefMast and PORefDet are the goods
+-- references the order moves, each against its base reference (PoRefBaseId, an ItRefBaseId).
+CREATE TABLE POMast (
+    POMastId varchar(20) PRIMARY KEY,
+    Dt date,
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    NoMastId varchar(20),
+    noEntryType int DEFAULT 0,
+    Pfix varchar(10),
+    Vcno int DEFAULT 0,
+    Sfix varchar(10),
+    BillNo varchar(30),
+    PartyBillNo varchar(30),
+    AcHeadId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    LocId varchar(20),
+    SecId varchar(20),
+    Narration varchar(500),
+    TNo int DEFAULT 0,
+    Uid varchar(20),
+    MId varchar(20),
+    R int DEFAULT 0,
+    T int DEFAULT 0
+);
+
+CREATE TABLE PoAdd (
+    POMastId varchar(20) PRIMARY KEY,
+    Name varchar(100),
+    TotItem numeric(18,3) DEFAULT 0,
+    TotQty numeric(18,3) DEFAULT 0,
+    TotMQty numeric(18,3) DEFAULT 0,
+    TotTQty numeric(18,3) DEFAULT 0
+);
+
+CREATE TABLE PODet (
+    PODetId varchar(20) PRIMARY KEY,
+    POMastId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    SecId varchar(20),
+    ItmastId varchar(20),
+    ItSubId varchar(20),
+    UnitId varchar(20),
+    StockBookId varchar(20),
+    RatePer varchar(1) DEFAULT 'P',
+    EntryQty numeric(18,3) DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    Rate numeric(18,4) DEFAULT 0,
+    Amount numeric(18,2) DEFAULT 0,
+    DirectExp numeric(18,2) DEFAULT 0,
+    DirectCr numeric(18,2) DEFAULT 0,
+    DirectDr numeric(18,2) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+CREATE TABLE PORefTrack (
+    PORefTrackId varchar(20) PRIMARY KEY,
+    POMastId varchar(20),
+    PODetId varchar(20),
+    PoRefMastId varchar(20),
+    ItmastId varchar(20),
+    AcmastId varchar(20),
+    AcSubId varchar(20),
+    Dt date,
+    SecId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    FulfillQty numeric(18,3) DEFAULT 0,
+    MFulfillQty numeric(18,3) DEFAULT 0,
+    TFulfillQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+CREATE TABLE PORefMast (
+    PoRefMastId varchar(20) PRIMARY KEY,
+    POMastId varchar(20),
+    PoRefBaseId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    Dt date,
+    TNo int DEFAULT 0,
+    StockBookId varchar(20),
+    R int DEFAULT 0
+);
+
+CREATE TABLE PORefDet (
+    PORefDetId varchar(20) PRIMARY KEY,
+    PoRefMastId varchar(20),
+    POMastId varchar(20),
+    PODetId varchar(20),
+    EntryRefId varchar(20),
+    PoRefBaseId varchar(20),
+    ItmastId varchar(20),
+    StockCount varchar(5),
+    RackId varchar(20),
+    WorkId varchar(5) DEFAULT '#T',
+    RefType int DEFAULT 0,
+    Dt date,
+    SecId varchar(20),
+    VcTypeId varchar(20),
+    VcTypeSubId varchar(20),
+    TNo int DEFAULT 0,
+    Qty numeric(18,3) DEFAULT 0,
+    MQty numeric(18,3) DEFAULT 0,
+    TQty numeric(18,3) DEFAULT 0,
+    SalesQty numeric(18,3) DEFAULT 0,
+    MSalesQty numeric(18,3) DEFAULT 0,
+    TSalesQty numeric(18,3) DEFAULT 0,
+    PurchQty numeric(18,3) DEFAULT 0,
+    MPurchQty numeric(18,3) DEFAULT 0,
+    TPurchQty numeric(18,3) DEFAULT 0,
+    R int DEFAULT 0
+);
+
+INSERT INTO Entity (EntityId, Name, GenForm) VALUES ('#PO', 'Purchase order', 0);
+
+INSERT INTO ErrorMast (ErrorId, Message) VALUES
+    ('#CMINVALIDFREESTOCK', 'A free stock line should have no rate');
+
+-- ===== Trade registers (TradeRep) =====
+
+-- The locations and sections as the registers name them, with the state, zone and region (places) of a section.
+CREATE VIEW TranLoc AS
+    SELECT LocSecId AS TranLocId, Name AS TranLocName, BrPfix FROM LocSec WHERE IsLoc = 1;
+CREATE VIEW TranSec AS
+    SELECT LocSec.LocSecId AS TranSecId, LocSec.Name AS TranSecName, LocSec.LocId, LocSec.StateId, State.PlaceName AS StateName,
+        LocSec.ZoneId AS ZonalId, Zone.PlaceName AS ZonalName, LocSec.RegionId, Region.PlaceName AS RegionName
+    FROM LocSec LEFT JOIN PlaceMast State ON State.PlaceMastId = LocSec.StateId LEFT JOIN PlaceMast Zone ON Zone.PlaceMastId = LocSec.ZoneId
+        LEFT JOIN PlaceMast Region ON Region.PlaceMastId = LocSec.RegionId
+    WHERE LocSec.IsSec = 1;
+
+-- The sub accounts with their village (Acmast.PlaceId) and its name as their area.
+CREATE VIEW AcSubMastAll AS
+    SELECT AcSub.*, AcSub.PlaceId AS VillageId, Village.PlaceName AS AreaName
+    FROM AcSub LEFT JOIN PlaceMast Village ON Village.PlaceMastId = AcSub.PlaceId;
+
+-- The VAT classes as the voucher lines name them (Voucher.VatClassId).
+CREATE VIEW VatClass AS
+    SELECT VatItClassId AS VatClassId, Name, TaxRate FROM VatItClass;
+
+-- The rate of an item in a price list on a date (its rate per counted unit).
+CREATE FUNCTION dbo.ItemRateByPriceListId(varchar, varchar, varchar, varchar, numeric, numeric) RETURNS numeric LANGUAGE sql STABLE AS $$
+    SELECT PriceListRate($1, $2, $3::date) $$;
