@@ -16,9 +16,9 @@ namespace Common
             setType(addTable("GoodsMast", "GoodsMastId", "VcTypeId", "VcTypeSubId", "Dt", "NoMastId", "noEntryType", "Pfix", "Vcno", "Sfix",
                 "BillNo", "AcHeadId", "AcmastId", "AcSubId", "LocId", "SecId", "BillMastId", "Mid", "TotAmt", "TNo", "IsConsignment", "Remark",
                 "Tm", "UID", "EDt", "UCID", "T", "R"), typeof(DateTime), "EDt");
-            addTable("GoodsAdd", "GoodsMastId", "Name", "PartyBillNo", "PartyDt", "BillMastId", "VehicleNo", "CarrierId", "LRNo", "TinNo",
-                "DeliName", "DeliAdd1", "DeliAdd2", "DeliAdd3", "TotItem", "TotQty", "TotMQty", "TotTQty", "GrossTot", "TotDiscount",
-                "TotTerm", "RoundOff", "TotNetAmt");
+            addTable("GoodsAdd", "GoodsMastId", "Name", "Add1", "Add2", "Add3", "PartyBillNo", "PartyDt", "BillMastId", "VehicleNo", "CarrierId",
+                "LRNo", "TinNo", "DeliName", "DeliAdd1", "DeliAdd2", "DeliAdd3", "TotItem", "TotQty", "TotMQty", "TotTQty", "GrossTot",
+                "TotDiscount", "TotTerm", "RoundOff", "TotNetAmt");
             amounts(amounts(addTable("GoodsDet", "GoodsDetId", "GoodsMastId", "ItMastId", "ItSubId", "UnitId", "VcTypeId", "VcTypeSubId", "Dt",
                 "LocId", "SecId", "RackId", "StockBookId", "AcMastId", "AcHeadId", "AcSubId", "EntryQty", "Qty", "MQty", "TQty", "PurchQty",
                 "SalesQty", "MPurchQty", "MSalesQty", "TPurchQty", "TSalesQty", "Rate", "Discount", "Amount", "TaxRate", "StockCount", "Remark", "R"),

@@ -861,9 +861,13 @@ CREATE TABLE ItRefDet (
     Flag int DEFAULT 0
 );
 
+-- The totals of a goods note and its party's name and address, bill, carrier and vehicle.
 CREATE TABLE GoodsAdd (
     GoodsMastId varchar(20) PRIMARY KEY,
     Name varchar(100),
+    Add1 varchar(100),
+    Add2 varchar(100),
+    Add3 varchar(100),
     PartyBillNo varchar(30),
     BillMastId varchar(20),
     PartyDt date,

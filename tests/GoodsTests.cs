@@ -10,7 +10,7 @@ namespace BusinessRules.Tests
     /// (GDDN of #12) of the party GDPARTY at GD, dated the entry date (the notes may be neither back- nor future-dated).
     /// </summary>
     [TestFixture]
-    public class GoodsTests
+    public partial class GoodsTests
     {
         private readonly Goods goods = new Goods();
         private static string today;

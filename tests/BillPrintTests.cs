@@ -8,7 +8,7 @@ namespace BusinessRules.Tests
 {
     /// <summary>
     /// The text prints of the trade bills, on the masters of TradeTests: a bill posted through TradeWF and read back
-    /// through Trade.fillByID, as the front end prints it.
+    /// through Trade.fillByID, as the front end prints it (PrintTests.print reads back what the printer got).
     /// </summary>
     public partial class TradeTests
     {
@@ -85,6 +85,45 @@ namespace BusinessRules.Tests
             assertPrint(new TransferIssue(), postBill("TRP5", "#53"), "TR INVOICE\r", "TR  No : {no}\t Date : 02/10/2025",
                 "  1|TR-001-TR Soap                |Piece TR|    0.000|    4.00|    8.0000| 5.00|    32.00|\r", "Net Amount :", "33.60\r",
                 "Particulars: As per order ORD-5");
+        }
+    }
+
+    /// <summary>
+    /// The goods receipt print, on the masters of GoodsTests: a note posted through Goods and read back through Goods.fillByID.
+    /// </summary>
+    public partial class GoodsTests
+    {
+        [Test]
+        public void aGoodsReceiptIsPrintedWithItsLinesTermsAndTotals()
+        {
+            TestSql.run("UPDATE LocSec SET MailName = 'GD Stores' WHERE LocSecId = 'GD'; UPDATE BillTypeSet SET RepTitle = 'GOODS RECEIPT' WHERE AllMastId = 'GDGRN';"
+                + " INSERT INTO Acmast (AcmastId, Account, Type) VALUES ('GDFRT', 'GD Freight', 2); INSERT INTO Itmast (ItmastId, CitCode, ItName) VALUES ('GDIP', 'GDIP', 'GD Soap')");
+            GoodsDS ds = newNote("GDP1", "GDGRN", "GDIP", 5, null);
+            ds.Tables["GoodsMast"].Rows[0]["Remark"] = "Checked";
+            ds.Tables["GoodsDet"].Rows[0]["Amount"] = 9.5m;
+            ds.Tables["GoodsDet"].Rows[0]["Discount"] = 0.5m;
+            DataRow add = ds.Tables["GoodsAdd"].Rows[0];
+            add["Add1"] = "Market Road";
+            add["PartyBillNo"] = "PB-12";
+            add["LRNo"] = "LR-3";
+            add["GrossTot"] = 10;
+            add["TotDiscount"] = 0.5m;
+            add["TotTerm"] = 1.5m;
+            add["TotNetAmt"] = 11;
+            ds.Tables["GoodsTerm"].Rows.Add("GDP1V", "GDP1", "#ALLMAONITEMVATRATE", "GDPARTY", null, null, 5, 0.5m);
+            ds.Tables["GoodsTerm"].Rows.Add("GDP1F", "GDP1", "#FREIGHT", "GDFRT", null, null, 0, 1);
+            ErrorData errorData = new ErrorData();
+            Assert.IsTrue(goods.insert(ds, errorData), messages(errorData));
+            GoodsDS saved = new GoodsDS();
+            goods.fillByID(saved, "GDP1");
+            string text = PrintTests.print(new GrnPrint(), saved);
+            foreach (string part in new[] { "\u000e                 GOODS RECEIPT\r", "GRN No       : " + saved.Tables["GoodsMast"].Rows[0]["BillNo"],
+                "Party BillNo :PB-12", "GD Party", "Market Road", "  1|GD Soap                                      |     |   5.00|    2.000|     10.00|\r",
+                "5 % VAT : 0.50    GROSS AMT :10.00\r", "GD Freight:1.00", "Net Amt :11.00\r", "LR/GC NOTE NO   :                LR-3",
+                "Remarks :                  Checked", "Rupees Eleven Only" })
+            {
+                StringAssert.Contains(part, text);
+            }
         }
     }
 }
