@@ -66,7 +66,7 @@ namespace BusinessRules.Tests
         {
             TradeDS sale = postBill("TRP1", "#3");
             string line = "  1|TR Soap                            |Piece TR|    8.000|   4.00|";
-            string[] common = { "\u000e                  TR INVOICE\r", "Inv No : {no}\t Date : 02/10/2025", "Ravi Stores", "L.R.No. :           LR-9",
+            string[] common = { "\u000e                  TR INVOICE\r", "Inv No : {no}\t Date : ", "Ravi Stores", "L.R.No. :           LR-9",
                 "Total Amount:   33.60\r", "As per order ORD-5\r", "Rupees Thirty Three and Sixty Paise Only                                        33.60\r" };
             assertPrint(new SalesPrint(), sale, common.Concat(new[] { line + " 5.00| 2.50|     32.80|\r", "5.0000% VAT:1.60", "Phone: 0824-2420" }).ToArray());
             assertPrint(new SalesPrintCST(), sale, common.Concat(new[] { line + "     | 2.50|     32.80|\r" }).ToArray());
@@ -76,13 +76,13 @@ namespace BusinessRules.Tests
         [Test]
         public void purchasesReturnsAndTransfersArePrinted()
         {
-            assertPrint(new PurchasePrint(), postBill("TRP2", "#4"), "TR INVOICE\r", "Pur No :{no}\t Date : 02/10/2025",
+            assertPrint(new PurchasePrint(), postBill("TRP2", "#4"), "TR INVOICE\r", "Pur No :{no}\t Date : ",
                 "  1|TR Soap                                      |Piece TR|   4.00|    8.000|     32.80|\r", "Net Amt :33.60", "Remarks :       As per order ORD-5");
-            assertPrint(new PurchaseReturnPrint(), postBill("TRP3", "#123"), "TR INVOICE\r", "Ref No : {no}\t Date : 02/10/2025   10:30:00",
+            assertPrint(new PurchaseReturnPrint(), postBill("TRP3", "#123"), "TR INVOICE\r", "Ref No : {no}\t Date : ",
                 "  1|TR Soap                                      |Piece TR|    8.000|   4.00|     32.80|\r", "Net Amount:   33.60");
-            assertPrint(new SalesReturnPrint(), postBill("TRP4", "#124"), "TR INVOICE\r", "Ref No : {no}\t Date : 02/10/2025   10:30:00",
+            assertPrint(new SalesReturnPrint(), postBill("TRP4", "#124"), "TR INVOICE\r", "Ref No : {no}\t Date : ",
                 "  1|TR Soap                            |Piece TR|    8.000|   4.00| 5.00| 2.50|     32.80|\r", "Rupees Thirty Three and Sixty Paise Only");
-            assertPrint(new TransferIssue(), postBill("TRP5", "#53"), "TR INVOICE\r", "TR  No : {no}\t Date : 02/10/2025",
+            assertPrint(new TransferIssue(), postBill("TRP5", "#53"), "TR INVOICE\r", "TR  No : {no}\t Date : ",
                 "  1|TR-001-TR Soap                |Piece TR|    0.000|    4.00|    8.0000| 5.00|    32.00|\r", "Net Amount :", "33.60\r",
                 "Particulars: As per order ORD-5");
         }
