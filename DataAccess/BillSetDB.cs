@@ -74,18 +74,10 @@ namespace DataAccess
         /// </summary>
         public BillItem getTradeConfigItAcmastId(string allmastID, double taxRate)
         {
-            DataTable table = getDataSet("SELECT TradeItConfig.* FROM TradeItConfig JOIN ItVatGrp ON ItVatGrp.ItVatGrpId = TradeItConfig.ItVatGrpId"
+            return getBillItem("SELECT TradeItConfig.* FROM TradeItConfig JOIN ItVatGrp ON ItVatGrp.ItVatGrpId = TradeItConfig.ItVatGrpId"
                 + " JOIN VatItClass ON VatItClass.VatItClassId = ItVatGrp.VatItClassId"
                 + " WHERE TradeItConfig.VcTypeSubId = " + quote(allmastID) + " AND VatItClass.TaxRate = "
-                + taxRate.ToString(System.Globalization.CultureInfo.InvariantCulture) + " LIMIT 1").Tables[0];
-            BillItem item = new BillItem();
-            if (table.Rows.Count != 0)
-            {
-                item.acmastId = table.Rows[0]["AcmastId"].ToString();
-                item.acHeadId = table.Rows[0]["AcHeadId"].ToString();
-                item.acSubId = table.Rows[0]["AcSubId"].ToString();
-            }
-            return item;
+                + taxRate.ToString(System.Globalization.CultureInfo.InvariantCulture) + " LIMIT 1");
         }
 
         public DataSet getTermConfigByAllmastId(string allmastID)

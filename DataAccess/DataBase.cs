@@ -95,6 +95,22 @@ namespace DataAccess
         }
 
         /// <summary>
+        /// The accounts (AcmastId, AcHeadId, AcSubId) of the first row that sql reads, or empty ones when it reads no row.
+        /// </summary>
+        protected Common.Model.BillItem getBillItem(string sql)
+        {
+            DataTable table = getDataSet(sql).Tables[0];
+            Common.Model.BillItem item = new Common.Model.BillItem();
+            if (table.Rows.Count != 0)
+            {
+                item.acmastId = table.Rows[0]["AcmastId"].ToString();
+                item.acHeadId = table.Rows[0]["AcHeadId"].ToString();
+                item.acSubId = table.Rows[0]["AcSubId"].ToString();
+            }
+            return item;
+        }
+
+        /// <summary>
         /// Runs a command that reads nothing, on the given connection or, when it is null, on a new one;
         /// returns the number of rows it touched.
         /// </summary>

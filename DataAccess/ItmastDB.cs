@@ -115,18 +115,10 @@ namespace DataAccess
         /// </summary>
         public BillItem getItemAcmastId(string itCode, string vcType, string vcSubType)
         {
-            DataTable table = getDataSet("SELECT TradeItConfig.* FROM Itmast JOIN TradeItConfig ON TradeItConfig.ItVatGrpId = Itmast.ItVatGrpId"
+            return getBillItem("SELECT TradeItConfig.* FROM Itmast JOIN TradeItConfig ON TradeItConfig.ItVatGrpId = Itmast.ItVatGrpId"
                 + " WHERE Itmast.ItmastId = " + quote(itCode) + " AND TradeItConfig.VcTypeId = " + quote(vcType)
                 + " AND isnull(TradeItConfig.VcTypeSubId, '') IN ('', " + quote(vcSubType) + ")"
-                + " ORDER BY isnull(TradeItConfig.VcTypeSubId, '') DESC LIMIT 1").Tables[0];
-            BillItem item = new BillItem();
-            if (table.Rows.Count != 0)
-            {
-                item.acmastId = table.Rows[0]["AcmastId"].ToString();
-                item.acHeadId = table.Rows[0]["AcHeadId"].ToString();
-                item.acSubId = table.Rows[0]["AcSubId"].ToString();
-            }
-            return item;
+                + " ORDER BY isnull(TradeItConfig.VcTypeSubId, '') DESC LIMIT 1");
         }
 
         /// <summary>
