@@ -13,37 +13,37 @@ namespace DataAccess
         private const string LINES = " FROM GoodsDet JOIN Goodsmast ON Goodsmast.GoodsmastId = GoodsDet.GoodsMastId";
 
         /// <summary>
-        /// A new note takes a new transaction number (TNo), and where its number is not typed in (noEntryType 1)
-        /// the next number of its series; its new references without a track number take the note's number.
+        /// A new note takes a new transaction number (TNo), on its references too.
         /// </summary>
         public void replanceTranNo(DataSet ds)
         {
             DataRow note = ds.Tables["GoodsMast"].Rows[0];
-            if (note["noEntryType"].ToString() != "1" && note["BillNo"].ToString() == string.Empty)
-            {
-                LocDB locDB = new LocDB();
-                note["BillNo"] = new NomastDB().newId(note["NoMastId"].ToString(), note["LocId"].ToString(), note["SecId"].ToString(),
-                    locDB.getBrPfix(note["LocId"].ToString()), locDB.getBrPfix(note["SecId"].ToString()));
-            }
             note["TNo"] = TranDB.getTranNo();
             foreach (DataRow reference in ds.Tables["ItRefMast"].Select())
             {
                 reference["TNo"] = note["TNo"];
-                if (reference["TrackNo"].ToString() == string.Empty)
-                {
-                    reference["TrackNo"] = note["BillNo"];
-                }
             }
         }
 
         /// <summary>
-        /// Writes the note in the transaction; a cancelled note (R 1) cancels its lines, tracking rows and references with it,
-        /// a deleted one deletes its references' lines (which hold no key of the note) with it.
+        /// Writes the note in the transaction. A new note whose number is not typed in (noEntryType not 1) takes the next number
+        /// of its series, and its new references without a track number take the note's number. A cancelled note (R 1) cancels
+        /// its lines, tracking rows and references with it, a deleted one deletes its references' lines (which hold no key of the note) with it.
         /// </summary>
         public bool post(DataSet ds, EntryEnum entry, IDbTransaction tran, DataBase dataBase)
         {
             foreach (DataRow note in ds.Tables["GoodsMast"].Select())
             {
+                if (entry == EntryEnum.Insert && note["noEntryType"].ToString() != "1" && note["BillNo"].ToString() == string.Empty)
+                {
+                    LocDB locDB = new LocDB();
+                    note["BillNo"] = new NomastDB().newId(note["NoMastId"].ToString(), note["LocId"].ToString(), note["SecId"].ToString(),
+                        locDB.getBrPfix(note["LocId"].ToString()), locDB.getBrPfix(note["SecId"].ToString()));
+                }
+                foreach (DataRow reference in entry == EntryEnum.Insert ? ds.Tables["ItRefMast"].Select("TrackNo IS NULL OR TrackNo = ''") : new DataRow[0])
+                {
+                    reference["TrackNo"] = note["BillNo"];
+                }
                 if (note["R"].ToString() == "1")
                 {
                     cancelAll(ds);

@@ -139,6 +139,18 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aNoteRefusedOnItsAgainstQuantityUsesUpNoNumber()
+        {
+            ErrorData errorData = new ErrorData();
+            Assert.IsTrue(goods.insert(newNote("GDG4", "GDGRN", "GDI1", 3, null), errorData), messages(errorData));
+            Assert.IsFalse(goods.insert(newNote("GDX7", "GDDN", "GDI1", 9, "GDG4R"), errorData));
+            Assert.IsTrue(goods.insert(newNote("GDD4", "GDDN", "GDI1", 3, "GDG4R"), new ErrorData()));
+            Assert.AreEqual("Against Qty is not matching;", messages(errorData));
+            Func<string, int> number = id => int.Parse(TestSql.run("SELECT substr(BillNo, 3) FROM Goodsmast WHERE GoodsmastId = '" + id + "'").ToString());
+            Assert.AreEqual(number("GDG4") + 1, number("GDD4"));
+        }
+
+        [Test]
         public void rejectedNotesLogTheirErrorAndWriteNothing()
         {
             ErrorData errorData = new ErrorData();
