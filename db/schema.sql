@@ -2241,11 +2241,15 @@ CREATE TABLE Control (
 CREATE FUNCTION resetCurItem() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION rebuildVoucher() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
 CREATE FUNCTION rebuildInventory() RETURNS void LANGUAGE plpgsql AS $$ BEGIN RETURN; END $$;
--- A batch (ItSub) that no bill, goods or order line names is deleted.
-CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE sql AS $$
+-- A batch (ItSub) that no bill, stock reference, goods note, quotation, order, purchase order or price-list line names is deleted.
+CREATE FUNCTION clearUnUsedBatch() RETURNS void LANGUAGE plpgsql AS $$ BEGIN
     DELETE FROM ItSub WHERE NOT EXISTS (SELECT 1 FROM BillDet WHERE BillDet.ItSubId = ItSub.ItSubId)
         AND NOT EXISTS (SELECT 1 FROM ItRefDet WHERE ItRefDet.ItSubId = ItSub.ItSubId)
-        AND NOT EXISTS (SELECT 1 FROM OrderDet WHERE OrderDet.ItSubId = ItSub.ItSubId) $$;
+        AND NOT EXISTS (SELECT 1 FROM GoodsDet WHERE GoodsDet.ItSubId = ItSub.ItSubId)
+        AND NOT EXISTS (SELECT 1 FROM QuotDet WHERE QuotDet.ItSubId = ItSub.ItSubId)
+        AND NOT EXISTS (SELECT 1 FROM PODet WHERE PODet.ItSubId = ItSub.ItSubId)
+        AND NOT EXISTS (SELECT 1 FROM RateDet WHERE RateDet.ItSubId = ItSub.ItSubId)
+        AND NOT EXISTS (SELECT 1 FROM OrderDet WHERE OrderDet.ItSubId = ItSub.ItSubId); END $$;
 -- A voucher or bill is deleted by deleting its Billmast row and the rows of its tables that were read with it
 -- (BusinessHelper.FillDeleteFlag): this deletes the rows left behind, those of the tables of vouchers and
 -- bills whose Billmast is gone.

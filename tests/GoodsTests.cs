@@ -26,7 +26,7 @@ namespace BusinessRules.Tests
                 + " ('GDVAT', 'GD VAT Receipt', 2, '#11', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'GDNO'), ('GDDN', 'GD Delivery', 2, '#12', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'GDNO');"
                 + " INSERT INTO BillTypeSet (AllMastId, ValidateVat) VALUES ('GDGRN', 0), ('GDVAT', 1), ('GDDN', 0);"
                 + " INSERT INTO Acmast (AcmastId, Account, Type) VALUES ('GDPARTY', 'GD Party', 2);"
-                + " INSERT INTO Itmast (ItmastId, CitCode, ItName) VALUES ('GDI1', 'GDI1', 'GD Rice'), ('GDI2', 'GDI2', 'GD Dal'), ('GDI3', 'GDI3', 'GD Oil')");
+                + " INSERT INTO Itmast (ItmastId, CitCode, ItName) VALUES ('GDI1', 'GDI1', 'GD Rice'), ('GDI2', 'GDI2', 'GD Dal'), ('GDI3', 'GDI3', 'GD Oil'), ('GDI4', 'GDI4', 'GD Salt')");
         }
 
         /// <summary>
@@ -136,6 +136,18 @@ namespace BusinessRules.Tests
             Assert.IsTrue(goods.delete(read("GDG2"), errorData));
             Assert.AreEqual(0L, TestSql.run("SELECT COUNT(*) FROM Goodsmast WHERE GoodsmastId IN ('GDD2', 'GDG2')"));
             Assert.AreEqual(0L, TestSql.run("SELECT COUNT(*) FROM ItRefDet WHERE ItRefMastId IN ('GDD2R', 'GDG2R')"));
+        }
+
+        [Test]
+        public void clearingUnusedBatchesKeepsTheBatchOfAReceiptLine()
+        {
+            TestSql.run("INSERT INTO ItSub (ItSubId, ItmastId, BatchNo) VALUES ('GDB1', 'GDI4', 'GD-1'), ('GDB2', 'GDI4', 'GD-2')");
+            GoodsDS ds = newNote("GDG5", "GDGRN", "GDI4", 1, null);
+            ds.Tables["GoodsDet"].Rows[0]["ItSubId"] = "GDB1";
+            ErrorData errorData = new ErrorData();
+            Assert.IsTrue(goods.insert(ds, errorData), messages(errorData));
+            new Maintenance().clearUnUsedBatch();
+            Assert.AreEqual("GDB1", TestSql.run("SELECT string_agg(ItSubId, ',') FROM ItSub WHERE ItSubId LIKE 'GDB%'"));
         }
 
         [Test]
