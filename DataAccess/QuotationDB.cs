@@ -8,6 +8,22 @@ namespace DataAccess
     /// </summary>
     public class QuotationDB : DataBase
     {
+        /// <summary>
+        /// Writes the quotation. A new one whose number is not typed in (noEntryType not 1) takes the next number of its series (NoMastId).
+        /// </summary>
+        public bool post(QuotationDS ds, EntryEnum entry)
+        {
+            foreach (DataRow quot in ds.Tables["QuotMast"].Select())
+            {
+                if (entry == EntryEnum.Insert && quot["noEntryType"].ToString() != "1" && quot["BillNo"].ToString() == string.Empty)
+                {
+                    quot["BillNo"] = new NomastDB().newId(quot["NoMastId"].ToString(), quot["LocId"].ToString(), quot["SecId"].ToString(),
+                        new LocDB().getBrPfix(quot["LocId"].ToString()), new LocDB().getBrPfix(quot["SecId"].ToString()));
+                }
+            }
+            return base.post(ds, entry);
+        }
+
         public void fillByID(QuotationDS ds, string quotMastId)
         {
             string where = " WHERE QuotMastId = " + quote(quotMastId);

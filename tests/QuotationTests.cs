@@ -63,6 +63,18 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aQuotationOnANumberingSeriesTakesItsNextNumber()
+        {
+            TestSql.run("INSERT INTO Nomast (NoMastId, Name) VALUES ('QTQA', 'QT Numbered'); INSERT INTO NoConfig (NoConfigId, NoMastId, Dt, PrdTypeId, StartNo, Pfix, NoEntryType, NoLocId, NoSecId)"
+                + " VALUES ('QTQAC', 'QTQA', '2024-04-01', '#NR', 1, 'QZ', 0, '#ALL', '#ALL');"
+                + " INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, EntityId, NoId) VALUES ('QTVSA', 'QT Numbered', 2, '#5', '#VOUCHERBILLTYPE', 'QTQA')");
+            QuotationDS ds = newQuotation("QT5", 0, "QTPARTY", "QTNOS");
+            ds.Tables["QuotMast"].Rows[0]["VcTypeSubId"] = "QTVSA";
+            Assert.IsTrue(quotation.insert(ds, new ErrorData()));
+            Assert.AreEqual("QZ1", TestSql.run("SELECT BillNo FROM QuotMast WHERE QuotMastId = 'QT5'"));
+        }
+
+        [Test]
         public void aQuotationThatFailsValidationIsNotWritten()
         {
             ErrorData errorData = new ErrorData();
