@@ -30,11 +30,13 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The orders (of OrderMast) of the type with something pending, of the party when one is given.
+        /// The purchase orders of the type with something pending, of the party when one is given, as getPOOrderNoByPOMastId gives them.
         /// </summary>
         public DataSet getOrdNoPendingList(string vcTypeId, string acmastId, string acsubId)
         {
-            return new OrderTrackDB().getOrdNoPendingList(vcTypeId, acmastId, acsubId);
+            return getDataSet("SELECT DISTINCT POTrackSum.POMastId AS OrderMastId, POTrackSum.BillNo, POTrackSum.Dt FROM " + PENDING + " WHERE POTrackSum.BalQty > 0"
+                + " AND POTrackSum.VcTypeId = " + quote(vcTypeId) + OrderTrackDB.match("POTrackSum.AcmastId", acmastId) + OrderTrackDB.match("POTrackSum.AcSubId", acsubId)
+                + " ORDER BY POTrackSum.Dt, POTrackSum.BillNo");
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace BusinessRules.Tests
             TestSql.run("INSERT INTO Nomast (NoMastId, Name) VALUES ('PONO', 'PO Orders'); INSERT INTO NoConfig (NoConfigId, NoMastId, Dt, PrdTypeId, Pfix, Sfix, NoEntryType, NoLocId, NoSecId)"
                 + " VALUES ('PONC', 'PONO', '2000-01-01', '#NR', 'PO/', '/26', 1, '#ALL', '#ALL');"
                 + " INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, EntityId, NoId) VALUES ('POVST', 'PO Purchase Order', 2, '#6', '#VOUCHERBILLTYPE', 'PONO');"
-                + " INSERT INTO BillTypeSet (AllMastId) VALUES ('POVST'); INSERT INTO Acmast (AcmastId, Account, Type) VALUES ('POPARTY', 'PO Party', 2);"
+                + " INSERT INTO BillTypeSet (AllMastId) VALUES ('POVST'); INSERT INTO Acmast (AcmastId, Account, Type) VALUES ('POPARTY', 'PO Party', 2), ('POSUPP', 'PO Supplier', 2);"
                 + " INSERT INTO Unit (UnitId, UnitName, UnitTypeId, ConvUnitId, ConvQty) VALUES ('POBOX', 'PO Box', '#C1', '#NA', 12);"
                 + " INSERT INTO Itmast (ItmastId, CitCode, ItName, UnitId) VALUES ('POIT', 'POIT', 'PO Item', 'POBOX')");
         }
@@ -151,6 +151,15 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void thePendingOrdersOfASupplierAreListed()
+        {
+            Assert.IsTrue(poClearWF.insert(newPO("PO8", 13, "POSUPP", 2, 24m, null), new ErrorData(), "POVST"));
+            DataTable orders = poClear.setPOrderCombo("POSUPP", null, EntryEnum.Insert, "POVST", null).Tables[0];
+            Assert.AreEqual(1, orders.Rows.Count);
+            Assert.AreEqual(new object[] { "PO8", "PO/13/26" }, new[] { orders.Rows[0]["OrderMastId"], orders.Rows[0]["BillNo"] });
+        }
+
+        [Test]
         public void theReadsOfAnOrder()
         {
             poClearWF.insert(newPO("PO6", 11, "POPARTY", 1, 12m, null), new ErrorData(), "POVST");
@@ -160,7 +169,7 @@ namespace BusinessRules.Tests
                 poClear.getPOOrderNoByPOMastId("PO6").Tables[0].Rows[0]["BillNo"], poClear.getentityproperty("PO6").Tables[0].Rows[0]["EntityId"] });
 
             DataSet old = poClear.getPOOrderNoByPOMastId("PO6");
-            DataRow order = poClear.setPOrderCombo("POPARTY", null, EntryEnum.Update, "POVST", old).Tables[0].Rows[0];
+            DataRow order = poClear.setPOrderCombo("POPARTY", null, EntryEnum.Update, "POVST", old).Tables[0].Select("OrderMastId = 'PO6'")[0];
             Assert.AreEqual(new object[] { "PO6", "PO/11/26" }, new[] { order["OrderMastId"], order["BillNo"] });
         }
     }
