@@ -26,13 +26,13 @@ namespace DataAccess
 
         /// <summary>
         /// Reads the bill table by table (as VoucherDB does), its stock lines with the base reference (ItRefBaseId)
-        /// and the stock count of their items, as the stock checks of an edit read them.
+        /// and the stock count of their items (selected first, so that it fills StockCount, not the line's own), as the stock checks of an edit read them.
         /// </summary>
         public void fillByID(TradeDS ds, string billmastID)
         {
             base.fillByID(ds, billmastID);
             ds.Tables["ItRefDet"].Clear();
-            fill(ds, "ItRefDet", "SELECT ItRefDet.*, ItRefMast.ItRefBaseId, Itmast.StockCount FROM ItRefDet JOIN ItRefMast ON ItRefMast.ItRefMastId = ItRefDet.ItRefMastId"
+            fill(ds, "ItRefDet", "SELECT Itmast.StockCount, ItRefDet.*, ItRefMast.ItRefBaseId FROM ItRefDet JOIN ItRefMast ON ItRefMast.ItRefMastId = ItRefDet.ItRefMastId"
                 + " LEFT JOIN Itmast ON Itmast.ItmastId = ItRefDet.ItmastId WHERE ItRefMast.BillMastId = " + quote(billmastID) + " ORDER BY ItRefDet.ItRefDetId", string.Empty);
         }
 

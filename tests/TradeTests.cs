@@ -234,6 +234,18 @@ namespace BusinessRules.Tests
         }
     
         [Test]
+        public void aBillReadBackGivesItsStockLinesTheItemsStockCount()
+        {
+            Settings.userInfo.userId = "TRSTOCK";
+            TradeDS purchase = newBill("TRB8", "#4", "2025-02-03", 2, 5);
+            addReference(purchase, "TRR8", "TRR8", 2);
+            Assert.IsTrue(tradeWF.insert(purchase, new ErrorData(), "#4"));
+            TradeDS read = new TradeDS();
+            trade.fillByID(read, "TRB8");
+            Assert.AreEqual("P", read.Tables["ItRefDet"].Rows[0]["StockCount"]);
+        }
+
+        [Test]
         public void aBillIsReadByIdNumberAndConditionWithItsLinesAndHistory()
         {
             TestSql.run("INSERT INTO ItSub (ItSubId, ItmastId, BatchNo) VALUES ('TRIS1', 'TRI1', 'TRBATCH')");
