@@ -136,7 +136,13 @@ INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) V
     ('#VOUCHERBILLTYPE', 'Voucher Bill Type', 1, NULL, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
     ('#1', 'Cash', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
     ('#2', 'Bank', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
-    ('#7', 'Journal', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
+    ('#3', 'Sales', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
+    ('#4', 'Purchase', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
+    ('#5', 'Sales Order', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
+    ('#6', 'Purchase Order', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
+    ('#7', 'Journal', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
+    ('#11', 'Goods Receipt', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
+    ('#12', 'Delivery Note', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
 
 -- G1 accounts: AccountDB, AcActDB, AccountGroupDB, FinalAcDB, AccountDS, AccountGroupDS, Common.Model.Account
 

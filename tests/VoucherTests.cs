@@ -210,6 +210,19 @@ Assert.AreEqual(new object[] { 695m, -545m, 695m, 1, 1, 150m }, figures());
         }
 
         [Test]
+        public void aSalesBillTypeIsAddedUnderTheSeededSalesGroup()
+        {
+            BillSetDS ds = new BillSetDS();
+            DataRow type = ds.Tables["Allmast"].Rows.Add("VCT2", "Sales VC", null, 2, "#3");
+            type["SecId"] = "VC";
+            type["NoId"] = "VCNO";
+            ds.Tables["BillTypeSet"].Rows.Add("VCT2");
+            BillSet billSet = new BillSet();
+            Assert.IsTrue(billSet.insert(ds, new ErrorData()));
+            Assert.AreEqual("#VOUCHERBILLTYPE", billSet.getentityproperty("VCT2").Tables[0].Rows[0]["EntityId"]);
+        }
+
+        [Test]
         public void serviceTaxIsWorkedOutAndPostedOnTheVoucherLines()
         {
             TestSql.run("UPDATE Acmast SET VatClassId = 'VCG' WHERE AcmastId = 'VCH1';"
