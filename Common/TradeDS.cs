@@ -34,7 +34,8 @@ namespace Common
             amounts(addTable("BillTerm", "BillTermId", "BillMastId", "TermTypeId", "AcmastId", "AcHeadId", "AcSubId", "MandiMastId",
                 "Percentage", "Amount", "InvEffect", "R"), "Percentage", "Amount", "InvEffect");
             addTable("Narration", "BillmastId", "Narration");
-            amounts(addTable("AcRefMast", "AcRefMastId", "BillMastId", "BillDt", "AcmastId", "AcSubId", "RefNo", "Amount", "R"), "Amount");
+            amounts(addTable("AcRefMast", "AcRefMastId", "BillMastId", "VoMastId", "BillDt", "ConAcmastId", "AcmastId", "AcHeadId", "AcSubId",
+                "RefNo", "Amount", "LocId", "SecId", "R"), "Amount");
             addTable("ItRefMast", "ItRefMastId", "TrackNo", "TNo", "Dt", "VcTypeId", "VcTypeSubId", "LocId", "SecId", "AcmastId",
                 "AcSubId", "ItRefBaseId", "GoodsMastId", "BillMastId", "PartyBillNo", "StockBookId", "R", "T");
             amounts(addTable("GoodsMast", "GoodsMastId", "BillMastId", "Dt", "VcTypeId", "VcTypeSubId", "NoMastId", "NoEntryType",

@@ -17,6 +17,11 @@ namespace DataAccess
         private const string NAMES = "Account.Account, Account.AccountK, Account.AcParentId, Account.AcParentName, Account.AcParentNameK, Account.AcActId, Account.Pname";
 
         /// <summary>
+        /// A live voucher line: neither dropped (T) nor cancelled (R).
+        /// </summary>
+        private const string LIVE = "isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0";
+
+        /// <summary>
         /// The lines of a voucher that has a line to a cash head.
         /// </summary>
         private const string CASHBILL = "EXISTS (SELECT 1 FROM Voucher Cash JOIN Acmast CashAc ON CashAc.AcmastId = Cash.AcmastId"
@@ -27,13 +32,13 @@ namespace DataAccess
         /// </summary>
         private const string LINES = "SELECT Voucher.*, Billmast.BillNo, Billmast.RefNo, Billmast.Narration AS BillNarration, " + NAMES
             + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId LEFT JOIN Billmast ON Billmast.BillmastId = Voucher.BillmastId"
-            + " WHERE isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0 AND ";
+            + " WHERE " + LIVE + " AND ";
 
         /// <summary>
         /// The live voucher lines of the heads that link sub-accounts; AcSubSum names their date in the callers' conditions.
         /// </summary>
         private const string LINKED = " FROM Voucher CROSS JOIN LATERAL (SELECT Voucher.Dt) AcSubSum(Dt) WHERE Voucher.AcSubId IS NOT NULL"
-            + " AND isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0 AND ";
+            + " AND " + LIVE + " AND ";
 
         private static bool isAll(string id)
         {
@@ -645,14 +650,14 @@ namespace DataAccess
         /// </summary>
         public DataSet getMonthWiseRandD(string fromDate, string toDate, string strLocation, string strSubLocation, string acmastID, string condiString, string orderSting)
         {
-            return getDataSet("SELECT sum(Voucher.Cr) AS CR, sum(Voucher.Dr) AS DR FROM Voucher WHERE " + period("Voucher", fromDate, toDate)
+            return getDataSet("SELECT sum(Voucher.Cr) AS CR, sum(Voucher.Dr) AS DR FROM Voucher WHERE " + LIVE + " AND " + period("Voucher", fromDate, toDate)
                 + locSec("Voucher", strLocation, strSubLocation) + (string.IsNullOrEmpty(acmastID) ? string.Empty : " AND Voucher.AcmastId = " + quote(acmastID))
                 + " AND " + condi(condiString));
         }
 
         public DataSet getDayWiseRandD(string fromDate, string toDate, string strLocation, string strSubLocation, string acmastId, string condiString, string orderSting)
         {
-            return getDataSet("SELECT Voucher.Dt, sum(Voucher.Dr) AS DR, sum(Voucher.Cr) AS CR FROM Voucher WHERE " + period("Voucher", fromDate, toDate)
+            return getDataSet("SELECT Voucher.Dt, sum(Voucher.Dr) AS DR, sum(Voucher.Cr) AS CR FROM Voucher WHERE " + LIVE + " AND " + period("Voucher", fromDate, toDate)
                 + locSec("Voucher", strLocation, strSubLocation) + (string.IsNullOrEmpty(acmastId) ? string.Empty : " AND Voucher.AcmastId = " + quote(acmastId))
                 + " AND " + condi(condiString) + " GROUP BY Voucher.Dt" + order(orderSting, "Voucher.Dt"));
         }
@@ -712,7 +717,7 @@ namespace DataAccess
         {
             return getDataSet("SELECT Voucher.AcmastId, Voucher.AcHeadId, AcHead.Account AS AcHead, sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr,"
                 + " sum(Voucher.Cr - Voucher.Dr) AS Bal FROM Voucher LEFT JOIN Acmast AcHead ON AcHead.AcmastId = Voucher.AcHeadId"
-                + " WHERE Voucher.AcHeadId IS NOT NULL AND " + condi(condiString) + " GROUP BY Voucher.AcmastId, Voucher.AcHeadId, AcHead.Account ORDER BY AcHead.Account");
+                + " WHERE " + LIVE + " AND Voucher.AcHeadId IS NOT NULL AND " + condi(condiString) + " GROUP BY Voucher.AcmastId, Voucher.AcHeadId, AcHead.Account ORDER BY AcHead.Account");
         }
 
         /// <summary>
@@ -768,7 +773,7 @@ namespace DataAccess
         public DataSet getAcLedgerEntrywiseSummerised(string fromDate, string toDate, string strLocId, string strSecId, string condiString, string orderSting)
         {
             return getDataSet("SELECT Voucher.Dt, Voucher.BillmastId, Billmast.BillNo, Voucher.AcmastId, Account.Account, sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr"
-                + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId LEFT JOIN Billmast ON Billmast.BillmastId = Voucher.BillmastId WHERE "
+                + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId LEFT JOIN Billmast ON Billmast.BillmastId = Voucher.BillmastId WHERE " + LIVE + " AND "
                 + period("Voucher", fromDate, toDate) + locSec("Voucher", strLocId, strSecId) + " AND " + condi(condiString)
                 + " GROUP BY Voucher.Dt, Voucher.BillmastId, Billmast.BillNo, Voucher.AcmastId, Account.Account" + order(orderSting, "Voucher.Dt, Voucher.BillmastId"));
         }
@@ -799,7 +804,7 @@ namespace DataAccess
         public DataSet getAcDailyTransaction(string fromDate, string toDate, string strLocation, string strSubLocation, string condiString, string orderString)
         {
             return getDataSet("SELECT Voucher.Dt, Voucher.AcmastId, Account.Account, Account.AccountK, Account.Pname, sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr"
-                + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE " + period("Voucher", fromDate, toDate)
+                + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE " + LIVE + " AND " + period("Voucher", fromDate, toDate)
                 + locSec("Voucher", strLocation, strSubLocation) + " AND " + condi(condiString)
                 + " GROUP BY Voucher.Dt, Voucher.AcmastId, Account.Account, Account.AccountK, Account.Pname" + order(orderString, "Voucher.Dt, Account.Pname"));
         }
@@ -817,7 +822,7 @@ namespace DataAccess
         /// </summary>
         public DataSet getVchWiseDailyTransaction(string fromDate, string toDate, string strLocation, string strSubLocation, string condiString, string orderString)
         {
-            return getDataSet("SELECT Voucher.Dt, Voucher.VcTypeId, sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE "
+            return getDataSet("SELECT Voucher.Dt, Voucher.VcTypeId, sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE " + LIVE + " AND "
                 + period("Voucher", fromDate, toDate) + locSec("Voucher", strLocation, strSubLocation) + " AND " + condi(condiString)
                 + " GROUP BY Voucher.Dt, Voucher.VcTypeId" + order(orderString, "Voucher.Dt, Voucher.VcTypeId"));
         }
@@ -829,13 +834,13 @@ namespace DataAccess
         {
             return getDataSet("SELECT Voucher.Dt, sum(CASE WHEN " + CASHBILL + " THEN Voucher.Cr ELSE 0 END) AS CR, sum(CASE WHEN " + CASHBILL + " THEN 0 ELSE Voucher.Cr END) AS AJCR,"
                 + " sum(CASE WHEN " + CASHBILL + " THEN Voucher.Dr ELSE 0 END) AS DR, sum(CASE WHEN " + CASHBILL + " THEN 0 ELSE Voucher.Dr END) AS AJDR"
-                + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE " + period("Voucher", fromDate, toDate)
+                + " FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE " + LIVE + " AND " + period("Voucher", fromDate, toDate)
                 + locSec("Voucher", strLocation, strSubLocation) + " AND " + condi(condiString) + " GROUP BY Voucher.Dt" + order(orderString, "Voucher.Dt"));
         }
 
         public DataSet getDayWiseTranbalList(string fromDt, string toDt, string locID, string secID, string condiString)
         {
-            return getDataSet("SELECT Voucher.Dt, sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr, sum(Voucher.Cr - Voucher.Dr) AS Bal FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE "
+            return getDataSet("SELECT Voucher.Dt, sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr, sum(Voucher.Cr - Voucher.Dr) AS Bal FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE " + LIVE + " AND "
                 + period("Voucher", fromDt, toDt) + locSec("Voucher", locID, secID) + " AND " + condi(condiString) + " GROUP BY Voucher.Dt ORDER BY Voucher.Dt");
         }
 
@@ -872,7 +877,7 @@ namespace DataAccess
         public DataSet getCashChittaSummerised(string fromDate, string toDate, string strLocId, string strSecId, string condiString, string orderString, int isBilltypewiseSum)
         {
             string keys = "Voucher.AcmastId, " + NAMES + (isBilltypewiseSum == 1 ? ", Voucher.VcTypeId" : string.Empty);
-            return getDataSet("SELECT " + keys + ", sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE "
+            return getDataSet("SELECT " + keys + ", sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr FROM Voucher JOIN Account ON Account.AcmastId = Voucher.AcmastId WHERE " + LIVE + " AND "
                 + period("Voucher", fromDate, toDate) + locSec("Voucher", strLocId, strSecId) + " AND " + NOTCASH + " AND " + CASHBILL + " AND " + condi(condiString)
                 + " GROUP BY " + keys + order(orderString, "Account.Pname, Account.Account"));
         }
@@ -910,7 +915,7 @@ namespace DataAccess
             return getDataSet("SELECT " + keys + ", sum(CASE WHEN isnull(Head.IsVatHead, 0) = 1 THEN 0 ELSE Voucher.Cr - Voucher.Dr END) AS SaleAmt,"
                 + " sum(CASE WHEN isnull(Head.IsVatHead, 0) = 1 THEN Voucher.Cr - Voucher.Dr ELSE 0 END) AS TaxAmt FROM Billmast"
                 + " JOIN Voucher ON Voucher.BillmastId = Billmast.BillmastId JOIN Acmast Head ON Head.AcmastId = Voucher.AcmastId"
-                + " LEFT JOIN Acmast Party ON Party.AcmastId = Billmast.AcmastId WHERE Voucher.AcmastId <> isnull(Billmast.AcmastId, '') AND "
+                + " LEFT JOIN Acmast Party ON Party.AcmastId = Billmast.AcmastId WHERE " + LIVE + " AND Voucher.AcmastId <> isnull(Billmast.AcmastId, '') AND "
                 + period("Billmast", fromDate, toDate) + locSec("Billmast", strLocID, strSecID) + " AND " + condi(condiString) + " GROUP BY " + keys + orderBy);
         }
 

@@ -10,7 +10,7 @@ namespace DataAccess
     {
         protected DataSet getTerms(string table, string keyColumn, string id)
         {
-            return getDataSet("SELECT " + table + ".*, Acmast.Account AS AcName, AcSub.Account AS AcSubName FROM " + table
+            return getDataSet("SELECT " + table + ".*, Acmast.Account AS AcName, AcSub.Name AS AcSubName FROM " + table
                 + " LEFT JOIN Acmast ON Acmast.AcmastId = " + table + ".AcmastId LEFT JOIN AcSub ON AcSub.AcmastId = " + table + ".AcSubId"
                 + " WHERE " + table + "." + keyColumn + " = " + quote(id) + " ORDER BY " + table + "." + table + "Id");
         }

@@ -42,17 +42,34 @@ namespace DataAccess
         {
             foreach (DataRow bill in ds.Billmast.Select())
             {
-                if (entry == EntryEnum.Insert && bill["NoEntryType"].ToString() != "1" && bill["BillNo"].ToString() == string.Empty)
-                {
-                    bill["BillNo"] = new NomastDB().newId(bill["NoMastId"].ToString(), bill["LocId"].ToString(), bill["SecId"].ToString(),
-                        new LocDB().getBrPfix(bill["LocId"].ToString()), new LocDB().getBrPfix(bill["SecId"].ToString()));
-                }
+                number(bill, entry);
                 if (bill["R"].ToString() == "1")
                 {
                     cancelAll(ds);
                 }
             }
             return dataBase.post(ds, entry, tran);
+        }
+
+        /// <summary>
+        /// Posts the voucher with the tally state tStatus (DataBase.postEntryMode), a new one numbered as post numbers it.
+        /// </summary>
+        public bool postEntryMode(VoucherDS ds, EntryEnum entry, int tStatus)
+        {
+            foreach (DataRow bill in ds.Billmast.Select())
+            {
+                number(bill, entry);
+            }
+            return base.postEntryMode(ds, entry, tStatus);
+        }
+
+        private static void number(DataRow bill, EntryEnum entry)
+        {
+            if (entry == EntryEnum.Insert && bill["NoEntryType"].ToString() != "1" && bill["BillNo"].ToString() == string.Empty)
+            {
+                bill["BillNo"] = new NomastDB().newId(bill["NoMastId"].ToString(), bill["LocId"].ToString(), bill["SecId"].ToString(),
+                    new LocDB().getBrPfix(bill["LocId"].ToString()), new LocDB().getBrPfix(bill["SecId"].ToString()));
+            }
         }
 
         public void fillByID(VoucherDS ds, string billmastID)
@@ -138,17 +155,17 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The Dr, Cr and Balance of the account (head, or head and sub account) as on the voucher: its live lines
-        /// dated up to the voucher's date (all its lines when no voucher is given).
+        /// The Dr, Cr and Balance of the account (head, or head and sub account) as on the voucher: its lines of AcTran
+        /// (the live lines and the opening balances) dated up to the voucher's date (all its lines when no voucher is given).
         /// </summary>
         public DataSet getSummerisedCurVoucher(string billmastId, string acmastId, string acHeadId, string acSubId, IDbConnection connection, IDbTransaction tran)
         {
-            string condition = LIVE + " AND Voucher.AcmastId = " + quote(acmastId)
+            string condition = "Voucher.AcmastId = " + quote(acmastId)
                 + (string.IsNullOrEmpty(acHeadId) ? string.Empty : " AND Voucher.AcHeadId = " + quote(acHeadId))
                 + (string.IsNullOrEmpty(acSubId) ? string.Empty : " AND Voucher.AcSubId = " + quote(acSubId))
                 + (string.IsNullOrEmpty(billmastId) ? string.Empty : " AND Voucher.Dt <= (SELECT Dt FROM Billmast WHERE BillmastId = " + quote(billmastId) + ")");
             return getDataSet("SELECT Voucher.AcmastId, sum(Voucher.Dr) AS Dr, sum(Voucher.Cr) AS Cr, sum(Voucher.Cr - Voucher.Dr) AS Balance"
-                + " FROM Voucher WHERE " + condition + " GROUP BY Voucher.AcmastId", tran != null ? tran.Connection : connection);
+                + " FROM AcTran Voucher WHERE " + condition + " GROUP BY Voucher.AcmastId", tran != null ? tran.Connection : connection);
         }
 
         public DataSet getByBillID(string billMastID)

@@ -2256,6 +2256,9 @@ CREATE FUNCTION deleteDeletedRecords() RETURNS void LANGUAGE sql AS $$
     DELETE FROM BillDet WHERE BillMastId IS NOT NULL AND BillMastId NOT IN (SELECT BillmastId FROM Billmast);
     DELETE FROM AcRefDet WHERE BillMastId IS NOT NULL AND BillMastId NOT IN (SELECT BillmastId FROM Billmast);
     DELETE FROM ItRefDet WHERE BillMastId IS NOT NULL AND BillMastId NOT IN (SELECT BillmastId FROM Billmast);
+    DELETE FROM AcRefMast WHERE BillMastId IS NOT NULL AND BillMastId NOT IN (SELECT BillmastId FROM Billmast);
+    DELETE FROM BillTerm WHERE BillMastId IS NOT NULL AND BillMastId NOT IN (SELECT BillmastId FROM Billmast);
+    DELETE FROM Narration WHERE BillmastId NOT IN (SELECT BillmastId FROM Billmast);
 $$;
 
 -- Gives each group and head the super group, reference group, balance-sheet kind and side of its parent,

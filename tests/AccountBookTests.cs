@@ -1,4 +1,5 @@
 using System.Data;
+using System.Linq;
 using Common;
 using NUnit.Framework;
 
@@ -167,6 +168,28 @@ namespace BusinessRules.Tests
             Assert.AreEqual(System.DBNull.Value, months.Rows[0]["CR"]);
             DataTable days = account.getDayWiseRandD("2024-05-01", "2024-05-31", "AB", "#ALL", "ABH1", null, null).Tables[0];
             Assert.AreEqual(new object[] { 3, 1000m, 300m, 50m }, new[] { days.Rows.Count, days.Rows[0]["DR"], days.Rows[1]["DR"], days.Rows[2]["DR"] });
+        }
+
+        [Test]
+        public void aCancelledVoucherLeavesTheBooks()
+        {
+            VoucherDS cash = VoucherTests.newVoucher("ABB6", "2024-07-20", "AB", "ABH2", "ABS1", 0, 100, "#CASH", null, 100, 0);
+            cash.Billmast.Rows[0]["VcTypeId"] = "#1";
+            cash.Billmast.Rows[0]["VcTypeSubId"] = "VCC";
+            cash.Voucher.Rows[1]["PrefixId"] = "#BY";
+            adjust(cash, null, 4, 0, 100);
+            post(cash);
+            Voucher voucher = new Voucher();
+            VoucherDS cancelled = new VoucherDS();
+            voucher.fillByID(cancelled, "ABB6");
+            Assert.IsTrue(voucher.cancel(cancelled, new ErrorData()));
+            string from = "2024-07-01", to = "2024-07-31";
+            Assert.AreEqual(System.DBNull.Value, account.getMonthWiseRandD(from, to, "AB", "#ALL", "#CASH", null, null).Tables[0].Rows[0]["DR"]);
+            Assert.AreEqual(new int[9], new[] { account.getDayWiseRandD(from, to, "AB", "#ALL", "#CASH", null, null), account.getCashChittaSummerised(from, to, "AB", "#ALL", null, null),
+                account.getAcLedgerEntrywiseSummerised(from, to, "AB", "#ALL", null, null), account.getAcDailyTransaction(from, to, "AB", "#ALL", null, null),
+                account.getVchWiseDailyTransaction(from, to, "AB", "#ALL", null, null), account.getDailyTransactionSummary(from, to, "AB", "#ALL", null, null),
+                account.getDayWiseTranbalList(from, to, "AB", "#ALL", null), account.getALLLinkedAcGroupBalanceList("Voucher.BillmastId = 'ABB6'", "AB", "#ALL"),
+                account.getAcSalesRegWithTaxBreakUp(from, to, "AB", "#ALL", null, null) }.Select(ds => ds.Tables[0].Rows.Count));
         }
 
         [Test]

@@ -284,6 +284,52 @@ namespace BusinessRules.Tests
         }
     
         [Test]
+        public void aBillsReferenceIsPendingUnderItsControlHead()
+        {
+            AccountDS creditors = AccountTests.newHead("TRH5", "Creditors TR", "#LIABILITIES", "TCR");
+            creditors.Acmast.Rows[0]["HasSubAc"] = creditors.Acmast.Rows[0]["BillToBill"] = 1;
+            account.insert(creditors, new ErrorData());
+            TestSql.run("INSERT INTO Acmast (AcmastId, Account, Name, Type, AcParentId, LocId, SecId, AcOpenDt, IsClosed, T, UcId)"
+                + " VALUES ('TRS5', 'CR1', 'Supplier', 3, 'TRH5', 'TRL', 'TRL', '2024-04-01', 0, 0, 'ADMIN')");
+            TradeDS ds = newBill("TRB8", "#4", "2025-02-03", 10, 20);
+            foreach (DataRow row in new[] { ds.Billmast.Rows[0], ds.Voucher.Rows[0], ds.Tables["AcRefMast"].Rows[0] })
+            {
+                row["AcmastId"] = row["AcHeadId"] = "TRH5";
+                row["AcSubId"] = "TRS5";
+            }
+            DataRow reference = ds.Tables["AcRefMast"].Rows[0];
+            reference["ConAcmastId"] = "TRH5";
+            reference["RefNo"] = "PB-12";
+            reference["BillDt"] = "2025-02-03";
+            reference["LocId"] = "TRL";
+            ds.Tables["AcRefDet"].Rows.Add("TRB8-R", "TRB8-A", "TRB8-V0", null, null, "TRH5", "TRS5", 1, 0, 210m);
+            Assert.IsTrue(tradeWF.insert(ds, new ErrorData(), "#4"));
+            DataTable pending = new AcRef().getPendingAcRefList("TRH5", "TRH5", null, "TRS5", "2025-02-28").Tables[0];
+            Assert.AreEqual(new object[] { 1, "PB-12", 210m }, new[] { pending.Rows.Count, pending.Rows[0]["RefNo"], pending.Rows[0]["Bal"] });
+        }
+
+        [Test]
+        public void theRowsOfABillWhoseHeaderIsGoneAreDeleted()
+        {
+            TradeDS ds = newBill("TRB9", "#4", "2025-02-10", 1, 10);
+            ds.Tables["Narration"].Rows.Add("TRB9", "By lorry");
+            Assert.IsTrue(tradeWF.insert(ds, new ErrorData(), "#4"));
+            TestSql.run("DELETE FROM Billmast WHERE BillmastId = 'TRB9'");
+            new Maintenance().deleteDeletedRecords();
+            Assert.AreEqual(0L, TestSql.run("SELECT (SELECT count(*) FROM AcRefMast WHERE BillMastId = 'TRB9') + (SELECT count(*) FROM BillTerm WHERE BillMastId = 'TRB9')"
+                + " + (SELECT count(*) FROM Narration WHERE BillmastId = 'TRB9')"));
+        }
+
+        [Test]
+        public void aTermChargedToASubAccountReadsBackItsName()
+        {
+            TradeDS ds = newBill("TRB10", "#4", "2025-02-12", 1, 10);
+            ds.Tables["BillTerm"].Rows.Add("TRB10-F", "TRB10", "#FREIGHT", "TRH1", "TRH1", "TRS1")["Amount"] = 20;
+            Assert.IsTrue(tradeWF.insert(ds, new ErrorData(), "#4"));
+            Assert.AreEqual("Ravi", new BillTerm().getSubNoValuelistByBillmastId("TRB10").Tables[0].Select("AcSubId = 'TRS1'")[0]["AcSubName"]);
+        }
+
+        [Test]
         public void aPhysicalStockEntryTakesInWhatIsFoundAndOutWhatIsMissing()
         {
             Func<object> balance = () => stock.getAccountingStock("TRI1", "TRL", "2025-01-31").Tables[0].Rows[0]["BalQty"];

@@ -166,9 +166,25 @@ Assert.AreEqual(new object[] { 695m, -545m, 695m, 1, 1, 150m }, figures());
             Assert.AreEqual("VCB4", voucher.getLast10VoucherList("Billmast.LocId = 'VC'").Tables[0].Rows[0]["BillmastId"]);
             Assert.AreEqual(new DateTime(2024, 8, 1), voucher.getVchDt("VCB4"));
             Assert.AreEqual("VCB4", voucher.getFactTableID("VCB4"));
-            Assert.AreEqual(70m, voucher.getCurVoucherBalance("VCB4", "VCH2", "VCH2", "VCS1"));
+            Assert.AreEqual(220m, voucher.getCurVoucherBalance("VCB4", "VCH2", "VCH2", "VCS1"));
             DataTable print = voucher.getVoucherPrintData("VCB4", null, null).Tables[0];
             Assert.AreEqual(new object[] { 2, "VCH1", "VC1", "Anu" }, new[] { print.Rows.Count, print.Rows[0]["AcmastId"], print.Rows[1]["SubAccount"], print.Rows[1]["SubAcName"] });
+        }
+
+        [Test]
+        public void theBalanceAsOnAVoucherHoldsTheOpeningBalance()
+        {
+            Assert.IsTrue(voucherWF.insert(newVoucher("VCQ1", "2024-09-02", "VC", "VCH1", null, 10, 0, "VCH2", "VCS1", 0, 10), new ErrorData()));
+            Assert.AreEqual(subAccount.getAcSubClbal("VCS1", "VCH2", "2024-09-02", "VC", "VC"), voucher.getCurVoucherBalance("VCQ1", "VCH2", "VCH2", "VCS1"));
+        }
+
+        [Test]
+        public void aVoucherPostedInEntryModeIsNumbered()
+        {
+            ErrorData errorData = new ErrorData();
+            Assert.IsTrue(voucher.insertupdateEntryMode(newVoucher("VCB7", "2024-06-15", "VC", "VCH1", null, 5, 0, "VCH2", "VCS1", 0, 5), errorData, EntryEnum.Insert, 1));
+            Assert.IsTrue(voucherWF.insertupdateEntryMode(newVoucher("VCB8", "2024-06-15", "VC", "VCH1", null, 5, 0, "VCH2", "VCS1", 0, 5), errorData, EntryEnum.Insert));
+            Assert.AreEqual(2L, TestSql.run("SELECT count(DISTINCT BillNo) FROM Billmast WHERE BillmastId IN ('VCB7', 'VCB8') AND BillNo ~ '^JV[0-9]+$'"));
         }
 
         [Test]
