@@ -60,13 +60,15 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The GST rates of the tax act and trade type in force on the date; a row of the state comes before one of all states.
+        /// The GST rates of the tax act and trade type in force on the date, a row a tax class (as ServiceTaxDB.getSTaxProperties
+        /// gives them); the rows of the latest date are in force, of the state before those of all states.
         /// </summary>
         public DataSet getGSTData(string taxActID, string tradeType, string wefDt, string statecode)
         {
-            return getDataSet("SELECT * FROM GSTData WHERE TaxActId = " + quote(taxActID) + " AND TradeType = " + quote(tradeType)
-                + " AND WefDt <= " + quote(wefDt) + " AND isnull(StateCode, '') IN ('', " + quote(statecode) + ")"
-                + " ORDER BY WefDt DESC, isnull(StateCode, '') DESC LIMIT 1");
+            return getDataSet("SELECT * FROM (SELECT GSTData.*, GSTDataId AS ItVatGrpDetId, rank() OVER (ORDER BY WefDt DESC, isnull(StateCode, '') DESC) AS InForce"
+                + " FROM GSTData WHERE TaxActId = " + quote(taxActID) + " AND TradeType = " + quote(tradeType)
+                + " AND WefDt <= " + quote(wefDt) + " AND isnull(StateCode, '') IN ('', " + quote(statecode) + ")) GST"
+                + " WHERE InForce = 1 ORDER BY VatClassHeadId");
         }
 
         /// <summary>

@@ -643,7 +643,8 @@ CREATE TABLE TradeItConfig (
     AcSubId varchar(20)
 );
 
--- GST rates of a tax act by trade type, state and effective date.
+-- GST rates of a tax act by trade type, state and effective date, one row a tax class (VatClassHeadId #CG, #SG,
+-- #IG), with the heads the tax is posted to on purchases (InputTaxAcmastId) and sales (OutputTaxAcmastId).
 CREATE TABLE GSTData (
     GSTDataId varchar(20) PRIMARY KEY,
     TaxActId varchar(20),
@@ -651,9 +652,9 @@ CREATE TABLE GSTData (
     StateCode varchar(10),
     WefDt date,
     TaxRate numeric(18,3) DEFAULT 0,
-    CGSTRate numeric(18,3) DEFAULT 0,
-    SGSTRate numeric(18,3) DEFAULT 0,
-    IGSTRate numeric(18,3) DEFAULT 0
+    VatClassHeadId varchar(20),
+    InputTaxAcmastId varchar(20),
+    OutputTaxAcmastId varchar(20)
 );
 
 -- Price lists: the rates of a price list from a date (at a location and section, or any), per item, batch

@@ -227,5 +227,22 @@ Assert.AreEqual(new object[] { 695m, -545m, 695m, 1, 1, 150m }, figures());
             Assert.AreEqual(new object[] { 1185m, 90m, 9m, 4 }, new object[] { ds.Voucher.Compute("Sum(Cr)", null), ds.Voucher.Rows[0]["SGSTAMT"],
                 ds.Voucher.Rows[0]["CGST"], ds.Voucher.Rows.Count });
         }
+
+        [Test]
+        public void serviceTaxOfAHeadTaxedByATaxActIsWorkedOutFromItsGstRates()
+        {
+            TestSql.run("INSERT INTO Acmast (AcmastId, Account, Name, Type, TaxActId) VALUES ('VCH3', 'VF', 'Fees VC', 2, 'VCGST');"
+                + " INSERT INTO GSTData (GSTDataId, TaxActId, TradeType, WefDt, VatClassHeadId, TaxRate, OutputTaxAcmastId) VALUES"
+                + " ('VCT1', 'VCGST', '#SALE', '2024-04-01', '#CG', 9, 'VCCG'), ('VCT2', 'VCGST', '#SALE', '2024-04-01', '#SG', 9, 'VCSG')");
+            Settings.generalSetting.isServiceTaxEnabled = true;
+            ServiceTax serviceTax = new ServiceTax();
+            Assert.AreEqual(180m, serviceTax.getServiceTax("VCH3", "2024-05-01", "VC", 1000m, "#SALE", ""));
+            VoucherDS ds = newVoucher("VCB7", "2024-05-01", "VC", "VCH3", null, 0, 1000, "VCH2", "VCS1", 1000, 0);
+            ds.Voucher.Rows[0]["VomastId"] = "VM2";
+            serviceTax.autoFillServiceTax(ds.Voucher, "VM2", "2024-05-01", "VC", "VOUCHER", "#SALE", "", 1m);
+            Settings.generalSetting.isServiceTaxEnabled = false;
+            Assert.AreEqual(new object[] { 90m, 90m, 4 }, new object[] { ds.Voucher.Select("AcmastId = 'VCCG'")[0]["Cr"],
+                ds.Voucher.Select("AcmastId = 'VCSG'")[0]["Cr"], ds.Voucher.Rows.Count });
+        }
     }
 }
