@@ -20,7 +20,7 @@ namespace BusinessRules.Tests
         {
             TestSql.run("UPDATE LocSec SET MailName = 'TR Traders', Add1 = 'Car Street', PinCode = '575001', PhoneCode = '0824', PhoneNo = '2420' WHERE LocSecId = 'TRL';"
                 + " INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, EntityId, NoId) VALUES ('TR" + vcType + "', 'TR " + vcType + "', 2, '" + vcType
-                + "', '#VOUCHERBILLTYPE', 'VCNO'); INSERT INTO BillTypeSet (AllMastId, RepTitle) VALUES ('TR" + vcType + "', 'TR INVOICE')");
+                + "', '#VOUCHERBILLTYPE', 'VCNO') ON CONFLICT DO NOTHING; INSERT INTO BillTypeSet (AllMastId, RepTitle) VALUES ('TR" + vcType + "', 'TR INVOICE') ON CONFLICT DO NOTHING");
             TradeDS ds = newBill(id, vcType, "2025-02-10", 4, 8);
             ds.Billmast.Rows[0]["VcTypeSubId"] = "TR" + vcType;
             ds.Billmast.Rows[0]["Tm"] = "2025-02-10 10:30";
@@ -85,6 +85,17 @@ namespace BusinessRules.Tests
             assertPrint(new TransferIssue(), postBill("TRP5", "#53"), "TR INVOICE\r", "TR  No : {no}\t Date : ",
                 "  1|TR-001-TR Soap                |Piece TR|    0.000|    4.00|    8.0000| 5.00|    32.00|\r", "Net Amount :", "33.60\r",
                 "Particulars: As per order ORD-5");
+        }
+
+        [Test]
+        public void theBillPrintsShowTheTimeOfTheBill()
+        {
+            TradeDS sale = postBill("TRP6", "#3");
+            foreach (BasePrint print in new BasePrint[] { new SalesPrint(), new SalesPrintCST(), new SalesPrintCredit(), new PurchasePrint() })
+            {
+                assertPrint(print, sale, "Time: 10:30");
+            }
+            assertPrint(new TransferIssue(), sale, "Time :10:30");
         }
     }
 
