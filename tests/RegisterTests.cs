@@ -90,6 +90,22 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aLineRemovedFromAnExportMapIsDeletedWithIt()
+        {
+            InteropDataExportB export = new InteropDataExportB();
+            InteropDataExportDS ds = new InteropDataExportDS();
+            ds.Tables["IntExportDet"].Rows.Add("I27EX1", "#EXPPARTY", "PartyNo", "No.", 0);
+            ds.Tables["IntExportDet"].Rows.Add("I27EX2", "#EXPPARTY", "Name", "Name", 1);
+            ds.Tables["IntExportDet"].Rows.Add("I27EX3", "#EXPPARTY", "PanNo", "P.A.N. No.", 2);
+            Assert.IsTrue(export.insert(ds, new ErrorData()));
+            InteropDataExportDS read = new InteropDataExportDS();
+            export.fillByID(read, "#EXPPARTY");
+            read.Tables["IntExportDet"].Rows[1].Delete();
+            Assert.IsTrue(export.update(read, new ErrorData()));
+            Assert.AreEqual(new[] { "PartyNo", "PanNo" }, column(export.getExportMapDetList("#EXPPARTY"), "FieldName"));
+        }
+
+        [Test]
         public void listTheLogsAndEvents()
         {
             TestSql.run("INSERT INTO BackLog (BackLogId, LocId, Edt, MenuItemId) VALUES ('I22BL1', 'I22L', '2024-06-01', '#MIACCOUNT'), ('I22BL2', 'I22L', '2024-06-02', NULL);"

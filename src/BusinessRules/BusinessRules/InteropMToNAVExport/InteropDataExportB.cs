@@ -43,6 +43,7 @@ namespace BusinessRules
         {
             foreach (DataRow dr in ds.Tables["IntExportDet"].Rows)
             {
+                if (dr.RowState == DataRowState.Deleted) continue;
                 dr["MID"] = "INTEXPDB";
             }
         }
