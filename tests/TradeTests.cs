@@ -303,7 +303,7 @@ namespace BusinessRules.Tests
             account.insert(creditors, new ErrorData());
             TestSql.run("INSERT INTO Acmast (AcmastId, Account, Name, Type, AcParentId, LocId, SecId, AcOpenDt, IsClosed, T, UcId)"
                 + " VALUES ('TRS5', 'CR1', 'Supplier', 3, 'TRH5', 'TRL', 'TRL', '2024-04-01', 0, 0, 'ADMIN')");
-            TradeDS ds = newBill("TRB8", "#4", "2025-02-03", 10, 20);
+            TradeDS ds = newBill("TRB11", "#4", "2025-02-03", 10, 20);
             foreach (DataRow row in new[] { ds.Billmast.Rows[0], ds.Voucher.Rows[0], ds.Tables["AcRefMast"].Rows[0] })
             {
                 row["AcmastId"] = row["AcHeadId"] = "TRH5";
@@ -314,7 +314,7 @@ namespace BusinessRules.Tests
             reference["RefNo"] = "PB-12";
             reference["BillDt"] = "2025-02-03";
             reference["LocId"] = "TRL";
-            ds.Tables["AcRefDet"].Rows.Add("TRB8-R", "TRB8-A", "TRB8-V0", null, null, "TRH5", "TRS5", 1, 0, 210m);
+            ds.Tables["AcRefDet"].Rows.Add("TRB11-R", "TRB11-A", "TRB11-V0", null, null, "TRH5", "TRS5", 1, 0, 210m);
             Assert.IsTrue(tradeWF.insert(ds, new ErrorData(), "#4"));
             DataTable pending = new AcRef().getPendingAcRefList("TRH5", "TRH5", null, "TRS5", "2025-02-28").Tables[0];
             Assert.AreEqual(new object[] { 1, "PB-12", 210m }, new[] { pending.Rows.Count, pending.Rows[0]["RefNo"], pending.Rows[0]["Bal"] });
