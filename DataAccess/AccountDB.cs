@@ -16,10 +16,7 @@ namespace DataAccess
         private const string NOTCASH = "isnull(Account.AcActId, '') <> '#ACACTCASH'";
         private const string NAMES = "Account.Account, Account.AccountK, Account.AcParentId, Account.AcParentName, Account.AcParentNameK, Account.AcActId, Account.Pname";
 
-        /// <summary>
-        /// A live voucher line: neither dropped (T) nor cancelled (R).
-        /// </summary>
-        private const string LIVE = "isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0";
+        private const string LIVE = VoucherDB.LIVE;
 
         /// <summary>
         /// The lines of a voucher that has a line to a cash head.

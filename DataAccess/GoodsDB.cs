@@ -34,15 +34,13 @@ namespace DataAccess
         {
             foreach (DataRow note in ds.Tables["GoodsMast"].Select())
             {
-                if (entry == EntryEnum.Insert && note["noEntryType"].ToString() != "1" && note["BillNo"].ToString() == string.Empty)
+                if (entry == EntryEnum.Insert)
                 {
-                    LocDB locDB = new LocDB();
-                    note["BillNo"] = new NomastDB().newId(note["NoMastId"].ToString(), note["LocId"].ToString(), note["SecId"].ToString(),
-                        locDB.getBrPfix(note["LocId"].ToString()), locDB.getBrPfix(note["SecId"].ToString()));
-                }
-                foreach (DataRow reference in entry == EntryEnum.Insert ? ds.Tables["ItRefMast"].Select("TrackNo IS NULL OR TrackNo = ''") : new DataRow[0])
-                {
-                    reference["TrackNo"] = note["BillNo"];
+                    NomastDB.number(note, entry);
+                    foreach (DataRow reference in ds.Tables["ItRefMast"].Select("TrackNo IS NULL OR TrackNo = ''"))
+                    {
+                        reference["TrackNo"] = note["BillNo"];
+                    }
                 }
                 if (note["R"].ToString() == "1")
                 {

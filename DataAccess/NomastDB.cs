@@ -94,6 +94,19 @@ namespace DataAccess
         }
 
         /// <summary>
+        /// Gives a new entry (a voucher, bill, note, quotation or order row) whose number is not typed in (NoEntryType
+        /// not 1) the next number of its series (NoMastId) at its location and section, as BillNo.
+        /// </summary>
+        public static void number(DataRow row, EntryEnum entry)
+        {
+            if (entry == EntryEnum.Insert && row["NoEntryType"].ToString() != "1" && row["BillNo"].ToString() == string.Empty)
+            {
+                row["BillNo"] = new NomastDB().newId(row["NoMastId"].ToString(), row["LocId"].ToString(), row["SecId"].ToString(),
+                    new LocDB().getBrPfix(row["LocId"].ToString()), new LocDB().getBrPfix(row["SecId"].ToString()));
+            }
+        }
+
+        /// <summary>
         /// Gives the next number of the series at the location and section, built by its mask;
         /// empty where the series has no configuration in force or its range is used up.
         /// The counter is kept per configuration, location (NoGenCode L, LS), section (S, LS)

@@ -18,11 +18,7 @@ namespace DataAccess
         {
             foreach (DataRow po in ds.Tables["POMast"].Select())
             {
-                if (entry == EntryEnum.Insert && po["noEntryType"].ToString() != "1" && po["BillNo"].ToString() == string.Empty)
-                {
-                    po["BillNo"] = new NomastDB().newId(po["NoMastId"].ToString(), po["LocId"].ToString(), po["SecId"].ToString(),
-                        new LocDB().getBrPfix(po["LocId"].ToString()), new LocDB().getBrPfix(po["SecId"].ToString()));
-                }
+                NomastDB.number(po, entry);
             }
             return dataBase.post(ds, entry, tran);
         }

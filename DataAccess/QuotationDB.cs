@@ -15,11 +15,7 @@ namespace DataAccess
         {
             foreach (DataRow quot in ds.Tables["QuotMast"].Select())
             {
-                if (entry == EntryEnum.Insert && quot["noEntryType"].ToString() != "1" && quot["BillNo"].ToString() == string.Empty)
-                {
-                    quot["BillNo"] = new NomastDB().newId(quot["NoMastId"].ToString(), quot["LocId"].ToString(), quot["SecId"].ToString(),
-                        new LocDB().getBrPfix(quot["LocId"].ToString()), new LocDB().getBrPfix(quot["SecId"].ToString()));
-                }
+                NomastDB.number(quot, entry);
             }
             return base.post(ds, entry);
         }

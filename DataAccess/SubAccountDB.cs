@@ -11,7 +11,7 @@ namespace DataAccess
     public class SubAccountDB : DataBase
     {
         private const string SELECT = "SELECT AcSub.* FROM AcSub WHERE ";
-        private const string LIVE = " AND isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0";
+        private const string LIVE = " AND " + VoucherDB.LIVE;
         private const string OPENING = "isnull((SELECT sum(AcOpBal.OpBal) FROM AcOpBal WHERE AcOpBal.AcMastId = AcSub.AcmastId), 0)";
 
         private static string condi(string condition)

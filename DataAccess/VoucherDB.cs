@@ -11,7 +11,10 @@ namespace DataAccess
     /// </summary>
     public class VoucherDB : DataBase
     {
-        private const string LIVE = "isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0";
+        /// <summary>
+        /// A live voucher line: neither dropped (T) nor cancelled (R); AccountDB and SubAccountDB read it too.
+        /// </summary>
+        internal const string LIVE = "isnull(Voucher.T, 0) = 0 AND isnull(Voucher.R, 0) = 0";
         private const string BILLS = "SELECT Billmast.* FROM Billmast WHERE ";
 
         /// <summary>
@@ -42,7 +45,7 @@ namespace DataAccess
         {
             foreach (DataRow bill in ds.Billmast.Select())
             {
-                number(bill, entry);
+                NomastDB.number(bill, entry);
                 if (bill["R"].ToString() == "1")
                 {
                     cancelAll(ds);
@@ -58,18 +61,9 @@ namespace DataAccess
         {
             foreach (DataRow bill in ds.Billmast.Select())
             {
-                number(bill, entry);
+                NomastDB.number(bill, entry);
             }
             return base.postEntryMode(ds, entry, tStatus);
-        }
-
-        private static void number(DataRow bill, EntryEnum entry)
-        {
-            if (entry == EntryEnum.Insert && bill["NoEntryType"].ToString() != "1" && bill["BillNo"].ToString() == string.Empty)
-            {
-                bill["BillNo"] = new NomastDB().newId(bill["NoMastId"].ToString(), bill["LocId"].ToString(), bill["SecId"].ToString(),
-                    new LocDB().getBrPfix(bill["LocId"].ToString()), new LocDB().getBrPfix(bill["SecId"].ToString()));
-            }
         }
 
         public void fillByID(VoucherDS ds, string billmastID)
