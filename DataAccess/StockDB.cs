@@ -125,9 +125,9 @@ namespace DataAccess
             string before = "CASE WHEN " + a + ".Dt < " + quote(strFromDate) + " THEN ";
             string within = "CASE WHEN " + a + ".Dt >= " + quote(strFromDate) + " THEN ";
             string sql = "SELECT " + a + ".ItmastId, " + fieldList
-                + ", SUM(" + before + a + ".PurchQty - " + a + ".SalesQty ELSE 0 END) AS OpQty"
-                + ", SUM(" + before + a + ".MPurchQty - " + a + ".MSalesQty ELSE 0 END) AS OpMQty"
-                + ", SUM(" + before + a + ".TPurchQty - " + a + ".TSalesQty ELSE 0 END) AS OpTQty"
+                + ", SUM(" + before + "isnull(" + a + ".PurchQty, 0) - isnull(" + a + ".SalesQty, 0) ELSE 0 END) AS OpQty"
+                + ", SUM(" + before + "isnull(" + a + ".MPurchQty, 0) - isnull(" + a + ".MSalesQty, 0) ELSE 0 END) AS OpMQty"
+                + ", SUM(" + before + "isnull(" + a + ".TPurchQty, 0) - isnull(" + a + ".TSalesQty, 0) ELSE 0 END) AS OpTQty"
                 + ", SUM(" + within + a + ".PurchQty ELSE 0 END) AS PurchQty, SUM(" + within + a + ".SalesQty ELSE 0 END) AS SalesQty"
                 + ", SUM(" + within + a + ".MPurchQty ELSE 0 END) AS MPurchQty, SUM(" + within + a + ".MSalesQty ELSE 0 END) AS MSalesQty"
                 + ", SUM(" + within + a + ".TPurchQty ELSE 0 END) AS TPurchQty, SUM(" + within + a + ".TSalesQty ELSE 0 END) AS TSalesQty"
@@ -325,8 +325,9 @@ namespace DataAccess
         /// </summary>
         public DataSet manualStockValue(string StockCondi, string clDate)
         {
-            return getDataSet("SELECT StockTrDet.AcmastId, SUM(StockTrDet.Amount) AS Amount FROM StockTrDet WHERE " + StockCondi
-                + " AND StockTrDet.Dt = (SELECT max(StockTrDet.Dt) FROM StockTrDet WHERE StockTrDet.Dt <= " + quote(clDate) + " AND " + StockCondi + ")"
+            return getDataSet("SELECT StockTrDet.AcmastId, SUM(StockTrDet.Amount) AS Amount FROM StockTrDet"
+                + " INNER JOIN (SELECT StockTrDet.AcmastId, max(StockTrDet.Dt) AS Dt FROM StockTrDet WHERE StockTrDet.Dt <= " + quote(clDate) + " AND " + StockCondi
+                + " GROUP BY StockTrDet.AcmastId) LastDt ON LastDt.AcmastId = StockTrDet.AcmastId AND LastDt.Dt = StockTrDet.Dt WHERE " + StockCondi
                 + " GROUP BY StockTrDet.AcmastId");
         }
 
