@@ -105,7 +105,10 @@ namespace DataAccess
             }
             DataSet userDs = new DataSet();
             userDs.Tables.Add(ds.Tables["AppUser"].Copy());
-            post(userDs, entry);
+            if (!post(userDs, entry))
+            {
+                return false;
+            }
             ds.AcceptChanges();
             return true;
         }
