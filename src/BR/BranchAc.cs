@@ -50,8 +50,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(subAccountDS, "Acmast","AcMastId");
                 DataAccess.BranchAcDB branchAcDB = new DataAccess.BranchAcDB();
-                branchAcDB.post(subAccountDS, EntryEnum.DELETE);
-                return true;
+                return branchAcDB.post(subAccountDS, EntryEnum.DELETE);
             }
 
             catch
