@@ -54,7 +54,7 @@ namespace BusinessRules
                 BusinessHelper.FillDeleteFlag(pinMastDS, "PinMast", "PinMastID");
                 DataAccess.PinMastDB pinMastDB = new DataAccess.PinMastDB();
                 isValidated = pinMastDB.post(pinMastDS, EntryEnum.Delete);
-                return true;
+                return isValidated;
             }
             catch
             {
