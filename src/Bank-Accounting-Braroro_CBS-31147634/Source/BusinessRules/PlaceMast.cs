@@ -49,8 +49,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "Placemast", "PlaceMastId");
                 DataAccess.PlaceMastDB placeMastDB = new DataAccess.PlaceMastDB();
-                placeMastDB.post(ds, EntryEnum.Delete);
-                return true;
+                return placeMastDB.post(ds, EntryEnum.Delete);
             }
             catch
             {
