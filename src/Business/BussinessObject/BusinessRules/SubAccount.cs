@@ -68,8 +68,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(subAccountDS, "AcMast", "AcMastId");
                 SubAccountDB subAccountDB = new SubAccountDB();
-                subAccountDB.post((DataSet)subAccountDS, EntryEnum.Delete);
-                return true;
+                return subAccountDB.post((DataSet)subAccountDS, EntryEnum.Delete);
                 }
             catch
             {
@@ -94,10 +93,13 @@ namespace BusinessRules
             {
                 nomasterID = account.getNomastid(subAccountRow["AcParentId"].ToString(), subAccountRow["LocId"].ToString(), subAccountRow["SecId"].ToString());
                 subAccountRow["NomastId"] = nomasterID;
-                opendate = DateTime.Parse(subAccountRow["AcOpenDt"].ToString());
-                nomastBL = new Nomast();
-                noConfig = nomastBL.getNoConfig(nomasterID, opendate);
-                subAccountRow["noEntryType"] = noConfig.noEntryType;
+                if (subAccountRow["AcOpenDt"].ToString() != string.Empty)
+                {
+                    opendate = DateTime.Parse(subAccountRow["AcOpenDt"].ToString());
+                    nomastBL = new Nomast();
+                    noConfig = nomastBL.getNoConfig(nomasterID, opendate);
+                    subAccountRow["noEntryType"] = noConfig.noEntryType;
+                }
                 
             }
 
