@@ -71,6 +71,7 @@ namespace BusinessRules
                 }
                 catch (Exception ex)
                 {
+                    isDataSendingByVPN = false;
                     object[] objParams = { ex };
 
                     loadExceptionForm("WinUI.ExceptionDetail", "loadMe", objParams);
