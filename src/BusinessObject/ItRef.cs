@@ -83,7 +83,7 @@ namespace BusinessRules
         public DataSet getItRefListByBillDetId(string billDetID, string itmastID, int flag)
         {
             ItRefDB cl = new ItRefDB();
-            return cl.getItRefListByBillDetId(billDetID, itmastID, 0);
+            return cl.getItRefListByBillDetId(billDetID, itmastID, flag);
         }
 
         public DataSet getItRefListByGoodsDetId(string goodsDetID, string itmastID)
