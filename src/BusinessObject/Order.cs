@@ -51,8 +51,7 @@ namespace BusinessRules
                 {
                     BusinessHelper.FillDeleteFlag(ds, "OrderMast", "OrderMastId");                
                     OrderDB cl = new OrderDB();                    
-                    cl.post(ds, EntryEnum.Delete);     
-                    isValid = true;
+                    isValid = cl.post(ds, EntryEnum.Delete);
                 }
                 catch
                 {
@@ -198,25 +197,28 @@ namespace BusinessRules
                 isValid &= BusinessHelper.logerror("#CMVCH3", errorData);
             }
 
-            if (int.Parse(newRow1["Vcno"].ToString()) == 0 && newRow1["noEntryType"].ToString() == "1")                
+            if (newRow1["noEntryType"].ToString() == "1" && (newRow1["Vcno"].ToString() == string.Empty || int.Parse(newRow1["Vcno"].ToString()) == 0))                
             {
                 isValid &= BusinessHelper.logerror("#CMNOCON2", errorData);
             }                  
                                    
             DateTime dt = DateTime.Parse(Utility.CleanDate(newRow1["Dt"].ToString()).ToString());            
             Loc loc = new Loc();
-            DataSet dsBranch = loc.getByID(newRow1["SecId"].ToString());
-            string strBookBeginDate = Utility.CleanDate(dsBranch.Tables[0].Rows[0]["BookBeginDT"].ToString());
-            string strYearStartDate = Utility.CleanDate(dsBranch.Tables[0].Rows[0]["YearStartDt"].ToString());
-            string strYearEndDate = Utility.CleanDate(dsBranch.Tables[0].Rows[0]["YearEndDt"].ToString());
-            if (dt < DateTime.Parse(strBookBeginDate))
+            if (newRow1["SecId"].ToString() != string.Empty)
             {
-                isValid &= BusinessHelper.logerror("#CMVCHDTBOOKFRM", errorData);
+                DataSet dsBranch = loc.getByID(newRow1["SecId"].ToString());
+                string strBookBeginDate = Utility.CleanDate(dsBranch.Tables[0].Rows[0]["BookBeginDT"].ToString());
+                string strYearStartDate = Utility.CleanDate(dsBranch.Tables[0].Rows[0]["YearStartDt"].ToString());
+                string strYearEndDate = Utility.CleanDate(dsBranch.Tables[0].Rows[0]["YearEndDt"].ToString());
+                if (dt < DateTime.Parse(strBookBeginDate))
+                {
+                    isValid &= BusinessHelper.logerror("#CMVCHDTBOOKFRM", errorData);
+                }
+                if (dt < DateTime.Parse(strYearStartDate) || dt > DateTime.Parse(strYearEndDate))
+                {
+                    isValid &= BusinessHelper.logerror("#CMVCHDTFINDPERIOD", errorData);
+                }
             }
-            if (dt < DateTime.Parse(strYearStartDate) || dt > DateTime.Parse(strYearEndDate))
-            {
-                isValid &= BusinessHelper.logerror("#CMVCHDTFINDPERIOD", errorData);
-            }           
 
             if (newRow1["AcmastId"].ToString() == string.Empty)
             {
