@@ -263,7 +263,7 @@ namespace BusinessRules
                     {
                         cPrefixCharactar = char.Parse(nomaskRow["PrefixChar"].ToString().Trim());
                     }
-                    if (iElementWidth>0)
+                    if (iElementWidth>0 && nomaskRow["PrefixChar"].ToString().Trim() != "")
                     {
                         cPrefixCharactar = char.Parse(nomaskRow["PrefixChar"].ToString().Trim());
                     }
@@ -320,7 +320,7 @@ namespace BusinessRules
                             iNoElementOrder = int.Parse(nomaskRow["NoElementOrd"].ToString());
                             if (iPreElementType == 0)
                             {
-                                int iStartStr = 1;
+                                int iStartStr = 0;
                                 int iEndStr=0;
                                 if (iElementWidth > 0)
                                 {
@@ -331,7 +331,7 @@ namespace BusinessRules
                                     string[] strSplitWithSepString = strAccountNumber.Split(char.Parse(strPreSepString));
                                     iEndStr = strSplitWithSepString[0].Length + 1;
                                 }
-                                strNoElement = strAccountNumber.Substring(iStartStr,iEndStr - iStartStr+1);
+                                strNoElement = strAccountNumber.Substring(iStartStr,iEndStr - iStartStr);
                                 strAccountNo += strNoElement;
                             }
                             else
@@ -352,7 +352,7 @@ namespace BusinessRules
 
 
 
-                                strNoElement = strAccountNumber.Substring(iStartStr, strAccountNumber.Length - iStartStr + 1);
+                                strNoElement = strAccountNumber.Substring(iStartStr, strAccountNumber.Length - iStartStr);
                                 strAccountNo += strNoElement;
                             } 
                             break;
@@ -372,7 +372,7 @@ namespace BusinessRules
                             {
                                 int iStartStr = strNoElement.Length;
                                 int iEndStr=strAccountNumber.Length;
-                                string strVcPrefixAfterSeparator = strAccountNumber.Substring(iStartStr, iEndStr- iStartStr+1);
+                                string strVcPrefixAfterSeparator = strAccountNumber.Substring(iStartStr, iEndStr- iStartStr);
 
 
                                 string strFileterdVcPfix = string.Empty;
@@ -468,15 +468,18 @@ namespace BusinessRules
 
 
                         filteredArry = dsPfix.Tables[0].Select("NoElementType = 5");
-                        int alphaPfixIndex = int.Parse(filteredArry[0]["NoElementOrd"].ToString());
+                        if (filteredArry.Length > 0)
+                        {
+                            int alphaPfixIndex = int.Parse(filteredArry[0]["NoElementOrd"].ToString());
 
-                        if (alphaPfixIndex < alphaNumericAccountStart)
-                        {
-                            iTotalWidth += strAccountNumber.Length - alphaIndex;
-                        }
-                        else
-                        {
-                            iTotalWidth += alphaIndex;
+                            if (alphaPfixIndex < alphaNumericAccountStart)
+                            {
+                                iTotalWidth += strAccountNumber.Length - alphaIndex;
+                            }
+                            else
+                            {
+                                iTotalWidth += alphaIndex;
+                            }
                         }
                     }
                 }
@@ -612,7 +615,7 @@ namespace BusinessRules
 
                                             if (strFoundLastSep.Length > 0)
                                             {
-                                                strFoundLastSep = strFoundLastSep + strLastSep;
+                                                strFoundLastSep = strLastSep + strFoundLastSep;
                                             }
 
                                             strLasetPart = strFoundLastSep;
@@ -647,7 +650,7 @@ namespace BusinessRules
                                     strCharPart = strAccountNumberTrim.Substring(strNumberPart.Length, strAccountNumberTrim.Length - strNumberPart.Length);
                                     if (iWidth>0)
                                     {
-                                        strCurPartNumber = strNumberPart.PadLeft(iWidth, char.Parse(strPrefixChar));
+                                        strCurPartNumber = strNumberPart.PadLeft(iWidth, strPrefixChar == "" ? ' ' : char.Parse(strPrefixChar));
                                     }
                                     else
                                     {
@@ -787,13 +790,14 @@ namespace BusinessRules
             if (strString.Contains(strSeperator))
             {
                 string strLastString = string.Empty;
-                for (int i = strString.Length-1; i < 1; i--)
+                for (int i = strString.Length-1; i >= 0; i--)
                 {
                     strLastString = strString.Substring(i, 1);
                     if (strLastString == strSeperator)
                     {
-                        strFoundString = strLastString + strFoundString;
+                        break;
                     }
+                    strFoundString = strLastString + strFoundString;
                 }
             }
            
