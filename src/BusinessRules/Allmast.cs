@@ -126,8 +126,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "Allmast", "AllMastId");
                 AllmastDB add = new AllmastDB();
-                add.post(ds, EntryEnum.DELETE, strConn);
-                return true;
+                return add.post(ds, EntryEnum.DELETE, strConn);
             }
             catch 
             {
