@@ -122,7 +122,7 @@ namespace BusinessRules
         public bool validate(FormDS formDS, ErrorData errorData)
         {
             bool value = true;
-            foreach (DataRow dr in formDS.Tables["Form"].Rows)
+            foreach (DataRow dr in formDS.Tables["Form"].Select())
             {
                 if ((dr.RowState != System.Data.DataRowState.Deleted))
                 {
