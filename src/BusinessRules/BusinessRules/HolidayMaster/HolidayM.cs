@@ -50,7 +50,7 @@ namespace BusinessRules
             }
             if (entry == EntryEnum.Update)
             {
-                foreach (DataRow dr in holidayMDS.Tables["holidaydet"].Rows)
+                foreach (DataRow dr in holidayMDS.Tables["holidaydet"].Select())
                 {
                     if (dr["r"].ToString() == "2")
                     {
@@ -282,8 +282,7 @@ namespace BusinessRules
             try
             {
                 BusinessHelper.FillDeleteFlag(holidayMDS, "HoliDayMast", "HoliDayMastID");
-                post(holidayMDS, errorData, EntryEnum.Delete);
-                return true;
+                return post(holidayMDS, errorData, EntryEnum.Delete);
             }
             catch
             {
@@ -376,8 +375,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "HoliDayMast", "HoliDayMastID");
                 HolidayMDB holidaymb = new HolidayMDB();
-                holidaymb.post(ds, EntryEnum.Delete, tran, dataBase);
-                return true;
+                return holidaymb.post(ds, EntryEnum.Delete, tran, dataBase);
             }
             catch
             {
