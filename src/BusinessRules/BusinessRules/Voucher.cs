@@ -44,7 +44,7 @@ namespace BusinessRules
             bool isvalid = false;
             
             DataBase dataBase = new DataBase();
-            setData(ds, EntryEnum.ADDMODE);   // set data in tables
+            setData(ds, entry);   // set data in tables
             if(validate(ds, errorData, entry))  // common validation
             {
                 VoucherDB db = new VoucherDB();
@@ -104,8 +104,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "BillMast", "BillMastId");
                 VoucherDB db = new VoucherDB();
-                db.post(ds, EntryEnum.DELMODE, tran, dataBase);
-                return true;
+                return db.post(ds, EntryEnum.DELMODE, tran, dataBase);
             }
             catch
             {
@@ -428,7 +427,7 @@ namespace BusinessRules
                                         dtbBillmast.Rows[0]["AcSubId"] = dr2["AcSubId"];
                                         isSubAcCodeSet = true;
                                     }
-                                    else
+                                    else if (isSubAcCodeSet == false)
                                     {
                                         dtbBillmast.Rows[0]["AcSubId"] = DBNull.Value;
                                     }
