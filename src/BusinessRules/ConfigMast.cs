@@ -570,15 +570,15 @@ namespace BusinessRules
 
         public double getAcConfigNByAcMastID(string configMastID, string acMastID,string locID,string userID)
         {
-            return getAcConfigNByAcMastID(configMastID, acMastID, Common.Settings.userInfo.userId, locID, null, null, null);
+            return getAcConfigNByAcMastID(configMastID, acMastID, userID, locID, null, null, null);
         }
         public double getAcConfigNByAcMastID(string configMastID, string acMastID,string locID,string userID,IDbConnection connection)
         {
-            return getAcConfigNByAcMastID(configMastID, acMastID, Common.Settings.userInfo.userId, locID, null, connection, null);
+            return getAcConfigNByAcMastID(configMastID, acMastID, userID, locID, null, connection, null);
         }
         public double getAcConfigNByAcMastID(string configMastID, string acMastID, string locID, string userID, IDbTransaction tran)
         {
-            return getAcConfigNByAcMastID(configMastID, acMastID, Common.Settings.userInfo.userId, locID, null, null, tran);
+            return getAcConfigNByAcMastID(configMastID, acMastID, userID, locID, null, null, tran);
         }
         public double getAcConfigNByAcMastID(string configMastID, string acMastID, string userID, string locID,string dt)
         {
@@ -725,7 +725,7 @@ namespace BusinessRules
         /// <returns></returns>
         public string getConfigSByID(string configMastId)
         {
-            return getConfigSByID(configMastId, Common.Settings.userInfo.userId);
+            return getConfigSByID(configMastId, Common.Settings.userInfo.userId, null);
         }
         public string getConfigSByConfigID(string configMastId, IDbConnection connection)
         {
