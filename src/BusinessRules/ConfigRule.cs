@@ -135,7 +135,7 @@ namespace BusinessRules
 			{
 				isValidated&= BusinessHelper.logerror("#CMCONFIGRULE1", errorData);
 			}
-			for(int i=0; i<configRuleDS.Tables[BusinessHelper.USERCONFIG].Rows.Count; i++)
+			for(int i=configRuleDS.Tables[BusinessHelper.USERCONFIG].Rows.Count-1; i>=0; i--)
 			{
 				DataRow rowdet=configRuleDS.Tables[BusinessHelper.USERCONFIG].Rows[i];
 				if(rowdet.RowState!=DataRowState.Deleted)
@@ -147,7 +147,7 @@ namespace BusinessRules
 				}
             
 			}
-			for(int i=0; i<configRuleDS.Tables[BusinessHelper.USERCONFIGDET].Rows.Count; i++)
+			for(int i=configRuleDS.Tables[BusinessHelper.USERCONFIGDET].Rows.Count-1; i>=0; i--)
 			{
 				DataRow rowdet=configRuleDS.Tables[BusinessHelper.USERCONFIGDET].Rows[i];
 				if(rowdet.RowState!=DataRowState.Deleted)
