@@ -46,8 +46,7 @@ namespace BusinessRules
 			{
 				BusinessHelper.FillDeleteFlag(denomiDS, "denomi","denomiId");
 				DenomiDB denomiDB = new DenomiDB();
-				denomiDB.post(denomiDS, EntryEnum.Delete);
-				return true;
+				return denomiDB.post(denomiDS, EntryEnum.Delete);
 			}
 			catch
 			{
