@@ -46,8 +46,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "Acmast", "AcmastId");
                 AccountDB acDB = new AccountDB();
-                acDB.post(ds, EntryEnum.DELETE);
-                return true;
+                return acDB.post(ds, EntryEnum.DELETE);
             }
             catch
             {
@@ -164,7 +163,7 @@ namespace BusinessRules
             {
                 isValidate &= BusinessHelper.logerror("#CMAC1", errorData);
             }
-            if (dr["AcParentId"].ToString() == String.Empty && dr["AcmastId"].ToString().Substring(0, 1) != "#")
+            if (dr["AcParentId"].ToString() == String.Empty && !dr["AcmastId"].ToString().StartsWith("#"))
             {
                 isValidate &= BusinessHelper.logerror("#CMAC3", errorData);
             }
@@ -884,9 +883,9 @@ namespace BusinessRules
                     object ajCreditTotal = ds.Tables[0].Compute("Sum(AJDR)", condi);
 
                     datats.Tables[0].Rows[i]["CR"] = (debitTotal == DBNull.Value ? 0 : decimal.Parse(debitTotal.ToString()));
-                    datats.Tables[0].Rows[i]["AJCR"] = (debitTotal == DBNull.Value ? 0 : decimal.Parse(ajDebitTotal.ToString()));
+                    datats.Tables[0].Rows[i]["AJCR"] = (ajDebitTotal == DBNull.Value ? 0 : decimal.Parse(ajDebitTotal.ToString()));
                     datats.Tables[0].Rows[i]["DR"] = (creditTotal == DBNull.Value ? 0 : decimal.Parse(creditTotal.ToString()));
-                    datats.Tables[0].Rows[i]["AJDR"] = (creditTotal == DBNull.Value ? 0 : decimal.Parse(ajCreditTotal.ToString()));
+                    datats.Tables[0].Rows[i]["AJDR"] = (ajCreditTotal == DBNull.Value ? 0 : decimal.Parse(ajCreditTotal.ToString()));
 
                 }
             }
@@ -1031,8 +1030,8 @@ namespace BusinessRules
             }
             else
             {
-                string filterstr = "SLNO = " + (icountTot == 0 ? 1 : icountTot);
-                icountTot = 1;
+                icountTot += 1;
+                string filterstr = "SLNO = " + icountTot;
                 findData = resultDS.Tables[0].Select(filterstr);
                 frow = findData[0];
             }
