@@ -418,7 +418,7 @@ namespace BusinessRules
 				isValid &= BusinessHelper.logerror("#CMVCH3",errorData);
 			}
 
-			if (int.Parse(myGoodsMastRow["Vcno"].ToString()) == 0 && myGoodsMastRow["noEntryType"].ToString() == "1")
+			if (myGoodsMastRow["noEntryType"].ToString() == "1" && Utility.isNumber(myGoodsMastRow["Vcno"].ToString()) && decimal.Parse(myGoodsMastRow["Vcno"].ToString()) == 0)
 			{
 				isValid &= BusinessHelper.logerror("#CMNOCON2",errorData);
 			}
@@ -592,6 +592,13 @@ namespace BusinessRules
 			else if (stockCount.Trim().ToUpper() == "T")
 			{
 				if (Math.Abs(detTQty) != Math.Abs(TQtyValue))
+				{
+					isValid= false;
+				}
+			}
+			else if (stockCount.Trim().ToUpper() == "M")
+			{
+				if (Math.Abs(detMQty) != Math.Abs(MQtyValue))
 				{
 					isValid= false;
 				}
