@@ -124,6 +124,7 @@ namespace BusinessRules
                 netSQty = SQty - PQty;
                 netMSqty = MSqty - MPqty;
                 netTSqty = TSqty - TPqty;
+                againstQty = 0; againstMQty = 0; againstTQty = 0;
                 if (ItRefDS.Tables[0].Rows.Count != 0)
                 {
                     filterExpression = "ItRefBaseId ='" + advanceTrack["ItRefBaseId"].ToString() + "'";
@@ -151,6 +152,7 @@ namespace BusinessRules
                 if (allQty > 0 || allMQty > 0 || allTQty > 0)
                 {
                     DataRow[] drr = sqlDS.Tables[0].Select(filterExpression);
+                    balQty = 0; balMQty = 0; balTQty = 0;
                     if (drr.Length > 0)
                     {
                         foreach (DataRow drr3 in drr)
