@@ -32,7 +32,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 DataAccess.ItGroupMastDB db = new DataAccess.ItGroupMastDB();
-                db.post(ds, EntryEnum.Modify);
+                isValidated = db.post(ds, EntryEnum.Modify);
             }
             return isValidated;
         }
