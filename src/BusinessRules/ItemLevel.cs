@@ -35,7 +35,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 DataAccess.ItemLevelDB stockLevel = new DataAccess.ItemLevelDB();
-                stockLevel.post(ds, EntryEnum.Edit);
+                isValidated = stockLevel.post(ds, EntryEnum.Edit);
             }
 
             return isValidated;
