@@ -39,7 +39,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 LocDB locDB = new LocDB();
-                locDB.post(ds, EntryEnum.EDIT);
+                isValidated = locDB.post(ds, EntryEnum.EDIT);
             }
             return isValidated;
         }
