@@ -36,7 +36,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 LocKindDB locKindDB = new LocKindDB();                   
-                locKindDB.post(ds, EntryEnum.EDIT);
+                isValidated = locKindDB.post(ds, EntryEnum.EDIT);
             }
             return isValidated;
         }
@@ -84,8 +84,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "locKind", "LocKindid");
                 LocKindDB locKindDB = new LocKindDB();
-                locKindDB.post(ds, EntryEnum.DELETE);
-                return true;
+                return locKindDB.post(ds, EntryEnum.DELETE);
             }
             catch
             {
