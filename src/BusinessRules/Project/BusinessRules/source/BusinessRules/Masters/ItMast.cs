@@ -61,8 +61,7 @@ namespace BusinessRules
 			{
 				BusinessHelper.FillDeleteFlag(ds,"ItMast","ItmastId"); //Marking Delete Flag
 				ItmastDB dbItMast=new ItmastDB();
-				dbItMast.post(ds,EntryEnum.Delete);
-				return true;
+				return dbItMast.post(ds,EntryEnum.Delete);
 			}
 			catch
 			{
