@@ -40,7 +40,7 @@ namespace BusinessRules
                 DataAccess.RackDB Racks = new DataAccess.RackDB();
 
                 //post in edit mode
-                Racks.post(ds, EntryEnum.Editmode);
+                isValidated = Racks.post(ds, EntryEnum.Editmode);
 
             }
             return isValidated;
