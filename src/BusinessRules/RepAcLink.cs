@@ -31,7 +31,7 @@ namespace BusinessRules
             if (this.isValidated)
             {
                 RepAcLinkDB objRepOutletDB = new RepAcLinkDB();
-                objRepOutletDB.post(repAcLinkDS, EntryEnum.Modify);
+                this.isValidated = objRepOutletDB.post(repAcLinkDS, EntryEnum.Modify);
             }
             return (this.isValidated);
         }
