@@ -192,7 +192,7 @@ namespace DataAccess
 
         public string getErrorMessage(string errorId, IDbConnection connection)
         {
-            return getString("SELECT Message FROM ErrorMast WHERE ErrorId = '" + errorId.Replace("'", "''") + "'", connection);
+            return getString("SELECT Message FROM ErrorMast WHERE ErrorId = " + quote(errorId), connection);
         }
 
         /// <summary>

@@ -185,6 +185,8 @@ namespace BusinessRules
                 }
             }
 
+            if (dataRowMast["Dt"] == DBNull.Value || dataRowMast["Dt"] == null || dataRowMast["Dt"].ToString() == string.Empty)
+                return status;
             #region Lock Date Check
             if (entry == EntryEnum.Add && Common.Settings.companyInfo.addLockDt != null && Common.Settings.companyInfo.addLockDt != String.Empty && DateTime.Parse(dataRowMast["Dt"].ToString()) <= DateTime.Parse(Common.Settings.companyInfo.addLockDt))
             {
