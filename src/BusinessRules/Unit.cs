@@ -75,8 +75,7 @@ namespace BusinessRules
 			{
 				BusinessHelper.FillDeleteFlag(ds,"Unit","UnitId");
 				UnitDB unit = new UnitDB();
-				unit.post(ds,EntryEnum.Delete);
-				return true;
+				return unit.post(ds,EntryEnum.Delete);
 			}
 			catch
 			{
