@@ -1121,7 +1121,7 @@ namespace BusinessRules
                                         if (drExpense["IsClosed"].ToString() == "2")
                                         {
                                             DataRow curIncomeRow = finalAcDS.Tables["Income"].Rows.Find(dr8["IncomeExpAcMastId"].ToString());
-                                            decimal amt = decimal.Parse(drExpense["Amount"].ToString()) - decimal.Parse(dr8["Cr"].ToString());
+                                            decimal amt = decimal.Parse(drExpense["Amount"].ToString()) - decimal.Parse(dr8["Dr"].ToString());
                                             curIncomeRow["Amount"] = amt;
                                         }
                                         drExpense["printorder"] = double.Parse(drExpense["printorder"].ToString())-0.1;
@@ -1998,7 +1998,7 @@ namespace BusinessRules
                     {
                         foreach (DataRow curDr in curDrs)
                         {
-                            curDr["Amount"] = curDr.IsNull("Amount") ? 0 : decimal.Parse(curDr["Amount"].ToString()) + (currMRow.IsNull("Amount") ? 0 : decimal.Parse(currMRow["Amount"].ToString()));
+                            curDr["Amount"] = (curDr.IsNull("Amount") ? 0 : decimal.Parse(curDr["Amount"].ToString())) + (currMRow.IsNull("Amount") ? 0 : decimal.Parse(currMRow["Amount"].ToString()));
                             if (oporCl == "OP")
                             {
                                 curDr["ACPARENTID"] = "#OPSTOCKGRP";
@@ -2060,7 +2060,7 @@ namespace BusinessRules
                         tbl.Rows.InsertAt(updateRow, 0);
                     }
                 }
-                updateRow["AMOUNT"] = updateRow.IsNull("Amount") ? 0 : decimal.Parse(updateRow["AMOUNT"].ToString()) + Utility.roundToNearest(totalAmount, 2);
+                updateRow["AMOUNT"] = (updateRow.IsNull("Amount") ? 0 : decimal.Parse(updateRow["AMOUNT"].ToString())) + Utility.roundToNearest(totalAmount, 2);
 
                 this.fillJobStock(oporCl, tbl, stockDate, strStockCondi, calcMethod,pricelistid);
 
