@@ -31,7 +31,7 @@ namespace BusinessRules
             if (isValidated == true)
             {
                 NoMaskDB nomask = new NoMaskDB();
-                nomask.post(ds, Common.EntryEnum.UPDATE);
+                isValidated = nomask.post(ds, Common.EntryEnum.UPDATE);
 
             }
             return isValidated;
