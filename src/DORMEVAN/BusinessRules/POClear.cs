@@ -503,7 +503,7 @@ namespace BusinessRules
 			if (myPoMastRow["VcTypeSubId"].ToString() == string.Empty)
 				isValid &= BusinessHelper.logerror("#CMVCH3", errorData);	
 
-			if (int.Parse(myPoMastRow["Vcno"].ToString()) == 0 && myPoMastRow["NoEntryType"].ToString() == "1")
+			if (myPoMastRow["NoEntryType"].ToString() == "1" && Common.Utility.isNumber(myPoMastRow["Vcno"].ToString()) && decimal.Parse(myPoMastRow["Vcno"].ToString()) == 0)
 				isValid &= BusinessHelper.logerror("#CMNOCON2",errorData);	
 
 			if (myPoMastRow["NoEntryType"].ToString() == "1" && (!Common.Utility.isNumber(myPoMastRow["Vcno"].ToString())))
@@ -653,6 +653,11 @@ namespace BusinessRules
 			else if (strStockCount.Trim().ToUpper() == "T")
 			{
 				if (Math.Abs(Tqty) != Math.Abs(rTQty))
+					isValid = false;
+			}
+			else if (strStockCount.Trim().ToUpper() == "M")
+			{
+				if (Math.Abs(MQty) != Math.Abs(rMQty))
 					isValid = false;
 			}
 
