@@ -51,8 +51,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "Billmast", "BillmastId");
                 DataAccess.PurchaseDB mygd = new DataAccess.PurchaseDB();
-                mygd.post(ds, Common.EntryEnum.Delete, tran, dataBase);
-                return true;
+                return mygd.post(ds, Common.EntryEnum.Delete, tran, dataBase);
             }
             catch
             {
