@@ -249,6 +249,8 @@ namespace BusinessRules
             filterExpr = filterExpr + " AND Dt<'" + opDate + "'";
             if (locID != "#ALL")
                 filterExpr = filterExpr + " AND LocId ='" + escapeValue(locID) + "'";
+            if (secID != "#ALL")
+                filterExpr = filterExpr + " AND SecId ='" + escapeValue(secID) + "'";
             AcRefDB acRefDB = new AcRefDB();
             return acRefDB.getAcRefSubBal(filterExpr);
         }
@@ -260,6 +262,8 @@ namespace BusinessRules
             filterExpr = filterExpr + " AND Dt<='" + clDate + "'";
             if (locID != "#ALL")
                 filterExpr = filterExpr + " AND LocId ='" + escapeValue(locID) + "'";
+            if (secID != "#ALL")
+                filterExpr = filterExpr + " AND SecId ='" + escapeValue(secID) + "'";
             AcRefDB acRefDB = new AcRefDB();
             return acRefDB.getAcRefSubBal(filterExpr);
         }
@@ -271,6 +275,8 @@ namespace BusinessRules
             filterExpr = filterExpr + " AND AcRefDet.Dt<='" + clDate + "'";
             if (locID != "#ALL")
                 filterExpr = filterExpr + " AND AcRefDet.LocId ='" + escapeValue(locID) + "'";
+            if (secID != "#ALL")
+                filterExpr = filterExpr + " AND AcRefDet.SecId ='" + escapeValue(secID) + "'";
 
             AcRefDB acRefDB = new AcRefDB();
             return acRefDB.getAcRefSubWiseClBalList(filterExpr);
