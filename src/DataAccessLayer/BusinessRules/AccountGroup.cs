@@ -50,7 +50,7 @@ namespace BusinessRules
                  // Set Data
                  BusinessHelper.FillDeleteFlag(ds, "Acmast", "AcMastId");
                  AccountGroupDB grpDB = new AccountGroupDB();
-                 grpDB.post(ds, EntryEnum.Delete);
+                 if (!grpDB.post(ds, EntryEnum.Delete)) return false;
                            
                  return true;
              }
@@ -77,6 +77,7 @@ namespace BusinessRules
          {
              DataRow dr = ds.Tables["Acmast"].Rows[0];
              dr["Type"] = 1;
+             if (dr["AcParentId"].ToString() == string.Empty) return;
            
              DataSet dsParent = this.getByID(dr["AcParentId"].ToString());
 
