@@ -364,10 +364,10 @@ namespace BusinessRules.Rep
 
 
             sw.WriteLine(ocArr1[2].ToString().PadRight(21) + "|" + ocArr[2].ToString().PadRight(21) + "|" +
-          "Tot. Taxes :".PadLeft(13) + otTotTaxRt.ToString().PadLeft(8) + "\r");
+          ocArr0[2].ToString().PadLeft(21) + "|" + "Tot. Taxes :".PadLeft(13) + otTotTaxRt.ToString().PadLeft(8) + "\r");
 
             sw.WriteLine(ocArr1[3].ToString().PadRight (21) + "|" + ocArr[3].ToString().PadRight(21) + "|" +
-                            "Total OC :".PadLeft(13) + "   "+ decimal.Parse(otherTaxRt.ToString()) + "\r");
+                            ocArr0[3].ToString().PadLeft(21) + "|" + "Total OC :".PadLeft(13) + "   "+ decimal.Parse(otherTaxRt.ToString()) + "\r");
 
             sw.WriteLine("Total Sale :".PadLeft(13) + tradeDS.Tables["Billadd"].Rows[0]["totamt"].ToString().PadLeft(8) + "|" +
                             "Total Tax :".PadLeft(13) + otTotTaxRt.ToString().PadLeft(8) + "|" +
