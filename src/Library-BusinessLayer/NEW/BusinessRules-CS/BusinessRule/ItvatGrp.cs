@@ -46,8 +46,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "ItvatGrp", "ItVatGrpId");
                 ItVatGrpDB db = new ItVatGrpDB();
-                db.post(ds, EntryEnum.Delete);
-                return true;
+                return db.post(ds, EntryEnum.Delete);
             }
             catch
             {
