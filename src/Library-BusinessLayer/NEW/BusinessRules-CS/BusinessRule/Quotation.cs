@@ -49,8 +49,7 @@ namespace BusinessRules
                 {
                     BusinessHelper.FillDeleteFlag(ds, "QuotMast", "QuotMastId");
                     QuotationDB db = new QuotationDB();
-                    db.post(ds, EntryEnum.Delete);
-                    b = true;
+                    b = db.post(ds, EntryEnum.Delete);
                 }
                 catch
                 {
@@ -165,7 +164,7 @@ namespace BusinessRules
                         break;
                     }
 
-                    if ((opDet["ItSubId"] == DBNull.Value) | (opDet["ItSubID"] == null))
+                    if ((opDet["ItSubId"] == DBNull.Value) | (opDet["ItSubID"] == null) || (opDet["ItSubId"].ToString() == "#NA"))
                     {
                         dsbc = itMast.getItemFeature(opDet["ItMastId"].ToString());
                         if (dsbc.Tables[0].Rows[0]["HasItSub"].ToString() == "1")
