@@ -203,7 +203,7 @@ public class UserConfig
 
      foreach (DataRow dr in userConfigDS.Tables["ConfigMast"].Rows)
      {
-         if (dr["ValueType"] != null)
+         if (dr.RowState != DataRowState.Deleted && dr["ValueType"] != null)
          {
              if (dr["ValueType"].ToString().ToUpper() == "N" || dr["ValueType"].ToString().ToUpper() == "D")
              {
