@@ -82,7 +82,7 @@ public class UserMenuItem
              {
                  userMenuItemDS.Tables["UserM"].Rows[i].Delete();
              }
-             if (userMenuItemDS.Tables["UserM"].Rows[i]["MenuItemId"].ToString() == string.Empty || userMenuItemDS.Tables["UserM"].Rows[i]["MenuItemId"].ToString() == null)
+             else if (userMenuItemDS.Tables["UserM"].Rows[i]["MenuItemId"].ToString() == string.Empty || userMenuItemDS.Tables["UserM"].Rows[i]["MenuItemId"].ToString() == null)
              {
                  userMenuItemDS.Tables["UserM"].Rows[i].Delete();
              }
