@@ -68,8 +68,7 @@ public class UserRole
              BusinessHelper.FillDeleteFlag(userRoleDS, "Rolemast", "RolemastID");
 
              UserRoleDB userRoleDB = new UserRoleDB();
-             userRoleDB.post(userRoleDS, EntryEnum.Delete);
-             return true;
+             return userRoleDB.post(userRoleDS, EntryEnum.Delete);
          }
          catch
          {
