@@ -34,7 +34,7 @@ namespace BusinessRules
 			if (isValidated) 
 			{
 				CommentMastDB commentMastDB = new CommentMastDB();
-				isValidated = commentMastDB.postEntryMode(commentMastDS, EntryEnum.NEW, 1);
+				isValidated = commentMastDB.postEntryMode(commentMastDS, entry, 1);
 			}
 			return isValidated;
 		}
@@ -59,8 +59,7 @@ namespace BusinessRules
 			{
 				BusinessHelper.FillDeleteFlag(commentMastDS, "CommentMast", "CommentMastId");
 				CommentMastDB commentMastDB    = new CommentMastDB();
-				commentMastDB.post(commentMastDS, EntryEnum.DELETE);
-				return true;
+				return commentMastDB.post(commentMastDS, EntryEnum.DELETE);
 			}
 			catch
 			{
