@@ -53,8 +53,7 @@ namespace BusinessRules
 			{
 				BusinessHelper.FillDeleteFlag(ds,"ConfigCategory","ConfigCategoryId");
 				ConfigCatDB configCatDB    = new ConfigCatDB();
-				configCatDB.post(ds, EntryEnum.DELETE);
-				return true;
+				return configCatDB.post(ds, EntryEnum.DELETE);
 			}
 			catch
 			{
