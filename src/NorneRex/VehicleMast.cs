@@ -55,8 +55,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "VehicleMast", "VehicleMastId");
                 VehicleMastDB vehicleMastDB = new VehicleMastDB();
-                vehicleMastDB.post(ds, EntryEnum.DELETE);
-                return true;
+                return vehicleMastDB.post(ds, EntryEnum.DELETE);
             }
             catch
             {
