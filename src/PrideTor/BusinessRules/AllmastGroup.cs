@@ -42,8 +42,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "Allmast", "AllMastId");
                 AllmastGroupDB objAllmastGroup = new AllmastGroupDB();
-                objAllmastGroup.post(ds, EntryEnum.delete);
-                return true;
+                return objAllmastGroup.post(ds, EntryEnum.delete);
             }
             catch
             {
