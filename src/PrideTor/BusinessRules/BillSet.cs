@@ -50,11 +50,11 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "Allmast", "AllMastId");
                 BillSetDB objBillSetDB = new BillSetDB();
-                objBillSetDB.post(ds, EntryEnum.delete);
-                return true;
+                return objBillSetDB.post(ds, EntryEnum.delete);
             }
-            catch
+            catch (Exception ex)
             {
+                BusinessHelper.logerror(string.Empty, ex.Message, errorData);
                 return false;
             }
         }
