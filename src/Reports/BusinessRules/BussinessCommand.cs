@@ -309,8 +309,8 @@ namespace BusinessRules
         {
             DACommand objDAQuery = new DACommand();
             string MyQuery = "Select OperatorSymbol,OperatorName,GQOperatorId from GQOperator where GQOperator.R=0 and GQOperator.T=0 " +
-                " AND GQOperatorID='#Opt1' or GQOperatorID='#Opt2' OR GQOperatorID = '#Opt3' OR GQOperatorID = '#Opt4' " +
-             " OR GQOperatorID = '#Opt5' OR GQOperatorID = '#Opt6' OR GQOperatorID = '#Opt7'";
+                " AND (GQOperatorID='#Opt1' or GQOperatorID='#Opt2' OR GQOperatorID = '#Opt3' OR GQOperatorID = '#Opt4' " +
+             " OR GQOperatorID = '#Opt5' OR GQOperatorID = '#Opt6' OR GQOperatorID = '#Opt7')";
             return objDAQuery.DSType(MyQuery);
         }
 
@@ -338,8 +338,8 @@ namespace BusinessRules
         {
             DACommand objDAQuery = new DACommand();
             string MyQuery = "Select GQOperatorId,OperatorName from GQOperator where GQOperator.R=0 and GQOperator.T=0 " +
-                " AND GQOperatorID='#Opt1' or GQOperatorID='#Opt2' OR GQOperatorID = '#Opt3' OR GQOperatorID = '#Opt4' " +
-                " OR GQOperatorID = '#Opt5' OR GQOperatorID = '#Opt6'";
+                " AND (GQOperatorID='#Opt1' or GQOperatorID='#Opt2' OR GQOperatorID = '#Opt3' OR GQOperatorID = '#Opt4' " +
+                " OR GQOperatorID = '#Opt5' OR GQOperatorID = '#Opt6')";
             return objDAQuery.DSType(MyQuery);            
         }
         #endregion
