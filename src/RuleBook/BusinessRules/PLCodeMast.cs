@@ -48,8 +48,7 @@ namespace BusinessRules
                 BusinessHelper.FillDeleteFlag(plCodeMastDS, "PlCodeMast", "PlCodeMastId");
 
                 DataAccess.PLCodeMastDB plCodeMastDB = new DataAccess.PLCodeMastDB();
-                plCodeMastDB.post((DataSet)plCodeMastDS, Common.EntryEnum.Deleted);
-                return true;
+                return plCodeMastDB.post((DataSet)plCodeMastDS, Common.EntryEnum.Deleted);
             }
             catch
             {
