@@ -182,7 +182,7 @@ namespace BusinessRules
             " INNER JOIN ItAll ON BillDet.ItmastId = ItAll.ItmastId" +
             " INNER JOIN ACCOUNTMAST ON Billmast.AcmastId = AccountMast.AcmastId" +
             " INNER JOIN AcSub ON Billmast.AcSubId = AcSub.AcmastId" +
-            " WHERE Billmast.T = 0 AND Billmast.T = 0 AND " + condiString +
+            " WHERE Billmast.T = 0 AND Billmast.R = 0 AND " + condiString +
             " GROUP BY " + groupString + "" + 
             " ) AS TOTINOUT";
 
@@ -224,6 +224,7 @@ namespace BusinessRules
             " LEFT OUTER JOIN AcSub ON Goodsmast.AcSubId = AcSub.AcmastId" +
             " WHERE Goodsmast.R = 0 AND Goodsmast.T = 0 AND GoodsDet.R = 0 AND " + condiString +
             " GROUP BY Goodsmast.secid,Goodsmast.LocId,Transec.TranSecName,tranloc.TranLocName,ItAll.itname,ItAll.CitCode,TranLoc.TranLocName,Transec.TransecName,Transec.ZonalId,Transec.StateId,TranSec.RegionId,TranSec.Regionname,TranSec.StateName,TranSec.ZonalName " +
+                "," + groupString +
             " ORDER BY " + orderString;
 
             TradeRepDB objtraDb = new TradeRepDB();
@@ -505,7 +506,7 @@ namespace BusinessRules
             "  from voucher  inner join billmast on billmast.billmastid = voucher.billmastid and billmast.R=0  INNER JOIN " +
             "   account on voucher.acmastid=account.acmastid and account.R=0  left join VatClass on Voucher.VatClassId = VatClass.VatClassid " +
             " Left outer join billadd  on billmast.billmastid=billadd.billmastid and billadd.R=0  " +
-            " WHERE " + condiString + " and BillMast.R = 0 and BillMast.T = 0 and billadd.r = 0 and billadd.t = 0 " +
+            " WHERE " + condiString + " and BillMast.R = 0 and BillMast.T = 0 and (billadd.billmastid is null or (billadd.r = 0 and billadd.t = 0)) " +
             " and voucher.r = 0 and voucher.t = 0 " +
             " group by VatClass.Name, billmast.dt,billmast.billno, BILLMAST.vcTypeid,billmast.pfix,billmast.vcno" +
             ",billadd.Tinno,billadd.CstNo, billadd.partybillno,billadd.partydt, billadd.name" +
