@@ -21,9 +21,9 @@ namespace DataAccess
                 + " (SELECT UserM.MenuItemId FROM UserM WHERE " + UserDB.userMenuCondi(userID) + " GROUP BY UserM.MenuItemId HAVING max(UserM.MISelect) = 1))";
         }
 
-        private DataSet getMenuItems(string table, string condition)
+        private DataSet getMenuItems(string table, string condition, string strConn = null)
         {
-            return getDataSet("SELECT " + table + ".* FROM " + table + " WHERE " + condition + " ORDER BY " + table + ".OrdNo, " + table + ".Name");
+            return getDataSet("SELECT " + table + ".* FROM " + table + " WHERE " + condition + " ORDER BY " + table + ".OrdNo, " + table + ".Name", strConn);
         }
 
         public bool postMenu(MenuItemDS menuItemDS, EntryEnum entry)
@@ -46,11 +46,11 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The items of the menu the user may open, in menu order.
+        /// The items of the menu the user may open, in menu order, read on strConn when it is given.
         /// </summary>
-        public DataSet getMenuItemByAppUserID(string userid)
+        public DataSet getMenuItemByAppUserID(string userid, string strConn = null)
         {
-            return getMenuItems("MenuItem", visibleTo("MenuItem", userid));
+            return getMenuItems("MenuItem", visibleTo("MenuItem", userid), strConn);
         }
 
         /// <summary>

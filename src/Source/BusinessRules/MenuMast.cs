@@ -234,7 +234,7 @@ namespace BusinessRules
 		public DataSet getMenuItemForMDIByAppUserID(string userid, string strConn)
 		{
 			MenuMastDB oMenuMastDB = new MenuMastDB();
-			return oMenuMastDB.getMenuItemByAppUserID(userid);
+			return oMenuMastDB.getMenuItemByAppUserID(userid, strConn);
 		}
 
 		// Fetch the Corresponding Menu Item
