@@ -101,6 +101,7 @@ namespace BusinessRules
                 if (myDataRow.RowState != System.Data.DataRowState.Deleted && myDataRow["R"].ToString() != "5")
                 {
                     intSlno = intSlno + 1;
+                    costCalcType = "S";
                     myDataRow["dt"] = myBillmastRow["dt"];
                     myDataRow["SecId"] = myBillmastRow["SecId"];
                     myDataRow["workid"] = myDataRow["workid"] == System.DBNull.Value ? "#T" : myDataRow["workid"];
