@@ -893,7 +893,8 @@ namespace BusinessRules
             {
                 isValid = isValid & (BusinessHelper.logerror("#CMVCH3", errorData));
             }
-            if (int.Parse(myBillMastRow["Vcno"].ToString()) == 0 && myBillMastRow["NoEntryType"].ToString() == "1")
+            int intVcno;
+            if (myBillMastRow["NoEntryType"].ToString() == "1" && int.TryParse(myBillMastRow["Vcno"].ToString(), out intVcno) && intVcno == 0)
             {
                 isValid = isValid & (BusinessHelper.logerror("#CMNOCON2", errorData));
             }
@@ -1102,6 +1103,13 @@ namespace BusinessRules
             else if (strStockCount.Trim().ToUpper() == "T")
             {
                 if (Math.Abs(tQty) != Math.Abs(decTotTqty))
+                {
+                    isValid = false;
+                }
+            }
+            else if (strStockCount.Trim().ToUpper() == "M")
+            {
+                if (Math.Abs(mQty) != Math.Abs(decTotMqty))
                 {
                     isValid = false;
                 }
@@ -1417,6 +1425,9 @@ namespace BusinessRules
                         decPendingQty = decFqty - decGqty;
                         decPendingMqty = decMfqty - decMgqty;
                         decPendingTqty = decTfqty - decTgqty;
+                        totSales = 0;
+                        totMsales = 0;
+                        totTsales = 0;
                         if (oldItrefTable != null && oldItrefTable.Rows.Count != 0)
                         {
                             strCondi = "ItRefBaseId ='" + itrefSummaryRow0["ItRefBaseId"].ToString() + "'";
