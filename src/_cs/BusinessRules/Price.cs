@@ -36,9 +36,9 @@ namespace BusinessRules
 			if (isValidated)
 			{
 				PriceDB db=new PriceDB();
-				db.post(ds,EntryEnum.Edit);
+				isValidated = db.post(ds,EntryEnum.Edit);
 			}
-			return true;
+			return isValidated;
 		}	
 
 		private bool validate(PriceDS ds, ErrorData errorData)
@@ -237,6 +237,10 @@ namespace BusinessRules
                         else if (strRatePer.ToString() == "T" && itton != 0)
                         {
                             itamount = itamtper / itton;
+                        }
+                        else if (strRatePer.ToString() == "K" && itton != 0)
+                        {
+                            itamount = itamtper / (itton * 1000);
                         }
                         else if (strRatePer.ToString() == "P")
                         {
