@@ -51,8 +51,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(prdSlabTrDS, "PrdSlabTr", "PrdSlabTrId");
                 PrdSlabTrDB prdSlabTrDB = new PrdSlabTrDB();
-                prdSlabTrDB.post(prdSlabTrDS, EntryEnum.DELETE);
-                return true;
+                return prdSlabTrDB.post(prdSlabTrDS, EntryEnum.DELETE);
             }
             catch
             {
