@@ -64,8 +64,7 @@ namespace BusinessRules
                 }
 
                ProvTranDB provTranDB = new ProvTranDB();
-                provTranDB.post(provTrDS, EntryEnum.DELETE);
-                return true;
+                return provTranDB.post(provTrDS, EntryEnum.DELETE);
             }
             catch
             {
@@ -94,6 +93,10 @@ namespace BusinessRules
                     if (string.IsNullOrEmpty(drMaster["IncomeExpAcMastID"].ToString()) && string.IsNullOrEmpty(drMaster["BalSheetAcMastID"].ToString()))
                     {
                         drMaster.Delete();
+                        if (drMaster.RowState == DataRowState.Detached)
+                        {
+                            counter--;
+                        }
                     }
                 }
             }
