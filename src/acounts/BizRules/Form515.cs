@@ -61,7 +61,7 @@ namespace BusinessRules
 				Form515DB db=new Form515DB();
 				isValidated=db.post(ds,Common.EntryEnum.Modify);
 			}
-			return true;
+			return isValidated;
 		}
 
 		/// <summary>
@@ -101,8 +101,7 @@ namespace BusinessRules
 			
 			BusinessHelper.FillDeleteFlag(ds,"Form515","Form515ID");
 		    Form515DB db=new Form515DB();
-			db.post(ds,Common.EntryEnum.Delete);
-			return true;
+			return db.post(ds,Common.EntryEnum.Delete);
         }
 		#endregion
 
