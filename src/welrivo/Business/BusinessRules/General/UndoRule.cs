@@ -30,6 +30,7 @@ namespace BusinessRules
                 catch
                 {
                     dbTrans.Rollback();
+                    throw;
                 }
                 finally
                 {
