@@ -28,7 +28,8 @@ namespace BusinessRules.Tests
                 + " INSERT INTO ItRefDet (ItRefDetId, ItRefMastId, ItmastId, Dt, LocId, PurchQty, SalesQty) VALUES ('STRD1', 'STR1', 'STI1', '2024-04-10', 'STLOC', 10, 0),"
                 + " ('STRD2', 'STR2', 'STI1', '2024-05-05', 'STLOC', 0, 4), ('STRD3', 'STR3', 'STI1', '2024-05-20', 'STLOC', 3, 0);"
                 + " INSERT INTO RateMast (RateMastId, PriceListId, Dt) VALUES ('STP1', 'STPL', '2024-04-01'); INSERT INTO RateDet (RateDetId, RateMastId, ItmastId, Rate) VALUES ('STPD1', 'STP1', 'STI1', 7);"
-                + " INSERT INTO StockTrDet (StockTrDetId, Dt, AcmastId, LocId, Amount) VALUES ('STM1', '2024-06-30', 'STSTOCK', 'STLOC', 900)");
+                + " INSERT INTO StockTrDet (StockTrDetId, Dt, AcmastId, LocId, Amount) VALUES ('STM1', '2024-06-30', 'STSTOCK', 'STLOC', 900),"
+                + " ('STM2', '2024-05-31', 'STSTOCK2', 'STLOC3', 100), ('STM3', '2024-06-15', 'STSTOCK3', 'STLOC3', 20)");
         }
 
         private static object balance(DataSet ds)
@@ -49,9 +50,9 @@ namespace BusinessRules.Tests
         public void closingStockIsValuedByTheMethodChosen()
         {
             const string condition = "1=1 AND BillSum.LocId ='STLOC'";
-            Assert.AreEqual(new[] { 63m, 45m, 56m, 900m }, new[] { stock.getTotAcClStock(condition, "2024-06-30", "#LPC"),
+            Assert.AreEqual(new[] { 63m, 45m, 56m, 900m, 120m }, new[] { stock.getTotAcClStock(condition, "2024-06-30", "#LPC"),
                 stock.getTotAcOpStock(condition, "2024-05-31", ""), stock.getTotAcClStock(condition, "2024-06-30", "STPL"),
-                stock.getTotAcClStock(condition, "2024-06-30", "#ML") });
+                stock.getTotAcClStock(condition, "2024-06-30", "#ML"), stock.getTotAcClStock("1=1 AND BillSum.LocId ='STLOC3'", "2024-06-30", "#ML") });
 
             DataTable byItem = stock.GetAccountedQtyLocWiseWithMasterCostMethod("BillSum.ItmastId LIKE 'ST%'", "ItMast.ItName", "ItMast.ItName", "ItMast.Itname", "2024-06-30", "#ALL", "#ALL").Tables[0];
             Assert.AreEqual(new object[] { "STI2", 3m, "STI1", 4m, 13m }, new[] { byItem.Rows[0]["ItmastId"], byItem.Rows[0]["Rate"],
