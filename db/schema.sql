@@ -2905,7 +2905,7 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMVATITGROUPNAMEBLANK', 'VAT group name should not be blank'),
     ('#CMVATITCLASSIDBLANK', 'Select the VAT class'),
     ('#CMVATITGROUPDUPLICATE', 'A VAT group of this name already exists');
--- Issue 15: code lists (PLCodeMastDB), Form 515 (Form515DB), slabs (PrdSlabTrDB), provisions (ProvTranDB)
+-- Code lists (PLCodeMastDB), Form 515 (Form515DB), slabs (PrdSlabTrDB), provisions (ProvTranDB)
 
 -- The code lists (PlEntity) and their codes: PlCode, the value typed, is kept by ValueType as IntCode (N),
 -- DecValue (F) or StrCode (S); a code may hang under a parent code or list (PlParentId).
