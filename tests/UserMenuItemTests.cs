@@ -42,6 +42,15 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aBlankLastMenuLineIsDroppedAndTheRestSaved()
+        {
+            UserMenuItemDS ds = newUser("H4UMU1", "H4 Umi", "H4UMI1", "#MIVOUCHER");
+            ds.Tables["UserM"].Rows.Add("", "H4UMU1", null, "");
+            Assert.IsTrue(userMenuItem.update(ds, new ErrorData()));
+            Assert.AreEqual(1, userMenuItem.getUserMenuItemByAppUserID("H4UMU1").Tables[0].Rows.Count);
+        }
+
+        [Test]
         public void aUserNamedAsAnotherIsNotWritten()
         {
             Assert.IsTrue(userMenuItem.update(newUser("UMIU2", "Umi Two", "UMI4", "#MIVOUCHER"), new ErrorData()));
