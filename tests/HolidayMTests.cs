@@ -45,6 +45,18 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void anUpdateDropsADateRemovedFromTheListAndOneAddedAndFlagged()
+        {
+            Assert.IsTrue(holidayM.post(newList("H4HM1", 6, 7), new ErrorData(), EntryEnum.Insert));
+            HolidayMDS ds = new HolidayMDS();
+            holidayM.FillByID(ds, "H4HM1");
+            ds.Tables["HoliDayDet"].Rows[0].Delete();
+            ds.Tables["HoliDayDet"].Rows.Add("H4HM1", new DateTime(2024, 5, 8), "Day 8", "N", 2);
+            Assert.IsTrue(holidayM.post(ds, new ErrorData(), EntryEnum.Update));
+            Assert.AreEqual("2024-05-07", TestSql.run("SELECT string_agg(Dt::text, ',') FROM HoliDayDet WHERE HoliDayMastID = 'H4HM1'"));
+        }
+
+        [Test]
         public void aDateIsAHolidayOnTheListBeingEnteredOrAnotherSaved()
         {
             holidayM.post(newList("HM2", 15), new ErrorData(), EntryEnum.Insert);
