@@ -30,6 +30,19 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aCommentMergedAgainInUpdateModeIsOverwritten()
+        {
+            CommentMast commentMast = new CommentMast();
+            CommentMastDS ds = new CommentMastDS();
+            ds.Tables["CommentMast"].Rows.Add("H4CM1", "Short", "#H4CMM");
+            Assert.IsTrue(commentMast.insertupdateEntryMode(ds, new ErrorData(), EntryEnum.NEW));
+            CommentMastDS merged = new CommentMastDS();
+            merged.Tables["CommentMast"].Rows.Add("H4CM1", "Short shipped", "#H4CMM");
+            Assert.IsTrue(commentMast.insertupdateEntryMode(merged, new ErrorData(), EntryEnum.Update));
+            Assert.AreEqual(new[] { "Short shipped" }, names(commentMast.getCommentList("#H4CMM").Tables[0], "Name"));
+        }
+
+        [Test]
         public void maintainNarrationsAndReadTheirList()
         {
             NarrationMast narrationMast = new NarrationMast();
