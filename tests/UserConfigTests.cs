@@ -60,6 +60,18 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aConfigurationRemovedFromTheListIsDeleted()
+        {
+            TestSql.run("INSERT INTO ConfigMast (ConfigMastId, ConfigName, ConfigCategoryId, ValueType, NumValue, AnyValue, SlNo) VALUES"
+                + " ('H4UC1', 'H4 Days', 'H4UCCAT', 'N', 1, '1', 1), ('H4UC2', 'H4 Limit', 'H4UCCAT', 'N', 2, '2', 2)");
+            DataSet ds = new DataSet();
+            userConfig.fillConfigMast(ds, "H4UCCAT");
+            ds.Tables["ConfigMast"].Rows[1].Delete();
+            Assert.IsTrue(userConfig.update(ds, new ErrorData(), "MC1", "HO", "PH1", "ADMIN"));
+            Assert.AreEqual(1L, TestSql.run("SELECT count(*) FROM ConfigMast WHERE ConfigCategoryId = 'H4UCCAT'"));
+        }
+
+        [Test]
         public void aConfigurationWithoutItsValueIsNotWritten()
         {
             DataSet ds = new DataSet();
