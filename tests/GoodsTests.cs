@@ -163,6 +163,29 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aSecondLineMovesNoMoreThanItsOwnReceiptHolds()
+        {
+            TestSql.run("INSERT INTO Itmast (ItmastId, CitCode, ItName) VALUES ('H2I1', 'H2I1', 'H2 Rice'), ('H2I2', 'H2I2', 'H2 Dal')");
+            Assert.IsTrue(goods.insert(newNote("H2G1", "GDGRN", "H2I1", 10, null), new ErrorData()));
+            Assert.IsTrue(goods.insert(newNote("H2G2", "GDGRN", "H2I2", 3, null), new ErrorData()));
+            GoodsDS dn = newNote("H2D1", "GDDN", "H2I1", 2, "H2G1R");
+            DataRow line = dn.Tables["GoodsDet"].Rows.Add("H2D1E", "H2D1", "H2I2", null, "GDU");
+            line["Qty"] = 5;
+            line["Rate"] = 2;
+            DataRow reference = dn.Tables["ItRefMast"].Rows.Add("H2D1S");
+            reference["AcmastId"] = "GDPARTY";
+            reference["ItRefBaseId"] = "H2G2R";
+            reference["GoodsMastId"] = "H2D1";
+            DataRow move = dn.Tables["ItRefDet"].Rows.Add("H2D1N", "H2D1S", "H2G2R", null, "H2D1E", "H2I2");
+            move["Qty"] = 5;
+            move["RefType"] = 2;
+            dn.Tables["GoodsTrack"].Rows.Add("H2D1U", "H2D1", "H2D1E", "H2D1S", "H2D1S", "H2I2")["Qty"] = 5;
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(goods.insert(dn, errorData));
+            Assert.AreEqual("Against Qty is not matching;", messages(errorData));
+        }
+
+        [Test]
         public void rejectedNotesLogTheirErrorAndWriteNothing()
         {
             ErrorData errorData = new ErrorData();
