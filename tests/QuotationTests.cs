@@ -84,5 +84,16 @@ namespace BusinessRules.Tests
             Assert.AreEqual(0L, count("QT2"));
             Assert.AreEqual(0L, count("QT3"));
         }
+
+        [Test]
+        public void aQuotationOfABatchItemWithoutItsBatchIsNotWritten()
+        {
+            TestSql.run("INSERT INTO Itmast (ItmastId, CitCode, ItName, UnitId, HasItSub) VALUES ('H2QB', 'H2QB', 'H2 Batch Item', 'QTNOS', 1)");
+            QuotationDS ds = newQuotation("H2Q1", 6, "QTPARTY", "QTNOS");
+            ds.Tables["QuotDet"].Rows[0]["ItmastId"] = "H2QB";
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(quotation.insert(ds, errorData));
+            Assert.AreEqual(new object[] { "#CMBATCHBLANK", 0L }, new[] { errorData.Tables["Error"].Rows[0][0], count("H2Q1") });
+        }
     }
 }
