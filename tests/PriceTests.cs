@@ -55,6 +55,29 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aRatePerKiloIsGivenBackPerKilo()
+        {
+            PriceDS ds = newEntry("H2P1", "2024-04-01", "PRI1", 10, "K");
+            ds.Tables["RateMast"].Rows[0]["PriceListId"] = "H2PL";
+            Assert.IsTrue(price.insert(ds, new ErrorData()));
+            Assert.AreEqual(10m, price.getItemRate("PRI1", "H2PL", "PRU", DBNull.Value, "2024-05-01", "K"));
+        }
+
+        [Test]
+        public void anEditAddingAnItemWithoutItsBatchIsRefused()
+        {
+            PriceDS ds = newEntry("H2P2", "2024-04-01", "PRI1", 10, "P");
+            ds.Tables["RateMast"].Rows[0]["PriceListId"] = "H2PE";
+            Assert.IsTrue(price.insert(ds, new ErrorData()));
+            ds = new PriceDS();
+            price.fillByID(ds, "H2P2");
+            ds.Tables["RateDet"].Rows.Add("H2P2X", "H2P2", "PRI2", "", "", 5, "P");
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(price.update(ds, errorData));
+            Assert.AreEqual("#CMBATCHBLANK", errorData.Tables["Error"].Rows[0]["ErrorCode"]);
+        }
+
+        [Test]
         public void aBlankEntryOrAnItemWithoutItsBatchIsNotWritten()
         {
             ErrorData errorData = new ErrorData();
