@@ -94,6 +94,15 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aStockTransactionWithoutItsDateIsRefusedWithItsError()
+        {
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(new StockTr().insert(stockValue("H2TR1", null, null, null), errorData, "M1"));
+            Assert.AreEqual(new object[] { "Select the Date.", 0L }, new[] { errorData.Tables[0].Rows[0][1],
+                TestSql.run("SELECT COUNT(*) FROM StockTrMast WHERE StockTrMastId = 'H2TR1'") });
+        }
+
+        [Test]
         public void jobWorkStockAndStockBooks()
         {
             StockJob stockJob = new StockJob();
