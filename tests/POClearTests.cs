@@ -121,6 +121,16 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void anOrderNumberedByHandWithoutItsNumberIsRefused()
+        {
+            PODS ds = newPO("H2PO1", 0, "POPARTY", 1, 12m, null);
+            ds.Tables["POMast"].Rows[0]["Vcno"] = DBNull.Value;
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(poClearWF.insert(ds, errorData, "POVST"));
+            Assert.AreEqual(new object[] { "Number is invalid", 0L }, new[] { errorData.Tables["Error"].Rows[0][1], count("POMast", "H2PO1") });
+        }
+
+        [Test]
         public void anOrderWhoseReferenceAnotherEntryMovesIsNotDeleted()
         {
             PODS ds = newPO("PO4", 10, "POPARTY", 1, 12m, null);
