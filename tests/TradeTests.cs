@@ -202,6 +202,16 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aBillNumberedBySeriesIsPostedWithItsNumberLeftEmpty()
+        {
+            TradeDS ds = newBill("H2TB1", "#3", "2025-03-20", 1, 10);
+            ds.Billmast.Rows[0]["VcNo"] = DBNull.Value;
+            ErrorData errorData = new ErrorData();
+            Assert.IsTrue(tradeWF.insert(ds, errorData, "#3"));
+            Assert.That(TestSql.run("SELECT BillNo FROM Billmast WHERE BillmastId = 'H2TB1'").ToString(), Does.Match("^JV[0-9]+$"));
+        }
+
+        [Test]
         public void billToBillStockIsSoldAgainstItsReferenceOnlyAsFarAsItLasts()
         {
             Settings.userInfo.userId = "TRSTOCK";
