@@ -82,5 +82,13 @@ namespace BusinessRules.Tests
             Assert.AreEqual(new object[] { "Mala", 10m, 50m, 50m, 3, -33.6m }, new[] { note["Name"], note["qty"], note["Amount"], grn["crdr"], voucher.Rows.Count,
                 voucher.Select("heads = 'Debtors TR'")[0]["drcr"] });
         }
+
+        [Test]
+        public void theGoodsDrillDownGroupsByTheFieldsAsked()
+        {
+            const string fields = "GoodsDet.ItmastId, ItAll.ItName";
+            DataRow note = tradeRep.getGrnTradeItemDrillDown(fields, "Goodsmast.VcTypeId = '#4' AND GoodsDet.ItmastId = 'RPI1'", fields, "", "ItAll.ItName").Tables[0].Rows[0];
+            Assert.AreEqual(new object[] { "RP Soap", 10m, 50m }, new[] { note["ItName"], note["qty"], note["Amount"] });
+        }
     }
 }
