@@ -111,6 +111,15 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void theReferenceBalancesOfAnotherSectionAreNil()
+        {
+            Assert.AreEqual(new[] { 0m, 0m }, new[] { acRef.getAcRefSubOpBal("ABH2", "ABS1", "2024-05-10", "AB", "H3X"),
+                acRef.getAcRefSubClBal("ABH2", "ABS1", "2024-05-31", "AB", "H3X") });
+            Assert.AreEqual(0, acRef.getAcRefSubWiseClBalList("ABH2", "ABS1", "2024-05-31", "AB", "H3X").Tables[0].Rows.Count);
+            Assert.AreEqual(400m, acRef.getAcRefSubClBal("ABH2", "ABS1", "2024-05-31", "AB", "AB"));
+        }
+
+        [Test]
         public void aReferenceAdjustedElsewhereIsNotDeletedNorAdjustedBeyondWhatIsDue()
         {
             DataSet bill = new DataSet();
