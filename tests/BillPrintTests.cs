@@ -74,6 +74,17 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void theInvoiceFooterPrintsTheThirdTermAndTheOthersInTheirColumn()
+        {
+            TradeDS sale = postBill("H3P1", "#3");
+            foreach (BasePrint print in new BasePrint[] { new SalesPrint(), new SalesPrintCredit() })
+            {
+                assertPrint(print, sale, "|                     |                     | Tot. Taxes :    1.60\r",
+                    "EXAMPTED SALE:       |                     |     OTHERS        :0|   Total OC :   0.00\r");
+            }
+        }
+
+        [Test]
         public void purchasesReturnsAndTransfersArePrinted()
         {
             assertPrint(new PurchasePrint(), postBill("TRP2", "#4"), "TR INVOICE\r", "Pur No :{no}\t Date : ",
