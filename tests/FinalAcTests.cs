@@ -72,5 +72,24 @@ namespace BusinessRules.Tests
             Assert.AreEqual(new object[] { 0m, 40m, 50m, 7 }, new object[] { trialBalance.Compute("Sum(Amount)", null),
                 trialBalance.Select("AcmastId = '#ACMASPANDLAC'")[0]["Amount"], trialBalance.Select("AcmastId = 'FAH3'")[0]["Amount"], trialBalance.Rows.Count });
         }
+
+        [Test]
+        public void theOpeningStockValuedFromTheBillsReachesTheTrialBalance()
+        {
+            TestSql.run("INSERT INTO UserConfig (UserConfigId, ConfigMastId, AppUserId, CharValue) VALUES ('H3UC1', '#CM301', 'H3USER', '#LPC');"
+                + " INSERT INTO Itmast (ItmastId, CitCode, ItName) VALUES ('H3I1', 'H3C1', 'H3 Rice');"
+                + " INSERT INTO Billmast (BillmastId, Dt, TNo, LocId, SecId) VALUES ('H3B1', '2024-04-01', 1, 'H3', 'H3');"
+                + " INSERT INTO BillDet (BillDetId, BillMastId, ItmastId, PurchQty, SalesQty, Rate, Amount) VALUES ('H3D1', 'H3B1', 'H3I1', 6, 0, 5, 30)");
+            string user = Settings.userInfo.userId;
+            Settings.userInfo.userId = "H3USER";
+            try
+            {
+                Assert.AreEqual(-30m, finalAc.getTrialBal("2025-03-31", "H3", "H3", null, null, "2024-04-01").Tables[0].Select("AcmastId = '#OPSTOCKAC'")[0]["Amount"]);
+            }
+            finally
+            {
+                Settings.userInfo.userId = user;
+            }
+        }
     }
 }
