@@ -162,5 +162,19 @@ namespace BusinessRules.Tests
             udf.sqlColor(ds, "AcmastId");
             Assert.AreEqual(new object[] { 0, 0, 1 }, Array.ConvertAll(table.Select(), r => r["COLORCODE"]));
         }
+
+        [Test]
+        public void aFlaggedOperatorIsNotOffered()
+        {
+            TestSql.run("UPDATE GQOperator SET T = 1 WHERE GQOperatorId = '#Opt6'");
+            try
+            {
+                Assert.AreEqual(new[] { 6, 5 }, new[] { command.getNumericOperator().Tables[0].Rows.Count, command.getNumericOperatorList().Tables[0].Rows.Count });
+            }
+            finally
+            {
+                TestSql.run("UPDATE GQOperator SET T = 0 WHERE GQOperatorId = '#Opt6'");
+            }
+        }
     }
 }
