@@ -139,5 +139,16 @@ namespace BusinessRules.Tests
             Assert.AreEqual("HOP00001", nomast.newId("NO6", "HO", "", "HO", ""));
             Assert.AreEqual(2, nomast.getNoMaskList().Tables[0].Select("NoMaskId LIKE '#NOMASK%'").Length);
         }
+
+        [Test]
+        public void aTypedNumberKeepsThePrefixThatFollowsItsSeparator()
+        {
+            // A mask whose series prefix follows the number after a separator: 000012-AB.
+            TestSql.run("INSERT INTO NoMaskDet (NoMaskDetId, NoMaskId, NoElementType, NoElementOrd, ElementWidth, Saparator, SaparatorPosition, PrefixChar)"
+                + " VALUES ('H1M1', 'H1M', 5, 1, 6, '', 0, '0'), ('H1M2', 'H1M', 4, 2, 0, '-', 0, '')");
+            SubAccountNo subAccountNo = new SubAccountNo();
+            Assert.AreEqual(new[] { "000012-AB", "-" }, new[] { subAccountNo.getAccountNoAsPerNoMastConfig("12-AB", null, "H1M", "HO"),
+                subAccountNo.getAccountNoAsPerNoMastConfig("-", null, "H1M", "HO") });
+        }
     }
 }
