@@ -107,6 +107,17 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void theClosingStockTakesTheNextIncomeLineWhenExpensesHaveMoreLines()
+        {
+            account.insert(newHead("H1FR", "Freight H1", "#TREXPENSES", "H1F"), new ErrorData());
+            TestSql.run("INSERT INTO Voucher (VoucherId, Dt, AcmastId, Dr, Cr, LocId, SecId) VALUES ('H1V1', '2024-04-12', 'ACH8', 300, 0, 'H1', 'H1'),"
+                + " ('H1V2', '2024-04-12', 'H1FR', 50, 0, 'H1', 'H1'), ('H1V3', '2024-04-12', 'ACH7', 0, 500, 'H1', 'H1')");
+            decimal grossPL;
+            DataTable trading = account.getTradingAccount("2024-04-01", "2024-04-30", "H1", "#ALL", null, null, "", out grossPL).Tables[0];
+            Assert.AreEqual(new object[] { 150m, "ACH7", 500m, "#CLOSINGSTOCK" }, new[] { grossPL, trading.Rows[0]["IACMASTID"], trading.Rows[0]["IBALANCE"], trading.Rows[1]["IACMASTID"] });
+        }
+
+        [Test]
         public void aHeadThatBreaksARuleIsNotWritten()
         {
             account.insert(newHead("ACH2", "Salary", "#EXPENSES", "SAL"), new ErrorData());
