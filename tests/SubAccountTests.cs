@@ -82,6 +82,16 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aSubAccountWithoutOpeningDateIsRefusedWithItsError()
+        {
+            SubAccountDS ds = newSubAccount("H1SA", "SB000091", "Hari", null);
+            ds.Tables["AcMast"].Rows[0]["AcOpenDt"] = DBNull.Value;
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(subAccount.insert(ds, errorData, "ADMIN"));
+            Assert.AreEqual("#CMSAC1", errorData.Tables["Error"].Rows[0][0]);
+        }
+
+        [Test]
         public void balanceAndLedgerFromTheOpeningBalanceAndVouchers()
         {
             subAccount.insert(newSubAccount("SAS4", "SB000014", "Anu", "SAP1"), new ErrorData(), "ADMIN");
