@@ -52,6 +52,14 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aGroupWithoutParentIsRefusedWithItsError()
+        {
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(group.insert(newGroup("H1G1", "Orphans H1", null), errorData));
+            Assert.AreEqual("#CMAC3", errorData.Tables["Error"].Rows[0]["ErrorCode"]);
+        }
+
+        [Test]
         public void aGroupMovesUnderAnotherButNotUnderItsOwnChild()
         {
             group.insert(newGroup("AG3", "Investments AG", "#ASSETS"), new ErrorData());
