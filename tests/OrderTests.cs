@@ -76,6 +76,16 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void anOrderWithoutSectionIsRefusedWithItsError()
+        {
+            OrderDS ds = newOrder("H1OR1", 91, "ORPARTY", 120, "2024-06-01");
+            ds.Tables["OrderMast"].Rows[0]["SecId"] = null;
+            ErrorData errorData = new ErrorData();
+            Assert.IsFalse(order.insert(ds, errorData));
+            Assert.AreEqual("#CMBILLMAINVALIDLOCATION", errorData.Tables["Error"].Rows[0][0]);
+        }
+
+        [Test]
         public void pendingOrdersAndTheirTrackNumbers()
         {
             order.insert(newOrder("OR6", 11, "ORPARTY", 240, "2024-06-05"), new ErrorData());
