@@ -48,6 +48,16 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void blankLinesOfARuleSetAreNotWritten()
+        {
+            ConfigRuleDS ds = newRuleSet("H1R1", "H1 Rules", "X");
+            ds.Tables["UserConfig"].Rows.Add("H1R1B1", null, "H1R1");
+            ds.Tables["UserConfig"].Rows.Add("H1R1B2", null, "H1R1");
+            Assert.IsTrue(configRule.insert(ds, new ErrorData(), "ADMIN"));
+            Assert.AreEqual(1L, TestSql.run("SELECT COUNT(*) FROM UserConfig WHERE RuleSetId = 'H1R1'"));
+        }
+
+        [Test]
         public void aRuleSetWithoutNameOrValueOrOfATakenNameIsNotWritten()
         {
             configRule.insert(newRuleSet("CFR2", "Cashiers", "X"), new ErrorData(), "ADMIN");
