@@ -120,5 +120,14 @@ namespace BusinessRules.Tests
             Assert.AreEqual(1, configMast.getConfigObjectByID("CFMP").NumValue);
             Assert.Throws<Exception>(() => configMast.getAcConfigNByAcMastID("CFMP", ""));
         }
+
+        [Test]
+        public void anAccountSettingIsReadForTheUserAsked()
+        {
+            ConfigMastDS ds = newConfig("H1CF", "N", "NumValue", 1);
+            userConfig(ds, "H1CF1", "AcMastId", "H1AC", "7")["AppUserId"] = "H1USER";
+            Assert.IsTrue(save(ds, new ErrorData()));
+            Assert.AreEqual(7, configMast.getAcConfigNByAcMastID("H1CF", "H1AC", "", "H1USER"));
+        }
     }
 }
