@@ -103,6 +103,26 @@ Assert.AreEqual(new object[] { 695m, -545m, 695m, 1, 1, 150m }, figures());
         }
 
         [Test]
+        public void aBankVoucherKeepsTheSubAccountOfItsLines()
+        {
+            AccountDS bank = AccountTests.newHead("H1BK", "Bank H1", "#ASSETS", "H1B");
+            bank.Acmast.Rows[0]["AcActId"] = "#ACACTBANK";
+            account.insert(bank, new ErrorData());
+            AccountDS deposits = AccountTests.newHead("H1DP", "Deposits H1", "#LIABILITIES", "H1D");
+            deposits.Acmast.Rows[0]["HasSubAc"] = 1;
+            account.insert(deposits, new ErrorData());
+            TestSql.run("INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId, NoId) VALUES ('H1VB', 'Bank H1', 2, '#2', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', 'VCNO');"
+                + " INSERT INTO Acmast (AcmastId, Account, Name, Type, AcParentId, LocId, SecId, AcOpenDt, IsClosed, T, UcId) VALUES ('H1S1', 'H11', 'Hema', 3, 'H1DP', 'VC', 'VC', '2024-04-01', 0, 0, 'ADMIN')");
+            VoucherDS ds = newVoucher("H1VB1", "2024-06-20", "VC", "H1DP", "H1S1", 10, 0, "#ACMASPANDLAC", null, 20, 0, "H1BK", null, 0, 30);
+            ds.Billmast.Rows[0]["VcTypeId"] = "#2";
+            ds.Billmast.Rows[0]["VcTypeSubId"] = "H1VB";
+            ds.Billmast.Rows[0]["TotDr"] = ds.Billmast.Rows[0]["TotCr"] = 30;
+            ds.Voucher.Rows[2]["PrefixId"] = "#TO";
+            Assert.IsTrue(voucherWF.insert(ds, new ErrorData()));
+            Assert.AreEqual("H1S1", TestSql.run("SELECT AcSubId FROM Billmast WHERE BillmastId = 'H1VB1'"));
+        }
+
+        [Test]
         public void anInvalidVoucherFillsErrorDataAndWritesNothing()
         {
             Action<VoucherDS>[] changes = {
