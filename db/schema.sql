@@ -144,7 +144,7 @@ INSERT INTO Allmast (AllMastId, Name, Type, AllParentId, AllSuperId, EntityId) V
     ('#11', 'Goods Receipt', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE'),
     ('#12', 'Delivery Note', 1, '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE', '#VOUCHERBILLTYPE');
 
--- G1 accounts: AccountDB, AcActDB, AccountGroupDB, FinalAcDB, AccountDS, AccountGroupDS, Common.Model.Account
+-- Accounts: AccountDB, AcActDB, AccountGroupDB, FinalAcDB, AccountDS, AccountGroupDS, Common.Model.Account
 
 -- The start (1 April) of the financial year a date falls in.
 CREATE FUNCTION FinYrStart(date) RETURNS date
@@ -536,7 +536,7 @@ INSERT INTO Acmast (AcmastId, Account, Type, AcParentId, AcSuperId, RefAcmastId,
     ('#ACMASPANDLAC', 'Profit and Loss Account', 2, '#LIABILITIES', '#LIABILITIES', '#LIABILITIES', '#ACACTGENERAL', 1, 2, 99),
     ('#CASH', 'Cash', 2, '#ASSETS', '#ASSETS', '#ASSETS', '#ACACTCASH', 1, 1, 1);
 
--- G3 inventory: Stock, ItMast, InvBLHelper, Unit, Order
+-- Inventory: Stock, ItMast, InvBLHelper, Unit, Order
 -- (StockDB, ItmastDB, ItVatGrpDB, InvDALHelperDB, UnitDB, OrderDB, ItmastDS, UnitDS, OrderDS, Item, BillItem)
 
 -- Units: simple (#S1) or compound (#C1: one StockUnitId holds ConvQty of ConvUnitId).
@@ -1242,7 +1242,7 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMBATCHBLANK', 'Select the batch of each item that has batches'),
     ('#CMTAXRATEINVALID', 'The VAT rate of the item has no VAT term');
 
--- G2 sub-accounts, party, tax: SubAccountDB, SubAccountOPBalDB, SubOrgNoHelperDB, SupportLogDB, TableReportDB,
+-- Sub-accounts, party, tax: SubAccountDB, SubAccountOPBalDB, SubOrgNoHelperDB, SupportLogDB, TableReportDB,
 -- TaxActDB, PartyDB, SubAccountDS, TaxActDS, SupportLogDS, TableReportDS, Common.Model.SubAc, Common.Model.PartyHead.
 
 -- A sub account is an Acmast row of type 3 under its account (AcParentId); these are the columns the
@@ -1737,7 +1737,7 @@ INSERT INTO PartyMast (PartyMastId, Type, ParentId, Name) VALUES
     ('CU', 1, NULL, 'Customers'),
     ('#SHGPROMOTER', 1, NULL, 'SHG Promoters');
 
--- G5 users, roles, menus: UserDB, UserRoleDB, UserConfigDB, MenuMastDB (UserDS, UserRoleDS, MenuDesignerItemDS, MenuItemDS)
+-- Users, roles, menus: UserDB, UserRoleDB, UserConfigDB, MenuMastDB (UserDS, UserRoleDS, MenuDesignerItemDS, MenuItemDS)
 
 -- The users: name and password (Pwd, compared as stored at log-in), days the password lasts and the day it ends,
 -- home location and section, rule set; IsSelectedEntry/IsSelectedView 1: only the locations and sections of
@@ -2016,7 +2016,7 @@ INSERT INTO ErrorMast (ErrorId, Message) VALUES
     ('#CMUSERROLE1', 'A role of this name exists'),
     ('#CMMENUITEM', 'A software of this name exists');
 
--- G4 locations, numbers, holidays: LocDB, NomastDB, HolidayMDB, AllmastGroupDB (LocDS, NomastDS, HolidayMDS)
+-- Locations, numbers, holidays: LocDB, NomastDB, HolidayMDB, AllmastGroupDB (LocDS, NomastDS, HolidayMDS)
 
 -- A location (IsLoc 1) or section (IsSec 1): LocId its location, BrPfix the prefix its numbers carry,
 -- IsHO 1 at the head office, an extension counter (IsExtention 1) works under ExtUnderLocId;
@@ -2828,7 +2828,7 @@ INSERT INTO MenuItem (MenuItemId, Name, ParentId, SoftwareId, RightsFor, OrdNo) 
     ('#MIVOUCHER', 'Voucher', NULL, '#ACCOUNTS', '0', 3),
     ('#MIUSER', 'Users', NULL, '#ACCOUNTS', '#ADMIN', 4);
 
--- G6 head-office sync: VPN_HelperDB (VPN_Helper, VPN_NotifyHelper, NotifyCallBack)
+-- Head-office sync: VPN_HelperDB (VPN_Helper, VPN_NotifyHelper, NotifyCallBack)
 -- A DataSet is kept in byteData as its XML with schema (text; read as bytes with convert_to where the rules want bytes).
 
 -- At a branch, the data it keeps for the head office: sent oldest first, Priority 0 before 1 (low);
@@ -2846,7 +2846,7 @@ CREATE TABLE DataFromHO (
 -- once the branch has merged it.
 
 
--- The branch locations a distribution goes to (G4 adds these columns to LocSec too).
+-- The branch locations a distribution goes to (the locations section adds these columns to LocSec too).
 
 -- Item classes: ItGroupMast, Makemast, Rack, ItemClass, ItemLevel, ItVatGrp, VatItClass, Price, God
 -- (ItGroupMastDB, MakeMastDB, RackDB, ItemClassDB, ItemLevelDB, ItVatGrpDB, VatItClassDB, PriceDB, GodDB and their DataSets)
@@ -3141,7 +3141,7 @@ INSERT INTO IntExportMast (IntExportMastID, Name, TableName) VALUES
     ('#EXPACMAST', 'Accounts', 'Acmast'),
     ('#EXPPARTY', 'Parties', 'PartyMast');
 
--- G12 vouchers and bill types: VoucherDB, BillSetDB, ServiceTaxDB (Voucher, VoucherWF, VoucherCOM, BillSet, ServiceTax).
+-- Vouchers and bill types: VoucherDB, BillSetDB, ServiceTaxDB (Voucher, VoucherWF, VoucherCOM, BillSet, ServiceTax).
 
 -- The settings of each bill (voucher) type (a row a type, AllMastId of its Allmast row): IsOverride 1 where a
 -- sub type has trade settings of its own, the sections it may be entered in (AllowanySec 1: any), its print

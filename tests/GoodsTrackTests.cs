@@ -4,7 +4,7 @@ using NUnit.Framework;
 namespace BusinessRules.Tests
 {
     /// <summary>
-    /// The goods notes' tracking and terms, over notes and bills put in place by SQL (Goods and Trade are not in the build):
+    /// The goods notes' tracking and terms, over notes and bills put in place by SQL:
     /// a GRN GTG of 10 and a DN GTD of 4 from the party GTPARTY, a bill GTB that realised 6 of the GRN.
     /// </summary>
     [TestFixture]

@@ -4,7 +4,7 @@ using Npgsql;
 namespace BusinessRules.Tests
 {
     /// <summary>
-    /// Runs SQL on the test database: puts in place rows that classes not yet in the build write,
+    /// Runs SQL on the test database: puts in place rows the test needs without going through the rules,
     /// and reads what no public call reads.
     /// </summary>
     internal static class TestSql
