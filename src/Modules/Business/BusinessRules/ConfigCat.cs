@@ -77,10 +77,10 @@ namespace BusinessRules
 
 		public void setData(ConfigCategoryDS ds, string mid)
 		{
-			DataRow accRow       = ((DataSet) ds).Tables["ConfigCategory"].Rows[0];
-			accRow["type"]       = 2;//For configuration.
-			accRow["MId"]        = mid;
-            accRow["ParentId"] = "#CONFIGCATEGORY";
+			DataRow categoryRow       = ds.Tables["ConfigCategory"].Rows[0];
+			categoryRow["type"]       = 2;//For configuration.
+			categoryRow["MId"]        = mid;
+            categoryRow["ParentId"] = "#CONFIGCATEGORY";
 		}
 
 		#endregion
@@ -99,10 +99,10 @@ namespace BusinessRules
 		public bool validate(ConfigCategoryDS ds, ErrorData errorData)
 		{
 			bool tmpValidated = true;
-			DataRow accRow    = ((DataSet)ds).Tables["ConfigCategory"].Rows[0];
+			DataRow categoryRow    = ds.Tables["ConfigCategory"].Rows[0];
 			
 			//Validate the Name Field
-			if (accRow["Name"].ToString() == string.Empty)
+			if (categoryRow["Name"].ToString() == string.Empty)
 			{
                 tmpValidated = BusinessHelper.logerror("#CMNAME", errorData);
 			}
