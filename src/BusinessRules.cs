@@ -917,7 +917,7 @@ namespace BusinessRules
             DataBase dataBaseObj = new DataBase();
             dataBaseObj.prepareDsForUpdation(tableReportDS, "GQTblMast", entry);
 
-            ((DataSet)tableReportDS).ExtendedProperties.Remove("PrepareDSForUpdation");
+            tableReportDS.ExtendedProperties.Remove("PrepareDSForUpdation");
 
         }
 

@@ -832,7 +832,7 @@ namespace BusinessRules
 
 			if (entry != EntryEnum.Add)
 			{
-				DataSet tmpds = ((DataSet) ds).Copy();
+				DataSet tmpds = ds.Copy();
 
 				tmpds.RejectChanges();
 				

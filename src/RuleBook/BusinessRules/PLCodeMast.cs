@@ -22,7 +22,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 DataAccess.PLCodeMastDB plCodeMastDB = new DataAccess.PLCodeMastDB();
-                isValidated = plCodeMastDB.post((DataSet)plCodeMastDS, Common.EntryEnum.New);
+                isValidated = plCodeMastDB.post(plCodeMastDS, Common.EntryEnum.New);
             }
 
             return isValidated;
@@ -35,7 +35,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 DataAccess.PLCodeMastDB plCodeMastDB = new DataAccess.PLCodeMastDB();
-                isValidated = plCodeMastDB.post((DataSet)plCodeMastDS, Common.EntryEnum.Modified);
+                isValidated = plCodeMastDB.post(plCodeMastDS, Common.EntryEnum.Modified);
             }
 
             return isValidated;
@@ -48,7 +48,7 @@ namespace BusinessRules
                 BusinessHelper.FillDeleteFlag(plCodeMastDS, "PlCodeMast", "PlCodeMastId");
 
                 DataAccess.PLCodeMastDB plCodeMastDB = new DataAccess.PLCodeMastDB();
-                return plCodeMastDB.post((DataSet)plCodeMastDS, Common.EntryEnum.Deleted);
+                return plCodeMastDB.post(plCodeMastDS, Common.EntryEnum.Deleted);
             }
             catch
             {
@@ -61,7 +61,7 @@ namespace BusinessRules
             try
             {
                 DataAccess.DataBase myDataBase = new DataAccess.DataBase();
-                myDataBase.postanyway((DataSet)plCodeMastDS, entry);
+                myDataBase.postanyway(plCodeMastDS, entry);
                 return true;
             }
             catch
@@ -76,7 +76,7 @@ namespace BusinessRules
 
         private void setData(Common.PlCodeMastDS plCodeMastDS)
         {
-            DataRow row = ((DataSet)plCodeMastDS).Tables["PlCodeMast"].Rows[0];
+            DataRow row = plCodeMastDS.Tables["PlCodeMast"].Rows[0];
 
             switch (row["ValueType"].ToString().Trim())
             {

@@ -30,7 +30,7 @@ namespace BusinessRules
             if(isValidated)
                 {
                 SubAccountDB subAccountDB = new SubAccountDB();
-                isValidated = subAccountDB.post((DataSet)subAccountDS, EntryEnum.Insert);
+                isValidated = subAccountDB.post(subAccountDS, EntryEnum.Insert);
                 }
             
             return isValidated;
@@ -44,7 +44,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 SubAccountDB subAccountDB = new SubAccountDB();
-                isValidated = subAccountDB.postEntryMode((DataSet)subAccountDS, entry,1);
+                isValidated = subAccountDB.postEntryMode(subAccountDS, entry,1);
             }
 
             return isValidated;
@@ -58,7 +58,7 @@ namespace BusinessRules
             if(isValidated)
                 {
                 SubAccountDB subAccountDB = new SubAccountDB();
-                isValidated = subAccountDB.post((DataSet)subAccountDS, EntryEnum.Update);
+                isValidated = subAccountDB.post(subAccountDS, EntryEnum.Update);
                 }
             return isValidated;
         }
@@ -68,7 +68,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(subAccountDS, "AcMast", "AcMastId");
                 SubAccountDB subAccountDB = new SubAccountDB();
-                return subAccountDB.post((DataSet)subAccountDS, EntryEnum.Delete);
+                return subAccountDB.post(subAccountDS, EntryEnum.Delete);
                 }
             catch
             {
