@@ -37,6 +37,7 @@ namespace BusinessRules.Tests
         {
             ProvTrDS ds = newProvision("PV1", "#PROV", null, 500);
             ds.Tables["ProvTrDet"].Rows.Add("PV1B", "PV1", "", "", "", "", 0, 0, "N");
+            ds.Tables["ProvTrDet"].Rows.Add("PV1C", "PV1", "", "", "", "", 0, 0, "N");
             ErrorData errorData = new ErrorData();
             Assert.IsTrue(provTran.insert(ds, errorData));
             DataRow mast = provTran.getProvisionMastList("ProvTrMast.ProvTrMastId = 'PV1'").Tables[0].Rows[0];
