@@ -50,8 +50,7 @@ namespace BusinessRules
             string m=string.Format("{0:X}",int.Parse(MM.ToString()));
             string y=string.Format("{0:X}",  int.Parse(YY.ToString()));
             string c=CC!=null?string.Format("{0:X}", int.Parse(CC.ToString())):string.Empty;
-            string strCode=y+"-"+m+"-"+d+"-"+c;
-            return strCode;
+            return y+"-"+m+"-"+d+"-"+c;
 
 		}
 		public void updateRegistrationCode(string strCode)

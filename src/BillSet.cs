@@ -373,8 +373,7 @@ namespace BusinessRules
         public DataSet getPriceIDList(string allmastID)
         {
             BillSetDB tmpBillSet = new BillSetDB();
-            DataSet tmpTrdConfigDS = tmpBillSet.getPriceIdList(allmastID);
-            return tmpTrdConfigDS;
+            return tmpBillSet.getPriceIdList(allmastID);
         }
         /// <summary>
         /// To Get Properties From Entity

@@ -127,8 +127,7 @@ namespace BusinessRules
                 accountNo = getAccountNoAsPerNoMastConfig(typedString, acParentID, mask, strBrID, (string)null, strBrPfix);
             }
 
-            DataSet ds =  subAccountDbObj.getIdAcNameDSByAccountOrTypedText( acParentID,  acLocId,  accountNo, typedString, strAcSubId);
-            return ds;
+            return subAccountDbObj.getIdAcNameDSByAccountOrTypedText( acParentID,  acLocId,  accountNo, typedString, strAcSubId);
             
 
         }

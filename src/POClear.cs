@@ -833,8 +833,7 @@ namespace BusinessRules
 
 		public virtual bool tranValidate(DataSet ds,ErrorData errorData,IDbTransaction tran,DataAccess.DataBase dataBase,EntryEnum entry)
 		{
-			bool isValid = true;
-			return isValid;
+			return true;
 		}
 
 

@@ -81,8 +81,7 @@ namespace BusinessRules
 
         private bool validate(PrdSlabTrDS prdSlabTrDS, ErrorData errorData, EntryEnum entry)
         {
-            bool isValidated = true;
-            return isValidated;
+            return true;
         }
         public void fillByID(PrdSlabTrDS prdSlabTrDS, string prdSlaTrId)
         {

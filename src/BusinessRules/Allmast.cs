@@ -271,8 +271,7 @@ namespace BusinessRules
         public DataSet getNoConfigPrd()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#NOCONFIGPRD");
-            return ds;
+            return allMastDb.getByEntityID("#NOCONFIGPRD");
         }
         /// <summary>
         /// This method is used to select all The Categories from Allmast
@@ -280,8 +279,7 @@ namespace BusinessRules
         public DataSet getCategory()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#CATEGORY");
-            return ds;
+            return allMastDb.getByEntityID("#CATEGORY");
         }
 
         /// <summary>
@@ -291,8 +289,7 @@ namespace BusinessRules
         private DataSet getSaluts()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#SALUTE");
-            return ds;
+            return allMastDb.getByEntityID("#SALUTE");
         }
         /// <summary>
         /// This method will get the list of the Prelations
@@ -301,8 +298,7 @@ namespace BusinessRules
         private DataSet getPrelation()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#PRELATION");
-            return ds;
+            return allMastDb.getByEntityID("#PRELATION");
         }
         /// <summary>
         /// This method will get the list of the
@@ -311,8 +307,7 @@ namespace BusinessRules
         public DataSet getVillage()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#AllMaVillage");
-            return ds;
+            return allMastDb.getByEntityID("#AllMaVillage");
         }
 
 
@@ -323,8 +318,7 @@ namespace BusinessRules
         public DataSet getCast()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#CASTE");
-            return ds;
+            return allMastDb.getByEntityID("#CASTE");
         }
 
         /// <summary>
@@ -334,8 +328,7 @@ namespace BusinessRules
         public DataSet getUnitTypeList()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#UNITTYPE");
-            return ds;
+            return allMastDb.getByEntityID("#UNITTYPE");
         }
         /// <summary>
         /// This method will get the list of the
@@ -344,15 +337,13 @@ namespace BusinessRules
         private DataSet getSex()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#SEX");
-            return ds;
+            return allMastDb.getByEntityID("#SEX");
         }
 
         public DataSet getLoanIntSlabType()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#LNINTSLAB");
-            return ds;
+            return allMastDb.getByEntityID("#LNINTSLAB");
         }
 
         /// <summary>
@@ -362,8 +353,7 @@ namespace BusinessRules
         public DataSet getKind()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#KIND");
-            return ds;
+            return allMastDb.getByEntityID("#KIND");
         }
         /// <summary>
         /// This method will get the list of the
@@ -372,8 +362,7 @@ namespace BusinessRules
         public DataSet getOccupation()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#OC");
-            return ds;
+            return allMastDb.getByEntityID("#OC");
         }
         /// <summary>
         /// This method will get the list of the
@@ -498,67 +487,57 @@ namespace BusinessRules
         public DataSet getOrganisationSalute()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#ORGSALUTE");
-            return ds;
+            return allMastDb.getByEntityID("#ORGSALUTE");
         }
 
         public DataSet getNpaExcemptionReasons()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#AQ404");
-            return ds;
+            return allMastDb.getByEntityID("#AQ404");
         }
         public DataSet getGroupKind()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#GROUPKINDID");
-            return ds;
+            return allMastDb.getByEntityID("#GROUPKINDID");
         }
         public DataSet getRelation()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#RELATION");
-            return ds;
+            return allMastDb.getByEntityID("#RELATION");
         }
         public DataSet getSuperVisor()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#SUPERVISOR");
-            return ds;
+            return allMastDb.getByEntityID("#SUPERVISOR");
         }
         public DataSet getLoanPurpose()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#LNPURPOSE");
-            return ds;
+            return allMastDb.getByEntityID("#LNPURPOSE");
         }
 
         public DataSet getLandType()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#LANDTYPE");
-            return ds;
+            return allMastDb.getByEntityID("#LANDTYPE");
         }
 
         public DataSet getOrgTypes()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#ORGTYPES");
-            return ds;
+            return allMastDb.getByEntityID("#ORGTYPES");
         }
 
         public DataSet getDocKind()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#DOCKKIND");
-            return ds;
+            return allMastDb.getByEntityID("#DOCKKIND");
         }
 
         public DataSet getCqStopPaymentMode()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByEntityID("#CQSTOPMODE");
-            return ds;
+            return allMastDb.getByEntityID("#CQSTOPMODE");
         }
 
         public DataSet getEducationalQualifications()
@@ -630,32 +609,27 @@ namespace BusinessRules
         public DataSet getGrpListByEntityID(string entityID)
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getGrpListByEntityID(entityID);
-            return ds;
+            return allMastDb.getGrpListByEntityID(entityID);
         }
         public DataSet getListByEntityID(string entityID)
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getListByEntityID(entityID);
-            return ds;
+            return allMastDb.getListByEntityID(entityID);
         }
         public DataSet getActList()
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getActList();
-            return ds;
+            return allMastDb.getActList();
         }
         public DataSet getActListByEntityId(string EntityId)
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getActListByEntityId(EntityId);
-            return ds;
+            return allMastDb.getActListByEntityId(EntityId);
         }
         public DataSet getByID(string allmastID)
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getByID(allmastID);
-            return ds;
+            return allMastDb.getByID(allmastID);
         }
 
         public DataSet getByEntityID(string entityID)
@@ -689,8 +663,7 @@ namespace BusinessRules
         public DataSet getListByCondi(string condition)
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getListByCondi(condition);
-            return ds;
+            return allMastDb.getListByCondi(condition);
         }
 
         public DataSet getBySecIdList(string entityID)
@@ -1022,8 +995,7 @@ namespace BusinessRules
         public DataSet getAllMastList(string filterString)
         {
             AllmastDB allMastDb = new AllmastDB();
-            DataSet ds = allMastDb.getAllMastList(filterString);
-            return ds;
+            return allMastDb.getAllMastList(filterString);
         }
         /// <summary>
         /// This method will get the list of the SHGCircles available from the table

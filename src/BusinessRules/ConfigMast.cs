@@ -818,8 +818,7 @@ namespace BusinessRules
         public DataSet getConfigSubListByConfigMastId(string configMastId)
         {
             var configMastDB = new ConfigMastDB();
-            DataSet ds = configMastDB.getConfigSubListByConfigMastId(configMastId);
-            return ds;
+            return configMastDB.getConfigSubListByConfigMastId(configMastId);
         }
         /// <summary>
         /// This method gives the ConfigSub data based on the ConfigMastID.

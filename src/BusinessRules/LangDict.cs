@@ -64,8 +64,7 @@ namespace BusinessRules
 
         protected virtual bool validate(LangDictDS langDictDS, ErrorData errorData, EntryEnum entry)
         {
-            bool status = true;
-            return status;
+            return true;
         }
 
         public void fillByID(LangDictDS langDictDS, string langDictID)

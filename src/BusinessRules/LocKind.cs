@@ -54,8 +54,7 @@ namespace BusinessRules
         }
         private bool validate(KindDS ds, ErrorData errorData)
         {
-            bool valid = true;
-            return valid;
+            return true;
         }
 
         private void setData(KindDS ds)

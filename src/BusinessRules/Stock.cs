@@ -164,8 +164,7 @@ namespace BusinessRules
                                 + orderString + ",TOTINOUT.Dt,TOTINOUT.TNO";
 
             StockDB objStockDB = new StockDB();
-            DataSet dsTemp = objStockDB.cmdRun(strBillmast);
-            return dsTemp;
+            return objStockDB.cmdRun(strBillmast);
 
         }
 
@@ -213,8 +212,7 @@ namespace BusinessRules
 
 
             StockDB objStockDB = new StockDB();
-            DataSet dsStkLed = objStockDB.cmdRun(strRefStockDet);
-            return dsStkLed;
+            return objStockDB.cmdRun(strRefStockDet);
 
         }
 
@@ -260,8 +258,7 @@ namespace BusinessRules
 
 
             StockDB objStockDB = new StockDB();
-            DataSet dsStkLed = objStockDB.cmdRun(strRefStockDet);
-            return dsStkLed;
+            return objStockDB.cmdRun(strRefStockDet);
         }
 
         public DataSet getJowWorkStockLedger(string fieldList, string itemCondition, string locCondition, string otherCondition, string groupString, string havstring, string orderString, string strLocId, string strFromDate, string strToDate)
@@ -314,8 +311,7 @@ namespace BusinessRules
                         + "ORDER BY ISNull(OpStock.Name,PStran.Name),ISNULL(OpStock.Itname,PStran.ItName),PStran.Dt,PStran.TrackNo ";
 
             StockDB objStockDB = new StockDB();
-            DataSet dsJwStk = objStockDB.cmdRun(strjwStockDet);
-            return dsJwStk;
+            return objStockDB.cmdRun(strjwStockDet);
         }
 
         public DataSet getPhyisicalOpStock(string itmastID, string locID, string dt)
@@ -590,15 +586,13 @@ namespace BusinessRules
         public DataSet GetAccountedQtyLocWiseWithLastPurchRate(string strCondi, string strFieldlist, string strGroupBy, string strOrderBy, string dtAsOn)
         {
             StockDB objStockDB = new StockDB();
-            DataSet ds = objStockDB.GetAccountedQtyLocWiseWithLastPurchRate(strCondi, strFieldlist, strGroupBy, strOrderBy, dtAsOn);
-            return ds;
+            return objStockDB.GetAccountedQtyLocWiseWithLastPurchRate(strCondi, strFieldlist, strGroupBy, strOrderBy, dtAsOn);
         }
 
         public DataSet GetAccountedQtyLocWiseWithLastPurchRate(string strCondi, string strFieldlist, string strGroupBy, string strOrderBy, string dtAsOn, string strLocId, string strSecID)
         {
             StockDB objStockDB = new StockDB();
-            DataSet ds = objStockDB.GetAccountedQtyLocWiseWithLastPurchRate(strCondi, strFieldlist, strGroupBy, strOrderBy, dtAsOn, strLocId, strSecID);
-            return ds;
+            return objStockDB.GetAccountedQtyLocWiseWithLastPurchRate(strCondi, strFieldlist, strGroupBy, strOrderBy, dtAsOn, strLocId, strSecID);
         }
 
         public DataSet getStockSttLandedCost(string strCondistrig, string strFieldList, string strToDt,string strLocId,string strSecId)

@@ -298,8 +298,7 @@ namespace BusinessRules
 		public DataSet getTUnit()
 		{
 			UnitDB unit = new UnitDB();
-			DataSet us = unit.getUnit("UNITID IN('#KG','#TON','#NA')");
-			return  us;
+			return unit.getUnit("UNITID IN('#KG','#TON','#NA')");
 		}	
 	}
 }

@@ -609,8 +609,7 @@ namespace BusinessRules
         public decimal opNetProfitAtYearStart(string yStartDt, string locID,string secID,string strBookBeginDt)
         {
             DataAccess.FinalAcDB finalAcDB = new FinalAcDB();
-            decimal returnValue = finalAcDB.opNetProfitAtYearStart(yStartDt, locID, secID,strBookBeginDt);
-            return returnValue;
+            return finalAcDB.opNetProfitAtYearStart(yStartDt, locID, secID,strBookBeginDt);
         }
  
         

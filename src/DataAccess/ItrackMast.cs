@@ -11,8 +11,7 @@ namespace BusinessRules
         public DataSet pendingGrnList()
         {
             DataAccess.ItrackMastDB mygd = new DataAccess.ItrackMastDB();
-            DataSet ds = mygd.getPendingList("#11");
-            return ds;
+            return mygd.getPendingList("#11");
         }
         public DataSet pendingGrnListbyItemid(string itemid)
         {
@@ -33,8 +32,7 @@ namespace BusinessRules
         public DataSet pendingDNList()
         {
             DataAccess.ItrackMastDB mygd = new DataAccess.ItrackMastDB();
-            DataSet ds = mygd.getPendingList("#12");
-            return ds;
+            return mygd.getPendingList("#12");
         }
         public DataSet pendingDNListbyItemid(string itemid)
         {

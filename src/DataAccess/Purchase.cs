@@ -154,8 +154,7 @@ namespace BusinessRules
 
         public bool validate(Common.TradeDS ds, Common.ErrorData errorData)
         {
-            bool valid = true;            
-            return valid;
+            return true;
         }
 
         public void fillByID(Common.TradeDS ds, string billmastID)

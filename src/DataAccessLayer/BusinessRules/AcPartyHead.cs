@@ -58,8 +58,7 @@ namespace BusinessRules
         }
         private bool validate(DataSet ds, ErrorData errorData)
         {
-            bool isValid = true;
-            return isValid;
+            return true;
         }
         public void fill(DataSet ds)
         {

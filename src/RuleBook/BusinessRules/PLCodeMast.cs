@@ -112,8 +112,7 @@ namespace BusinessRules
 
         private bool validate(Common.PlCodeMastDS plCodeMastDS, Common.ErrorData errorData)
         {
-            bool isValidate = true;
-            return isValidate;
+            return true;
         }
 
 

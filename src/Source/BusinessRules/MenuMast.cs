@@ -226,8 +226,7 @@ namespace BusinessRules
 		// Fetch the Corresponding Dynamic Menu Item
 		public DataSet getMenuItemForMDIByAppUserID(string userid)
 		{
-			DataSet ds = this.getMenuItemForMDIByAppUserID(userid,string.Empty);
-			return ds;
+			return this.getMenuItemForMDIByAppUserID(userid,string.Empty);
 		}
 
 		// Fetch the Corresponding Dynamic Menu Item

@@ -107,8 +107,7 @@ namespace BusinessRules
 		// Validate the Datasets
 		private bool validate(NarrationMastDS narrationMastDS, ErrorData  errorData, EntryEnum entry)
 		{
-			bool success = true;
-			return success;
+			return true;
 		}
 		
 		// Fill the NarrationMast

@@ -72,8 +72,7 @@ namespace BusinessRules
 		/// <returns>true/false</returns>
 		private bool validate(Form515DS ds,Common.ErrorData errorData)
 		{
-			bool isValidated=true;
-			return isValidated;
+			return true;
 		}
 
 		

@@ -78,8 +78,7 @@ namespace BusinessRules
         public DataSet getentityproperty(string HoliDayMastID)
         {
             HolidayMDB locMDB = new HolidayMDB();
-            DataSet ds = locMDB.getentityproperty(HoliDayMastID);
-            return ds;
+            return locMDB.getentityproperty(HoliDayMastID);
         }
 
         /// <summary>

@@ -36,8 +36,7 @@ namespace BusinessRules
 
         private bool validate(InteropDataExportDS ds, ErrorData errorData, EntryEnum entry)
         {
-            bool value = true;
-            return value;
+            return true;
         } 
         private void setData(InteropDataExportDS ds, EntryEnum entry)
         {

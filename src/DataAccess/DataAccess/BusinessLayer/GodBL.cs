@@ -14,8 +14,7 @@ namespace BusinessRules
         public DataSet getGodCategory()
         {
             GodDB godDB = new GodDB();
-            DataSet ds = godDB.getGodCategory();
-            return ds;
+            return godDB.getGodCategory();
         }
     }
 }

@@ -122,8 +122,7 @@ namespace BusinessRules
         public static DataSet getDataSetFromHO(string classWithNamespace, string methodName, object[] objParameters)
         {
             VPN_HelperDB vpnHelper = new VPN_HelperDB();
-            DataSet ds = vpnHelper.getDataSetFromHO(classWithNamespace, methodName, objParameters);
-            return ds;
+            return vpnHelper.getDataSetFromHO(classWithNamespace, methodName, objParameters);
         }
 
         public void fillServerData(string classWithNamespace, string methodName, ref object[] objParameters)
@@ -225,8 +224,7 @@ namespace BusinessRules
         {
             VPN_HelperDB vpnHelper = new VPN_HelperDB();
             string strVPNServerUrl = vpnHelper.getVPN_URL();
-            string strVPNServerIp = strVPNServerUrl.Split(':')[0];
-            return strVPNServerIp;
+            return strVPNServerUrl.Split(':')[0];
         }
 
         public DataSet getDataForHo(string strCondi)
