@@ -219,7 +219,7 @@ public class UserConfig
 
      if (userConfigDS.Tables.Contains("UserConfig"))
      {
-         for (int i = 0; i < userConfigDS.Tables["UserConfig"].Rows.Count; i++)
+         for (int i = userConfigDS.Tables["UserConfig"].Rows.Count - 1; i >= 0; i--)
          {
              DataRow dr = userConfigDS.Tables["UserConfig"].Rows[i];
              if (dr.RowState != DataRowState.Deleted)

@@ -74,7 +74,7 @@ public class UserMenuItem
 
 
 
-     for (int i = 0; i < userMenuItemDS.Tables["UserM"].Rows.Count; i++)
+     for (int i = userMenuItemDS.Tables["UserM"].Rows.Count - 1; i >= 0; i--)
      {
          if (userMenuItemDS.Tables["UserM"].Rows[i].RowState != DataRowState.Deleted)
          {
@@ -88,7 +88,7 @@ public class UserMenuItem
              }
          }
      }
-     for (int i = 0; i < userMenuItemDS.Tables["AcPermission"].Rows.Count; i++)
+     for (int i = userMenuItemDS.Tables["AcPermission"].Rows.Count - 1; i >= 0; i--)
      {
          if (userMenuItemDS.Tables["AcPermission"].Rows[i].RowState != DataRowState.Deleted)
          {
@@ -104,7 +104,7 @@ public class UserMenuItem
              }
          }
      }
-     for (int i = 0; i < userMenuItemDS.Tables["AllPermission"].Rows.Count; i++)
+     for (int i = userMenuItemDS.Tables["AllPermission"].Rows.Count - 1; i >= 0; i--)
      {
          if (userMenuItemDS.Tables["AllPermission"].Rows[i].RowState != DataRowState.Deleted)
          {

@@ -109,7 +109,7 @@ public class UserRole
          isValidated &= BusinessHelper.logerror("#CMUSERROLE1", errorData);
      }
 
-     for (int i = 0; i < userRoleDS.Tables["UserM"].Rows.Count; i++)
+     for (int i = userRoleDS.Tables["UserM"].Rows.Count - 1; i >= 0; i--)
      {
          DataRow dr = userRoleDS.Tables["UserM"].Rows[i];
          if (dr.RowState != DataRowState.Deleted)
@@ -120,7 +120,7 @@ public class UserRole
              }
          }
      }
-     for (int i = 0; i < userRoleDS.Tables["AcPermission"].Rows.Count; i++)
+     for (int i = userRoleDS.Tables["AcPermission"].Rows.Count - 1; i >= 0; i--)
      {
          DataRow dr = userRoleDS.Tables["AcPermission"].Rows[i];
          if (dr.RowState != DataRowState.Deleted)
@@ -146,7 +146,7 @@ public class UserRole
              }
          }
      }
-     for (int i = 0; i < userRoleDS.Tables["AllPermission"].Rows.Count; i++)
+     for (int i = userRoleDS.Tables["AllPermission"].Rows.Count - 1; i >= 0; i--)
      {
          DataRow dr = userRoleDS.Tables["AllPermission"].Rows[i];
          if (dr.RowState != DataRowState.Deleted)
@@ -170,7 +170,7 @@ public class UserRole
              }
          }
      }
-     for (int i = 0; i < userRoleDS.Tables["UserLS"].Rows.Count; i++)
+     for (int i = userRoleDS.Tables["UserLS"].Rows.Count - 1; i >= 0; i--)
      {
          DataRow dr = userRoleDS.Tables["UserLS"].Rows[i];
          if (dr.RowState != DataRowState.Deleted)
