@@ -72,6 +72,19 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void twoBlankUserLinesInARowAreBothLeftOut()
+        {
+            TestSql.run("INSERT INTO ConfigMast (ConfigMastId, ConfigName, ConfigCategoryId, ValueType, NumValue, AnyValue, SlNo) VALUES ('T3UC1', 'T3 Days', 'T3UCCAT', 'N', 1, '1', 1)");
+            DataSet ds = new DataSet();
+            userConfig.fillConfigMast(ds, "T3UCCAT");
+            userConfig.fillUserConfigByID(ds, "T3UC1");
+            newUserConfig(ds, "T3UCU1", null, null, "");
+            newUserConfig(ds, "T3UCU2", null, null, "");
+            Assert.IsTrue(userConfig.update(ds, new ErrorData(), "MC1", "HO", "PH1", "ADMIN"));
+            Assert.AreEqual(0, userConfig.getUserConfigByConfigMastID("T3UC1").Tables[0].Rows.Count);
+        }
+
+        [Test]
         public void aConfigurationWithoutItsValueIsNotWritten()
         {
             DataSet ds = new DataSet();

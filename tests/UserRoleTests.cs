@@ -51,6 +51,17 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void twoBlankMenuLinesInARowAreBothLeftOut()
+        {
+            UserRoleDS ds = newRole("T3UR1", "T3 Clerks");
+            ds.UserM.Rows.Add("T3URM1", null, "T3UR1", "#MIVOUCHER", "1");
+            ds.UserM.Rows.Add("T3URM2", null, "T3UR1", "");
+            ds.UserM.Rows.Add("T3URM3", null, "T3UR1", "");
+            Assert.IsTrue(role.insert(ds, new ErrorData(), "MC1"));
+            Assert.AreEqual(1L, TestSql.run("SELECT count(*) FROM UserM WHERE RolemastID = 'T3UR1'"));
+        }
+
+        [Test]
         public void aRoleNamedAsAnotherIsNotWritten()
         {
             Assert.IsTrue(role.insert(newRole("UR2", "Auditors"), new ErrorData(), "MC1"));
