@@ -36,7 +36,7 @@ namespace BusinessRules
             if (isValidated)
             {
                 LocKindDB locKindDB = new LocKindDB();                   
-                locKindDB.post(ds, EntryEnum.EDIT);
+                isValidated = locKindDB.post(ds, EntryEnum.EDIT);
             }
             return isValidated;
         }
@@ -54,8 +54,7 @@ namespace BusinessRules
         }
         private bool validate(KindDS ds, ErrorData errorData)
         {
-            bool valid = true;
-            return valid;
+            return true;
         }
 
         private void setData(KindDS ds)
@@ -84,8 +83,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "locKind", "LocKindid");
                 LocKindDB locKindDB = new LocKindDB();
-                locKindDB.post(ds, EntryEnum.DELETE);
-                return true;
+                return locKindDB.post(ds, EntryEnum.DELETE);
             }
             catch
             {

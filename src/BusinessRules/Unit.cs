@@ -75,8 +75,7 @@ namespace BusinessRules
 			{
 				BusinessHelper.FillDeleteFlag(ds,"Unit","UnitId");
 				UnitDB unit = new UnitDB();
-				unit.post(ds,EntryEnum.Delete);
-				return true;
+				return unit.post(ds,EntryEnum.Delete);
 			}
 			catch
 			{
@@ -299,8 +298,7 @@ namespace BusinessRules
 		public DataSet getTUnit()
 		{
 			UnitDB unit = new UnitDB();
-			DataSet us = unit.getUnit("UNITID IN('#KG','#TON','#NA')");
-			return  us;
+			return unit.getUnit("UNITID IN('#KG','#TON','#NA')");
 		}	
 	}
 }

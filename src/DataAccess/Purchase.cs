@@ -51,8 +51,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(ds, "Billmast", "BillmastId");
                 DataAccess.PurchaseDB mygd = new DataAccess.PurchaseDB();
-                mygd.post(ds, Common.EntryEnum.Delete, tran, dataBase);
-                return true;
+                return mygd.post(ds, Common.EntryEnum.Delete, tran, dataBase);
             }
             catch
             {
@@ -155,8 +154,7 @@ namespace BusinessRules
 
         public bool validate(Common.TradeDS ds, Common.ErrorData errorData)
         {
-            bool valid = true;            
-            return valid;
+            return true;
         }
 
         public void fillByID(Common.TradeDS ds, string billmastID)

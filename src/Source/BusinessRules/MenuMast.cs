@@ -226,15 +226,14 @@ namespace BusinessRules
 		// Fetch the Corresponding Dynamic Menu Item
 		public DataSet getMenuItemForMDIByAppUserID(string userid)
 		{
-			DataSet ds = this.getMenuItemForMDIByAppUserID(userid,string.Empty);
-			return ds;
+			return this.getMenuItemForMDIByAppUserID(userid,string.Empty);
 		}
 
 		// Fetch the Corresponding Dynamic Menu Item
 		public DataSet getMenuItemForMDIByAppUserID(string userid, string strConn)
 		{
 			MenuMastDB oMenuMastDB = new MenuMastDB();
-			return oMenuMastDB.getMenuItemByAppUserID(userid);
+			return oMenuMastDB.getMenuItemByAppUserID(userid, strConn);
 		}
 
 		// Fetch the Corresponding Menu Item

@@ -51,8 +51,7 @@ namespace BusinessRules
             {
                 BusinessHelper.FillDeleteFlag(prdSlabTrDS, "PrdSlabTr", "PrdSlabTrId");
                 PrdSlabTrDB prdSlabTrDB = new PrdSlabTrDB();
-                prdSlabTrDB.post(prdSlabTrDS, EntryEnum.DELETE);
-                return true;
+                return prdSlabTrDB.post(prdSlabTrDS, EntryEnum.DELETE);
             }
             catch
             {
@@ -82,8 +81,7 @@ namespace BusinessRules
 
         private bool validate(PrdSlabTrDS prdSlabTrDS, ErrorData errorData, EntryEnum entry)
         {
-            bool isValidated = true;
-            return isValidated;
+            return true;
         }
         public void fillByID(PrdSlabTrDS prdSlabTrDS, string prdSlaTrId)
         {
