@@ -42,11 +42,18 @@ namespace DataAccess
             return quote(locID) + " IN ('', '#ALL', " + alias(src) + ".LocId)";
         }
 
+        /// <summary>
+        /// What a row of a moved in less what it moved out, in the unit (blank, M or T), an empty quantity as 0.
+        /// </summary>
+        private static string net(string a, string unit)
+        {
+            return "isnull(" + a + "." + unit + "PurchQty, 0) - isnull(" + a + "." + unit + "SalesQty, 0)";
+        }
+
         private static string bal(string src)
         {
             string a = alias(src);
-            return "SUM(isnull(" + a + ".PurchQty, 0) - isnull(" + a + ".SalesQty, 0)) AS BalQty, SUM(isnull(" + a + ".MPurchQty, 0) - isnull("
-                + a + ".MSalesQty, 0)) AS BalMQty, SUM(isnull(" + a + ".TPurchQty, 0) - isnull(" + a + ".TSalesQty, 0)) AS BalTQty";
+            return "SUM(" + net(a, "") + ") AS BalQty, SUM(" + net(a, "M") + ") AS BalMQty, SUM(" + net(a, "T") + ") AS BalTQty";
         }
 
         private static string sums(string src)
@@ -125,9 +132,8 @@ namespace DataAccess
             string before = "CASE WHEN " + a + ".Dt < " + quote(strFromDate) + " THEN ";
             string within = "CASE WHEN " + a + ".Dt >= " + quote(strFromDate) + " THEN ";
             string sql = "SELECT " + a + ".ItmastId, " + fieldList
-                + ", SUM(" + before + "isnull(" + a + ".PurchQty, 0) - isnull(" + a + ".SalesQty, 0) ELSE 0 END) AS OpQty"
-                + ", SUM(" + before + "isnull(" + a + ".MPurchQty, 0) - isnull(" + a + ".MSalesQty, 0) ELSE 0 END) AS OpMQty"
-                + ", SUM(" + before + "isnull(" + a + ".TPurchQty, 0) - isnull(" + a + ".TSalesQty, 0) ELSE 0 END) AS OpTQty"
+                + ", SUM(" + before + net(a, "") + " ELSE 0 END) AS OpQty, SUM(" + before + net(a, "M") + " ELSE 0 END) AS OpMQty"
+                + ", SUM(" + before + net(a, "T") + " ELSE 0 END) AS OpTQty"
                 + ", SUM(" + within + a + ".PurchQty ELSE 0 END) AS PurchQty, SUM(" + within + a + ".SalesQty ELSE 0 END) AS SalesQty"
                 + ", SUM(" + within + a + ".MPurchQty ELSE 0 END) AS MPurchQty, SUM(" + within + a + ".MSalesQty ELSE 0 END) AS MSalesQty"
                 + ", SUM(" + within + a + ".TPurchQty ELSE 0 END) AS TPurchQty, SUM(" + within + a + ".TSalesQty ELSE 0 END) AS TSalesQty"
