@@ -212,6 +212,20 @@ namespace BusinessRules.Tests
         }
 
         [Test]
+        public void aLinkedHeadOutsideTheBalanceSheetOpensAtTheYearStart()
+        {
+            AccountDS ds = AccountTests.newHead("ABH5", "Commission AB", "#EXPENSES", "ABC");
+            ds.Acmast.Rows[0]["LinkSub"] = 1;
+            ds.Tables["AcLinkHasSub"].Rows.Add("ABK2", "ABH5", "ABH2");
+            account.insert(ds, new ErrorData());
+            TestSql.run("INSERT INTO Acmast (AcmastId, Account, Name, Type, AcParentId, LocId, SecId, AcOpenDt, T, UcId) VALUES ('ABS2', 'AB2', 'Agents', 3, 'ABH2', 'AB', 'AB', '2024-04-01', 0, 'ADMIN')");
+            VoucherDS linked = VoucherTests.newVoucher("ABB7", "2025-01-15", "AB", "ABH5", "ABS2", 70, 0, "ABH1", null, 0, 70);
+            linked.Voucher.Rows[0]["AcHeadId"] = "ABH2";
+            post(linked);
+            Assert.AreEqual(-70m, account.getRanddwithOpByLinkAc("ABH5", "2025-02-01", "2025-02-28", "AB", "#ALL").Tables[0].Rows[0]["OpBal"]);
+        }
+
+        [Test]
         public void theHeadsLinkedToAnAccountWithItsBalancesOnEach()
         {
             DataRow head = new LinkList().getLinkedListByAcMastID("ABH4", "2024-05-01", "2024-05-31", "2024-04-01", "AB", "#ALL").Tables[0].Rows[0];

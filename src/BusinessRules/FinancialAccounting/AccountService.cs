@@ -774,12 +774,12 @@ namespace BusinessRules
         }
         public DataSet getRanddwithOpByLinkAc(string AcMastId, string fromDt, string toDt, string locID, string secID)
         {
-            Utility.getFinancialStartDt(fromDt);
+            string strYrStartDt = Utility.getFinancialStartDt(fromDt);
             if (locID == "#ALL") { locID = null; }
             if (secID == "#ALL") { secID = null;}
 
             AccountDB acDB = new AccountDB();
-            return acDB.getRanddwithOpByLinkAc(AcMastId, fromDt, toDt, fromDt, locID, secID);
+            return acDB.getRanddwithOpByLinkAc(AcMastId, fromDt, toDt, strYrStartDt, locID, secID);
         }
         public DataSet getALLLinkedAcGroupBalanceList(String condiString, String locID, String secID)
         {
