@@ -15,13 +15,17 @@ namespace BusinessRules
             using (System.Data.IDbConnection dbConnection = db.GetConnection())
             {
                 db.prepareDsForUpdation(baseDs, factTableName, Common.EntryEnum.Modify);
+                System.Data.IDbTransaction dbTrans = dbConnection.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
                 db.ExecuteNonQuery(dbConnection, CommandType.Text, cmdString);
                 if (factTableName.ToUpper() == "PHOTOMAST")
                 {
                     if (Common.Settings.softwareInfo.IsPDataInSameDB == 0)
+                    {
+                        dbTrans.Commit();
                         dbConnection.ChangeDatabase(dbConnection.Database + "_P");
+                        dbTrans = dbConnection.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
+                    }
                 }
-                System.Data.IDbTransaction dbTrans = dbConnection.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
                 db.UpdateDataset(baseDs, EntryEnum.Modify, dbTrans, factTableName, factFieldName);
                 try
                 {

@@ -129,6 +129,9 @@ namespace BusinessRules.Tests
 
             UnitDS ds = new UnitDS();
             new Unit().fillByID(ds, "I22U9");
+            ds.Tables["Unit"].Rows[0]["UnitName"] = DBNull.Value;
+            Assert.Catch(() => undoRule.update(ds, "Unit", "UnitId", "UPDATE UndoRule SET UCID = 'ADMIN' WHERE FactId = 'I22U9'"));
+            Assert.AreEqual("I22UR1", undoRule.getRequestIdByFactId("I22U9"));
             ds.Tables["Unit"].Rows[0]["UnitName"] = "I22 Crates";
             undoRule.update(ds, "Unit", "UnitId", "UPDATE UndoRule SET UCID = 'ADMIN' WHERE FactId = 'I22U9'");
             Assert.AreEqual("I22 Crates", TestSql.run("SELECT UnitName FROM Unit WHERE UnitId = 'I22U9'"));
