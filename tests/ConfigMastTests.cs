@@ -63,6 +63,8 @@ namespace BusinessRules.Tests
                 configMast.getAcConfigNByAcMastID(id, "CFMOTHER") });
             Assert.AreEqual("Text", configMast.getConfigSByID("CFMS"));
             Assert.AreEqual(new DateTime(2024, 3, 31), configMast.getConfigDByID("CFMD"));
+            Assert.AreEqual(new object[] { "Text", "Text", new DateTime(2024, 3, 31) }, new object[] { configMast.getAcConfigSByAcActID("CFMS", "CFMACT"),
+                configMast.getAcConfigSByAcSuperID("CFMS", "CFMSG"), configMast.getAcConfigDByAcSuperID("CFMD", "CFMSG") });
             Assert.AreEqual("Sub value", configMast.getConfigSubValuesByConfigMastId(id)[0].ConfigValue);
             Assert.AreEqual(3, configMast.getConfigMastListByCondi("ConfigMastId IN ('CFMS', 'CFMD', '" + id + "')", null).Tables[0].Rows.Count);
 

@@ -700,22 +700,22 @@ namespace BusinessRules
             ConfigMastDB configMastDB = new ConfigMastDB();
             return configMastDB.getConfigDByParameter(configMastID, userID, null, acActID, null, locID, null, null);
         }
-        public double getAcConfigDByAcSuperID(string configMastID, string acSuperID)
+        public DateTime getAcConfigDByAcSuperID(string configMastID, string acSuperID)
         {
             return getAcConfigDByAcSuperID(configMastID, acSuperID, null);
         }
-        public double getAcConfigDByAcSuperID(string configMastID, string acSuperID, string locID)
+        public DateTime getAcConfigDByAcSuperID(string configMastID, string acSuperID, string locID)
         {
             return getAcConfigDByAcSuperID(configMastID, acSuperID, Common.Settings.userInfo.userId, locID);
         }
-        public double getAcConfigDByAcSuperID(string configMastID, string acSuperID, string userID, string locID)
+        public DateTime getAcConfigDByAcSuperID(string configMastID, string acSuperID, string userID, string locID)
         {
             if (acSuperID == null || acSuperID == string.Empty)
             {
                 throw new System.Exception("AcSuperID should not be NULL/EMPTY");
             }
             ConfigMastDB configMastDB = new ConfigMastDB();
-            return configMastDB.getConfigNByParameter(configMastID, userID, null, null, acSuperID, locID, null, null);
+            return configMastDB.getConfigDByParameter(configMastID, userID, null, null, acSuperID, locID, null, null);
         }
 
         /// <summary>
@@ -758,39 +758,39 @@ namespace BusinessRules
             ConfigMastDB configMastDB = new ConfigMastDB();
             return configMastDB.getConfigSByParameter(configMastID, userID, acMastID, null, null, locID, null, null);
         }
-        public double getAcConfigSByAcActID(string configMastID, string acActID)
+        public string getAcConfigSByAcActID(string configMastID, string acActID)
         {
             return getAcConfigSByAcActID(configMastID, acActID, null);
         }
-        public double getAcConfigSByAcActID(string configMastID, string acActID, string locID)
+        public string getAcConfigSByAcActID(string configMastID, string acActID, string locID)
         {
             return this.getAcConfigSByAcActID(configMastID, acActID, Common.Settings.userInfo.userId, locID);
         }
-        public double getAcConfigSByAcActID(string configMastID, string acActID, string userID, string locID)
+        public string getAcConfigSByAcActID(string configMastID, string acActID, string userID, string locID)
         {
             if (acActID == null || acActID == string.Empty)
             {
                 throw new System.Exception("AcActId should not be NULL/EMPTY");
             }
             ConfigMastDB configMastDB = new ConfigMastDB();
-            return configMastDB.getConfigNByParameter(configMastID, userID, null, acActID, null, locID, null, null);
+            return configMastDB.getConfigSByParameter(configMastID, userID, null, acActID, null, locID, null, null);
         }
-        public double getAcConfigSByAcSuperID(string configMastID, string acSuperID)
+        public string getAcConfigSByAcSuperID(string configMastID, string acSuperID)
         {
             return getAcConfigSByAcSuperID(configMastID, acSuperID, null);
         }
-        public double getAcConfigSByAcSuperID(string configMastID, string acSuperID, string locID)
+        public string getAcConfigSByAcSuperID(string configMastID, string acSuperID, string locID)
         {
             return this.getAcConfigSByAcSuperID(configMastID, acSuperID, Common.Settings.userInfo.userId, locID);
         }
-        public double getAcConfigSByAcSuperID(string configMastID, string acSuperID, string userID, string locID)
+        public string getAcConfigSByAcSuperID(string configMastID, string acSuperID, string userID, string locID)
         {
             if (acSuperID == null || acSuperID == string.Empty)
             {
                 throw new System.Exception("AcSuperID should not be NULL/EMPTY");
             }
             ConfigMastDB configMastDB = new ConfigMastDB();
-            return configMastDB.getConfigNByParameter(configMastID, userID, null, null, acSuperID, locID, null, null);
+            return configMastDB.getConfigSByParameter(configMastID, userID, null, null, acSuperID, locID, null, null);
         }
 
         /// <summary>
