@@ -214,15 +214,17 @@ namespace BusinessRules
             }
         }
 
-        public void postAnyWay(ProvTrDS provTrDS, EntryEnum entry)
+        public bool postAnyWay(ProvTrDS provTrDS, EntryEnum entry)
         {
             try
             {
                 DataBase db = new DataBase();
                 db.postanyway(provTrDS, entry);
+                return true;
             }
             catch
             {
+                return false;
             }
         }
 

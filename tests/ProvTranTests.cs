@@ -40,6 +40,7 @@ namespace BusinessRules.Tests
             ds.Tables["ProvTrDet"].Rows.Add("PV1C", "PV1", "", "", "", "", 0, 0, "N");
             ErrorData errorData = new ErrorData();
             Assert.IsTrue(provTran.insert(ds, errorData));
+            Assert.IsFalse(provTran.postAnyWay(newProvision("PV1", "#PROV", null, 500), EntryEnum.Insert));
             DataRow mast = provTran.getProvisionMastList("ProvTrMast.ProvTrMastId = 'PV1'").Tables[0].Rows[0];
             Assert.AreEqual(new object[] { "PVNO", "PR/1/25", 500m }, new[] { mast["NoMastId"], mast["BillNo"], mast["Dr"] });
             DataTable lines = provTran.getSubNoValuelistByProvTrMastId("PV1").Tables[0];
